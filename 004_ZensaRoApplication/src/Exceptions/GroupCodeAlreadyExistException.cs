@@ -1,0 +1,15 @@
+/*
+ * Exception carrying HTTP 400 Bad Request and the caller's message into BaseException.
+ */
+using System.Net;
+
+using ZensaRo.Domain.Exceptions;
+
+namespace ZensaRo.Application.Exceptions;
+
+public class GroupCodeAlreadyExistException : BaseException
+{
+    public GroupCodeAlreadyExistException(string message) : base((int)HttpStatusCode.BadRequest, message)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Exception that passes HTTP 400 Bad Request and the caller's message to BaseException.
+ */
+using System.Net;
+
+using ZensaRo.Domain.Exceptions;
+
+namespace ZensaRo.Application.Exceptions;
+
+public class InformatiorelatedtothisAccountisavailable : BaseException
+{
+    public InformatiorelatedtothisAccountisavailable(string message) : base((int)HttpStatusCode.BadRequest, message)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using MediatR;
+
+namespace ZensaRo.Application.Features.Admin.GetAdminPassword
+{
+    public record GetAdminPasswordRequest : IRequest<Application.Models.Response<GetAdminPasswordResponse>>;
+}

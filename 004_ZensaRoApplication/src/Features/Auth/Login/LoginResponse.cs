@@ -1,0 +1,18 @@
+using System;
+
+namespace ZensaRo.Application.Features.Auth.Login
+{
+    public class LoginResponse
+    {
+        public string Token { get; set; } = string.Empty;
+        public DateTime ExpiresAt { get; set; }
+        public string RefreshToken { get; set; } = string.Empty;
+        public DateTime RefreshTokenExpiresAt { get; set; }
+        public string UserId { get; set; } = string.Empty;
+        public string UserName { get; set; } = string.Empty;
+        public string Name { get; set; } = string.Empty;
+        public int BranchId { get; set; }= 1;
+        public string CompanyName { get; set; } = string.Empty;
+        public string CompanyCode { get; set; } = string.Empty;
+    }
+}

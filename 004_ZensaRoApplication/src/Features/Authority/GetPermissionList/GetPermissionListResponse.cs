@@ -1,0 +1,10 @@
+using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Application.Models.Authority.Entity;
+using System.Collections.Generic;
+
+namespace ZensaRo.Application.Features.Authority.GetPermissionList;
+
+public class GetPermissionListResponse
+{
+    public List<AuthorizationDto> Data { get; set; }
+}

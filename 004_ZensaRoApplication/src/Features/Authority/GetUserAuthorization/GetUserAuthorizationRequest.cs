@@ -1,0 +1,15 @@
+using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Authority.Entity;
+using ZensaRo.Domain.Interfaces;
+using MediatR;
+using Swashbuckle.AspNetCore.Annotations;
+
+namespace ZensaRo.Application.Features.Authority.GetUserAuthorization
+{
+    public record GetUserAuthorizationRequest(
+        string User,
+        string Company,
+        string Branch
+    ) : IRequest<Response<GetUserAuthorizationResponse>>;
+}

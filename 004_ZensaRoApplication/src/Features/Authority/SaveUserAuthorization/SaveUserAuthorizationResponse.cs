@@ -1,0 +1,7 @@
+namespace ZensaRo.Application.Features.Authority.SaveUserAuthorization
+{
+    public class SaveUserAuthorizationResponse
+    {
+        public int Saved { get; set; }
+    }
+}

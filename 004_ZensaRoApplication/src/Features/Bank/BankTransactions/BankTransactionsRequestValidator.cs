@@ -1,0 +1,10 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Bank.BankTransactions;
+
+public class BankTransactionsRequestValidator : AbstractValidator<BankTransactionsRequest>
+{
+    public BankTransactionsRequestValidator()
+    {
+    }
+}

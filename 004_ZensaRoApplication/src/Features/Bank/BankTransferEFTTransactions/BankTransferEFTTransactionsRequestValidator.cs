@@ -1,0 +1,9 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Bank.BankTransferEFTTransactions;
+    public class BankTransferEFTTransactionsRequestValidator : AbstractValidator<BankTransferEFTTransactionsRequest>
+    {
+        public BankTransferEFTTransactionsRequestValidator()
+        {
+        }
+    }

@@ -1,0 +1,12 @@
+using ZensaRo.Application.Features.Bank.GetAllCheckBills;
+using ZensaRo.Application.Models.Case.Dtos;
+
+namespace ZensaRo.Application.Features.Bank.GetBringChecksandBills
+{
+    public class GetBringChecksandBillsResponse
+    {
+
+        public List<CheckBillDto>? checkBillDtos { get; set; }
+        public List<CheckBillTransactionDto>? checkBillTransactionDtos { get; set; }
+    }
+}

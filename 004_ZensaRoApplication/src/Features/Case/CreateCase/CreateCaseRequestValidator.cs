@@ -1,0 +1,11 @@
+using FluentValidation;
+namespace ZensaRo.Application.Features.Case.CreateCase
+{
+    public class CreateCaseRequestValidator : AbstractValidator<CreateCaseRequest>
+    {
+        public CreateCaseRequestValidator()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using FluentValidation;
+using MediatR;
+
+namespace ZensaRo.Application.Features.Case.CreateCaseTransferMovements
+{
+    public class CreateCaseTransferMovementsRequestValidator : AbstractValidator<CreateCaseTransferMovementsRequest>
+    {
+        public CreateCaseTransferMovementsRequestValidator()
+        {
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using ZensaRo.Application.Exceptions;
+using ZensaRo.Domain.Repositories;
+using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Order.Dtos;
+using ZensaRo.Application.Services;
+using ZensaRo.Domain.Interfaces;
+using FluentValidation.Results;
+using FluentValidation;
+using MediatR;
+using Microsoft.AspNetCore.Http;
+
+namespace ZensaRo.Application.Features.Customer.DeleteCustomerTransactionV2;
+
+public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteCustomerTransactionV2Request, Response<DeleteCustomerTransactionV2Response>>
+{
+    private readonly IStoredProcedureRepository _storedProcedureRepository;
+    private readonly ICustomerRepository _customerRepository;
+    private readonly UserPermissionService _permission;
+
+    public DeleteCustomerTransactionV2RequestHandler(IStoredProcedureRepository storedProcedureRepository, ICustomerRepository customerRepository, UserPermissionService permission)
+    {
+        _storedProcedureRepository = storedProcedureRepository;
+        _customerRepository = customerRepository;
+        _permission = permission;
+    }
+    public async Task<Response<DeleteCustomerTransactionV2Response>> Handle(DeleteCustomerTransactionV2Request request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            if (!_permission.UserPermissions.CariKartSil)
+                throw new ForbiddenException();
+
+            var resultIsLocked = await _customerRepository.CheckCustomerLockedAsync(request.CustomerId);
+            if (resultIsLocked != null && resultIsLocked.Count() > 0)
+                throw new CustomerLockedException("Cari Kilitli! İşlem yapamazsınız.");
+
+            var parameters = new Dictionary<string, object>
+            {
+                { "ID", request.ID },
+                { "Kullanici", request.DeleteUser }
+            };
+
+            var dbResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", parameters);
+
+            if (request.ConnectionType == "TaksitIade")
+            {
+                if (request.RelatedIds?.Any() == true)
+                {
+                    foreach (var itemId in request.RelatedIds)
+                    {
+                        var parametersd = new Dictionary<string, object>
+                        {
+                            { "CariHareketleriID", itemId },
+                            { "Durumu",0}
+                        };
+
+                        var dbResultd = await _storedProcedureRepository.ExecuteNonQueryAsync("p_TaksitIadeGuncelleme", parametersd);
+                    }
+                }
+            }
+
+            if (request.ConnectionType == "CariBorcSıfırlama")
+            {
+                var parameterss = new Dictionary<string, object>();
+                parameterss.Add("ID", request.ID);
+                #region mevcut hareketin parentID alanıneri getiriliyor.
+                var resultParentValidation = await _customerRepository.GetCustomerTransactionParentIdAsync(request.ID);
+                #endregion
+                if (resultParentValidation != null && resultParentValidation.Any())
+                {
+                    var sParameters = new Dictionary<string, object>
+                    {
+                        { "ID", resultParentValidation.FirstOrDefault().CariHareketleriID},
+                        { "Kullanici", request.DeleteUser }
+                    };
+
+                    await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", sParameters);
+                }
+            }
+
+            return Response<DeleteCustomerTransactionV2Response>.SuccessResult(new DeleteCustomerTransactionV2Response
+            {
+                CustomerTransactionID = request.ID,
+                IsSuccess = dbResult.IsSuccess,
+                Message = "Kayıt Başarı İle Silindi"
+            });
+        }
+        catch (Exception ex)
+        {
+            return Response<DeleteCustomerTransactionV2Response>.Fail("Beklenmedik bir hata oluştu: " + ex.Message);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Customer.GetCustomer
+{
+    public class GetCustomerRequestValidator : AbstractValidator<GetCustomerRequest> 
+    {
+        public GetCustomerRequestValidator()
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Customer.GetCustomerBalanceProcedure;
+
+public class GetCustomerBalanceProcedureRequestValidator : AbstractValidator<GetCustomerBalanceProcedureRequest>
+{
+    public GetCustomerBalanceProcedureRequestValidator()
+    {
+         
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Holds the previous and next record ID pairs returned by the handler; Data is null until
+ * assigned.
+ */
+using ZensaRo.Application.Models.Customer.Entity;
+
+namespace ZensaRo.Application.Features.Customer.GetCustomerOrderRecordGet
+{
+    public class GetCustomerOrderRecordGetResponse
+    {
+        public List<CariSiraliKayitNo> Data { get; set; }
+    }
+}

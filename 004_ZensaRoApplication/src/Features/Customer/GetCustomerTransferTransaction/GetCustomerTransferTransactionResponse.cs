@@ -1,0 +1,6 @@
+namespace ZensaRo.Application.Features.Customer.GetCustomerTransferTransaction;
+
+public class GetCustomerTransferTransactionResponse
+{
+    public List<Models.Customer.Dtos.CustomerTransferTransactionDto> Data { get; set; }
+}

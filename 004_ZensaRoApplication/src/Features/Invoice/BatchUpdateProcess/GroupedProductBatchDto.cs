@@ -1,0 +1,1 @@
+namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess;

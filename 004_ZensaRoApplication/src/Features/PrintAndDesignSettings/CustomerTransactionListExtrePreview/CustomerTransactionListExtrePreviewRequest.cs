@@ -1,0 +1,73 @@
+/*
+ * Defines the MediatR request for the customer statement preview. Its handler replies with a
+ * Response that wraps CustomerTransactionListExtrePreviewResponse. The Swagger annotations mark
+ * the customer and both dates as optional filters in the generated API schema.
+ */
+using AutoMapper;
+using Dapper;
+using DevExpress.Pdf.Native.BouncyCastle.Utilities.Collections;
+using DevExpress.Pdf.Native;
+using DevExpress.XtraReports.UI;
+using FluentValidation;
+using ZensaRo.Application.Models;
+using ZensaRo.Application.Parameters;
+using ZensaRo.Application.Filter;
+using ZensaRo.Application.Interfaces.Brokers;
+using ZensaRo.Application.Interfaces.Repositories;
+using ZensaRo.Domain.Entities;
+using MediatR;
+using Microsoft.CodeAnalysis.Operations;
+using System;
+using ZensaRo.Application.Features.CustomerAlacaks.Queries.GetAllCustomerAlacaks;
+using ZensaRo.Application.Features.CustomerBorcs.Queries.GetAllCustomerBorcs;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Data.SqlClient;
+using ZensaRo.Application.Interfaces.Repositories.CrmHelpers;
+using ZensaRo.Domain.ComplexTypes.Reports;
+using ZensaRo.Application.Helpers;
+using DevExpress.Data.Async;
+using DevExpress.Printing;
+using DevExpress.XtraPrinting;
+using DevExpress.LookAndFeel;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
+using DevExpress.Data.Browsing;
+using ZensaRo.Domain.ComplexTypes.Reports.Crm;
+using DevExpress.XtraPrintingLinks;
+using DevExpress.XtraReports.Parameters;
+using System.Security.Cryptography;
+using DevExpress.Utils;
+using FlapI18nPdf;
+using ZensaRo.Domain.Enums;
+using ZensaRo.Domain.ComplexTypes.Customers;
+using ZensaRo.Domain.ComplexTypes;
+using Swashbuckle.AspNetCore.Annotations;
+
+
+
+namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactionListExtrePreview
+{
+    public class CustomerTransactionListExtrePreviewRequest : IRequest<Response<CustomerTransactionListExtrePreviewResponse>>
+    {
+        /// <summary>
+        /// A single nullable customer ID. Null means no customer filter is given.
+        /// </summary>
+        [SwaggerSchema("CariID Listesine göre filtre verir.", Nullable = true)]
+        public int? CustomerIDs { get; set; }
+
+        /// <summary>
+        /// Defaults to DateTime.Now, taken when the object is built, and includes the current time
+        /// of day. A client that sends an explicit null overrides this default.
+        /// </summary>
+        [SwaggerSchema("IslemTarihi1 Listesine göre filtre verir.", Nullable = true)]
+        public DateTime? StartDate1 { get; set; } = DateTime.Now;
+
+        /// <summary>
+        /// Also defaults to DateTime.Now. If both dates are omitted, they hold nearly the same
+        /// instant, so the range spans almost no time.
+        /// </summary>
+        [SwaggerSchema("IslemTarihi2 Listesine göre filtre verir.", Nullable = true)]
+        public DateTime? StartDate2 { get; set; } = DateTime.Now;
+    }
+}

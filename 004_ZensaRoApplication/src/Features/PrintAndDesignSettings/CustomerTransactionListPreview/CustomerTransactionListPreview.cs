@@ -1,0 +1,89 @@
+/*
+ * Defines three pieces for the customer transaction list preview: an unloadable assembly load
+ * context, an empty request validator, and the PDF response shape. The load context resolves
+ * nothing itself, so any assembly meant to live in it must be loaded into it explicitly. The
+ * validator declares no rules, so every request passes validation.
+ */
+using Dapper;
+using DevExpress.Pdf.Native.BouncyCastle.Utilities.Collections;
+using DevExpress.Pdf.Native;
+using DevExpress.XtraReports.UI;
+using FluentValidation;
+using ZensaRo.Application.Models;
+using ZensaRo.Application.Parameters;
+using ZensaRo.Application.Filter;
+using ZensaRo.Application.Interfaces.Brokers;
+using ZensaRo.Application.Interfaces.Repositories;
+using ZensaRo.Domain.Entities;
+using MediatR;
+using Microsoft.CodeAnalysis.Operations;
+using System;
+using System.Reflection;
+using ZensaRo.Application.Features.CustomerAlacaks.Queries.GetAllCustomerAlacaks;
+using ZensaRo.Application.Features.CustomerBorcs.Queries.GetAllCustomerBorcs;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Data.SqlClient;
+using ZensaRo.Application.Interfaces.Repositories.CrmHelpers;
+using ZensaRo.Domain.ComplexTypes.Reports;
+using ZensaRo.Application.Helpers;
+using DevExpress.Data.Async;
+using DevExpress.Printing;
+using DevExpress.XtraPrinting;
+using DevExpress.LookAndFeel;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
+using DevExpress.Data.Browsing;
+using ZensaRo.Domain.ComplexTypes.Reports.Crm;
+using DevExpress.XtraPrintingLinks;
+using DevExpress.XtraReports.Parameters;
+using System.Security.Cryptography;
+using DevExpress.Utils;
+using ZensaRo.Domain.Enums;
+using ZensaRo.Domain.ComplexTypes.Customers;
+using ZensaRo.Domain.ComplexTypes;
+
+namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactionListPreview
+{
+    /// <summary>
+    /// Being collectible lets the runtime unload this context and its assemblies once nothing
+    /// references them any more.
+    /// </summary>
+    public class CollectibleAssemblyLoadContext : AssemblyLoadContext
+    {
+        public CollectibleAssemblyLoadContext() : base(isCollectible: true)
+        {
+        }
+
+        /// <summary>
+        /// Returning null sends resolution back to the default context, so dependencies are shared
+        /// with the application rather than loaded again here.
+        /// </summary>
+        protected override Assembly Load(AssemblyName assemblyName)
+        {
+            return null;
+        }
+
+    }
+
+
+    public class CustomerTransactionListPreviewRequestValidator : AbstractValidator<CustomerTransactionListPreviewRequest>
+    {
+        /// <summary>
+        /// No rules are added, so FluentValidation reports every request as valid.
+        /// </summary>
+        public CustomerTransactionListPreviewRequestValidator()
+        {
+
+        }
+    }
+
+    public class CustomerTransactionListPreviewResponse
+    {
+        /// <summary>
+        /// The finished PDF document, held whole in memory as a byte array.
+        /// </summary>
+        public Byte[] PdfBytes { get; set; }
+        public string FileName { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.PrintAndDesignSettings.PrintingSalesInvoices;
+
+public class PrintingInvoicesRequestValidator : AbstractValidator<PrintingInvoicesRequest>
+{
+    public PrintingInvoicesRequestValidator()
+    {
+
+    }
+}

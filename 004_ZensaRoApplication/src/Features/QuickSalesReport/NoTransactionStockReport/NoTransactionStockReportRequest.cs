@@ -1,0 +1,16 @@
+/*
+ * MediatR request for the no-transaction stock report, with required date strings and optional
+ * time strings in the same shape as the commission request.
+ */
+using ZensaRo.Application.Models;
+using MediatR;
+
+namespace ZensaRo.Application.Features.QuickSalesReport.NoTransactionStockReport;
+
+public class NoTransactionStockReportRequest : IRequest<Response<NoTransactionStockReportResponse>>
+{
+    public string StartDate { get; set; } = string.Empty;
+    public string EndDate { get; set; } = string.Empty;
+    public string? StartTime { get; set; }
+    public string? EndTime { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace ZensaRo.Application.Features.Settings.GeneralSettingsSave;
+
+public class GeneralSettingsSaveResponse
+{
+    public bool? IsSuccess { get; set; }
+}

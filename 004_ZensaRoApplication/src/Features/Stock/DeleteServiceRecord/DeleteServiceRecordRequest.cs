@@ -1,0 +1,90 @@
+using MediatR;
+using Swashbuckle.AspNetCore.Annotations;
+
+namespace ZensaRo.Application.Features.Stock.DeleteServiceRecord;
+
+public class DeleteServiceRecordRequest : IRequest<Response<DeleteServiceRecordResponse>>
+{
+    [Required]
+    [SwaggerSchema("Hizmet Kaydı Id (zorunlu)", Nullable = false)]
+    public required int ID { get; set; }
+
+    [SwaggerSchema("Silen Kullanıcı", Nullable = true)]
+    public string? DeleteUser { get; set; }
+}
+
+public class DeleteServiceRecordRequestHandler : IRequestHandler<DeleteServiceRecordRequest, Response<DeleteServiceRecordResponse>>
+{
+
+    private readonly IStoredProcedureRepository _storedProcedureRepository;
+    IHttpContextAccessor _contextAccessor;
+    private readonly UserPermissionService _permission;
+
+    public DeleteServiceRecordRequestHandler(IStoredProcedureRepository storedProcedureRepository, IHttpContextAccessor contextAccessor, UserPermissionService permission)
+    {
+        this._storedProcedureRepository = storedProcedureRepository;
+        this._contextAccessor = contextAccessor;
+        this._permission = permission;
+
+    }
+
+    public async Task<Response<DeleteServiceRecordResponse>> Handle(DeleteServiceRecordRequest request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            if (!_permission.UserPermissions.Stok)
+                throw new ForbiddenException();
+            if (!_permission.UserPermissions.StokStokKartiSil)
+                throw new ForbiddenException();
+
+            var _UserName = _contextAccessor.HttpContext.User.GetUserName();
+            var _userId = _contextAccessor.HttpContext.User.GetUserIdValue();
+            var _fullname = _contextAccessor.HttpContext.User.GetFullName();
+            var _branchId = _contextAccessor.HttpContext.User.GetBranchId();
+
+            var parameters = new Dictionary<string, object?>
+            {
+                { "ID", request.ID },
+                { "SilenKullanici", string.IsNullOrEmpty(request.DeleteUser) ? _UserName : request.DeleteUser },
+            };
+
+            var result = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSil", parameters);
+            if (result.IsSuccess)
+            {
+                return Response<DeleteServiceRecordResponse>.SuccessResult(new DeleteServiceRecordResponse()
+                {
+                    ServiceRecordId = request.ID,
+                    IsSuccess = result.IsSuccess,
+                    Message = "Kayıt Başarı İle Silindi"
+                });
+            }
+            else
+            {
+                return Response<DeleteServiceRecordResponse>.Fail(result.ErrorMessage);
+            }
+
+
+
+        }
+        catch (System.Exception ex)
+        {
+            return Response<DeleteServiceRecordResponse>.Fail($"Beklenmedik bir hata oluştu: {ex.Message}");
+        }
+    }
+}
+
+public class DeleteServiceRecordRequestValidator : AbstractValidator<DeleteServiceRecordRequest>
+{
+    public DeleteServiceRecordRequestValidator()
+    {
+    }
+}
+
+public class DeleteServiceRecordResponse
+{
+
+    public int ServiceRecordId { get; set; }
+    public string? Message { get; set; }
+    public bool? IsSuccess { get; set; }
+
+}

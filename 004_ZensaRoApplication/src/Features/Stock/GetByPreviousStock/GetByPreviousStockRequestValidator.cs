@@ -1,0 +1,17 @@
+/*
+ * Registers a FluentValidation validator for the previous-stock request that defines no rules, so
+ * every ID passes this step.
+ */
+using ZensaRo.Application.Interfaces.Repositories;
+using ZensaRo.Domain.Repositories;
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Stock.GetByPreviousStock
+{
+    public class GetByPreviousStockRequestValidator : AbstractValidator<GetByPreviousStockRequest>
+    {
+        public GetByPreviousStockRequestValidator()
+        {
+        }
+    }
+}

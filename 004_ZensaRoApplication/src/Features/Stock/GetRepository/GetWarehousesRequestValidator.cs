@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Stock.GetRepository
+{
+    public class GetWarehousesRequestValidator : AbstractValidator<GetWarehousesRequest>
+    {
+        public GetWarehousesRequestValidator()
+        {
+        }
+    }
+}

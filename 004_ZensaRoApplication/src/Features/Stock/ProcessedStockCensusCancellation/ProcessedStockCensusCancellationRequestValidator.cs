@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Stock.ProcessedStockCensusCancellation
+{
+    public class ProcessedStockCensusCancellationRequestValidator : AbstractValidator<ProcessedStockCensusCancellationRequest>
+    {
+        public ProcessedStockCensusCancellationRequestValidator()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Stock.ResetUncountedStocks
+{
+    public class ResetUncountedStocksRequestValidator : AbstractValidator<ResetUncountedStocksRequest>
+    {
+        public ResetUncountedStocksRequestValidator()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.Stock.WarehouseTransferReport;
+
+public class WarehouseTransferReportRequestValidator : AbstractValidator<WarehouseTransferReportRequest>
+{
+    public WarehouseTransferReportRequestValidator()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZensaRo.Application.Features.Test.GetTest;
+
+public class GetTestResponse
+{
+    public bool Status { get; set; }
+}

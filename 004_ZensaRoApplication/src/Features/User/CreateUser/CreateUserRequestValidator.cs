@@ -1,0 +1,14 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.User.CreateUser;
+
+public class CreateUserRequestValidator : AbstractValidator<CreateUserRequest>
+{
+    public CreateUserRequestValidator()
+    {
+        RuleFor(r => r.Adi).NotEmpty().WithMessage("Ad girmek zorunludur.").MaximumLength(50);
+        RuleFor(r => r.KullaniciAdi).NotEmpty().WithMessage("Kullanıcı adı girmek zorunludur.").MaximumLength(50).NotEqual("admin").WithMessage("'admin' kullanıcı adı ayrılmıştır.");
+        RuleFor(r => r.Soyadi).MaximumLength(50);
+        RuleFor(r => r.Parola).MaximumLength(50);
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZensaRo.Application.Features.User.CreateUser;
+
+public class CreateUserResponse
+{
+    public int Id { get; set; }
+}

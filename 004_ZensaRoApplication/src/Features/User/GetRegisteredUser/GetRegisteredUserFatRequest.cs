@@ -1,0 +1,9 @@
+using MediatR;
+using ZensaRo.Application.Models;
+
+namespace ZensaRo.Application.Features.User.GetRegisteredUser
+{
+    public class GetRegisteredUserFatRequest : IRequest<Response<GetRegisteredUserFatResponse>>
+    {
+    }
+}

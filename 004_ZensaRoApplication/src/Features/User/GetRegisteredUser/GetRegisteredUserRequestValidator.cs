@@ -1,0 +1,11 @@
+using FluentValidation;
+
+namespace ZensaRo.Application.Features.User.GetRegisteredUser;
+
+public class GetRegisteredUserRequestValidator : AbstractValidator<GetRegisteredUserRequest>
+{
+    public GetRegisteredUserRequestValidator()
+    {
+
+    }
+}

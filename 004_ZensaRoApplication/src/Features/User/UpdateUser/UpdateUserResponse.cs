@@ -1,0 +1,6 @@
+namespace ZensaRo.Application.Features.User.UpdateUser;
+
+public class UpdateUserResponse
+{
+    public bool Updated { get; set; }
+}
