@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZensaRo.Persistence.Context;
 using ZensaRo.Persistence.Abstractions;
 using ZensaRo.Domain.Repositories;
 using Microsoft.Data.SqlClient;

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ZensaRo.Domain.Entities.Customer;
 using ZensaRo.Domain.Repositories;
-using ZensaRo.Persistence.Repositories.Abstractions;
 using Microsoft.EntityFrameworkCore;
 using ZensaRo.Persistence.Abstractions;
 using System.Linq.Expressions;

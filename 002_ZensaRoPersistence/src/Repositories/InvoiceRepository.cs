@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using ZensaRo.Domain.Entities.Insurance;
 using ZensaRo.Persistence;
 using Microsoft.EntityFrameworkCore;
 using ZensaRo.Domain.Repositories;
@@ -25,8 +24,6 @@ using System.Linq.Expressions;
 using Microsoft.Data.SqlClient;
 using ZensaRo.Domain.Entities.Invoice;
 using System.Data;
-using ZensaRo.Domain.Dtos;
-
 using Microsoft.Extensions.DependencyInjection;
 namespace ZensaRo.Persistence.Repositories
 {

@@ -13,8 +13,6 @@ using Microsoft.EntityFrameworkCore;
 
 using Microsoft.Data.SqlClient;
 using System.Linq;
-using Infrastructure.Persistence.Contexts;
-
 namespace ZensaRo.Persistence.Repositories
 {
     public partial class StockRepository : GenericRepository<Domain.Entities.Stock.Stoklar>, IStockRepository

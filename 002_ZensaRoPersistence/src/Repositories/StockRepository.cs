@@ -8,14 +8,10 @@
  * returns one page ordered newest first.
  */
 using MediatR;
-using ZensaRo.Domain.Number;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
-using ZensaRo.Domain.Response.CaseAelPersonnelBasicInformationFolder;
 using ZensaRo.Persistence.Abstractions;
-using ZensaRo.Persistence.Interfaces.Options;
-using ZensaRo.Persistence.Queryable;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using System;

@@ -2,7 +2,6 @@ using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Authority;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
-using ZensaRo.Application.Models.Authority.Entity;
 using ZensaRo.Domain.Interfaces;
 using FluentValidation;
 using MediatR;

@@ -5,8 +5,6 @@
 using ZensaRo.Application.Models;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
-using ZensaRo.Application.ExtensionClasses;
-
 namespace ZensaRo.Application.Features.Parameter
 {
     public class GetParameterRequest : IRequest<Response<GetParameterResponse>>

@@ -2,7 +2,6 @@ using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
-using ZensaRo.Application.Models.Authority.Entity;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
 

@@ -1,7 +1,6 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
-using ZensaRo.Application.Models.Authority.Entity;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
 

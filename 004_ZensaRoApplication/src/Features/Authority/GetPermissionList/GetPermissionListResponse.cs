@@ -1,5 +1,4 @@
 using ZensaRo.Application.Models.Authority.Dtos;
-using ZensaRo.Application.Models.Authority.Entity;
 using System.Collections.Generic;
 
 namespace ZensaRo.Application.Features.Authority.GetPermissionList;

@@ -1,6 +1,5 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Authority.Entity;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;

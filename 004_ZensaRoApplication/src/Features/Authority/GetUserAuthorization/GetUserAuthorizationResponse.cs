@@ -1,5 +1,3 @@
-using ZensaRo.Application.Models.Authority.Entity;
-
 namespace ZensaRo.Application.Features.Authority.GetUserAuthorization;
 
 public class GetUserAuthorizationResponse

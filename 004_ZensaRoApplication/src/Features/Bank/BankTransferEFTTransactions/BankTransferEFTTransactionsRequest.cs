@@ -8,10 +8,6 @@
  * every property is a nullable type, so an omitted field binds as null.
  */
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.BankAccounts.Dtos;
-using ZensaRo.Application.Models.BankAccounts.Entity;
-using ZensaRo.Application.Models.CostDistribution.Dtos;
-using ZensaRo.Application.Models.CostDistribution.Entity;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
 using ZensaRo.Application.Enums;

@@ -5,8 +5,6 @@
  * is positive, or the handler fails.
  */
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.BankAccounts.Entity;
-using ZensaRo.Application.Models.CostDistribution.Entity;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
 

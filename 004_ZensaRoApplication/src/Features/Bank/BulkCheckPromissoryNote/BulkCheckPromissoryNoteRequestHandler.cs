@@ -8,17 +8,10 @@
  */
 using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.GeneralDefinition.RetailSalesTax.RetailSalesTaxAdd;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.BankAccounts.Dtos;
-using ZensaRo.Application.Models.BankAccounts.Entity;
 using ZensaRo.Application.Models.Case.Entity;
-using ZensaRo.Application.Models.MoneyAndBanking.Dtos;
-using ZensaRo.Application.Responses;
 using ZensaRo.Application.Services;
-using ZensaRo.Domain.Entities.BankAccounts;
 using ZensaRo.Domain.Entities.Case;
-using ZensaRo.Domain.Entities.GloballyAcceptedTransaction;
 using ZensaRo.Domain.Exceptions;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

@@ -2,18 +2,9 @@
  * Result body for bulk note creation. The handler fills it only on success, with IsSuccess true
  * and a fixed confirmation Message; failures go through Response.Fail and carry no instance of it.
  */
-using ZensaRo.Application.Models.BankAccounts.Dtos;
 using ZensaRo.Application.Models.Case.Entity;
-using ZensaRo.Application.Models.Company.Dtos;
-using ZensaRo.Application.Models.Company.Entity;
-using ZensaRo.Application.Models.CostDistribution.Dtos;
-using ZensaRo.Application.Models.CostDistribution.Entity;
 using ZensaRo.Application.Models.Customer.Dtos;
 using ZensaRo.Application.Models.Customer.Entity;
-using ZensaRo.Application.Models.GloballyAcceptedTransaction.Dtos;
-using ZensaRo.Application.Models.GloballyAcceptedTransaction.Entity;
-using ZensaRo.Application.Models.ProductService.Dtos;
-using ZensaRo.Application.Models.ProductService.Entity;
 using Microsoft.CodeAnalysis;
 using Newtonsoft.Json.Linq;
 using System.Text.Json.Serialization;

@@ -8,38 +8,15 @@
  * back as a Response instead of propagating to the caller.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Auth.PasswordReset;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.BankAccounts.Dtos;
 using ZensaRo.Application.Models.Case.Dtos;
 using ZensaRo.Application.Models.Case.Entity;
-using ZensaRo.Application.Models.Company.Dtos;
-using ZensaRo.Application.Models.Company.Entity;
-using ZensaRo.Application.Models.CostDistribution.Dtos;
-using ZensaRo.Application.Models.CostDistribution.Entity;
-using ZensaRo.Application.Models.CostProfileTransactionName.Entity;
 using ZensaRo.Application.Models.Customer.Dtos;
 using ZensaRo.Application.Models.Customer.Entity;
-using ZensaRo.Application.Models.GloballyAcceptedTransaction.Dtos;
-using ZensaRo.Application.Models.GloballyAcceptedTransaction.Entity;
-using ZensaRo.Application.Models.MoneyAndBanking.Dtos;
-using ZensaRo.Application.Models.MoneyAndBanking.Entity;
-using ZensaRo.Application.Models.ProductService.Dtos;
-using ZensaRo.Application.Models.ProductService.Entity;
-using ZensaRo.Application.Models.WarehousesAndInventories.Request;
-using ZensaRo.Application.Responses;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Case;
-using ZensaRo.Domain.Entities.Company;
-using ZensaRo.Domain.Entities.CostDistribution;
-using ZensaRo.Domain.Entities.CostProfileTransactionName;
-using ZensaRo.Domain.Entities.GloballyAcceptedTransaction;
-using ZensaRo.Domain.Entities.MoneyAndBanking;
-using ZensaRo.Domain.Entities.ProductService;
-using ZensaRo.Domain.Enums;
 using ZensaRo.Domain.Interfaces;
-using ZensaRo.Domain.ValueObjects;
 using MediatR;
 using Microsoft.AspNetCore.Http;
 using static ZensaRo.Application.Extensions.ClaimsExtensions;

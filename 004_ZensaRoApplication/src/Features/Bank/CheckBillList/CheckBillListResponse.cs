@@ -2,8 +2,6 @@
  * Holds the list rows returned by the list handler, in the procedure's order.
  */
 using ZensaRo.Application.Models.Case.Dtos;
-using ZensaRo.Application.Models.Company.Entity;
-
 namespace ZensaRo.Application.Features.Bank.CheckBillList;
 
 public class CheckBillListResponse

@@ -9,7 +9,6 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
-using ZensaRo.Application.Utilities;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
 using MediatR;

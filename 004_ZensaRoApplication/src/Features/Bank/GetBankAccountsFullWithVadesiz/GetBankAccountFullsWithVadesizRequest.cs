@@ -18,10 +18,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Data.SqlClient;
-using ZensaRo.Application.Common.Attributes;
 using ZensaRo.Domain.Common;
-using ZensaRo.Domain.Constants;
-
 namespace ZensaRo.Application.Features.Bank.GetBankAccountsFullWithVadesiz;
 
 public class GetBankAccountsFullWithVadesizRequest : IRequest<Response<GetBankAccountsFullWithVadesizResponse>>

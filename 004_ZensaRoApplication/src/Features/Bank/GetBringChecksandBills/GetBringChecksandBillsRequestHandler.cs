@@ -1,5 +1,4 @@
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Bank.GetDeliveredChecksandBills;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Case.Dtos;
 using ZensaRo.Application.Services;

@@ -1,4 +1,3 @@
-using ZensaRo.Application.Features.Bank.GetAllCheckBills;
 using ZensaRo.Application.Models.Case.Dtos;
 
 namespace ZensaRo.Application.Features.Bank.GetBringChecksandBills

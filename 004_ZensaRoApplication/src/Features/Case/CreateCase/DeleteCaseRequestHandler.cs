@@ -1,4 +1,3 @@
-using ZensaRo.Application.Const;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Domain.Common;
@@ -6,7 +5,6 @@ using ZensaRo.Domain.Interfaces;
 using MediatR;
 using Microsoft.AspNetCore.Http;
 using AutoMapper;
-using ZensaRo.Persistence.Const;
 using System.Collections.Generic;
 using System;
 using ZensaRo.Application.Services;

@@ -1,4 +1,3 @@
-using ZensaRo.Domain.Const;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Application.Models;

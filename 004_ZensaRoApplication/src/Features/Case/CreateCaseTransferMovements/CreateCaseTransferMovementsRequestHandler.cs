@@ -1,6 +1,5 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.CustomerV2.Server.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;

@@ -7,10 +7,7 @@
  * DailyRateDto; any exception, a failed download or parse included, becomes a failed Response.
  */
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Account.Advancepayment;
-using ZensaRo.Application.Models.Account.BankPayment;
 using ZensaRo.Application.Models.Currency.DailyRate;
-using ZensaRo.Application.Models.Invoice.Customer;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using System.Data;

@@ -3,7 +3,6 @@ using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
-using ZensaRo.Domain.Values;
 using FluentValidation;
 using MediatR;
 using Microsoft.AspNetCore.Http;

@@ -2,7 +2,6 @@ using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;

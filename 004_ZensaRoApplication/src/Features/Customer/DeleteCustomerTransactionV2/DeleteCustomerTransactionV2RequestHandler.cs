@@ -1,7 +1,6 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Order.Dtos;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using FluentValidation.Results;

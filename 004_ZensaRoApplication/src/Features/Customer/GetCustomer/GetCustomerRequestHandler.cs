@@ -1,5 +1,4 @@
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Mappings;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using ZensaRo.Application.Models;

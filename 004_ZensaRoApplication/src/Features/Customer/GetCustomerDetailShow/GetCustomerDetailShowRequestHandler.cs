@@ -7,7 +7,6 @@
  * message.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Extensions.SqlMapper;
 using ZensaRo.Application.Models.Customer;
 using ZensaRo.Application.Models.Customer.Dtos;
 using ZensaRo.Application.Services;

@@ -6,7 +6,6 @@ using MediatR;
 using Microsoft.Data.SqlClient;
 using System.Data;
 using System.Linq;
-using ZensaRo.Application.Mappings;
 using Microsoft.EntityFrameworkCore;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;

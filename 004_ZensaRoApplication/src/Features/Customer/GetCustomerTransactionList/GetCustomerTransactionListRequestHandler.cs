@@ -10,7 +10,6 @@ using AutoMapper;
 using DevExpress.Data.Filtering;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Customer.GetCustomerList;
-using ZensaRo.Application.Features.Cari.GetCariV2;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Customer.Dtos;
 using ZensaRo.Application.Models.Customer.Entity;

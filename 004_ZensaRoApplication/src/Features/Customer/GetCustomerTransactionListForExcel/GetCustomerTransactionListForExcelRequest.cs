@@ -5,7 +5,6 @@
  */
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Customer.Entity;
-using ZensaRo.Domain.Constants;
 using MediatR;
 
 namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionListForExcel

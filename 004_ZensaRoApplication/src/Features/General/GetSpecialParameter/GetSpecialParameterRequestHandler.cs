@@ -4,7 +4,6 @@
  * repository, is returned as a failed Response carrying the exception message.
  */
 using AutoMapper;
-using ZensaRo.Application.DependencyInjection;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models.General.Dtos;
 using ZensaRo.Domain.Entities.General;

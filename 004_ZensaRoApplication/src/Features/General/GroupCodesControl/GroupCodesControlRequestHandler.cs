@@ -3,11 +3,9 @@
  * returning its first integer result. When the repository reports a failure, its ErrorMessage is
  * passed through. Exceptions become a failure message with a generic prefix.
  */
-using ZensaRo.Application.DependencyInjection;
 using ZensaRo.Application.Models.General.Dtos;
 using ZensaRo.Application.Models.Group.Entity;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 

@@ -4,7 +4,6 @@
  * method's own catch turns that, like every other error, into a failed Response with a generic
  * prefix.
  */
-using ZensaRo.Application.DependencyInjection;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Group.GetGroup;
 using ZensaRo.Application.Models;

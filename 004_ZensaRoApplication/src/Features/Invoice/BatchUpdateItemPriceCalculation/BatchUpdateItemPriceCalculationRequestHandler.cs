@@ -12,13 +12,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using MediatR;
-using ZensaRo.Application.DependencyInjection;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Parameter.Entity;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 

@@ -1,7 +1,6 @@
 using FluentValidation;
 using MediatR;
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Handlers.Invoice.BatchUpdateProcess;
 using ZensaRo.Application.Models.Invoice.Dtos;
 
 namespace ZensaRo.Application.Features.Invoice.BatchUpdateItemPriceCalculation;

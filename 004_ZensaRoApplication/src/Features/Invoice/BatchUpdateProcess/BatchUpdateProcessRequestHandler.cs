@@ -10,16 +10,10 @@
 using AutoMapper;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
-using ZensaRo.Application.Features.Invoice.NewInvoice;
-using ZensaRo.Application.Features.Invoice.Queries.GetInvoicesInformation;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Invoice.Entity;
-using ZensaRo.Application.Models.Invoice.Enums;
-using ZensaRo.Application.Models.Invoice.Request;
 using ZensaRo.Application.Models.Parameter.Entity;
-using ZensaRo.Application.Models.StokModel;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using MediatR;
 using Microsoft.EntityFrameworkCore;

@@ -6,7 +6,6 @@
  * back with the rows. Any exception, including a permission refusal, becomes a failed Response.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Interfaces.IServices;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Services;

@@ -2,8 +2,6 @@
  * Declares the FluentValidation validator for the bulk delivery invoicing request; its constructor
  * adds no rules, so every instance passes.
  */
-using ZensaRo.Application.Common.Extensions;
-using ZensaRo.Application.Common.Services;
 using FluentValidation;
 
 namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess

@@ -3,7 +3,6 @@
  * handed unchanged to the invoice repository, Type names a counter such as those listed in its
  * schema text, and defaults to FATURANO_SF.
  */
-using ZensaRo.Application.Features.Invoice.Add;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.General.Dtos;
 using MediatR;

@@ -9,9 +9,6 @@
  */
 using AutoMapper;
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.StockOutput.GetAll;
-using ZensaRo.Application.Features.StockOutput.GetById;
-using ZensaRo.Application.Helpers;
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Entity;
@@ -20,7 +17,6 @@ using ZensaRo.Application.Models.Stock.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Invoice;
-using ZensaRo.Domain.Entities.Reporting;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
 using MediatR;

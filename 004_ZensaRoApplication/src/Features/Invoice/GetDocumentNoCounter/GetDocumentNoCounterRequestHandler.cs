@@ -5,7 +5,6 @@
  * paired with every returned number.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Interfaces.IServices;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Services;

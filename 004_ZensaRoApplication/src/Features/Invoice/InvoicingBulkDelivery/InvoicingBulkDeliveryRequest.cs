@@ -4,8 +4,6 @@
  */
 using ZensaRo.Application.Enums;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Cari;
-using ZensaRo.Application.Models.Dynamic;
 using ZensaRo.Domain.Entities;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;

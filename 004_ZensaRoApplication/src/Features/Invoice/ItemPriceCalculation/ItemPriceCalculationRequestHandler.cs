@@ -15,7 +15,6 @@ using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Dtos;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

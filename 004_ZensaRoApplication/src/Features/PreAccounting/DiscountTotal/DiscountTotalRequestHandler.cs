@@ -5,7 +5,6 @@
  */
 using ZensaRo.Application.Features.PreAccounting.DiscountTotal;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.StockCardModel;
 using ZensaRo.Persistence;
 using MediatR;
 using ZensaRo.Domain.Entities.Invoice;

@@ -10,9 +10,6 @@ using ZensaRo.Application.Services;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Dtos;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;
-using ZensaRo.Application.Models.AdOperations.Interfaces;
-using ZensaRo.Application.Helpers;
-
 namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListDesignSettings
 {
     public class CustomerListDesignSettingsRequestHandler : IRequestHandler<CustomerListDesignSettingsRequest, Response<CustomerListDesignSettingsResponse>>

@@ -1,7 +1,4 @@
 using DevExpress.XtraReports.UI;
-using ZensaRo.Application.Features.ExcelSettings;
-using ZensaRo.Application.Features.PrintAndDesignSettings.CheckPrintAndDesignSettings;
-using ZensaRo.Application.Helpers;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Dtos;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;

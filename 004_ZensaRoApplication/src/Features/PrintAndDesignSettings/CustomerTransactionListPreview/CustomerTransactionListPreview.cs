@@ -10,22 +10,13 @@ using DevExpress.Pdf.Native;
 using DevExpress.XtraReports.UI;
 using FluentValidation;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Parameters;
-using ZensaRo.Application.Filter;
-using ZensaRo.Application.Interfaces.Brokers;
-using ZensaRo.Application.Interfaces.Repositories;
 using ZensaRo.Domain.Entities;
 using MediatR;
 using Microsoft.CodeAnalysis.Operations;
 using System;
 using System.Reflection;
-using ZensaRo.Application.Features.CustomerAlacaks.Queries.GetAllCustomerAlacaks;
-using ZensaRo.Application.Features.CustomerBorcs.Queries.GetAllCustomerBorcs;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Data.SqlClient;
-using ZensaRo.Application.Interfaces.Repositories.CrmHelpers;
-using ZensaRo.Domain.ComplexTypes.Reports;
-using ZensaRo.Application.Helpers;
 using DevExpress.Data.Async;
 using DevExpress.Printing;
 using DevExpress.XtraPrinting;
@@ -34,15 +25,10 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
 using DevExpress.Data.Browsing;
-using ZensaRo.Domain.ComplexTypes.Reports.Crm;
 using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.Parameters;
 using System.Security.Cryptography;
 using DevExpress.Utils;
-using ZensaRo.Domain.Enums;
-using ZensaRo.Domain.ComplexTypes.Customers;
-using ZensaRo.Domain.ComplexTypes;
-
 namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactionListPreview
 {
     /// <summary>

@@ -1,8 +1,6 @@
-using ZensaRo.Application.Common;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
 
-using ZensaRo.Infrastructure;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
 

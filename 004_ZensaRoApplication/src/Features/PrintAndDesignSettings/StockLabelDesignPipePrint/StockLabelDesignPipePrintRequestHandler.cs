@@ -1,7 +1,4 @@
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Enums;
-using ZensaRo.Domain.Common.Dizayn;
-using ZensaRo.Domain.Entities.Common;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using Microsoft.AspNetCore.Http;

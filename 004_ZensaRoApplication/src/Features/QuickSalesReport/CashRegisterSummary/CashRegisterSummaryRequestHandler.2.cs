@@ -17,7 +17,6 @@ using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Entities.Restaurant;
 using ZensaRo.Domain.Entities.Stock;
-using ZensaRo.Persistence.Contexts;
 using System.Linq;
 
 namespace ZensaRo.Application.Features.QuickSalesReport.CashRegisterSummary;

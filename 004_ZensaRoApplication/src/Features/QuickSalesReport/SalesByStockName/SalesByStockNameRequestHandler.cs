@@ -4,10 +4,6 @@
  * query that filters the rows, looks up each row's stock code and menu group, and orders them
  * newest first. A bad date fails the response before any database access.
  */
-using ZensaRo.Application.Features.General.GeneralSearch.Queries;
-using ZensaRo.Application.Features.IntegrationDataSave.EReceipt;
-using ZensaRo.Application.Features.Report.HumanResources.Shift;
-using ZensaRo.Application.Features.Sales.Invoice;
 using ZensaRo.Application.Models;
 using ZensaRo.Domain.Entities.General;
 using ZensaRo.Domain.Entities.Restaurant;

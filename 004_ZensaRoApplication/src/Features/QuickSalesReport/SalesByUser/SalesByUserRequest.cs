@@ -2,15 +2,7 @@
  * Carries the input for the per-user sales report. It is sent through MediatR and answered with a
  * Response that wraps SalesByUserResponse.
  */
-using ZensaRo.Application.Features.Customers.BnplCustomerList;
-using ZensaRo.Application.Features.Customers.CustomerListByAgent;
-using ZensaRo.Application.Features.Employees.GetEmployee;
-using ZensaRo.Application.Features.Employees.GetEmployees;
-using ZensaRo.Application.Features.Positions.GetPositions;
-using ZensaRo.Application.Features.QuickSalesReport.GetInvoices;
-using ZensaRo.Application.Features.Stokces.Models;
 using ZensaRo.Domain.Entities;
-using ZensaRo.Domain.Entities.Cari;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Persistence;
 using static System.Net.Mime.MediaTypeNames;

@@ -4,15 +4,7 @@
  * stock-movement rows to the range, groups them by the recording user and sums their discounted
  * amounts. TryParseTime serves both time inputs.
  */
-using ZensaRo.Application.Features.Customers.BnplCustomerList;
-using ZensaRo.Application.Features.Customers.CustomerListByAgent;
-using ZensaRo.Application.Features.Employees.GetEmployee;
-using ZensaRo.Application.Features.Employees.GetEmployees;
-using ZensaRo.Application.Features.Positions.GetPositions;
-using ZensaRo.Application.Features.QuickSalesReport.GetInvoices;
-using ZensaRo.Application.Features.Stokces.Models;
 using ZensaRo.Domain.Entities;
-using ZensaRo.Domain.Entities.Cari;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Persistence;
 using FluentValidation;

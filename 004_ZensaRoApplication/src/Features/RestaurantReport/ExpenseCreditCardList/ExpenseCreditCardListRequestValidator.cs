@@ -3,7 +3,6 @@
  * time is validated only when supplied. Whether a date string has a usable format is left to the
  * handler.
  */
-using ZensaRo.Application.Features.RestaurantReport.ProductSalesRefundReport;
 using FluentValidation;
 using System;
 

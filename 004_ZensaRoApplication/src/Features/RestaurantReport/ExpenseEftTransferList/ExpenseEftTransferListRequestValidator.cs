@@ -3,7 +3,6 @@
  * time is checked only when it is filled in. The date format itself is checked only by the
  * handler's exact parse.
  */
-using ZensaRo.Application.Features.RestaurantReport.ProductSalesRefundReport;
 using FluentValidation;
 using System;
 

@@ -2,9 +2,7 @@
  * MediatR request answered with a general settings response. It carries two optional group code
  * strings, and Swagger documents both as nullable.
  */
-using ZensaRo.Application.Filters;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Core;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
 using System;

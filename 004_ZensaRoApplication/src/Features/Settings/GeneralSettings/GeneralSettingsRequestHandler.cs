@@ -5,7 +5,6 @@ using ZensaRo.Application.Models.Case.Entity;
 using ZensaRo.Application.Models.Currency.Entity;
 using ZensaRo.Application.Models.Group.Entity;
 using ZensaRo.Application.Models.Settings.Entity;
-using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Interfaces;

@@ -5,17 +5,12 @@
  * are caught and returned with the Turkish unexpected-error prefix.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Filters;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
-using ZensaRo.Application.Utilities.Constant;
 using ZensaRo.Domain.Common;
-using ZensaRo.Domain.Constants.Backend;
-using ZensaRo.Domain.Entities.Product;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
-using ZensaRo.Domain.Repositories.Stock;
 using MediatR;
 using Microsoft.Extensions.Caching.Memory;
 using System;

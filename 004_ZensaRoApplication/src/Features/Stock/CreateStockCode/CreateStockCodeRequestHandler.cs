@@ -6,17 +6,9 @@
  * the repository's own error message.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Finance.CreatePaymentPlanTransactionProcess.GetBankTransfer;
-using ZensaRo.Application.Features.Sales.CreateSalesInvoice;
-using ZensaRo.Application.Features.Sales.GetSalesDelivery;
-using ZensaRo.Application.Features.Sales.GetSalesInvoice;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
-using ZensaRo.Application.Utilities.Constant;
 using ZensaRo.Domain.Common;
-using ZensaRo.Domain.Constants.Backend;
-using ZensaRo.Domain.Entities.Finance;
-using ZensaRo.Domain.Entities.Sales;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

@@ -7,13 +7,10 @@
  * becomes a failed response with the Turkish unexpected-error text.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Sales.CreateSalesInvoice;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Entity;
 using ZensaRo.Application.Services;
-using ZensaRo.Application.Utilities.Constant;
 using ZensaRo.Domain.Common;
-using ZensaRo.Domain.Constants.Backend;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using MediatR;

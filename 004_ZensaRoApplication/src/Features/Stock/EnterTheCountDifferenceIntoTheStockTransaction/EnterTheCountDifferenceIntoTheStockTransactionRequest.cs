@@ -2,7 +2,6 @@
  * Describes a count-difference booking with a transaction date, a calculation type and an optional
  * description, answered with EnterTheCountDifferenceIntoTheStockTransactionResponse.
  */
-using ZensaRo.Application.Models.StockCard.Dtos;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
 using System.ComponentModel.DataAnnotations;

@@ -5,15 +5,9 @@
  * response.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Helpers;
-using ZensaRo.Application.Interfaces.Repositories;
-using ZensaRo.Application.Main;
 using ZensaRo.Application.Models.Stock.Dtos;
 using ZensaRo.Application.Services;
-using ZensaRo.Application.Utilities.Classes;
-using ZensaRo.Domain.Excel;
 using ZensaRo.Domain.Interfaces;
-using ZensaRo.Domain.Parameters;
 using ZensaRo.Domain.Repositories;
 using FluentValidation;
 using MediatR;

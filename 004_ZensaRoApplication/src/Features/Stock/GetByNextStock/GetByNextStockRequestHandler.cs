@@ -8,14 +8,10 @@
  * response rather than being thrown.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Helpers;
-using ZensaRo.Application.Interfaces.Repositories;
 using ZensaRo.Application.Models.General.Dtos;
 using ZensaRo.Application.Models.Stock.Dtos;
 using ZensaRo.Application.Services;
-using ZensaRo.Domain.Excel;
 using ZensaRo.Domain.Interfaces;
-using ZensaRo.Domain.Parameters;
 using ZensaRo.Domain.Repositories;
 using MediatR;
 using System.Data;

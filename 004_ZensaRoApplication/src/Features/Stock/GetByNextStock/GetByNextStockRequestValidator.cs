@@ -3,7 +3,6 @@
  * defines no rules for any request.
  */
 using ZensaRo.Application.Features.Stock.CreateStockBarcode;
-using ZensaRo.Application.Interfaces.Repositories;
 using ZensaRo.Domain.Repositories;
 using FluentValidation;
 

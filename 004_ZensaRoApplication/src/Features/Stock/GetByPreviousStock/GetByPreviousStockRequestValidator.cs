@@ -2,7 +2,6 @@
  * Registers a FluentValidation validator for the previous-stock request that defines no rules, so
  * every ID passes this step.
  */
-using ZensaRo.Application.Interfaces.Repositories;
 using ZensaRo.Domain.Repositories;
 using FluentValidation;
 

@@ -8,7 +8,6 @@
  * message.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Helpers;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Dtos;

@@ -2,7 +2,6 @@
  * Input for the uncounted stocks query: six optional group codes, a warehouse ID, a required date
  * range, and paging that defaults to page 1 of 10 rows.
  */
-using ZensaRo.Application.Features.Stock.GetStockReport;
 using ZensaRo.Application.Models;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;

@@ -9,7 +9,6 @@
 using DevExpress.XtraPrinting.BarCode.Native;
 using DevExpress.XtraPrinting.HtmlExport.Native;
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Stock.GetStockOrderSlipReport;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Services;

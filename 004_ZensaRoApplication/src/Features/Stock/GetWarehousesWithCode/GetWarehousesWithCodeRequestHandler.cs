@@ -6,7 +6,6 @@
  * permission and not-found exceptions that Handle throws itself.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Features.Invoice.GetInvoicesForReport;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Dtos;
 using ZensaRo.Application.Services;

@@ -10,7 +10,6 @@ using AutoMapper;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Dtos;
-using ZensaRo.Application.Models.Stock.Vm;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;

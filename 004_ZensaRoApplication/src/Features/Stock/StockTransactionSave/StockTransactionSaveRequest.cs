@@ -9,16 +9,11 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Stock.StockTransactionSave;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Cari.Transaction.Entity;
 using ZensaRo.Application.Models.Stock.Entity;
-using ZensaRo.Application.Models.Stock.Request;
 using ZensaRo.Application.Services;
-using ZensaRo.Domain.Entities.Cari;
-using ZensaRo.Domain.Entities.DigerTablolar;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
-using ZensaRo.Persistence.Services.Stock;
 using FluentValidation;
 using MediatR;
 using Microsoft.AspNetCore.Http;

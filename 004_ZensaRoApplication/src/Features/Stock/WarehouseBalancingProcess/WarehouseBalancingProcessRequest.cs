@@ -7,7 +7,6 @@
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Sessions.Abstractions;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

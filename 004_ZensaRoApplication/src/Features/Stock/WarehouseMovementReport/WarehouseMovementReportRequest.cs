@@ -8,9 +8,7 @@
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Stock.Request;
 using ZensaRo.Application.Services;
-using ZensaRo.Domain.Entities.Firma;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

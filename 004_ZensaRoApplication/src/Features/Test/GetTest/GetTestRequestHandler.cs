@@ -3,8 +3,6 @@ using ZensaRo.Application.Models.Bank.Dtos;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Currency.Dtos;
 using ZensaRo.Application.Models.Currency.Entity;
-using ZensaRo.Application.Models.Salesman.Dtos;
-using ZensaRo.Application.Models.Salesman.Entity;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 

@@ -1,8 +1,6 @@
 using MediatR;
 using System.Linq;
 using ZensaRo.Domain.Interfaces;
-using ZensaRo.Application.Models.User.Entity;
-using ZensaRo.Application.Models.User.Dtos;
 using ZensaRo.Application.Models;
 
 namespace ZensaRo.Application.Features.User.GetRegisteredUser;

@@ -1,5 +1,3 @@
-using ZensaRo.Application.Models.User.Dtos;
-
 namespace ZensaRo.Application.Features.User.GetRegisteredUser;
 
 public class GetRegisteredUserResponse

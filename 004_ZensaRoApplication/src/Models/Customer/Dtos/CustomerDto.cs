@@ -8,13 +8,6 @@
  * while CustomerV2Dto holds the customer record alone. Almost every value-type property is
  * nullable, so an unset field is null rather than 0 or false.
  */
-using ZensaRo.Domain.Enums.Currency;
-using ZensaRo.Domain.Enums.Customer;
-using ZensaRo.Domain.Enums.Ordering;
-using ZensaRo.Domain.Enums.OrderPayment;
-using ZensaRo.Domain.Enums.PaymentType;
-using ZensaRo.Domain.Enums.Voucher;
-using ZensaRo.Domain.Extensions;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Text.Encodings.Web;
 

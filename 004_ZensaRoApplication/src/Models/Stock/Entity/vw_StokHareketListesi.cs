@@ -7,8 +7,6 @@
  * holds logic. Renaming a property changes its JSON name and any mapping that matches columns by
  * name.
  */
-using ZensaRo.Application.AutoMapping.InterFace;
-using ZensaRo.Domain.Entity;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 

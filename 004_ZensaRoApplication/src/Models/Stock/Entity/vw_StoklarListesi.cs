@@ -6,9 +6,6 @@
  * applies. StokID and the four core strings are declared non-nullable; everything else accepts
  * null.
  */
-using ZensaRo.Application.AutoMapping.InterFace;
-using ZensaRo.Domain.Entity;
-
 namespace ZensaRo.Application.Models.Stock.Entity
 {
 

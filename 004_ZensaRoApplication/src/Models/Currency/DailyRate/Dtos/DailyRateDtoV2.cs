@@ -2,8 +2,6 @@
  * Declares DailyRateDtoV2, a rate row that matches DailyRateDto property for property. Every value
  * defaults to null, so a rate that was never set reads as null, not 0.
  */
-using ZensaRo.Domain.Extensions;
-
 namespace ZensaRo.Application.Models.Currency.DailyRate.Dtos
 {
     public class DailyRateDtoV2
