@@ -18,6 +18,11 @@ using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Entities.Restaurant;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Application.Models.Stock.Entity;
+using vw_StoklarListesi = ZensaRo.Domain.Entities.Stock.vw_StoklarListesi;
+using Sayaclar = ZensaRo.Application.Models.Invoice.Entity.Sayaclar;
+using Belgeler = ZensaRo.Application.Models.General.Entity.Belgeler;
+using FaturaKdv = ZensaRo.Application.Models.PrintAndDesignSettings.Entity.FaturaKdv;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 

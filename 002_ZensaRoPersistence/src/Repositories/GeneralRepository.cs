@@ -12,6 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.General;
+using Belgeler = ZensaRo.Application.Models.General.Entity.Belgeler;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Abstractions;
 using Microsoft.Data.SqlClient;

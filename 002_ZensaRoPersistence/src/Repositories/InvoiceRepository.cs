@@ -23,6 +23,7 @@ using ZensaRo.Persistence.Extensions;
 using System.Linq.Expressions;
 using Microsoft.Data.SqlClient;
 using ZensaRo.Domain.Entities.Invoice;
+using Sayaclar = ZensaRo.Application.Models.Invoice.Entity.Sayaclar;
 using System.Data;
 using Microsoft.Extensions.DependencyInjection;
 namespace ZensaRo.Persistence.Repositories

@@ -10,6 +10,7 @@
  */
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;
+using ZensaRo.Application.Models.Stock.Entity;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Abstractions;

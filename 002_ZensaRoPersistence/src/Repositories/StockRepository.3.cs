@@ -6,6 +6,7 @@
  * and need no particular call order.
  */
 using ZensaRo.Domain.Entities.Stock;
+using ZensaRo.Application.Models.Stock.Entity;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Abstractions;
 using Microsoft.EntityFrameworkCore;

@@ -9,6 +9,8 @@
  */
 using MediatR;
 using ZensaRo.Domain.Entities.Stock;
+using ZensaRo.Application.Models.Stock.Entity;
+using vw_StoklarListesi = ZensaRo.Domain.Entities.Stock.vw_StoklarListesi;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Abstractions;

@@ -7,6 +7,7 @@ using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.General;
 using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Interfaces;
+using Belgeler = ZensaRo.Application.Models.General.Entity.Belgeler;
 
 
 namespace ZensaRo.Domain.Repositories

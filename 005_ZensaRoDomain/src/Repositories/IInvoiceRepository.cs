@@ -6,6 +6,7 @@
  */
 using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Interfaces;
+using Sayaclar = ZensaRo.Application.Models.Invoice.Entity.Sayaclar;
 
 namespace ZensaRo.Domain.Repositories
 {

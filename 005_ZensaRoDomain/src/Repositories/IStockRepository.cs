@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Application.Models.Stock.Entity;
+using vw_StoklarListesi = ZensaRo.Domain.Entities.Stock.vw_StoklarListesi;
 
 namespace ZensaRo.Domain.Repositories
 {

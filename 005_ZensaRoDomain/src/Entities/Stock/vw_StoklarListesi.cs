@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using ZensaRo.Application.Models.Stock.Entity;
 
 namespace ZensaRo.Domain.Entities.Stock
 {

@@ -1,0 +1,5 @@
+namespace ZensaRo.Domain.Entities.Invoice;
+
+public class vw_Fatura
+{
+}

@@ -1,0 +1,5 @@
+namespace ZensaRo.Domain.Entities.Stock;
+
+public class StokSayimIDs
+{
+}

@@ -1,0 +1,8 @@
+/*
+ * Marker for every type a repository stores.
+ */
+namespace ZensaRo.Domain.Interfaces;
+
+public interface IEntity
+{
+}
