@@ -1,12 +1,12 @@
 /*
- * Serves the stock module's raw-SQL queries: lists of uncounted stock, label printing data,
- * removal of linked stock transactions, warehouse balances and stock cost. Uncounted-stock lists
+ * Serves the stock module's raw-SQL queries: lists of uncounted stock, removal of linked stock
+ * transactions, warehouse balances and stock cost. Uncounted-stock lists
  * are built two ways. With a chosen warehouse, balances come from vw_r_DepoBakiye and any count
  * for that warehouse excludes a stock. Without one, balances come from dbo.StokBakiye and only
  * counts dated inside the filter's range exclude a stock. The paged methods first run a COUNT with
  * the same filters and parameters, then fetch one page with OFFSET/FETCH, while the V2 list
- * returns every row unpaged. The list and label methods turn any exception into a response with a
- * null list and zero totals; the delete, balance and cost methods let exceptions propagate.
+ * returns every row unpaged. The list methods turn any exception into a response with a null list
+ * and zero totals; the delete, balance and cost methods let exceptions propagate.
  */
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;
@@ -317,103 +317,6 @@ ORDER BY StokID ;
             {
                 SayilmayanStoklarListesi = null
             };
-        }
-    }
-
-    /// <summary>
-    /// Returns one page of label data for the stock code in the request. It uses its own
-    /// AppDbContext, which is disposed when the method ends.
-    /// </summary>
-    public async Task<GetStockLabelsPrintingListResponse> GetStockLabelsPrinting(StockLabelsPrintingFilter request, int PageNumber, int PageSize)
-    {
-        GetStockLabelsPrintingListResponse result = new GetStockLabelsPrintingListResponse();
-        using AppDbContext contex = new AppDbContext();
-        try
-        {
-            string layout = "";
-            // Finds the first non-deleted StokEtiketleriYazdir row whose SatirTar equals
-            // request.stockLabelPrint. Its Alan1 is taken as the layout name, which stays "" when
-            // no row matches.
-            StokEtiketleriYazdir item = await contex.StokEtiketleriYazdir.FirstOrDefaultAsync((StokEtiketleriYazdir x) => x.Silindi == false && ((DateTime?)x.SatirTar) == request.stockLabelPrint);
-            if (item != null)
-            {
-                layout = item.Alan1;
-            }
-
-            // For the "Özel Gramaj" layout no query runs, and an empty response with zero totals
-            // is returned.
-            if (layout == "Özel Gramaj")
-            {
-                return await Task.FromResult(new GetStockLabelsPrintingListResponse
-                {
-                    StockLabelsPrintingList = null,
-                    TotalCount = 0,
-                    TotalPages = 0,
-                    PageNumber = PageNumber,
-                    PageSize = PageSize
-                });
-            }
-            // @Table is a table-valued parameter of type dbo.UtblSatirSiraNo taken from
-            // request.SatirSiraNoDataTable. The same array is passed to both queries below.
-            SqlParameter[] parameters = new SqlParameter[2]
-            {
-                new SqlParameter("@StokKodu", request.StockCod),
-                new SqlParameter("@Table", SqlDbType.Structured)
-                {
-                    TypeName = "dbo.UtblSatirSiraNo",
-                    Value = request.SatirSiraNoDataTable
-                }
-            };
-            // The batch inserts the distinct StokIDs that dbo.fn_GetUniqueStockIDsFromSatirNo
-            // yields for @Table into a table variable. The table variable disappears with the
-            // batch; only the affected-row count is used.
-            string query = @"Declare @t table (StokID int)
-                                Insert Into @t(StokID)
-                                Select distinct StokID From dbo.fn_GetUniqueStockIDsFromSatirNo(@Table) ";
-            // ExecuteSqlRawAsync returns rows affected, here the number of distinct StokIDs
-            // inserted, which is used as TotalCount.
-            int totCount = await contex.Database.ExecuteSqlRawAsync(query, parameters);
-            // Example: 7 stock IDs with PageSize 5 gives ceil(1.4) = 2 pages.
-            int totalPages = (int)Math.Ceiling((decimal)((double?)totCount / (double?)PageSize));
-            PageNumber = ((PageNumber <= 0) ? 1 : PageNumber);
-            int num = (PageNumber - 1) * PageSize;
-            // Joins stock lines (StokSatir) to the requested SatirSiraNo values and to Stoklar,
-            // keeping only @StokKodu. GROUP BY collapses several lines of the same stock into one
-            // row. ValidityPeriod is the day difference between a fixed reference date in the
-            // query and SonSatisTarihi.
-            string query2 = $@"
-                                SELECT *
-                                FROM (
-                               Select S.StokID, S.StokKodu as StockCod, S.StokIsim as StockName, S.Barkodu as Barcode, S.BarkoduTipi as BarcodeType, DATEDIFF(DAY,'2018-01-01', S.SonSatisTarihi) as ValidityPeriod
-                               From StokSatir SS Join OPENJSON(@Table) with (val int '$.val')
-                               On SS.SatirSiraNo=val Join Stoklar S On SS.StokKodu = S.StokKodu
-                               Where S.StokKodu = @StokKodu
-							   GROUP BY S.StokID, S.StokKodu, S.StokIsim, S.Barkodu, S.BarkoduTipi, S.SonSatisTarihi
-                                ) as T
-                                ORDER BY StokID
-                                OFFSET {num} ROWS
-                                FETCH NEXT {PageSize} ROWS ONLY
-";
-            // The page is filled in only after the query succeeds. If it throws, the catch below
-            // returns a fresh empty response instead of this partly filled one.
-            result.StockLabelsPrintingList = await contex.StockLabelsPrintingList.FromSqlRaw(query2, parameters).ToListAsync();
-            result.TotalCount = totCount;
-            result.TotalPages = totalPages;
-            result.PageNumber = PageNumber;
-            result.PageSize = PageSize;
-            return result;
-        }
-        catch (Exception)
-        {
-            // Any failure, including in the layout lookup, yields a null list with zero totals.
-            return await Task.FromResult(new GetStockLabelsPrintingListResponse
-            {
-                StockLabelsPrintingList = null,
-                TotalCount = 0,
-                TotalPages = 0,
-                PageNumber = PageNumber,
-                PageSize = PageSize
-            });
         }
     }
 

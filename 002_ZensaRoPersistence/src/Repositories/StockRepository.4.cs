@@ -21,7 +21,7 @@ namespace ZensaRo.Persistence.Repositories
 {
 	public partial class StockRepository : GenericRepository<Stoklar>, IStockRepository
 	{
-		public async Task<GetStockLabelsPrintingListResponse> GetStockLabelsPrintingList(StockLabelsPrintingFilter request, int PageNumber, int PageSize)
+		public async Task<GetStockLabelsPrintingListResponse> GetStockLabelsPrinting(StockLabelsPrintingFilter request, int PageNumber, int PageSize)
 		{
             // A new value is made on every call, so this condition drops a row only if its StokKod
             // contains this exact string.

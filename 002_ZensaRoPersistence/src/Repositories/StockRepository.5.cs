@@ -1,6 +1,7 @@
 /*
- * Declares the stock repository, whose shown body is empty, so its behaviour comes from
- * GenericRepository<Stoklar>, plus two internal, fully nullable row shapes for price queries.
+ * Declares the stock repository's constructor over the company AppDbContext (jc is the name the
+ * other parts use for that context), plus two internal, fully nullable row shapes for price
+ * queries.
  */
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Repositories;
@@ -10,6 +11,12 @@ namespace ZensaRo.Persistence.Repositories;
 
 public partial class StockRepository : GenericRepository<Stoklar>, IStockRepository
 {
+    public StockRepository(AppDbContext context) : base(context)
+    {
+        this.context = context;
+    }
+
+    private AppDbContext jc => context;
 }
 
 /// <summary>

@@ -4,8 +4,8 @@
  * stock counts. Latest prices are always the StokFiyatlar row with the highest StokFiyatID for a
  * given StokID, Tip and Sira, whether fetched per card in GetByStockIdAsync or in bulk in
  * GetLatestPricesByStockIdsAsync. Balances sum quantities with 'C' rows counted negative and other
- * rows positive. Transaction listing builds a query from the filter, narrows it, counts it, then
- * returns one page ordered newest first.
+ * rows positive. Transaction listing builds a query from the filter, counts it, then returns one
+ * page ordered newest first.
  */
 using MediatR;
 using ZensaRo.Domain.Entities.Stock;
@@ -270,32 +270,11 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
         {
             // The base query is built from the filter; nothing runs against the database until a
             // count or list call.
-            IQueryable<StockTransactionList> transactionList = StockTransactionListQuery(request);
+            IQueryable<vw_StokHareketListesi> transactionList = StockTransactionListQuery(request);
             var response = new GetStockTransactionListResponse();
-            response.currentPage = PageNumber;
+            response.PageNumber = PageNumber;
+            response.PageSize = PageSize;
 
-            // For order-type requests with SDRPaketMi 0, 3 or 4, only cases already marked
-            // Hesap_Durumu = 1 for the store are counted.
-            if (request.SiparisMi == 1 && (request.SDRPaketMi == 0 || request.SDRPaketMi == 3 || request.SDRPaketMi == 4)) /*Sipariş miktar hesapla vw_CAse_SipariseBagliKalan view'ın hesap durumundaki caseleri dikkate almasın*/
-            {
-                response.TotalCount = await context.vw_CAse_SipariseBagliKalan.Where(p => p.Magaza_Kodu == request.Magaza && p.Hesap_Durumu == 1).CountAsync();
-            }
-            else
-            {
-                response.TotalCount = await transactionList.CountAsync();
-            }
-            /*Sipariş tipinde ve paketlenmiş/kısmi/paketlenmiş değilse filtre*/
-            /* Hesap alanının 0: Tamamlanmadı/Hesaplanmadı, 1 : Tamamlandı/Hesaplandı durumuna göre filtrele */
-            if (request.SiparisMi == 1 && (request.SDRPaketMi == 0 || request.SDRPaketMi == 3 || request.SDRPaketMi == 4))
-            {
-                // ToList runs at once, and the resulting StokID list is turned by EF into an IN
-                // filter on the transaction query.
-                var temp_CaseList = context.vw_CAse_SipariseBagliKalan.Where(p => p.Magaza_Kodu == request.Magaza && p.Hesap_Durumu == 1).Select(x => x.StokID).ToList();
-                transactionList = transactionList.Where(p => temp_CaseList.Contains(p.StokId));
-            }
-
-            // This count, taken after any case filter, is the TotalCount the response finally
-            // carries.
             response.TotalCount = await transactionList
              .AsNoTracking()
              .TagWith("GetStockTransactionListAsync.Count")
@@ -308,12 +287,39 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
             // With PageNumber 3 and PageSize 20, rows 41 to 60 of the newest-first order are
             // returned.
             var itemList = await transactionList
-                .OrderByDescending(x => x.RecordDate)
+                .OrderByDescending(x => x.KayitTarihi)
                 .Skip((PageNumber - 1) * PageSize).Take(PageSize).ToListAsync();
-            response.stockTransactions = itemList;
+            response.vw_StokHareketListesi = itemList;
             response.TotalPages = roundedTotalPages;
             return response;
 
+        }
+
+        /// <summary>
+        /// The movement rows of vw_StokHareketListesi narrowed by every filter value that is set;
+        /// group, warehouse and customer ids of 0 mean no filter.
+        /// </summary>
+        private IQueryable<vw_StokHareketListesi> StockTransactionListQuery(StockTransactionListFilter f)
+        {
+            IQueryable<vw_StokHareketListesi> q = context.vw_StokHareketListesi;
+            if (f.StatusIds.HasValue) q = q.Where(x => x.Durumu == f.StatusIds);
+            if (!string.IsNullOrWhiteSpace(f.StockCodeStart)) q = q.Where(x => string.Compare(x.StokKod, f.StockCodeStart) >= 0);
+            if (!string.IsNullOrWhiteSpace(f.StockCodeEnd)) q = q.Where(x => string.Compare(x.StokKod, f.StockCodeEnd) <= 0);
+            if (!string.IsNullOrWhiteSpace(f.StockName)) q = q.Where(x => x.StokIsim.Contains(f.StockName));
+            if (f.StockId > 0) q = q.Where(x => x.StokID == f.StockId);
+            if (!string.IsNullOrWhiteSpace(f.Barcode)) q = q.Where(x => x.Barkod == f.Barcode);
+            if (!string.IsNullOrWhiteSpace(f.DocumentNumber)) q = q.Where(x => x.BelgeNo.Contains(f.DocumentNumber));
+            if (f.CustomerId > 0) q = q.Where(x => x.CariID == f.CustomerId);
+            if (f.GroupCode1Ids > 0) q = q.Where(x => x.GrupKodu1ID == f.GroupCode1Ids);
+            if (f.GroupCode2Ids > 0) q = q.Where(x => x.GrupKodu2ID == f.GroupCode2Ids);
+            if (f.GroupCode3Ids > 0) q = q.Where(x => x.GrupKodu3ID == f.GroupCode3Ids);
+            if (f.GroupCode4Ids > 0) q = q.Where(x => x.GrupKodu4ID == f.GroupCode4Ids);
+            if (f.GroupCode5Ids > 0) q = q.Where(x => x.GrupKodu5ID == f.GroupCode5Ids);
+            if (f.GroupCode6Ids > 0) q = q.Where(x => x.GrupKodu6ID == f.GroupCode6Ids);
+            if (f.WarehouseIdIds > 0) q = q.Where(x => x.DepoID == f.WarehouseIdIds);
+            if (f.TransactionDateStart.HasValue) q = q.Where(x => x.IslemTarihi >= f.TransactionDateStart);
+            if (f.TransactionDateEnd.HasValue) q = q.Where(x => x.IslemTarihi <= f.TransactionDateEnd);
+            return q;
         }
 
         public async Task<decimal> GetByStockTakingBalanceAsync(int stokid, int depoId, DateTime date)

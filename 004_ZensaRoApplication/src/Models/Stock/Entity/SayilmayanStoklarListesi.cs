@@ -1,6 +1,6 @@
 /*
- * Holds one uncounted-stock row: nullable StokID, StokIsim, OlcuBirimi text and a decimal Bakiye,
- * with no behaviour.
+ * Holds one uncounted-stock row: nullable StokID, StokIsim, OlcuBirimi text, a decimal Bakiye and
+ * the warehouse name Depo, with no behaviour.
  */
 namespace ZensaRo.Application.Models.Stock.Entity
 {
@@ -10,5 +10,6 @@ namespace ZensaRo.Application.Models.Stock.Entity
         public string? StokIsim { get; set; }
         public string? OlcuBirimi { get; set; }
         public decimal? Bakiye { get; set; }
+        public string? Depo { get; set; }
     }
 }
