@@ -120,6 +120,13 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
     public DbSet<BulkInvoiceDetail> BulkInvoiceDetailDto { get; set; }
     public DbSet<vw_Fatura> vw_Fatura { get; set; }
     public DbSet<StokHareketleriExtre> StokHareketleriExtre { get; set; }
+    /// <summary>
+    /// Rows and one-value results of the customer transaction list queries.
+    /// </summary>
+    public DbSet<CariHareketleriV2> CustomerList { get; set; }
+    public DbSet<CustomerListCounter> CustomerListCounter { get; set; }
+    public DbSet<TlBakiyeSonucu> TlBakiyeSonucu { get; set; }
+    public DbSet<DovizBakiyeSonucu> DovizBakiyeSonucu { get; set; }
     
     public DbSet<RestaurantAdisyonUst> RestaurantAdisyonUst { get; set; }
     public DbSet<RestaurantMasalar> RestaurantMasalar { get; set; }
@@ -202,6 +209,10 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
         modelBuilder.Entity<BulkInvoiceDetail>().HasNoKey();
         modelBuilder.Entity<vw_Fatura>().HasNoKey();
         modelBuilder.Entity<StokHareketleriExtre>().HasNoKey();
+        modelBuilder.Entity<CariHareketleriV2>().HasNoKey();
+        modelBuilder.Entity<CustomerListCounter>().HasNoKey();
+        modelBuilder.Entity<TlBakiyeSonucu>().HasNoKey();
+        modelBuilder.Entity<DovizBakiyeSonucu>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonUst>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKalem>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKasa>().HasNoKey();

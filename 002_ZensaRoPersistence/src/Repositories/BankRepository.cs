@@ -26,6 +26,11 @@ namespace ZensaRo.Persistence.Repositories
         /// </summary>
         private AppDbContext _context;
 
+        public BankRepository(AppDbContext context) : base(context)
+        {
+            _context = context;
+        }
+
         /*Bankaya ait hesap sayısı getirilir.*/
         public async Task<int?> GetBankAccountCountByParentIdAsync(int parentId)
         {

@@ -26,6 +26,17 @@ namespace ZensaRo.Persistence.Repositories
         private AppDbContext _appDbContext;
 
         /// <summary>
+        /// The other parts of the class name the same context ix and _context.
+        /// </summary>
+        private AppDbContext ix => _appDbContext;
+        private AppDbContext _context => _appDbContext;
+
+        public CustomerRepository(AppDbContext appDbContext) : base(appDbContext)
+        {
+            _appDbContext = appDbContext;
+        }
+
+        /// <summary>
         /// Returns matching account rows with soft-deleted ones (Silindi) left out, so a deleted id
         /// gives an empty list.
         /// </summary>
@@ -347,7 +358,7 @@ namespace ZensaRo.Persistence.Repositories
             // Otherwise pages are rounded up, for example 101 rows at size 50 give 3.
             var result = new GetCustomerListResponse()
             {
-                vw_Cariler = subData,
+                CustomerTransactionDto = subData,
                 TotalPages = PageSize == Int16.MaxValue ? 1 : (int)Math.Ceiling(cnt.FirstOrDefault().TotalCount / (double)PageSize),
                 TotalCount = cnt.FirstOrDefault().TotalCount,
                 PageNumber = PageNumber,
@@ -419,7 +430,7 @@ namespace ZensaRo.Persistence.Repositories
             // date-range version.
             var result = new GetCustomerListResponse()
             {
-                vw_Cariler = subData,
+                CustomerTransactionDto = subData,
                 TotalPages = PageSize == Int16.MaxValue ? 1 : (int)Math.Ceiling(cnt.FirstOrDefault().TotalCount / (double)PageSize),
                 TotalCount = cnt.FirstOrDefault().TotalCount,
                 PageNumber = PageNumber,

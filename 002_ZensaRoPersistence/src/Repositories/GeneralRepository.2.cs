@@ -1549,5 +1549,10 @@ namespace ZensaRo.Persistence.Repositories
                 return false;
             }
         }
+
+        /// <summary>
+        /// Parametreler keeps flags as text: E (evet) for true, H (hayir) otherwise.
+        /// </summary>
+        private static string BoolToDB(bool? value) => value == true ? "E" : "H";
     }
 }

@@ -32,6 +32,18 @@ namespace ZensaRo.Persistence.Repositories
         /// </summary>
         private FlapDbContext _flapDbContext;
 
+        /// <summary>
+        /// The other parts of the class name the company context dB and iy.
+        /// </summary>
+        private AppDbContext dB => _appDbContext;
+        private AppDbContext iy => _appDbContext;
+
+        public GeneralRepository(AppDbContext appDbContext, FlapDbContext flapDbContext) : base(appDbContext)
+        {
+            _appDbContext = appDbContext;
+            _flapDbContext = flapDbContext;
+        }
+
         // İlçe
         public async Task<List<vw_Ilceler>> GetByCountyIdAsync(string IlceIsim)
         {

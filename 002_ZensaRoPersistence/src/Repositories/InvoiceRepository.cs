@@ -42,6 +42,12 @@ namespace ZensaRo.Persistence.Repositories
         /// transaction that is open on it.
         /// </summary>
         AppDbContext _context;
+
+        public InvoiceRepository(AppDbContext context) : base(context)
+        {
+            _context = context;
+        }
+
         public async Task<List<Sayaclar>> GetByDocumentNoCounterIdAsync(string Type)
         {
 

@@ -1,5 +1,6 @@
 /*
- * Four list kinds, numbered 0 to 3 in declaration order because no values are given.
+ * List kinds, numbered from 0 in declaration order because no values are given; the first four
+ * match Application.Enums.CustomerListOpeningType.
  */
 namespace ZensaRo.Domain.Enum
 {
@@ -8,6 +9,10 @@ namespace ZensaRo.Domain.Enum
         CariListesi,
         MusteriListesi,
         CariHareketListesi,
-        CariFinansalAnaliz
+        CariFinansalAnaliz,
+        Cari,
+        CariHareket,
+        EtkinlestirilmisSecime,
+        Borclular
     }
 }

@@ -64,6 +64,11 @@ namespace ZensaRo.Domain.Repositories
         int PageSize
         );
 
+        /// <summary>
+        /// The customer card list (Cariler with balances) for the Cari and CariHareket opening types.
+        /// </summary>
+        Task<GetCustomerListResponse> GetCustomerListAsync(CustomerListFilter request, int PageNumber, int PageSize);
+
         Task<List<CariDetay>> GetCustomerDetailAsync(string FisNo, string Tip);
 
         Task<CariRiskDto> CustomerRiskLimitControl(bool CariRiskAsimindaDurdur, bool CariRiskAsimindaUyar, decimal riskLimiti, decimal GenelToplam, int CariId);

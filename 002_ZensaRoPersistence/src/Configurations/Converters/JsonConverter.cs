@@ -8,6 +8,12 @@ using Newtonsoft.Json.Serialization;
 namespace ZensaRo.Persistence.Configurations.Converters;
 public class JsonConverter<T> : ValueConverter<T, string>
 {
+    public JsonConverter() : base(
+        v => JsonConvert.SerializeObject(v, DefaultSettings),
+        v => JsonConvert.DeserializeObject<T>(v, DefaultSettings))
+    {
+    }
+
     /// <summary>
     /// Builds a new settings object on every read, with snake_case member names, indented output,
     /// nulls written out, non-public default constructors allowed, and reference loops skipped.

@@ -46,5 +46,12 @@ namespace ZensaRo.Domain.Entities.Customer
         /// isAscDsc starts as "DESC" but accepts any text, including null.
         /// </summary>
         public string? isAscDsc { get; set; } = "DESC";
+        public string? Starts { get; set; }
+        public DateTime FirstDate { get; set; }
+        public DateTime LastDate { get; set; }
+        public string? CariIsim { get; set; }
+        public string? HareketTipi { get; set; }
+        public string? Item { get; set; }
+        public string? Kullanici { get; set; }
     }
 }

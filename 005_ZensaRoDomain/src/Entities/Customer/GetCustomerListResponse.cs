@@ -26,6 +26,10 @@ namespace ZensaRo.Domain.Entities.Customer
         public decimal TotalCredit { get; set; }          // Tüm sayfadaki toplam alacak
         public decimal TotalBalance { get; set; }         // Tüm sayfadaki toplam bakiye
         public int TotalTransactionCount { get; set; }    // Toplam işlem sayısı
+
+        // Açılış bakiyeleri (TL ve döviz)
+        public decimal? TlBakiye { get; set; }
+        public decimal? DovizBakiye { get; set; }
     }
 
 }
