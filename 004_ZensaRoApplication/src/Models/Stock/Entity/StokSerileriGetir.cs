@@ -1,5 +1,5 @@
 /*
- * One serial-number row of a stock movement as p_StokSerileriGetir returns it.
+ * Holds one serial row of a stock movement as p_StokSerileriGetir returns it.
  */
 namespace ZensaRo.Application.Models.Stock.Entity
 {
