@@ -1,7 +1,8 @@
 /*
  * Wraps an Entity Framework Core transaction behind ITransaction, passing commit and rollback
  * through to it while tracking disposal itself. The transaction id is read once at construction.
- * After DisposeAsync, every commit or rollback throws ObjectDisposedException.
+ * After DisposeAsync, every commit or rollback throws ObjectDisposedException. It also keeps the
+ * abort conditions an operation registers on it.
  */
 using ZensaRo.Domain.Interfaces;
 using Microsoft.EntityFrameworkCore.Storage;
@@ -12,6 +13,7 @@ public class EfTransaction : ITransaction, IAsyncDisposable
 {
     private readonly IDbContextTransaction _efTransaction;
     private bool _disposed;
+    private readonly List<(Func<object, bool> Condition, string Message)> _abortConditions = new();
 
     public EfTransaction(IDbContextTransaction efTransaction)
     {
@@ -54,6 +56,10 @@ public class EfTransaction : ITransaction, IAsyncDisposable
             _disposed = true;
         }
     }
+
+    public void AddAbortCondition(Func<object, bool> condition, string message) => _abortConditions.Add((condition, message));
+
+    public string? GetAbortMessage(object result) => _abortConditions.FirstOrDefault(c => c.Condition(result)).Message;
 
     internal IDbContextTransaction GetEfTransaction() => _efTransaction;
 }

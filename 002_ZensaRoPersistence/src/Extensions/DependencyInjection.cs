@@ -118,7 +118,7 @@ namespace ZensaRo.Persistence.Extensions
 
             // ----------  Otomatik repo kayıt  ----------
             services.Scan(scan => scan
-                .FromAssembliesOf()
+                .FromAssemblyOf<AppDbContext>()
                 .AddClasses(classes => classes.AssignableTo<IRepository>())
                 .AsImplementedInterfaces()
                 .WithScopedLifetime());

@@ -1,6 +1,7 @@
 /*
  * A transaction handle with an id and an IsActive flag. It is finished through CommitAsync or
- * RollbackAsync and released asynchronously through IAsyncDisposable.
+ * RollbackAsync and released asynchronously through IAsyncDisposable. Abort conditions registered
+ * by an operation are tested on its result before the transaction is committed.
  */
 namespace ZensaRo.Domain.Interfaces
 {
@@ -14,5 +15,11 @@ namespace ZensaRo.Domain.Interfaces
 
         Task CommitAsync(CancellationToken cancellationToken = default);
         Task RollbackAsync(CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// When condition holds for the operation's result, the transaction is rolled back and
+        /// the message is thrown instead of committing.
+        /// </summary>
+        void AddAbortCondition(Func<object, bool> condition, string message);
     }
 }
