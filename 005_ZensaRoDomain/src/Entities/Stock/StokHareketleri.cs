@@ -10,6 +10,7 @@ public class StokHareketleri
     public string? Tip { get; set; }
     public string? GC { get; set; }
     public string? StokIsim { get; set; }
+    public string? Birim { get; set; }
     public DateTime? IslemTarihi { get; set; }
     public decimal? Miktar { get; set; }
     public decimal? TemelMiktar { get; set; }
