@@ -719,12 +719,11 @@ namespace ZensaRo.Persistence.Repositories
                     if (request.cgrup1?.Count > 0)
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
-                        // Contains is looked up on List<int> with an int argument, so
-                        // Expression.Call accepts GrupKodu1ID only if it is an int property. The
-                        // list itself is embedded as a constant that EF Core translates into the
-                        // IN test.
+                        // Contains is looked up on List<int> with an int argument, so the
+                        // nullable GrupKodu1ID is converted to int for it. The list itself is
+                        // embedded as a constant that EF Core translates into the IN test.
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -733,7 +732,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -742,7 +741,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -751,7 +750,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -760,7 +759,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -769,7 +768,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1648,7 +1647,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1657,7 +1656,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1666,7 +1665,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1675,7 +1674,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1684,7 +1683,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1693,7 +1692,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2549,7 +2548,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2558,7 +2557,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2567,7 +2566,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2576,7 +2575,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2585,7 +2584,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2594,7 +2593,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
