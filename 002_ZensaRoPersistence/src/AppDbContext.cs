@@ -16,6 +16,7 @@ using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.General;
 using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Entities.Restaurant;
+using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Application.Models.Stock.Entity;
@@ -127,6 +128,15 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
     public DbSet<CustomerListCounter> CustomerListCounter { get; set; }
     public DbSet<TlBakiyeSonucu> TlBakiyeSonucu { get; set; }
     public DbSet<DovizBakiyeSonucu> DovizBakiyeSonucu { get; set; }
+    /// <summary>
+    /// Sets the restaurant, cheque/note and case reports read; Currencies is Dovizler under English
+    /// names (configured in CurrencyDtoEntityConfiguration).
+    /// </summary>
+    public DbSet<Adisyonlar> Adisyonlar { get; set; }
+    public DbSet<AdisyonOdemeleri> AdisyonOdemeleri { get; set; }
+    public DbSet<AdisyonDetay> AdisyonDetay { get; set; }
+    public DbSet<Cekler> Cekler { get; set; }
+    public DbSet<CurrencyDto> Currencies { get; set; }
     
     public DbSet<RestaurantAdisyonUst> RestaurantAdisyonUst { get; set; }
     public DbSet<RestaurantMasalar> RestaurantMasalar { get; set; }
@@ -213,6 +223,10 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
         modelBuilder.Entity<CustomerListCounter>().HasNoKey();
         modelBuilder.Entity<TlBakiyeSonucu>().HasNoKey();
         modelBuilder.Entity<DovizBakiyeSonucu>().HasNoKey();
+        modelBuilder.Entity<Adisyonlar>().HasNoKey();
+        modelBuilder.Entity<AdisyonOdemeleri>().HasNoKey();
+        modelBuilder.Entity<AdisyonDetay>().HasNoKey();
+        modelBuilder.Entity<Cekler>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonUst>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKalem>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKasa>().HasNoKey();

@@ -18,6 +18,7 @@ namespace ZensaRo.Domain.Entities.Restaurant
         public bool? IptalEdildi { get; set; }
         public DateTime? KayitTarihi { get; set; }
         public DateTime? DuzenlemeTarihi { get; set; }
+        public int? CariId { get; set; }
         public string? CariIsim { get; set; }
         public decimal? Tutar { get; set; }
         public bool? Acik { get; set; }
