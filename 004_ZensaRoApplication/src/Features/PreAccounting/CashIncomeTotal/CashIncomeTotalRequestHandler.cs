@@ -1,11 +1,13 @@
 /*
- * Returns incoming cash-register movements in a date range, after normalising and checking the
- * date and time text, and fails with a message rather than throwing on bad input. Dates pass
- * through NormalizeDateString and then TryParseDate, times through NormalizeTime, and the
- * resulting window filters non-deleted movements of type 'G'.
+ * Returns incoming (CashIncomeTotal) or outgoing (CashExpenseTotal) cash-register movements in a
+ * date range, after normalising and checking the date and time text, and fails with a message
+ * rather than throwing on bad input. Dates pass through NormalizeDateString and then TryParseDate,
+ * times through NormalizeTime, and the resulting window filters non-deleted movements of type 'G'
+ * or 'C'.
  */
 using ZensaRo.Application.Features.PreAccounting.CashIncomeTotal;
-using ZensaRo.Application.Features.PreAccounting.Common;
+using ZensaRo.Application.Features.PreAccounting.CashExpenseTotal;
+using ZensaRo.Application.Features.PreAccounting.DomesticSalesTotal;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;
@@ -13,7 +15,8 @@ using Microsoft.EntityFrameworkCore;
 
 namespace ZensaRo.Application.Features.PreAccounting.CashIncomeTotal;
 
-public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequest, Response<CashIncomeTotalResponse>>
+public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequest, Response<CashIncomeTotalResponse>>,
+    IRequestHandler<CashExpenseTotalRequest, Response<CashExpenseTotalResponse>>
 {
     AppDbContext dbContext;
 
@@ -22,25 +25,32 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
         dbContext = db;
     }
 
-    public async Task<Response<CashIncomeTotalResponse>> Handle(CashIncomeTotalRequest request, CancellationToken cancellationToken)
+    public Task<Response<CashIncomeTotalResponse>> Handle(CashIncomeTotalRequest request, CancellationToken cancellationToken)
+        => Run(request.StartDate, request.EndDate, request.StartTime, request.EndTime, 'G', data => new CashIncomeTotalResponse { Data = data }, cancellationToken);
+
+    public Task<Response<CashExpenseTotalResponse>> Handle(CashExpenseTotalRequest request, CancellationToken cancellationToken)
+        => Run(request.StartDate, request.EndDate, request.StartTime, request.EndTime, 'C', data => new CashExpenseTotalResponse { Data = data }, cancellationToken);
+
+    private async Task<Response<T>> Run<T>(string startDate, string endDate, string? startTimeText, string? endTimeText, char hareketTipi,
+        Func<List<DayEndItemDto>, T> result, CancellationToken cancellationToken)
     {
-        var startDateStr = NormalizeDateString(request.StartDate);
-        var endDateStr = NormalizeDateString(request.EndDate);
+        var startDateStr = NormalizeDateString(startDate);
+        var endDateStr = NormalizeDateString(endDate);
 
         // If either date fails to parse, the request stops before any database access.
         if (!TryParseDate(startDateStr, out var startDate) || !TryParseDate(endDateStr, out var endDate))
-            return Response<CashIncomeTotalResponse>.Fail("Geçersiz tarih formatı. Örnek: 10.01.2025 veya 2025-01-10");
+            return Response<T>.Fail("Geçersiz tarih formatı. Örnek: 10.01.2025 veya 2025-01-10");
 
         var start = startDate.Date;
         var end = endDate.Date;
 
-        var startTime = NormalizeTime(request.StartTime);
-        var endTime = NormalizeTime(request.EndTime);
+        var startTime = NormalizeTime(startTimeText);
+        var endTime = NormalizeTime(endTimeText);
 
-        if (startTime == null && !string.IsNullOrWhiteSpace(request.StartTime))
-            return Response<CashIncomeTotalResponse>.Fail("Geçersiz başlangıç saati formatı (örn: 08:00 veya 08:00:00).");
-        if (endTime == null && !string.IsNullOrWhiteSpace(request.EndTime))
-            return Response<CashIncomeTotalResponse>.Fail("Geçersiz bitiş saati formatı (örn: 18:00 veya 18:00:00).");
+        if (startTime == null && !string.IsNullOrWhiteSpace(startTimeText))
+            return Response<T>.Fail("Geçersiz başlangıç saati formatı (örn: 08:00 veya 08:00:00).");
+        if (endTime == null && !string.IsNullOrWhiteSpace(endTimeText))
+            return Response<T>.Fail("Geçersiz bitiş saati formatı (örn: 18:00 veya 18:00:00).");
 
         DateTime filterStart, filterEnd;
 
@@ -62,7 +72,7 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
 
         var data = await dbContext.KasaHareketleri
             .Where(c => c.Silindi != true &&
-                   c.HareketTipi == 'G' &&
+                   c.HareketTipi == hareketTipi &&
                    c.IslemTarihi >= filterStart &&
                    c.IslemTarihi <= filterEnd)
             .Select(c => new DayEndItemDto
@@ -76,7 +86,7 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
             })
             .ToListAsync(cancellationToken);
 
-        return Response<CashIncomeTotalResponse>.SuccessResult(new CashIncomeTotalResponse { Data = data });
+        return Response<T>.SuccessResult(result(data));
     }
 
     private static readonly string[] DateFormats = new[]

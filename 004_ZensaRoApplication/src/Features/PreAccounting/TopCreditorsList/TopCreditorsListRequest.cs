@@ -9,6 +9,13 @@ using FluentValidation;
 
 namespace ZensaRo.Application.Features.PreAccounting.TopCreditorsList;
 
+public class TopCreditorsListRequest : IRequest<Response<TopCreditorsListResponse>>
+{
+    public int Page { get; set; }
+    public int PageSize { get; set; }
+    public string? Search { get; set; }
+}
+
 public class TopCreditorsListRequestValidator : AbstractValidator<TopCreditorsListRequest>
 {
     public TopCreditorsListRequestValidator()

@@ -77,9 +77,9 @@ namespace ZensaRo.Application.Features.PreAccounting.TopCreditorsList
                 CustomerId = s.Key.CariID,
                 CustomerName = s.Key.CariIsim,
                 CustomerCode = s.Key.CariKod,
-                Debit = s.Sum(t => t.Borc),
-                Credit = s.Sum(t => t.Alacak),
-                Balance = s.Sum(t => t.Borc) - s.Sum(t => t.Alacak)
+                Debit = s.Sum(t => t.z.Borc),
+                Credit = s.Sum(t => t.z.Alacak),
+                Balance = s.Sum(t => t.z.Borc) - s.Sum(t => t.z.Alacak)
             })
             .OrderBy(x => x.Balance)
             .Skip(skip)

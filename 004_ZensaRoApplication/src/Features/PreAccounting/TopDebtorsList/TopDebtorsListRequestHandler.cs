@@ -7,6 +7,7 @@
  * left out of both the count and the data. The response echoes the normalised page and page size,
  * not the raw request values.
  */
+using ZensaRo.Application.Features.PreAccounting.CustomerBalanceList;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;

@@ -6,6 +6,7 @@
  * Otherwise one filtered query runs twice: once for the distinct item count and once for the
  * grouped page.
  */
+using ZensaRo.Application.Features.PreAccounting.StockBalanceList;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;

@@ -1,12 +1,14 @@
 using ZensaRo.Application.Models;
 using MediatR;
 
+using ZensaRo.Application.Features.QuickSalesReport.Common;
+
 namespace ZensaRo.Application.Features.QuickSalesReport.InvoiceProfitabilityWithVat;
 
 /// <summary>
 /// Request for invoice profitability with VAT report (barkod, belgeno, stokad, grup, doviz, miktar, giris, cikis, kar, kardeger, netgiris, stokmaliyet, adsoyad, faturatarih, faturaturu, gkod).
 /// </summary>
-public class InvoiceProfitabilityWithVatRequest : IRequest<Response<InvoiceProfitabilityWithVatResponse>>
+public class InvoiceProfitabilityWithVatRequest : IRequest<Response<InvoiceProfitabilityWithVatResponse>>, IDateTimeRangeRequest
 {
     /// <summary>
     /// Start date. Accepts dd.MM.yyyy, d.M.yyyy, dd.MM.yy, yyyy-MM-dd (e.g. 01.01.2026).

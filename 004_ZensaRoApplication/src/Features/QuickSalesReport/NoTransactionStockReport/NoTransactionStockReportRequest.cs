@@ -5,9 +5,11 @@
 using ZensaRo.Application.Models;
 using MediatR;
 
+using ZensaRo.Application.Features.QuickSalesReport.Common;
+
 namespace ZensaRo.Application.Features.QuickSalesReport.NoTransactionStockReport;
 
-public class NoTransactionStockReportRequest : IRequest<Response<NoTransactionStockReportResponse>>
+public class NoTransactionStockReportRequest : IRequest<Response<NoTransactionStockReportResponse>>, IDateTimeRangeRequest
 {
     public string StartDate { get; set; } = string.Empty;
     public string EndDate { get; set; } = string.Empty;

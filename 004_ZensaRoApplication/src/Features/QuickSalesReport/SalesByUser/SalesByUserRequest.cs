@@ -18,7 +18,6 @@ using System.Runtime.InteropServices.JavaScript;
 using System.Runtime.Versioning;
 using System.Configuration.Assemblies;
 using System.Numerics;
-using Flap.LicenseExpiration.Core;
 
 namespace ZensaRo.Application.Features.QuickSalesReport.SalesByUser
 {

@@ -24,7 +24,6 @@ using System.Runtime.Versioning;
 using System.Threading;
 using System.Threading.Tasks;
 using AutoMapper.Configuration;
-using Flap.LicenseExpiration.Core;
 using static System.Net.Mime.MediaTypeNames;
 using ZensaRo.Application.Models;
 

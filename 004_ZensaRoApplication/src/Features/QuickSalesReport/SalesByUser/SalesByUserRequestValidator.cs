@@ -17,7 +17,6 @@ using System.Runtime.InteropServices.JavaScript;
 using System.Runtime.Versioning;
 using System.Configuration.Assemblies;
 using System.Numerics;
-using Flap.LicenseExpiration.Core;
 using ZensaRo.Domain.Entities;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Persistence;

@@ -3,6 +3,9 @@
  * and projects id, user name and name. Any exception during the query becomes a failure response
  * carrying its message instead of being thrown.
  */
+using Microsoft.EntityFrameworkCore;
+using ZensaRo.Persistence;
+
 namespace ZensaRo.Application.Features.QuickSalesReport.UserListForReport;
 
 public class UserListForReportRequestHandler : IRequestHandler<UserListForReportRequest, Response<UserListForReportResponse>>

@@ -4,6 +4,10 @@
  * grouped database query and wraps the list in a success response. A date that fails to parse
  * returns a failure response before any query runs.
  */
+using System.Globalization;
+using Microsoft.EntityFrameworkCore;
+using ZensaRo.Persistence;
+
 namespace ZensaRo.Application.Features.RestaurantReport.BankTransactionsSummary;
 
 public class BankTransactionsSummaryRequestHandler: IRequestHandler<BankTransactionsSummaryRequest, Response<BankTransactionsSummaryResponse>>
