@@ -31,11 +31,11 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
     public Task<Response<CashExpenseTotalResponse>> Handle(CashExpenseTotalRequest request, CancellationToken cancellationToken)
         => Run(request.StartDate, request.EndDate, request.StartTime, request.EndTime, 'C', data => new CashExpenseTotalResponse { Data = data }, cancellationToken);
 
-    private async Task<Response<T>> Run<T>(string startDate, string endDate, string? startTimeText, string? endTimeText, char hareketTipi,
+    private async Task<Response<T>> Run<T>(string startText, string endText, string? startTimeText, string? endTimeText, char hareketTipi,
         Func<List<DayEndItemDto>, T> result, CancellationToken cancellationToken)
     {
-        var startDateStr = NormalizeDateString(startDate);
-        var endDateStr = NormalizeDateString(endDate);
+        var startDateStr = NormalizeDateString(startText);
+        var endDateStr = NormalizeDateString(endText);
 
         // If either date fails to parse, the request stops before any database access.
         if (!TryParseDate(startDateStr, out var startDate) || !TryParseDate(endDateStr, out var endDate))

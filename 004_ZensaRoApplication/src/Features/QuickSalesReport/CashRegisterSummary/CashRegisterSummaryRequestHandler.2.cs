@@ -107,13 +107,13 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
         if (userNames is not null)
         {
             // The predicate starts at false, so the ORed clauses match a row when its
-            // KayitYapanKullanici equals any listed name. Expand inlines the combined expression
-            // so Entity Framework can translate it. Rows with no recording user are dropped
+            // KayitYapanKullanici equals any listed name. The combined predicate is a plain expression
+            // tree, so Entity Framework can translate it. Rows with no recording user are dropped
             // whenever a filter is active.
             var userFilter = LinqKit.PredicateBuilder.New<KasaHareketleri>(false);
             foreach (var name in userNames)
                 userFilter = userFilter.Or(c => c.KayitYapanKullanici == name);
-            kasaIncomeQuery = kasaIncomeQuery.Where(c => c.KayitYapanKullanici != null).Where(userFilter.Expand());
+            kasaIncomeQuery = kasaIncomeQuery.Where(c => c.KayitYapanKullanici != null).Where(userFilter);
         }
         // Receipts are loaded in full rather than summed in the database because the optional
         // detail rows need each record.
@@ -151,7 +151,7 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
             var userFilter = LinqKit.PredicateBuilder.New<BankaHareketleri>(false);
             foreach (var name in userNames)
                 userFilter = userFilter.Or(b => b.KayitYapanKullanici == name);
-            posQuery = posQuery.Where(b => b.KayitYapanKullanici != null).Where(userFilter.Expand());
+            posQuery = posQuery.Where(b => b.KayitYapanKullanici != null).Where(userFilter);
         }
         decimal posGirisTotal = await posQuery.SumAsync(b => b.Tutar ?? 0, cancellationToken);
         // This section title carries its amount directly and has no detail rows under it.
@@ -167,7 +167,7 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
             var userFilter = LinqKit.PredicateBuilder.New<BankaHareketleri>(false);
             foreach (var name in userNames)
                 userFilter = userFilter.Or(b => b.KayitYapanKullanici == name);
-            posQuery2 = posQuery2.Where(b => b.KayitYapanKullanici != null).Where(userFilter.Expand());
+            posQuery2 = posQuery2.Where(b => b.KayitYapanKullanici != null).Where(userFilter);
         }
         // Card-terminal receipts are summed per HesapID in the database. A null HesapID forms its
         // own group, whose account lookup finds nothing and yields an empty label.
@@ -197,7 +197,7 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
             var userFilter = LinqKit.PredicateBuilder.New<KasaHareketleri>(false);
             foreach (var name in userNames)
                 userFilter = userFilter.Or(c => c.KayitYapanKullanici == name);
-            kasaTediyeQuery = kasaTediyeQuery.Where(c => c.KayitYapanKullanici != null).Where(userFilter.Expand());
+            kasaTediyeQuery = kasaTediyeQuery.Where(c => c.KayitYapanKullanici != null).Where(userFilter);
         }
         // Payments mirror the receipts section, with HareketTipi 'C' and amounts placed in Gider
         // instead of Gelir.
@@ -228,7 +228,7 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
             var userFilter = LinqKit.PredicateBuilder.New<BankaHareketleri>(false);
             foreach (var name in userNames)
                 userFilter = userFilter.Or(b => b.KayitYapanKullanici == name);
-            posCikisQuery = posCikisQuery.Where(b => b.KayitYapanKullanici != null).Where(userFilter.Expand());
+            posCikisQuery = posCikisQuery.Where(b => b.KayitYapanKullanici != null).Where(userFilter);
         }
         decimal posCikisTotal = await posCikisQuery.SumAsync(b => b.Tutar ?? 0, cancellationToken);
         rows.Add(new CashRegisterSummaryRow { Aciklama = "Banka Çıkışları", Gider = posCikisTotal, RowType = "SectionTitle" });

@@ -15,10 +15,19 @@ public class ComplimentaryItemsResponse
     /// </summary>
     [JsonProperty("data")]
     public List<ComplimentaryItemsItemDto> Data { get; set; } = new();
+
+    [JsonProperty("toplam")]
+    public decimal Total { get; set; }
 }
 
 public class ComplimentaryItemsItemDto
 {
+    [JsonProperty("cari_isim")]
+    public string? CustomerName { get; set; }
+
+    [JsonProperty("cari_id")]
+    public int? CariId { get; set; }
+
     [JsonProperty("fatura_no")]
     public int? InvoiceId { get; set; }
 

@@ -138,9 +138,9 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     cashUserPredicate = cashUserPredicate.Or(c => c.KayitYapanKullanici == u);
                 }
 
-                // Expand inlines the LinqKit predicate so EF Core can translate it to SQL. Entries
+                // The LinqKit predicate is a plain expression tree, so EF Core can translate it to SQL. Entries
                 // with no recorder are dropped first.
-                cashIncomeQuery = cashIncomeQuery.Where(c => c.KayitYapanKullanici != null).Where(cashUserPredicate.Expand());
+                cashIncomeQuery = cashIncomeQuery.Where(c => c.KayitYapanKullanici != null).Where(cashUserPredicate);
             }
             // The movements are loaded into memory because the detail rows need each one. The
             // total is summed in memory, and a null amount counts as 0.
@@ -184,7 +184,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     bankUserPredicate = bankUserPredicate.Or(b => b.KayitYapanKullanici == u);
                 }
 
-                bankIncomeQuery = bankIncomeQuery.Where(b => b.KayitYapanKullanici != null).Where(bankUserPredicate.Expand());
+                bankIncomeQuery = bankIncomeQuery.Where(b => b.KayitYapanKullanici != null).Where(bankUserPredicate);
             }
             // Summed in the database. No matching rows yields 0.
             var bankIncomeTotal = await bankIncomeQuery.SumAsync(b => b.Tutar ?? 0, cancellationToken);
@@ -213,7 +213,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     posUserPredicate = posUserPredicate.Or(b => b.KayitYapanKullanici == u);
                 }
 
-                posQuery = posQuery.Where(b => b.KayitYapanKullanici != null).Where(posUserPredicate.Expand());
+                posQuery = posQuery.Where(b => b.KayitYapanKullanici != null).Where(posUserPredicate);
             }
             // One sum per bank account. Entries with a null HesapID form their own group and are
             // still listed.
@@ -274,7 +274,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     cashExpUserPredicate = cashExpUserPredicate.Or(c => c.KayitYapanKullanici == u);
                 }
 
-                cashExpenseQuery = cashExpenseQuery.Where(c => c.KayitYapanKullanici != null).Where(cashExpUserPredicate.Expand());
+                cashExpenseQuery = cashExpenseQuery.Where(c => c.KayitYapanKullanici != null).Where(cashExpUserPredicate);
             }
             // Loaded and summed in memory, the same way as cash receipts, so detail rows can be
             // built.
@@ -312,7 +312,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     bankExpUserPredicate = bankExpUserPredicate.Or(b => b.KayitYapanKullanici == u);
                 }
 
-                bankExpenseQuery = bankExpenseQuery.Where(b => b.KayitYapanKullanici != null).Where(bankExpUserPredicate.Expand());
+                bankExpenseQuery = bankExpenseQuery.Where(b => b.KayitYapanKullanici != null).Where(bankExpUserPredicate);
             }
             var bankExpenseTotal = await bankExpenseQuery.SumAsync(b => b.Tutar ?? 0, cancellationToken);
             rows.Add(new DayEndReportRowDto
@@ -383,7 +383,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                     invUserPredicate = invUserPredicate.Or(f => f.KayitYapanKullanici == u);
                 }
 
-                facturesQuery = facturesQuery.Where(f => f.KayitYapanKullanici != null).Where(invUserPredicate.Expand());
+                facturesQuery = facturesQuery.Where(f => f.KayitYapanKullanici != null).Where(invUserPredicate);
             }
             // When set, only invoices whose Aciklama3 is blank, null or "Fatura" are kept.
             if (request.ExcludeCashReceipts)
@@ -428,7 +428,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                         cashBalUserPredicate = cashBalUserPredicate.Or(k => k.KayitYapanKullanici == u);
                     }
 
-                    cashBalanceQuery = cashBalanceQuery.Where(k => k.KayitYapanKullanici != null).Where(cashBalUserPredicate.Expand());
+                    cashBalanceQuery = cashBalanceQuery.Where(k => k.KayitYapanKullanici != null).Where(cashBalUserPredicate);
                 }
                 // The distinct till IDs decide which tills get a balance row. A till with no
                 // movements in the range gets none.
@@ -455,7 +455,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                             cashGirUserPredicate = cashGirUserPredicate.Or(k => k.KayitYapanKullanici == u);
                         }
 
-                        cashGiris = cashGiris.Where(k => k.KayitYapanKullanici != null).Where(cashGirUserPredicate.Expand());
+                        cashGiris = cashGiris.Where(k => k.KayitYapanKullanici != null).Where(cashGirUserPredicate);
                     }
                     // Summed in the database, giving 0 when the till had no incoming movements.
                     var giris = await cashGiris.SumAsync(k => k.Tutar ?? 0, cancellationToken);
@@ -473,7 +473,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                             cashCikUserPredicate = cashCikUserPredicate.Or(k => k.KayitYapanKullanici == u);
                         }
 
-                        cashCikis = cashCikis.Where(k => k.KayitYapanKullanici != null).Where(cashCikUserPredicate.Expand());
+                        cashCikis = cashCikis.Where(k => k.KayitYapanKullanici != null).Where(cashCikUserPredicate);
                     }
                     // Outgoing sum for this till, built the same way as the incoming one.
                     var cikis = await cashCikis.SumAsync(k => k.Tutar ?? 0, cancellationToken);
@@ -504,7 +504,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
                         bankBalUserPredicate = bankBalUserPredicate.Or(b => b.KayitYapanKullanici == u);
                     }
 
-                    bankBalanceQuery = bankBalanceQuery.Where(b => b.KayitYapanKullanici != null).Where(bankBalUserPredicate.Expand());
+                    bankBalanceQuery = bankBalanceQuery.Where(b => b.KayitYapanKullanici != null).Where(bankBalUserPredicate);
                 }
                 // Groups the bank movements by account and sums incoming and outgoing separately
                 // inside each group, all in one query.
