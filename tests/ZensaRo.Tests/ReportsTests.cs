@@ -1,0 +1,104 @@
+/*
+ * Reports (jobs 31, 48-58): every report request has a registered handler; each job runs through
+ * its controller and handler to SQL Server and answers with the program's own error here; the
+ * validators and the handlers' own date rules refuse bad input before any database call.
+ */
+using System.Diagnostics;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
+using ZensaRo.Application.Features.QuickSalesReport.InvoiceProfitabilityWithVatDetail;
+
+namespace ZensaRo.Tests;
+
+[Collection("api")]
+public class ReportsTests(ApiFactory api)
+{
+    private const string Range = "StartDate=01.01.2026&EndDate=31.01.2026";
+
+    private HttpClient Client() => api.ClientWithToken("admin", "TEST", "MobilRaporlama");
+
+    [Fact]
+    public void EveryReportRequest_HasAHandlerThatResolves()
+    {
+        var handlerType = typeof(IRequestHandler<,>);
+        var requests = typeof(MovementQuery).Assembly.GetTypes()
+            .Where(t => t is { IsClass: true, IsAbstract: false } && t.Namespace != null
+                        && new[] { "Dashboard", "PreAccounting", "QuickSalesReport", "RestaurantReport" }.Any(a => t.Namespace.StartsWith("ZensaRo.Application.Features." + a + ".")))
+            .SelectMany(t => t.GetInterfaces().Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IRequest<>))
+                .Select(i => handlerType.MakeGenericType(t, i.GetGenericArguments()[0])))
+            .ToList();
+        Assert.True(requests.Count > 90);
+        using var scope = api.Services.CreateScope();
+        foreach (var h in requests)
+            Assert.NotNull(scope.ServiceProvider.GetService(h));
+    }
+
+    [Theory]
+    [InlineData("Dashboard/Summary?" + Range)]                                   // 31
+    [InlineData("PreAccountingReport/StockBalanceList?Page=1&PageSize=10")]      // 48
+    [InlineData("PreAccountingReport/InvoiceDetail?DocumentNo=A1")]              // 49
+    [InlineData("PreAccountingReport/IncomeExpenseBalance?" + Range)]            // 50
+    [InlineData("QuickSalesReport/Returns?" + Range)]                            // 51
+    [InlineData("QuickSalesReport/SalesInvoiceList?" + Range)]                   // 52
+    [InlineData("QuickSalesReport/StockInventoryReport?" + Range)]               // 53
+    [InlineData("QuickSalesReport/ManagerScreenSummary?" + Range)]               // 54
+    [InlineData("RestaurantReport/SalesByWaiter?" + Range)]                      // 55
+    [InlineData("RestaurantReport/CheckList?" + Range)]                          // 56
+    [InlineData("RestaurantReport/IncomeExpenseBalance?" + Range)]               // 57
+    [InlineData("RestaurantReport/TurnoverSummary?" + Range)]                    // 58
+    public async Task Job_ReachesSqlServer_AnswersWithOwnError_AndKeepsRunning(string url)
+    {
+        var client = Client();
+        var watch = Stopwatch.StartNew();
+        var answer = await client.GetAsync("/api/" + url);
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60));
+        Assert.Equal(500, (int)answer.StatusCode);
+        Assert.Contains("Unhandled Exception", await answer.Content.ReadAsStringAsync());
+        Assert.Equal(200, (int)(await client.GetAsync("/api/RestaurantReport/Test")).StatusCode);
+    }
+
+    [Theory]
+    [InlineData("PreAccountingReport/Test", "PreAccounting")]
+    [InlineData("QuickSalesReport/Test", "Quick Sales")]
+    public async Task TestEndpoints_AnswerWithoutDatabase(string url, string name)
+        => Assert.Contains(name, await Client().GetStringAsync("/api/" + url));
+
+    [Theory]
+    [InlineData("QuickSalesReport/IncomePos?EndDate=31.01.2026", 403, "StartDate is required")]
+    [InlineData("PreAccountingReport/ExpenseCreditCard?" + Range + "&StartTime=25:99", 403, "Start time must be valid")]
+    [InlineData("PreAccountingReport/TopDebtorsList?Page=1&PageSize=0", 403, "Page Size")]
+    [InlineData("PreAccountingReport/InvoiceDetail", 403, "DocumentNo is required")]
+    [InlineData("QuickSalesReport/ExpenseEftTransfer?StartDate=2026/01/01&EndDate=31.01.2026", 400, "Invalid date format")]
+    [InlineData("PreAccountingReport/IncomeExpenseBalance?StartDate=1.13.2026&EndDate=31.01.2026", 400, "Invalid date format")]
+    [InlineData("PreAccountingReport/TopSellingProductsList?Page=1&PageSize=10&StartDate=01.01.2026", 200, "birlikte verilmelidir")]
+    public async Task BadInput_IsRefusedBeforeAnyDatabaseCall(string url, int status, string error)
+    {
+        var watch = Stopwatch.StartNew();
+        var answer = await Client().GetAsync("/api/" + url);
+        Assert.Equal(status, (int)answer.StatusCode);
+        Assert.Contains(error, await answer.Content.ReadAsStringAsync());
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
+    }
+
+    [Theory]
+    [InlineData("01.01.2026", "31.01.2026", null, null, "2026-01-01 00:00:00", "2026-01-31 23:59:59")]
+    [InlineData("2026-01-05", "5.1.26", "08z30", "18:00", "2026-01-05 08:30:00", "2026-01-05 18:00:00")]
+    [InlineData("01/02/2026", "01.02.2026", "x", "7:05", "2026-02-01 00:00:00", "2026-02-01 07:05:00")]
+    public void MovementRange_AddsTimes_EndDefaultsToEndOfDay(string sd, string ed, string? st, string? et, string start, string end)
+    {
+        Assert.True(MovementQuery.TryParseRange(new Range(sd, ed, st, et), out var s, out var e));
+        Assert.Equal(start, s.ToString("yyyy-MM-dd HH:mm:ss"));
+        Assert.Equal(end, e.ToString("yyyy-MM-dd HH:mm:ss"));
+        Assert.False(MovementQuery.TryParseRange(new Range("2026.01.01", ed, null, null), out _, out _));
+    }
+
+    [Theory]
+    [InlineData(100, 125, 25, 25)]
+    [InlineData(300, 200, -100, -33.33)]
+    [InlineData(0, 50, 50, 0)]
+    public void Profitability_ProfitAndPercentOverPurchase(decimal purchase, decimal sales, decimal profit, decimal percent)
+        => Assert.Equal((profit, percent), InvoiceProfitabilityLineDto.Calculate(purchase, sales));
+
+    private record Range(string StartDate, string EndDate, string? StartTime, string? EndTime) : IDateTimeRangeRequest;
+}
