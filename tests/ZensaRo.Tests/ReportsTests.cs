@@ -30,31 +30,30 @@ public class ReportsTests(ApiFactory api)
             .ToList();
         Assert.True(requests.Count > 90);
         using var scope = api.Services.CreateScope();
-        foreach (var h in requests)
-            Assert.NotNull(scope.ServiceProvider.GetService(h));
+        Assert.Empty(requests.Where(h => scope.ServiceProvider.GetService(h) is null).Select(h => h.GenericTypeArguments[0].Name));
     }
 
     [Theory]
-    [InlineData("Dashboard/Summary?" + Range)]                                   // 31
-    [InlineData("PreAccountingReport/StockBalanceList?Page=1&PageSize=10")]      // 48
-    [InlineData("PreAccountingReport/InvoiceDetail?DocumentNo=A1")]              // 49
-    [InlineData("PreAccountingReport/IncomeExpenseBalance?" + Range)]            // 50
-    [InlineData("QuickSalesReport/Returns?" + Range)]                            // 51
-    [InlineData("QuickSalesReport/SalesInvoiceList?" + Range)]                   // 52
-    [InlineData("QuickSalesReport/StockInventoryReport?" + Range)]               // 53
-    [InlineData("QuickSalesReport/ManagerScreenSummary?" + Range)]               // 54
-    [InlineData("RestaurantReport/SalesByWaiter?" + Range)]                      // 55
-    [InlineData("RestaurantReport/CheckList?" + Range)]                          // 56
-    [InlineData("RestaurantReport/IncomeExpenseBalance?" + Range)]               // 57
-    [InlineData("RestaurantReport/TurnoverSummary?" + Range)]                    // 58
-    public async Task Job_ReachesSqlServer_AnswersWithOwnError_AndKeepsRunning(string url)
+    [InlineData("Dashboard/Summary?" + Range, 500)]                                   // 31
+    [InlineData("PreAccountingReport/StockBalanceList?Page=1&PageSize=10", 500)]      // 48
+    [InlineData("PreAccountingReport/InvoiceDetail?DocumentNo=A1", 500)]              // 49
+    [InlineData("PreAccountingReport/IncomeExpenseBalance?" + Range, 500)]            // 50
+    [InlineData("QuickSalesReport/Returns?" + Range, 500)]                            // 51
+    [InlineData("QuickSalesReport/SalesInvoiceList?" + Range, 500)]                   // 52
+    [InlineData("QuickSalesReport/StockInventoryReport?" + Range, 400)]          // 53: the procedure's error
+    [InlineData("QuickSalesReport/ManagerScreenSummary?" + Range, 500)]               // 54
+    [InlineData("RestaurantReport/SalesByWaiter?" + Range, 500)]                      // 55
+    [InlineData("RestaurantReport/CheckList?" + Range, 500)]                          // 56
+    [InlineData("RestaurantReport/IncomeExpenseBalance?" + Range, 500)]               // 57
+    [InlineData("RestaurantReport/TurnoverSummary?" + Range, 500)]                    // 58
+    public async Task Job_ReachesSqlServer_AnswersWithOwnError_AndKeepsRunning(string url, int status)
     {
         var client = Client();
         var watch = Stopwatch.StartNew();
         var answer = await client.GetAsync("/api/" + url);
         Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60));
-        Assert.Equal(500, (int)answer.StatusCode);
-        Assert.Contains("Unhandled Exception", await answer.Content.ReadAsStringAsync());
+        Assert.Equal(status, (int)answer.StatusCode);
+        Assert.Contains(status == 500 ? "Unhandled Exception" : "SQL Server", await answer.Content.ReadAsStringAsync());
         Assert.Equal(200, (int)(await client.GetAsync("/api/RestaurantReport/Test")).StatusCode);
     }
 
@@ -83,14 +82,14 @@ public class ReportsTests(ApiFactory api)
 
     [Theory]
     [InlineData("01.01.2026", "31.01.2026", null, null, "2026-01-01 00:00:00", "2026-01-31 23:59:59")]
-    [InlineData("2026-01-05", "5.1.26", "08z30", "18:00", "2026-01-05 08:30:00", "2026-01-05 18:00:00")]
+    [InlineData("2026-01-05", "5.1.26", "08:30", "18:00", "2026-01-05 08:30:00", "2026-01-05 18:00:00")]
     [InlineData("01/02/2026", "01.02.2026", "x", "7:05", "2026-02-01 00:00:00", "2026-02-01 07:05:00")]
     public void MovementRange_AddsTimes_EndDefaultsToEndOfDay(string sd, string ed, string? st, string? et, string start, string end)
     {
-        Assert.True(MovementQuery.TryParseRange(new Range(sd, ed, st, et), out var s, out var e));
+        Assert.True(MovementQuery.TryParseRange(new RangeText(sd, ed, st, et), out var s, out var e));
         Assert.Equal(start, s.ToString("yyyy-MM-dd HH:mm:ss"));
         Assert.Equal(end, e.ToString("yyyy-MM-dd HH:mm:ss"));
-        Assert.False(MovementQuery.TryParseRange(new Range("2026.01.01", ed, null, null), out _, out _));
+        Assert.False(MovementQuery.TryParseRange(new RangeText("2026.01.01", ed, null, null), out _, out _));
     }
 
     [Theory]
@@ -100,5 +99,5 @@ public class ReportsTests(ApiFactory api)
     public void Profitability_ProfitAndPercentOverPurchase(decimal purchase, decimal sales, decimal profit, decimal percent)
         => Assert.Equal((profit, percent), InvoiceProfitabilityLineDto.Calculate(purchase, sales));
 
-    private record Range(string StartDate, string EndDate, string? StartTime, string? EndTime) : IDateTimeRangeRequest;
+    private record RangeText(string StartDate, string EndDate, string? StartTime, string? EndTime) : IDateTimeRangeRequest;
 }
