@@ -13,7 +13,7 @@ using Microsoft.IdentityModel.Tokens;
 
 namespace ZensaRo.Tests;
 
-public class ApiFactory : WebApplicationFactory<Program>
+public class ApiFactory : WebApplicationFactory<ZensaRo.Api.Controllers.BaseController>
 {
     public HttpClient ClientWithToken(string username, string companyCode, params string[] roles)
     {
