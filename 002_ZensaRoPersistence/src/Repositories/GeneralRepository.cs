@@ -12,6 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.General;
+using Belgeler = ZensaRo.Application.Models.General.Entity.Belgeler;
 using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Abstractions;
 using Microsoft.Data.SqlClient;
@@ -30,6 +31,18 @@ namespace ZensaRo.Persistence.Repositories
         /// Used only by GetByCompanyIdAsync.
         /// </summary>
         private FlapDbContext _flapDbContext;
+
+        /// <summary>
+        /// The other parts of the class name the company context dB and iy.
+        /// </summary>
+        private AppDbContext dB => _appDbContext;
+        private AppDbContext iy => _appDbContext;
+
+        public GeneralRepository(AppDbContext appDbContext, FlapDbContext flapDbContext) : base(appDbContext)
+        {
+            _appDbContext = appDbContext;
+            _flapDbContext = flapDbContext;
+        }
 
         // İlçe
         public async Task<List<vw_Ilceler>> GetByCountyIdAsync(string IlceIsim)
