@@ -19,7 +19,7 @@ using ZensaRo.Domain.Repositories;
 using MediatR;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
-using static ZensaRo.Application.Extensions.ClaimsExtensions; 
+using static ZensaRo.Application.ClaimsExtensions; 
 using ZensaRo.Domain.Common;
 namespace ZensaRo.Application.Features.Bank.BulkCheckPromissoryNote;
 

@@ -19,8 +19,8 @@ using ZensaRo.Domain.Entities.Case;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using Microsoft.AspNetCore.Http;
-using static ZensaRo.Application.Extensions.ClaimsExtensions;
-using ForbiddenAccessException = ZensaRo.Application.Exceptions.ForbiddenAccessException;
+using static ZensaRo.Application.ClaimsExtensions;
+using ForbiddenAccessException = ZensaRo.Application.Exceptions.ForbiddenException;
 namespace ZensaRo.Application.Features.Bank.CheckBillList;
 
 public class CheckBillListRequestHandler : IRequestHandler<CheckBillListRequest,Response<CheckBillListResponse>>

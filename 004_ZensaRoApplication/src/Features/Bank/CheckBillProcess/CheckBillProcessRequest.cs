@@ -208,7 +208,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                 // Claims are read for every operation. The user name is stored as the recording
                 // user, and the branch ID is used only for the customer entry.
                 String _UserName = _httpContextAccessor.HttpContext.User.GetUserName();
-                int _UserId = _httpContextAccessor.HttpContext.User.GetUserIdValue();
+                var _UserId = _httpContextAccessor.HttpContext.User.GetUserIdValue();
                 String _FullName = _httpContextAccessor.HttpContext.User.GetFullName();
                 string _branchId = _httpContextAccessor.HttpContext.User.GetBranchId();
 

@@ -46,9 +46,9 @@ namespace ZensaRo.Application.Features.Bank.DeleteBankBranch
                 }
                 // This claim-derived user name is the value sent as SilenKullanici.
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int? _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
+                var _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
                 string _FullName = _contextAccessor.HttpContext.User.GetFullName();
-                int? _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
+                var _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
 
                 var parameters = new Dictionary<string, object>
                         {

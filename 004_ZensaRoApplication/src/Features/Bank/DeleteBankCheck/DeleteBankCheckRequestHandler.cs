@@ -47,9 +47,9 @@ namespace ZensaRo.Application.Features.Bank.DeleteBankCheck
                 // SilenKullanici is filled from this user name, which is read from the
                 // authenticated principal's claims.
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int? _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
+                var _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
                 string _FullName = _contextAccessor.HttpContext.User.GetFullName();
-                int? _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
+                var _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
 
                 var parameters = new Dictionary<string, object>
                         {

@@ -46,9 +46,9 @@ namespace ZensaRo.Application.Features.Bank.DeleteBankCreditCard
                 // The deleting user comes from the principal's claims and is passed as
                 // SilenKullanici.
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int? _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
+                var _UserId = _contextAccessor.HttpContext.User.GetUserIdValue();
                 string _FullName = _contextAccessor.HttpContext.User.GetFullName();
-                int? _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
+                var _BranchId = _contextAccessor.HttpContext.User.GetBranchId();
                 var parameters = new Dictionary<string, object>
                         {
                             { "ID",request.ID },

@@ -47,7 +47,7 @@ public class GetBankAccountsFullRequestHandler : IRequestHandler<GetBankAccounts
 
             StoredProcedureResult<Models.Bank.Entity.BankaHesaplariFull?> result = await storedProcedureRepository.ExecuteQueryAsync<Models.Bank.Entity.BankaHesaplariFull>("p_BankaHesaplariGetir_Full", null);
 
-            var dataAccountList = result.Data.Select(x => new Application.Models.Bank.Dtos.BankAccountsFullDto
+            var dataAccountList = result.Data.Select(x => new ZensaRo.Domain.Entities.Settings.BankAccountsFullDto
             {
                 ID = x.ID,
                 BankName = x.BankaAdi,
@@ -78,5 +78,5 @@ public class GetBankAccountsFullRequestValidator : AbstractValidator<GetBankAcco
 
 public class GetBankAccountsFullResponse
 {
-    public List<Models.Bank.Dtos.BankAccountsFullDto> Data { get; set; }
+    public List<ZensaRo.Domain.Entities.Settings.BankAccountsFullDto> Data { get; set; }
 }

@@ -43,7 +43,7 @@ public class GetBankBranchRequestHandler : IRequestHandler<GetBankBranchRequest,
                 { "BankaID", request.BankId }
             };
 
-            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<Models.Bank.Entity.BankaSube>(
+            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<ZensaRo.Domain.Entities.Bank.BankaSubeler>(
                 "p_BankaSubeleriGetir",
                 parameters);
 

@@ -45,7 +45,7 @@ public class GetBankBranchWithFilterBranchRequestHandler : IRequestHandler<GetBa
                 { "SubeKodu", request.BranchCode }
             };
 
-            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<Models.Bank.Entity.BankaSube>(
+            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<ZensaRo.Domain.Entities.Bank.BankaSubeler>(
                 "p_BankaSubeGetir",
                 parameters);
 

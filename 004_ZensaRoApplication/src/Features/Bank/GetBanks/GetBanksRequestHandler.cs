@@ -39,7 +39,7 @@ public class GetBanksRequestHandler : IRequestHandler<GetBanksRequest, Response<
                 throw new ForbiddenException();
 
             // Null is passed because this procedure call takes no parameters.
-            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<Models.Bank.Entity.Bankalar>(
+            var procedureResult = await _storedProcedureRepository.ExecuteQueryAsync<ZensaRo.Domain.Entities.Bank.Bankalar>(
                 "p_BankalariGetir",
                 null);
 

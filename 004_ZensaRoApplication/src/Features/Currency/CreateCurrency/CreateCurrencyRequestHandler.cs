@@ -37,9 +37,9 @@ public class CreateCurrencyRequestHandler : IRequestHandler<CreateCurrencyReques
             { throw new ForbiddenException(); }
 
             string userName = _contextAccessor.HttpContext.User.GetUserName();
-            int userId = _contextAccessor.HttpContext.User.GetUserIdValue();
+            var userId = _contextAccessor.HttpContext.User.GetUserIdValue();
             string fullName = _contextAccessor.HttpContext.User.GetFullName();
-            int branchId = _contextAccessor.HttpContext.User.GetBranchId();
+            var branchId = _contextAccessor.HttpContext.User.GetBranchId();
 
             // These keys must match the p_DovizKaydet parameter names; IsDefault is sent as Sec
             // and Order as Sira.

@@ -39,9 +39,9 @@ public class DeleteCurrencyRequestHandler : IRequestHandler<DeleteCurrencyReques
             { throw new ForbiddenException(); }
 
             string userName = _contextAccessor.HttpContext.User.GetUserName();
-            int userId = _contextAccessor.HttpContext.User.GetUserIdValue();
+            var userId = _contextAccessor.HttpContext.User.GetUserIdValue();
             string fullName = _contextAccessor.HttpContext.User.GetFullName();
-            int branchId = _contextAccessor.HttpContext.User.GetBranchId();
+            var branchId = _contextAccessor.HttpContext.User.GetBranchId();
 
             var currArray = await _storedProcedureRepository.ExecuteQueryAsync<DovizKur>("p_Dovizler");
             // An empty currency list and an unknown ID give the same not-found message, so the

@@ -8,6 +8,7 @@
  */
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Currency.DailyRate;
+using Entity = ZensaRo.Application.Models.Currency.DailyRate.Entity;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using System.Data;
