@@ -8,6 +8,7 @@
  * exception ends in a failed Response instead of propagating.
  */
 using System;
+using ZensaRo.Application.Parameters;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@
  * including the permission and not-found ones, returns a failed Response instead of propagating.
  */
 using AutoMapper;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
@@ -75,7 +76,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
                 // Loads the invoice header rows; result.Data is mapped one-to-one into
                 // InvoiceInformationDto further down.
                 var result = await _inWorkRepository.ExecuteQueryAsync<FaturaBilgileri>(
-                    storedProcedureName: "p_fat_FaturaUstBilgiGetir",
+                    procedureName: "p_fat_FaturaUstBilgiGetir",
            parameters: parameters
          );
 
@@ -97,14 +98,13 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
                 var resultkalem =   await _inWorkRepository.ExecuteQueryMultipleAsync<
                                         TaksitliFaturaIptalKalem,
                                         TaksitliFaturaIptalKalem2>(
-                 storedProcedureName: "p_fat_NewFaturaSatirlariGetir",
+                 procedureName: "p_fat_NewFaturaSatirlariGetir",
                  parameters: paramskaleme
              );
 
-                // Maps each raw line row into InstallmentInvoiceCancelLinesDto field by field;
-                // BelgeTipi is cast to the nullable DocumentType enum, and every other value is
-                // copied as it is, so nulls from the database stay null until the price step calls
-                // .Value on them.
+                // Maps each raw line row into InstallmentInvoiceCancelLinesDto field by field; every
+                // value is copied as it is, so nulls from the database stay null until the price
+                // step calls .Value on them.
                 List<InstallmentInvoiceCancelLinesDto> dtoListkalem = resultkalem.Item1.Select(x => new InstallmentInvoiceCancelLinesDto
                 {
                     Row = x.Sira,
@@ -117,7 +117,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
                     StockName = x.StokIsim,
                     TransactionDate = x.IslemTarihi,
                     DocumentNo = x.BelgeNo,
-                    DocumentType = (DocumentType?)x.BelgeTipi,
+                    DocumentType = x.BelgeTipi,
                     WarehouseId = x.DepoID,
                     SalesRepId = x.Plasiyer,
                     InOut = x.GC,
@@ -458,7 +458,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
                 // Returns name/value rows for the stock settings; only the three names in the
                 // switch below have any effect.
                 var resultParametre = await _inWorkRepository.ExecuteQueryAsync<Parametre>(
-                    storedProcedureName: "p_StokParametreleri",
+                    procedureName: "p_StokParametreleri",
            parameters: parameterss
          );
                 // Starts from GenelParametre's own defaults, so a setting that is missing or empty

@@ -9,6 +9,8 @@
  * entry, VAT breakdown.
  */
 using MediatR;
+using ZensaRo.Application.Parameters;
+using ZensaRo.Application.Features.Commercial.SaleInvoiceCalculateInvoiceLines;
 using Microsoft.AspNetCore.Http;
 using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;

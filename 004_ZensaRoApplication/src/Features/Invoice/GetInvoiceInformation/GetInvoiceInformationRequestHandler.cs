@@ -97,7 +97,7 @@ public class GetInvoiceInformationRequestHandler: IRequestHandler<GetInvoiceInfo
                 ["@FaturaID"] = Convert.ToInt32(request.InvoiceID)
             };
 
-            // Two result sets are read but only Table1 is used; CancellationToken.None means the
+            // Two result sets are read but only the first set (Item1) is used; CancellationToken.None means the
             // request's token does not reach this query.
             var result2 =
                 await _storedProcedureRepository
@@ -105,9 +105,9 @@ public class GetInvoiceInformationRequestHandler: IRequestHandler<GetInvoiceInfo
                         "p_fat_NewFaturaSatirlariGetir", parameters2, CancellationToken.None);
 
             // Mapped once, before the headers, with one DTO per line row in procedure order; an
-            // empty Table1 gives an invoice with no lines. This mapping matches the one in
+            // empty Item1 gives an invoice with no lines. This mapping matches the one in
             // GetInvoiceLineWithInvoiceIDRequestHandler, so the two must change together.
-            var dtoListkalem = result2.Table1.Select(x => new InstallmentInvoiceCancelLinesDto
+            var dtoListkalem = result2.Item1.Select(x => new InstallmentInvoiceCancelLinesDto
             {
                 Row = x.Sira,
                 NextRow = x.GercekSira,

@@ -57,13 +57,13 @@ public class GetInvoiceLineWithInvoiceIDRequestHandler: IRequestHandler<GetInvoi
             };
 
             // Reads two result sets typed as TaksitliFaturaIptalKalem and
-            // TaksitliFaturaIptalKalem2, but only Table1 is used below; CancellationToken.None is
+            // TaksitliFaturaIptalKalem2, but only the first set (Item1) is used below; CancellationToken.None is
             // passed, so the request's token does not reach this query.
             var result = await _storedProcedureRepository.ExecuteQueryMultipleAsync<TaksitliFaturaIptalKalem,TaksitliFaturaIptalKalem2>("p_fat_NewFaturaSatirlariGetir",parameters3, CancellationToken.None);
 
-            // Only a null Table1 counts as no records; an empty but non-null table passes this
+            // Only a null Item1 counts as no records; an empty but non-null table passes this
             // check and yields a success whose Data is an empty list.
-            if (result.Table1 == null)
+            if (result.Item1 == null)
             {
                 throw new NoRecordsCanBeFoundAccordingToTheFiltersYouHaveSentException(
                     "Göndermiş olduğunuz filtrelere göre kayıt bulunamamaktadır.");
@@ -71,7 +71,7 @@ public class GetInvoiceLineWithInvoiceIDRequestHandler: IRequestHandler<GetInvoi
             // One DTO per row, in the order the procedure returned them: three rows give a Data
             // list of three. The same field mapping is repeated in
             // GetInvoiceInformationRequestHandler, so the two must change together.
-            var dtoList = result.Table1.Select(x => new InstallmentInvoiceCancelLinesDto
+            var dtoList = result.Item1.Select(x => new InstallmentInvoiceCancelLinesDto
             {
                 Row=x.Sira,
                 NextRow=x.GercekSira,

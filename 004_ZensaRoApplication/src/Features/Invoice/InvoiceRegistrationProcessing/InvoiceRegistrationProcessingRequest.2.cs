@@ -12,7 +12,7 @@ using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
 using System.ComponentModel.DataAnnotations;
 namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing;
-public class InvoiceRegistrationProcessingRequest : IRequest<Models.Response<InvoiceRegistrationProcessingResponse>>
+public partial class InvoiceRegistrationProcessingRequest : IRequest<Models.Response<InvoiceRegistrationProcessingResponse>>
 {
     /// <summary>
     /// FaturaTipi, FaturaTuru and FaturaNo have the C# required modifier as well as [Required].

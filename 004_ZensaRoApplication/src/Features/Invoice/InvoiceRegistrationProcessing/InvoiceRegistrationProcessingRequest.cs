@@ -25,7 +25,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
     /// All properties have public setters and no initializers, so model binding alone decides their
     /// values. Nothing here computes, defaults or cross-checks totals, rates or amounts.
     /// </summary>
-    public class InvoiceRegistrationProcessingRequest : IRequest<Response<InvoiceRegistrationProcessingResponse>>
+    public partial class InvoiceRegistrationProcessingRequest : IRequest<Response<InvoiceRegistrationProcessingResponse>>
     {
         
         /// <summary>

@@ -37,7 +37,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
         /// into the request: InvoiceNumber when a number is generated here, and InvoiceId after the
         /// header save. Later steps read those values instead of the caller's originals.
         /// </summary>
-        public async Task<Response<InvoiceRegistrationProcessingResponse>> Handle(InvoiceRegistrationProcessingRequest request, CancellationToken cancellationToken)
+        private async Task<Response<InvoiceRegistrationProcessingResponse>> KaydetAsync(InvoiceRegistrationProcessingRequest request, CancellationToken cancellationToken)
         {
             // Holds the return invoice references (ID, FaturaNo, FaturaTarihi) of the document
             // being edited. Two later steps read it. The return-type validation requires at least
@@ -1085,7 +1085,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                     parametersFatura.Add("@GibPostaKutusu", request.GibMailbox);
                     parametersFatura.Add("@GibGonderimTipi", request.GibSendType);
                     parametersFatura.Add("@HarcamaBirimiVergiNo", request.SpendingUnitTaxNo);
-                    if (request.InvoiceType == Enums.InvoiceType.SatisFaturasi)
+                    if (request.InvoiceType == Enums.InvoiceType.Fatura)
                     {
                         parametersFatura.Add("@GibBelge", "SATIS");
                     }

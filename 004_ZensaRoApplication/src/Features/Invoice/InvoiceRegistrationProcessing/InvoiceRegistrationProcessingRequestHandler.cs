@@ -9,6 +9,7 @@
  * a Response back.
  */
 using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing;
 // InvoiceRegistrationProcessingRequest - same namespace
@@ -35,7 +36,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
     /// Response wrapper: failures come back through Response.Fail, either returned early or
     /// produced by the catch block at the end of Handle.
     /// </summary>
-    public class InvoiceRegistrationProcessingRequestHandler : IRequestHandler<InvoiceRegistrationProcessingRequest, Response<InvoiceRegistrationProcessingResponse>>
+    public partial class InvoiceRegistrationProcessingRequestHandler : IRequestHandler<InvoiceRegistrationProcessingRequest, Response<InvoiceRegistrationProcessingResponse>>
     {
         private readonly IStoredProcedureRepository _storedProcedureRepository;
         /// <summary>
@@ -48,6 +49,15 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
         private readonly IStockRepository _stockRepository;
         private readonly IHttpContextAccessor _contextAccessor;
         private readonly ICustomerRepository _customerRepository;
+        // State that the checks in Handle prepare for the save in KaydetAsync (the other part of this class).
+        private IStoredProcedureRepository _faturaDal => _storedProcedureRepository;
+        private Models.Authority.Dtos.UserPermissionDto _userPermissions => _permission.UserPermissions;
+        private string? _UserName, _branchId;
+        private GenelParametre _parametrestok;
+        private IDGenelParametreler _parametre;
+        private FaturaParametre _faturaParametre;
+        private StoredProcedureResult<CariGenelBilgileriGetir> resultcustomer;
+        private string txtGibPostaKutusu = "", txtGibBelgeTipi = "";
         /// <summary>
         /// All dependencies come in through constructor injection and are only stored here. Nothing
         /// is loaded until Handle runs.
@@ -263,10 +273,10 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                 // methods. The null-forgiving operator only silences the compiler warning. If
                 // there is no HttpContext, the access throws, and the catch block turns that into
                 // a failed Response.
-                var _UserName = _contextAccessor!.HttpContext.User.GetUserName();
+                _UserName = _contextAccessor!.HttpContext.User.GetUserName();
                 var userIdValue = _contextAccessor.HttpContext.User.GetUserIdValue();
                 var _FullName = _contextAccessor.HttpContext.User.GetFullName();
-                var _branchId = _contextAccessor.HttpContext.User.GetBranchId();
+                _branchId = _contextAccessor.HttpContext.User.GetBranchId();
 
                 // When IslemDuzenleme is set, only documents dated on the current day are
                 // accepted. The result is returned as a Fail, not thrown.
@@ -289,7 +299,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                      { "Modul", "Stok" },
                     };
                 var resultStok = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", _parameterstok);
-                GenelParametre parametrestok = new();
+                GenelParametre parametrestok = _parametrestok = new();
                 // Settings whose value is null or empty are skipped, so those properties keep
                 // their defaults from new(). Names not listed in the switch are ignored.
                 foreach (Parametre item in resultStok.Data)
@@ -349,7 +359,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                  { "Modul", "Genel" },
                 };
                 var result = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", _parameter);
-                IDGenelParametreler parametre = new();
+                IDGenelParametreler parametre = _parametre = new();
                 foreach (Parametre item in result.Data)
                 {
                     var deger = item.Deger?.ToString();
@@ -435,7 +445,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                  { "Modul", request.fatIslem },
                 };
                 var resultFaturaParametre = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", _param);
-                FaturaParametre faturaParametre = new();
+                FaturaParametre faturaParametre = _faturaParametre = new();
                 foreach (Parametre item in resultFaturaParametre.Data)
                 {
                     // Names are trimmed so trailing spaces in stored names still match a case. An
@@ -578,10 +588,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                 {
                     { "@Id", request.CustomerId },
                 };
-                var resultcustomer = await _storedProcedureRepository.ExecuteQueryAsync<CariGenelBilgileriGetir>("p_CariGenelBilgileriGetir", parameters);
-
-                string txtGibPostaKutusu = "";
-                string txtGibBelgeTipi = "";
+                resultcustomer = await _storedProcedureRepository.ExecuteQueryAsync<CariGenelBilgileriGetir>("p_CariGenelBilgileriGetir", parameters);
 
                 // The delegate runs inside a transaction at snapshot isolation and receives the
                 // caller's cancellation token. The delegate's return value is what Handle returns
@@ -593,9 +600,8 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                     transaction.AddAbortCondition(
                    result => result is not Response<InvoiceRegistrationProcessingResponse>, "Transaction aborted - invalid response");
 
-                    // A Response of the expected type is returned, so the abort condition
-                    // registered above does not apply to it.
-                    return new Response<InvoiceRegistrationProcessingResponse>(false) { Data = new InvoiceRegistrationProcessingResponse() };
+                    // The delete or save itself runs inside the transaction.
+                    return await KaydetAsync(request, cancellationToken);
                 }, TransactionIsolationLevel.Snapshot, cancellationToken);
 
                 #endregion

@@ -9,6 +9,7 @@
  * converts VAT-inclusive amounts and withholding into the target currency.
  */
 using ZensaRo.Application.Enums;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
