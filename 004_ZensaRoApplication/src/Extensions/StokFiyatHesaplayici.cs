@@ -28,8 +28,7 @@ public class StokFiyatHesaplayici
             return new FiyatHesaplamaSonucu();
         }
         
-        // Ondalık hassasiyet ayarları
-        OndalikBasamakSayisi = 5;
+        // Ondalık hassasiyet ayarları (tutarlar, çağıranın verdiği OndalikBasamakSayisi ile yuvarlanır)
         FiyatOndalik = 5;
         MiktarOndalik = 5;
         
