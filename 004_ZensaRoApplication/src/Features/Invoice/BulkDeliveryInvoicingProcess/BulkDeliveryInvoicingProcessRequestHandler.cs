@@ -93,6 +93,14 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
 
                 // DataTable oluştur
                 var dataTable = new DataTable();
+                // The steps below read the notes under the Turkish column names of the invoice table.
+                var kolonlar = new Dictionary<string, string> { ["InvoiceId"] = "FaturaID", ["CustomerId"] = "CariID", ["PostToCustomerTransaction"] = "CariHareketineIslensin",
+                    ["PostToStockTransaction"] = "StokHareketineIslensin", ["PostToCustomerCurrencyTransaction"] = "CariDovizHareketineIsle", ["DefaultCurrencyId"] = "DovizVarsayilanID",
+                    ["CurrencyCode"] = "DovizKod", ["IsForeignCurrency"] = "Dovizli", ["DefaultCurrencyRate"] = "DovizVarsayilanKur", ["IsElectronicDocument"] = "EBelge",
+                    ["DeliveryCustomerId"] = "TeslimCariID", ["DeliveryCustomerCode"] = "TeslimCariKod", ["DeliveryCustomerName"] = "TeslimCariIsim", ["DeliveryCustomerAddress"] = "TeslimCariAdres",
+                    ["DeliveryCustomerDistrict"] = "TeslimCariIlce", ["DeliveryCustomerCity"] = "TeslimCariIl", ["DeliveryCustomerCountry"] = "TeslimCariUlke",
+                    ["DeliveryCustomerPhone"] = "TeslimCariTelefon", ["DeliveryCustomerMobilePhone"] = "TeslimCariCepTelefonu" };
+                string Kolon(string ad) => kolonlar.TryGetValue(ad, out var k) ? k : ad;
 
                 // Invoice entity'deki tüm property'leri DataTable'a ekle
                 foreach (var prop in typeof(Application.Models.Invoice.Dtos.InvoiceAGDto).GetProperties())
@@ -100,7 +108,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     // Builds one column per InvoiceAGDto property. A Nullable<T> property is given
                     // column type T, because a DataTable column cannot be typed as Nullable; null
                     // values are stored as DBNull when the rows are filled.
-                    dataTable.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
+                    dataTable.Columns.Add(Kolon(prop.Name), Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
                 }
 
                 foreach (var item in request.invoiceAGDtos)
@@ -108,9 +116,9 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     var row = dataTable.NewRow();
                     foreach (var prop in typeof(Application.Models.Invoice.Dtos.InvoiceAGDto).GetProperties())
                     {
-                        // Copies each property into the column of the same name. A null becomes
+                        // Copies each property into its column. A null becomes
                         // DBNull.Value, because a DataRow cell cannot hold a CLR null.
-                        row[prop.Name] = prop.GetValue(item) ?? DBNull.Value;
+                        row[Kolon(prop.Name)] = prop.GetValue(item) ?? DBNull.Value;
                     }
                     dataTable.Rows.Add(row);
                 }
@@ -142,6 +150,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 table2.Columns.Add("TeslimCariUlke", typeof(string));
                 table2.Columns.Add("TeslimCariTelefon", typeof(string));
                 table2.Columns.Add("TeslimCariCepTelefonu", typeof(string));
+                table2.Columns.Add("AltIskontoToplam", typeof(decimal));
                 // With grouping, rows sharing CariID, the three posting flags and TeslimCariKod
                 // become one invoice. For example, notes 12 and 15 for customer 7 with equal flags
                 // give one row whose FaturaID is "12,15". All other values come from the first row
