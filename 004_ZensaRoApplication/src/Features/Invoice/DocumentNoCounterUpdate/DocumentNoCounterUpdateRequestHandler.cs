@@ -39,7 +39,7 @@ public class DocumentNoCounterUpdateRequestHandler : IRequestHandler<DocumentNoC
             if (!_permission.UserPermissions.Fatura)
                 throw new ForbiddenException();
 
-            Domain.Entities.Invoice.Sayaclar counter = await _invoiceRepository.UpdateByDocumentNoCounterAsync(request.Type, request.DocumentNumber);
+            var counter = await _invoiceRepository.UpdateByDocumentNoCounterAsync(request.Type, request.DocumentNumber);
             // A null counter is raised as the not-found exception, which the catch below still
             // folds into a failed Response with that message text.
             if (counter is null)
