@@ -12,6 +12,7 @@ namespace ZensaRo.Option.Forms;
 
 using ZensaRo.Api.Log;
 using ZensaRo.Option.Classes;
+using Application = System.Windows.Forms.Application;
 
 public class ReportSettingsForm : Form
 {

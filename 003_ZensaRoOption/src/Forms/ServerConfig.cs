@@ -10,8 +10,6 @@
  */
 using ZensaRo.Api;
 using ZensaRo.Api.Log;
-using ZensaRo.Api.Redis;
-using ZensaRo.Api.Responses;
 using ZensaRo.Option.Classes;
 using ZensaRo.Option.Forms;
 using Microsoft.Data.SqlClient;
@@ -28,6 +26,8 @@ using System.Windows.Forms;
 
 namespace ZensaRo.Option.Forms
 {
+    using Application = System.Windows.Forms.Application;
+
     public partial class ServerConfig : Form
     {
         /// <summary>
@@ -406,7 +406,7 @@ namespace ZensaRo.Option.Forms
                     return;
                 }
 
-                UpdateUIState(args.state, args.isRunning);
+                UpdateUIState(args.State, args.IsRunning);
             };
         }
 
@@ -1027,6 +1027,16 @@ namespace ZensaRo.Option.Forms
         }
 
         /// <summary>
+        /// Forgets the loaded users and permissions; UpdatePermissionUI then hides their panels.
+        /// </summary>
+        private void Logout()
+        {
+            _loggedIn = false;
+            userList.Items.Clear();
+            _selectedPermissions = new MobilePermissions();
+        }
+
+        /// <summary>
         /// The user and permission panels appear only when logged in. Selecting index 0 raises
         /// userList_SelectedIndexChanged, which loads the default entry's permissions.
         /// </summary>
@@ -1362,6 +1372,39 @@ namespace ZensaRo.Option.Forms
             finally
             {
                 LoadPermissionsUI();
+            }
+        }
+
+        /// <summary>
+        /// The default entry's permissions written onto every listed user, key by key as
+        /// CopyFromDefault does for one user ("MobilKullanici" is not copied).
+        /// </summary>
+        private async Task CopyToAllUsers()
+        {
+            try
+            {
+                var names = userList.Items.Cast<object>().Select(i => i.ToString()).ToList();
+                using var sysDb = new FlapDb();
+                var permissions = new MobilePermissionService(sysDb.Connection);
+                var d = await permissions.GetPermissionsAsync(names[0]);
+                (string Key, bool Value)[] values =
+                {
+                    ("MasaIptalEdebilsin", d.AllowCancelTable), ("MasaAktarabilsin", d.AllowTransferTable),
+                    ("HesapAlabilsin", d.AllowCollectPayment), ("HesapYazdirabilsin", d.AllowPrintCheck),
+                    ("FiyatDegistirebilsin", d.AllowChangePrice), ("IndirimYapabilsin", d.AllowDiscount),
+                    ("IkramYapabilsin", d.AllowOfferTreat), ("IptalEdebilsin", d.AllowCancel),
+                    ("YazdirilaniIptalEdebilsin", d.AllowCancelPrinted), ("MiktarGorebilsin", d.AllowViewQuantity),
+                    ("TumMasalaraMudehaleEdebilsin", d.AllowManageAllTables), ("TekrarYazdirabilsin", d.AllowReprint)
+                };
+                foreach (var userName in names.Skip(1))
+                    foreach (var (key, value) in values)
+                        await permissions.SetPermissionAsync(key, value, userName);
+                Logger.Write("Varsayılan yetkiler tüm kullanıcılara kopyalandı.");
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1792,7 +1835,7 @@ namespace ZensaRo.Option.Forms
                     return;
                 }
 
-                UpdateUIServerState(args.state, args.isRunning);
+                UpdateUIServerState(args.status, args.isReady);
             };
         }
 

@@ -16,6 +16,8 @@ using System.Windows.Forms;
 
 namespace ZensaRo.Option.Forms
 {
+    using Application = System.Windows.Forms.Application;
+
     public class SslConfigDialog : Form
     {
         private string _title = "";
