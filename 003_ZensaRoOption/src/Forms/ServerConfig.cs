@@ -1667,13 +1667,13 @@ namespace ZensaRo.Option.Forms
                 string certificatePassword = "";
                 string domainName = "";
 
-                // With SSL, the port comes from the saved HttpsPort, not from the combo box. An
-                // empty or non-numeric value makes int.Parse throw, which the outer catch reports
-                // as "Başlatılamadı".
+                // With SSL, the port comes from the HttpsPort saved in the UI SSL dialog, not from
+                // the combo box. An empty or non-numeric value makes int.Parse throw, which the
+                // outer catch reports as "Başlatılamadı".
                 if (useSSL)
                 {
                     // SSL aktifken HTTPS port kullan
-                    uiPort = int.Parse(Settings.Instance.UISettings.HttpsPort);
+                    uiPort = int.Parse(Settings.Instance.UISslSettings.HttpsPort);
                     certificatePath = Settings.Instance.UISslSettings.CertificatePath;
                     certificatePassword = Settings.Instance.UISslSettings.CertificatePassword;
                     domainName = Settings.Instance.UISslSettings.DomainName;
