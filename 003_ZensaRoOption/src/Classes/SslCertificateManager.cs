@@ -114,8 +114,9 @@ namespace ZensaRo.Option.Classes
                     DateTimeOffset.Now.AddYears(validityYears)
                 );
 
-                // Friendly name ekle
-                certificate.FriendlyName = $"Sample Labs Certificate - {domainName}";
+                // Friendly name ekle (Windows only: other platforms refuse to set it)
+                if (OperatingSystem.IsWindows())
+                    certificate.FriendlyName = $"Sample Labs Certificate - {domainName}";
 
                 // PFX formatında export et
                 var pfxBytes = certificate.Export(X509ContentType.Pfx, password);
