@@ -2,6 +2,7 @@ using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Authority;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Interfaces;
 using FluentValidation;
 using MediatR;

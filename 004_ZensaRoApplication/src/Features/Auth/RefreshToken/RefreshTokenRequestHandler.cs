@@ -69,7 +69,7 @@ public class RefreshTokenRequestHandler : IRequestHandler<RefreshTokenRequest, R
         var refreshTokenBytes = Guid.NewGuid().ToString();
         var refreshToken = Convert.ToBase64String(Encoding.UTF8.GetBytes(refreshTokenBytes));
 
-        var userToken = new KullaniciToken(user.ID, tokenData.AccessToken, refreshToken, DateTime.UtcNow.AddDays(1));
+        var userToken = new KullaniciToken(user.ID, tokenData.token, refreshToken, DateTime.UtcNow.AddDays(1));
 
         _dbContext.KullaniciToken.Add(userToken);
 
@@ -83,7 +83,7 @@ public class RefreshTokenRequestHandler : IRequestHandler<RefreshTokenRequest, R
             {
                 Token = userToken.AccessToken,
                 RefreshToken = userToken.RefreshToken,
-                ExpiresAt = tokenData.ExpiresAt,
+                ExpiresAt = tokenData.expiryDate,
                 RefreshTokenExpiresAt = userToken.RefreshTokenExpiresAt,
                 UserId = user.ID.ToString(),
                 UserName = user.KullaniciAdi,

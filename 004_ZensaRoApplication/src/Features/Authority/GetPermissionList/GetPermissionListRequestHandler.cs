@@ -1,6 +1,7 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
 

@@ -8,6 +8,7 @@
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Salesman.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

@@ -7,6 +7,7 @@
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Salesman.Dtos;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using MediatR;

@@ -1,5 +1,6 @@
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Case.Entity;
 using ZensaRo.Application.Models.Currency.Entity;

@@ -31,7 +31,7 @@ public class CreateCaseTransferMovementsRequestHandler : IRequestHandler<CreateC
         try
         {
             string _UserName = _httpContextAccessor.HttpContext.User!.GetUserName();
-            int _Id = _httpContextAccessor.HttpContext.User!.GetUserIdValue();
+            var _Id = _httpContextAccessor.HttpContext.User!.GetUserIdValue();
             string _FullName = _httpContextAccessor.HttpContext.User!.GetFullName();
             string _branchId = _httpContextAccessor.HttpContext.User!.GetBranchId();
 

@@ -1,4 +1,6 @@
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Salesman.Dtos;
+using ZensaRo.Application.Models.Salesman.Entity;
 using ZensaRo.Application.Models.Bank.Dtos;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Currency.Dtos;

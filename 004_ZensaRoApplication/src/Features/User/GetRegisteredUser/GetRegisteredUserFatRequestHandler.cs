@@ -1,3 +1,5 @@
+using ZensaRo.Application.Models.User.Entity;
+using ZensaRo.Domain.Entities.Settings;
 using MediatR;
 using System.Linq;
 using ZensaRo.Domain.Interfaces;

@@ -1,3 +1,4 @@
+using ZensaRo.Domain.Entities.Settings;
 using System.Collections.Generic;
 namespace ZensaRo.Application.Features.User.GetRegisteredUser
 {

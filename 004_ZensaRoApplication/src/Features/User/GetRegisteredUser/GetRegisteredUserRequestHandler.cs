@@ -1,3 +1,5 @@
+using ZensaRo.Application.Models.User.Dtos;
+using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Persistence;

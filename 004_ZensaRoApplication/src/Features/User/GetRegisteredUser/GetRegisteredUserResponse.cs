@@ -1,3 +1,4 @@
+using ZensaRo.Application.Models.User.Dtos;
 namespace ZensaRo.Application.Features.User.GetRegisteredUser;
 
 public class GetRegisteredUserResponse
