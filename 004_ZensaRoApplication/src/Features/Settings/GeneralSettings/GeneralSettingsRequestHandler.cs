@@ -821,7 +821,7 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettings
                 var onlineCellReportingList =
                     await _generalRepository.GetByParameterAsyncFilterParameterNameUser("OnlineCepRaporlama", "");
 
-                allStingList.OnlineCellReportingDtos = resultDynamicStockNameList
+                allStingList.OnlineCellReportingDtos = onlineCellReportingList
                     .Select(x => new ParameterDto
                     {
                         ParameterID = x.ParametreID,
