@@ -60,7 +60,7 @@ public class RefreshTokenRequestHandler : IRequestHandler<RefreshTokenRequest, R
             }
         }
 
-        await _licenseGate.EnsureActiveAsync(cancellationToken: cancellationToken);
+        await _licenseGate.EnsureActiveAsync(ct: cancellationToken);
 
 
         var userFullName = user.Adi + " " + user.Soyadi;

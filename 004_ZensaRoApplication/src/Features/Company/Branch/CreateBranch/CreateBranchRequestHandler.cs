@@ -26,8 +26,8 @@ public class CreateBranchRequestHandler(IBranchRepository branchRepository, Flap
         // Without a company there is no ID to set as SirketID, so the handler stops here.
         if (company == null) throw new CompanyNotFoundException("Şirket bulunamadı.");
         //Şube kodu request içindeki şirkete daha önce kaydedilmişse exception fırlat
-        bool branchCodeExists = await branchRepository.CodeExistsAsync(request.CompanyCode, request.SubeKodu,
-            cancellationToken: cancellationToken);
+        bool branchCodeExists = await branchRepository.CodeExistsAsync(request.CompanyCode, request.SubeKodu, null,
+            cancellationToken);
         if (branchCodeExists)
             throw new BranchAlreadyExistsException("Şube kodu daha önce kaydedilmiş.");
         // Aktif defaults to true when the request leaves it null, and SirketID comes from the
