@@ -6,6 +6,8 @@ using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Currency.Dtos;
 using ZensaRo.Application.Models.Currency.Entity;
 using ZensaRo.Domain.Interfaces;
+using BankAccountsFullDto = ZensaRo.Domain.Entities.Settings.BankAccountsFullDto;
+using Bankalar = ZensaRo.Domain.Entities.Bank.Bankalar;
 using MediatR;
 
 namespace ZensaRo.Application.Features.Test.GetTest;
