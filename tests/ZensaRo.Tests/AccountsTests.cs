@@ -1,20 +1,43 @@
 /*
  * Accounts, companies and general lookups (jobs 4-14, 38-41, 47, 69, 78): each job is called through
  * the API with an admin token; with no SQL Server each answers with the program's own error, quickly,
- * and the host keeps serving. Validator rules refuse bad input before any database call.
+ * and the host keeps serving; jobs on stored procedures are checked for the procedure and parameters
+ * reaching the real repository. Validator rules refuse bad input before any database call.
  */
+using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Reflection;
 using System.Text;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
+using ZensaRo.Domain.Interfaces;
+using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
 
 [Collection("api")]
 public class AccountsTests(ApiFactory api)
 {
-    private async Task<(int Status, JObject Body)> Call(string method, string url, string? json = null)
+    private static readonly ConcurrentQueue<string> Sent = new();
+    private static WebApplicationFactory<Program>? recording;
+
+    /// <summary>Hands every call on to the real repository and notes "procedure k=v,...".</summary>
+    public class Recorder : DispatchProxy
     {
-        var client = api.ClientWithToken("admin", "FIRMA");
+        public object Inner = null!;
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            if (args is [string proc, ..]) Sent.Enqueue(proc + " " + (args.Length > 1 && args[1] is IDictionary<string, object> d ? string.Join(",", d.Select(p => $"{p.Key}={p.Value}")) : ""));
+            return method!.Invoke(Inner, args);
+        }
+    }
+
+    private async Task<(int Status, JObject Body)> Call(string method, string url, string? json = null, WebApplicationFactory<Program>? host = null)
+    {
+        var client = (host ?? api).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "FIRMA"));
         var request = new HttpRequestMessage(new HttpMethod(method), url);
         if (json != null) request.Content = new StringContent(json, Encoding.UTF8, "application/json");
         var answer = await client.SendAsync(request);
@@ -25,7 +48,6 @@ public class AccountsTests(ApiFactory api)
     [InlineData("POST", "/Authentication/login", "{\"user_name\":\"u\",\"password\":\"p\",\"company_id\":1,\"client_app_id\":\"FlapBulut\"}")]
     [InlineData("POST", "/Authentication/refresh-token", "{\"refresh_token\":\"x\",\"user_id\":1,\"company_id\":1}")]
     [InlineData("GET", "/api/Admin/GetAdminPassword", null)]
-    [InlineData("POST", "/api/Authorization/GetAuthorization", "{\"user\":\"u\",\"company\":\"FIRMA\"}")]
     [InlineData("GET", "/api/Authorization/GetModuleLicence", null)]
     [InlineData("GET", "/api/Authorization/GetUserAuthorization?user=u&company=FIRMA&branch=1", null)]
     [InlineData("GET", "/api/Company/GetCompanyList", null)]
@@ -33,14 +55,8 @@ public class AccountsTests(ApiFactory api)
     [InlineData("POST", "/api/Company/CreateCompany", "{\"sirket_kodu\":\"Firma_01\",\"sirket_adi\":\"Firma\"}")]
     [InlineData("GET", "/api/Company/GetBranchList?companyCode=FIRMA", null)]
     [InlineData("GET", "/api/UserManagement/GetUserList", null)]
-    [InlineData("GET", "/api/User/GetRegisteredUser", null)]
-    [InlineData("GET", "/api/General/GetGroupCodes?Type=Cari", null)]
     [InlineData("GET", "/api/General/GetCompany", null)]
-    [InlineData("DELETE", "/api/General/DeleteSalesman", "{\"id\":5}")]
     [InlineData("GET", "/api/General/GetGeneralSettings", null)]
-    [InlineData("GET", "/api/Parameter/GetParameter?Modul=Stok", null)]
-    [InlineData("GET", "/api/Setting/GetAppointmentReceipt", null)]
-    [InlineData("GET", "/api/Test/GetTest", null)]
     public async Task Job_ReachesDataLayer_AnswersOwnErrorQuickly(string method, string url, string? json)
     {
         var watch = Stopwatch.StartNew();
@@ -49,6 +65,36 @@ public class AccountsTests(ApiFactory api)
         Assert.False(status == 200 && (bool)body["success"]!, body.ToString());
         Assert.NotEmpty(body["errors"]!);
         Assert.Equal("ZensaRo", await api.CreateClient().GetStringAsync("/"));
+    }
+
+    [Theory]
+    [InlineData("POST", "/api/Authorization/GetAuthorization", "{\"user\":\"u\",\"company\":\"FIRMA\"}", "p_YetkiGetir Kullanici=u,Sirket=FIRMA")]
+    [InlineData("GET", "/api/Authorization/GetPermissionList", null, "p_YetkiGetir Kullanici=admin,Sirket=FIRMA")]
+    [InlineData("GET", "/api/User/GetRegisteredUser", null, "p_Kullanicilar ")]
+    [InlineData("GET", "/api/User/GetRegisteredUserFat", null, "p_fat_Kullanicilar ")]
+    [InlineData("GET", "/api/General/GetGroupCodes?Type=Cari", null, "p_GrupKodlariGetir Tur=Cari")]
+    [InlineData("POST", "/api/General/CreateSalesman", "{\"salesman_code\":\"P1\",\"salesman_name\":\"Ali\"}", "p_PlasiyerKontrol ID=-1,PlasiyerKod=P1")]
+    [InlineData("DELETE", "/api/General/DeleteSalesman", "{\"id\":5}", "p_PlasiyerlerSil ID=5")]
+    [InlineData("GET", "/api/General/GetGeneralSettings", null, "p_ServisFisDurumulariGetir ")]
+    [InlineData("GET", "/api/Language/GetCase?Module=Stok", null, "p_DilGetir Modul=Stok")]
+    [InlineData("GET", "/api/Parameter/GetParameter?Modul=Stok", null, "p_StokParametreleri Modul=Stok")]
+    [InlineData("GET", "/api/Salesman/GetSalesman", null, "p_Plasiyerler ")]
+    [InlineData("GET", "/api/Setting/GetReceiptStatuses", null, "p_ServisFisDurumulariGetir ")]
+    [InlineData("GET", "/api/Setting/GetAppointmentReceipt", null, "p_RandevuFisDurumulariGetir ")]
+    [InlineData("GET", "/api/Test/GetTest", null, "p_BankalariGetir ")]
+    public async Task Job_SendsItsProcedureAndParameters(string method, string url, string? json, string expected)
+    {
+        recording ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped(sp =>
+        {
+            var proxy = DispatchProxy.Create<IStoredProcedureRepository, Recorder>();
+            ((Recorder)(object)proxy).Inner = ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp);
+            return proxy;
+        })));
+        Sent.Clear();
+        var watch = Stopwatch.StartNew();
+        await Call(method, url, json, recording);
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30));
+        Assert.Contains(Sent, c => c.StartsWith(expected));
     }
 
     [Fact]
@@ -60,7 +106,7 @@ public class AccountsTests(ApiFactory api)
         Assert.Contains("Plasiyer", modules);
         Assert.Contains("AyarlarGenelAyarlar", modules);
         Assert.DoesNotContain("Lisans", modules);
-        Assert.Equal(modules.OrderBy(m => m, StringComparer.Ordinal), modules);
+        Assert.Equal(modules.Order(), modules);
     }
 
     [Theory]
