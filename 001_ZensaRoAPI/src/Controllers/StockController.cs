@@ -52,6 +52,7 @@ using ZensaRo.Application.Features.Stock.GetUnitsOfMeasurement;
 using ZensaRo.Application.Features.Stock.GetUnitsOfMeasurementTable;
 using ZensaRo.Application.Features.Stock.GetWarehouseEntryExitReport;
 using ZensaRo.Application.Features.Stock.GetWarehousesTable;
+using ZensaRo.Application.Features.Stock.ProcessedStockCensusCancellation;
 using ZensaRo.Application.Features.Stock.ResetUncountedStocks;
 using ZensaRo.Application.Features.Stock.ServiceRecord;
 using ZensaRo.Application.Features.Stock.StockCensusCancellation;
@@ -597,12 +598,9 @@ namespace ZensaRo.Api.Controllers
         [SwaggerOperation(Summary = "İşlenmiş Bir Stok Sayım Iptali oluştur", Description = "İşlenmiş Bir  Stok Sayım Iptali için gerekli bilgileri giriniz.")]
         [SwaggerResponse(200, "İşlenmiş Bir Stok Sayım başarıyla İptal edildi.")]
         [SwaggerResponse(400, "Geçersiz istek.")]
-        public async Task<IActionResult> ProcessedStockCensusCancellation(StockCensusCancellationRequest stockTakingCancellationRequest)
+        public async Task<IActionResult> ProcessedStockCensusCancellation(ProcessedStockCensusCancellationRequest stockTakingCancellationRequest)
         {
-            // Binds the same StockCensusCancellationRequest type as StockCensusCancellation, so
-            // MediatR sends both URLs to the same handler. Any difference between the two
-            // operations has to be carried by the values in the body.
-            Response<StockCensusCancellationResponse> response = await pu.Send(stockTakingCancellationRequest);
+            Response<ProcessedStockCensusCancellationResponse> response = await pu.Send(stockTakingCancellationRequest);
             return Ok(response);
         }
 

@@ -115,7 +115,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                     // whose value is empty keeps whatever default GenelParametre gives it.
                     GenelParametre dr = new GenelParametre();
                     //Stok Parametreleri
-                    DataTableResult<Parametre> Parametreler = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
+                    StoredProcedureResult<Parametre> Parametreler = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
                     // Each row is matched on ParametreAdi; names not listed in the switch reach
                     // the default branch and change nothing.
                     foreach (Parametre item in Parametreler.Data)
@@ -292,7 +292,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                         { "StokKod",  request.StockCode },
                     };
 
-                    DataTableResult<object> kc = await _storedProcedureRepository.ExecuteQueryAsync<object>("p_StokKayitKontrol", parameters4);
+                    StoredProcedureResult<object> kc = await _storedProcedureRepository.ExecuteQueryAsync<object>("p_StokKayitKontrol", parameters4);
                     // Any returned row aborts the save with DuplicateStockException; only an empty
                     // result lets the save continue.
                     if (kc.Data.Any())//kayıt tablosunda var demektir

@@ -18,7 +18,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static ZensaRo.Domain.Constants.Backend.BackendConstants;
 
 namespace ZensaRo.Application.Features.Stock.CreateStockCode;
 

@@ -1,5 +1,9 @@
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
+using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Services;
+using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 
 namespace ZensaRo.Application.Features.Stock.CreateWarehouses;
 

@@ -1,5 +1,8 @@
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
+using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Services;
+using ZensaRo.Domain.Interfaces;
 
 namespace ZensaRo.Application.Features.Stock.DeleteServiceRecord;
 

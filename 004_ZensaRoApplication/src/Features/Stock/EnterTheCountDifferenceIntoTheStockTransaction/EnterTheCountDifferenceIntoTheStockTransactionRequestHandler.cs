@@ -98,7 +98,7 @@ public class EnterTheCountDifferenceIntoTheStockTransactionRequestHandler : IReq
                 // @TARIH is the request date with its time removed by formatting to yyyy-MM-dd and
                 // parsing back. IsSuccess then decides between posting movements and failing with
                 // the procedure's ErrorMessage.
-                var StokSayimi = await _storedProcedureRepository.ExecuteScalarAsync<StokSayimListesi>("p_StokSayimGetir_Isle", listStokSayimi);
+                var StokSayimi = await _storedProcedureRepository.ExecuteQueryAsync<StokSayimListesi>("p_StokSayimGetir_Isle", listStokSayimi);
                 // Collects the ID returned for every saved movement in posting order; the list is
                 // returned in the response.
                 List<int> stokHareketIds = new List<int>();

@@ -46,7 +46,7 @@ public class GetServiceCardListRequestHandler : IRequestHandler<GetServiceCardLi
 
             // Only a null result fails here. An empty Data list gives an empty page with
             // TotalCount 0 and TotalPages 1.
-            if (dd is null) throw new NoRecordsCanBeFoundAccordingToTheFiltersYouHaveSentException();
+            if (dd is null) throw new NoRecordsCanBeFoundAccordingToTheFiltersYouHaveSentException("Göndermiş olduğunuz filtrelere göre kayıt bulunamamaktadır.");
 
             // A plain rename of every column into the DTO, with nothing computed. The GroupCode1ID
             // to GroupCode6ID properties take the GrupKoduNID values, and GroupCode1 to GroupCode5

@@ -67,7 +67,7 @@ public class GetStockInventoryReportRequestHandler : IRequestHandler<GetStockInv
 
             // Only a null result from the repository stops here. A result with an empty Data list
             // goes on and produces an empty page with TotalCount 0 and TotalPages 1.
-            if (dd is null) throw new NoRecordsCanBeFoundAccordingToTheFiltersYouHaveSentException();
+            if (dd is null) throw new NoRecordsCanBeFoundAccordingToTheFiltersYouHaveSentException("Göndermiş olduğunuz filtrelere göre kayıt bulunamamaktadır.");
 
             // Copies every returned row field by field into the DTO's English-named properties.
             // Nothing is computed or filtered here, so the DTO values are exactly what the

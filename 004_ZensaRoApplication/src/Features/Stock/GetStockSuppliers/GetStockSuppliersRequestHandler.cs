@@ -37,7 +37,7 @@ public class GetStockSuppliersRequestHandler : IRequestHandler<GetStockSuppliers
             {
                 throw new ForbiddenException();
             }
-            var stockSuppliersList = await _storedProcedureRepository.ExecuteQueryAsync<StokTedatikcileri>("p_StokTedarikcileriGetir", null);
+            var stockSuppliersList = await _storedProcedureRepository.ExecuteQueryAsync<StokTedatikcileri>("p_StokTedarikcileriGetir", new Dictionary<string, object> { { "ID", request.ID } });
 
             // Each returned row keeps only five fields: customer code and name, stock id,
             // supplier-link id and supply days.

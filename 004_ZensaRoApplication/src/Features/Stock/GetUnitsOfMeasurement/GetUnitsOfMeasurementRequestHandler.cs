@@ -4,7 +4,6 @@
  * IStoredProcedureRepository. It maps each returned OlcuBirimleri row to a DTO. Any exception, the
  * permission one included, becomes a Fail response.
  */
-using DevExpress.CodeParser;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Dtos;

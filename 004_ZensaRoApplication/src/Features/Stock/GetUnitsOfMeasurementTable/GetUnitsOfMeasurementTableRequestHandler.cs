@@ -4,7 +4,6 @@
  * four unit fields into a UnitsOfMeasurementDto. Exceptions thrown here or by the repository all
  * become a Fail response.
  */
-using DevExpress.CodeParser;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Stock.GetUncountedStocks;
 using ZensaRo.Application.Models;

@@ -6,8 +6,6 @@
  * InvoiceAGDto, and the paging totals are taken from the repository result as they come. Every
  * exception, including the permission refusal, is caught and returned as a Fail response.
  */
-using DevExpress.XtraPrinting.BarCode.Native;
-using DevExpress.XtraPrinting.HtmlExport.Native;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;

@@ -6,7 +6,6 @@
  * inside the try, so the caller only ever sees them as a Fail response carrying the fixed prefix
  * and the exception message.
  */
-using DevExpress.CodeParser;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Stock.GetWarehousesWithCode;
 using ZensaRo.Application.Models;

@@ -35,7 +35,7 @@ namespace ZensaRo.Application.Features.Stock.ResetUncountedStocks
             {
                 if (!_permission.UserPermissions.StokStokSayim) { throw new ForbiddenException(); }
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int _branchId = _contextAccessor.HttpContext.User.GetUserIdValue();
+                var _branchId = _contextAccessor.HttpContext.User.GetUserIdValue();
                 string? fullname = _contextAccessor.HttpContext.User.GetFullName();
                 string? bID = _contextAccessor.HttpContext.User.GetBranchId();
                 var stokparameter = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", new Dictionary<string, object> { { "Modul", "Stok" } });

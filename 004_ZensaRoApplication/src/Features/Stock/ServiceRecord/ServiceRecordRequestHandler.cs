@@ -31,7 +31,7 @@ namespace ZensaRo.Application.Features.Stock.ServiceRecord
                 if (!_permission.UserPermissions.StokHizmetKarti) { throw new ForbiddenException(); }
                 if (!_permission.UserPermissions.StokHizmetKartiKaydet) { throw new ForbiddenException(); }
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int _branchId = _contextAccessor.HttpContext.User.GetUserIdValue();
+                var _branchId = _contextAccessor.HttpContext.User.GetUserIdValue();
                 string? fullname = _contextAccessor.HttpContext.User.GetFullName();
                 string? bID = _contextAccessor.HttpContext.User.GetBranchId();
 

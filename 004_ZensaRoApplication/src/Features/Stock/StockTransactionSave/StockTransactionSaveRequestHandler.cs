@@ -19,7 +19,6 @@ using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
 using MediatR;
 using Microsoft.AspNetCore.Http;
-using static ZensaRo.Domain.Common.ClaimsExtensions;
 
 namespace ZensaRo.Application.Features.Stock.StockTransactionSave
 {
@@ -171,7 +170,7 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                 // p_StokGetir returns the stock card with its limit settings, and only its first
                 // row is used. An empty result makes FirstOrDefault return null, so the property
                 // reads below throw.
-                StoredProcedureResult<StoklarV2> resultstokgetir = await _storedProcedureRepository.ExecuteQueryAsync<StoklarV2>("p_StokGetir", parametersStokGetir);
+                StoredProcedureResult<vw_Stoklar> resultstokgetir = await _storedProcedureRepository.ExecuteQueryAsync<vw_Stoklar>("p_StokGetir", parametersStokGetir);
                 // The balance is read before this movement is saved, so every limit check works on
                 // the stock as it stands now.
                 var stokbakiye = await _stockRepository.GetByBalanceToStockIdAsync(request.StockID.Value);
@@ -235,10 +234,10 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                 }
                 // The user name is stored with the movement and with each serial row, and the
                 // branch id is sent as @SubeID.
-                _UserName = GetUserName(_contextAccessor.HttpContext.User);
-                var _UserId = GetUserIdValue(_contextAccessor.HttpContext.User);
-                var _FullName = GetFullName(_contextAccessor.HttpContext.User);
-                _branchId = GetBranchId(_contextAccessor.HttpContext.User);
+                _UserName = ClaimsExtensions.GetUserName(_contextAccessor.HttpContext.User);
+                var _UserId = ClaimsExtensions.GetUserIdValue(_contextAccessor.HttpContext.User);
+                var _FullName = ClaimsExtensions.GetFullName(_contextAccessor.HttpContext.User);
+                _branchId = ClaimsExtensions.GetBranchId(_contextAccessor.HttpContext.User);
                 // The movement is saved before any serial row because each serial row needs the
                 // new movement id. The lambda's result becomes the handler's result, and an
                 // exception inside it reaches the outer catch.
@@ -258,16 +257,16 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                         { "@DepoID", (object?)request.WarehouseId ?? DBNull.Value },
                         { "@Plasiyer", (object?)request.Salesman ?? DBNull.Value},
                         { "@GC", request.GC ?? (object)DBNull.Value},
-                        { "@Miktar", request.Quantity ?? (double)0 },
+                        { "@Miktar", request.Quantity ?? 0m },
                         { "@Birim", request.Unit ?? (object)DBNull.Value},
-                        { "@TemelMiktar", request.BasicQuantity ?? (double)0 },
+                        { "@TemelMiktar", request.BasicQuantity ?? 0m },
                         { "@TemelBirim", request.BasicUnit ?? (object)DBNull.Value},
-                        { "@Fiyat", request.Price ?? (double)0 },
-                        { "@Tutar", request.Amount ?? (double)0 },
+                        { "@Fiyat", request.Price ?? 0m },
+                        { "@Tutar", request.Amount ?? 0m },
                         { "@DovizID", (object?)request.CurrencyID ?? DBNull.Value },
-                        { "@DovizFiyat", request.CurrencyPrice ?? (double)0 },
-                        { "@DovizTutar", request.CurrencyAmount ?? (double)0 },
-                        { "@Kur", request.Rate ?? (double)0 },
+                        { "@DovizFiyat", request.CurrencyPrice ?? 0m },
+                        { "@DovizTutar", request.CurrencyAmount ?? 0m },
+                        { "@Kur", request.Rate ?? 0m },
                         { "@Aciklama", request.Description ?? string.Empty },
                         { "@KayitYapanKullanici", _UserName},
                         { "@Tip", "SH" },

@@ -7,6 +7,7 @@
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Services;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

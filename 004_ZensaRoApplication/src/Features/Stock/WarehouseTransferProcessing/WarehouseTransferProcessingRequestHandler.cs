@@ -36,7 +36,7 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
         public async Task<Models.Response<WarehouseTransferProcessingResponse>> Handle(WarehouseTransferProcessingRequest request, CancellationToken cancellationToken)
         {
             string _UserName;
-            int? _userId;
+            string? _userId;
             string _fullName;
             string _branchId;
             try
@@ -240,19 +240,19 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
                                 { "@HarcamaBirimiVergiNo", ParamHelpers.NVarChar(string.Empty,11) },
                                 { "@GibBelge", ParamHelpers.NVarChar(string.Empty,50) },
                                 { "@UlkeKod", ParamHelpers.NVarChar(string.Empty,5) },
-                                { "@OdemeBilgisiGonder", ParamHelpers.BooleanBit() },
-                                { "@OdemeTarihi",ParamHelpers.DateTime2() },
+                                { "@OdemeBilgisiGonder", ParamHelpers.BooleanBit(null) },
+                                { "@OdemeTarihi",ParamHelpers.DateTime2(null) },
                                 { "@OdemeSekli", ParamHelpers.NVarChar(string.Empty,250) },
                                 { "@OdemeKodu", ParamHelpers.NVarChar(string.Empty,3) },
                                 { "@OdemeKanali",ParamHelpers.NVarChar(string.Empty,150) },
                                 { "@OdemeHesapNo", ParamHelpers.NVarChar(string.Empty,30) },
-                                { "@EBelge", ParamHelpers.BooleanBit() },
-                                { "@DovizliEFaturaGonder", ParamHelpers.BooleanBit() },
+                                { "@EBelge", ParamHelpers.BooleanBit(null) },
+                                { "@DovizliEFaturaGonder", ParamHelpers.BooleanBit(null) },
                                 { "@InternetSatisWebAdresi", ParamHelpers.NVarChar(string.Empty,50) },
-                                { "@InternetSatisOdemeTarihi", ParamHelpers.DateTime2()  },
+                                { "@InternetSatisOdemeTarihi", ParamHelpers.DateTime2(null)  },
                                 { "@InternetSatisOdemeSekli", ParamHelpers.NVarChar(string.Empty,50) },
                                 { "@InternetSatisOdemeAraci", ParamHelpers.NVarChar(string.Empty,100) },
-                                { "@InternetSatisGonderimTarihi", ParamHelpers.DateTime2() },
+                                { "@InternetSatisGonderimTarihi", ParamHelpers.DateTime2(null) },
                                 { "@InternetSatisTasiyanUnvan", ParamHelpers.NVarChar(string.Empty,150) },
                                 { "@InternetSatisTasiyanVKN", ParamHelpers.NVarChar(string.Empty,11) }
                         };
