@@ -13,6 +13,7 @@ using ZensaRo.Application.Features.Stock;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Dtos;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;

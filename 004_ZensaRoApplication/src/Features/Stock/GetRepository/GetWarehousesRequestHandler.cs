@@ -3,6 +3,7 @@ using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Dtos;
 using ZensaRo.Application.Models.Stock.Entity;
 using ZensaRo.Application.Services;
+using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 

@@ -9,6 +9,7 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Stock.Dtos;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;

@@ -1,5 +1,6 @@
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;
