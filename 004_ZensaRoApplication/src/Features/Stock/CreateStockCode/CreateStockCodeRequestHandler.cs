@@ -37,10 +37,10 @@ public class CreateStockCodeRequestHandler : IRequestHandler<CreateStockCodeRequ
             // one missing stops the request before the database is reached.
             if (!_permission.UserPermissions.Stok) { throw new ForbiddenException(); }
             if (!_permission.UserPermissions.StokStokKartiKaydet) { throw new ForbiddenException(); }
-            // The procedure receives a single parameter, TIP, with the fixed value -1.
+            // The procedure receives a single parameter, TIP, the requested Type.
             Dictionary<string, object?> parametersbarcode = new Dictionary<string, object?>()
             {
-                { "TIP",-1},
+                { "TIP",request.Type},
             };
 
             var result = await _storedProcedureRepository.ExecuteScalarAsync<string>("p_StokKoduOlustur", parametersbarcode);
