@@ -1,0 +1,87 @@
+/*
+ * Stock jobs (70-76) through the API up to the SQL Server seam, and what the mended handlers send.
+ */
+using System.Diagnostics;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Domain.Interfaces;
+
+namespace ZensaRo.Tests;
+
+[Collection("api")]
+public class StockTests(ApiFactory factory)
+{
+    private static async Task<JsonElement> Call(HttpClient client, string method, string url, string? body = null)
+    {
+        var msg = new HttpRequestMessage(new HttpMethod(method), "api/Stock/" + url);
+        if (body != null) msg.Content = new StringContent(body, Encoding.UTF8, "application/json");
+        var sw = Stopwatch.StartNew();
+        var res = await client.SendAsync(msg);
+        var text = await res.Content.ReadAsStringAsync();
+        Assert.True(res.StatusCode == HttpStatusCode.OK, $"{url}: {(int)res.StatusCode} {text}");
+        Assert.True(sw.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {sw.Elapsed}");
+        return JsonDocument.Parse(text).RootElement;
+    }
+
+    private static JsonElement? Prop(JsonElement e, string name) => e.ValueKind != JsonValueKind.Object ? null :
+        e.EnumerateObject().Where(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)).Select(p => (JsonElement?)p.Value).FirstOrDefault();
+
+    // No SQL Server here: each job reaches its procedure or repository and answers with its own failure.
+    [Theory]
+    [InlineData("DELETE", "DeleteStock", """{"ID":1}""")]                                  // 70
+    [InlineData("GET", "GetStockList", null)]                                              // 71
+    [InlineData("GET", "GetStockPrices?ID=1", null)]                                       // 72
+    [InlineData("POST", "CreateWarehouses", """{"WarehouseCode":1,"WarehouseName":"D"}""")] // 73
+    [InlineData("POST", "StockCensusCancellation", """{"Date":"2024-01-02"}""")]           // 74
+    [InlineData("GET", "GetStockTransactionReport", null)]                                 // 75
+    [InlineData("DELETE", "DeleteServiceRecord", """{"ID":1}""")]                          // 76
+    public async Task Job_stops_at_sql_server_with_own_error(string method, string url, string? body)
+    {
+        var r = await Call(factory.ClientWithToken("admin", "TESTCO", "Stok"), method, url, body);
+        Assert.False(Prop(r, "success")!.Value.GetBoolean(), r.ToString());
+        var errors = string.Join(" ", Prop(r, "errors")!.Value.EnumerateArray());
+        Assert.NotEmpty(errors);
+        Assert.DoesNotContain("Yetki", errors);
+    }
+
+    [Fact]
+    public async Task Processed_census_cancellation_runs_its_own_handler()
+    {
+        var r = await Call(factory.ClientWithToken("admin", "TESTCO", "Stok"), "POST", "ProcessedStockCensusCancellation", """{"Date":"2024-01-02"}""");
+        var data = Prop(r, "data")!.Value;
+        Assert.False(Prop(data, "isSuccess")!.Value.GetBoolean());
+        Assert.Null(Prop(data, "description"));
+    }
+
+    public class Spy : DispatchProxy
+    {
+        public static readonly List<(string Proc, object? Args)> Calls = new();
+        protected override object? Invoke(MethodInfo? m, object?[]? a)
+        {
+            lock (Calls) Calls.Add(((a?.FirstOrDefault() as string) ?? m!.Name, a?.Skip(1).FirstOrDefault()));
+            throw new InvalidOperationException("no server");
+        }
+    }
+
+    [Theory]
+    [InlineData("GET", "GetStockSuppliers?ID=42", null, "p_StokTedarikcileriGetir", "ID")]
+    [InlineData("POST", "CreateStockCode", """{"Type":42}""", "p_StokKoduOlustur", "TIP")]
+    public async Task Handler_sends_the_requested_value(string method, string url, string? body, string proc, string key)
+    {
+        var spy = DispatchProxy.Create<IStoredProcedureRepository, Spy>();
+        using var app = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped(_ => spy)));
+        var client = app.CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "TESTCO", "Stok"));
+        var r = await Call(client, method, url, body);
+        Assert.False(Prop(r, "success")!.Value.GetBoolean());
+        lock (Spy.Calls)
+        {
+            var args = Assert.IsAssignableFrom<System.Collections.IDictionary>(Spy.Calls.Last(c => c.Proc == proc).Args);
+            Assert.Equal(42, Convert.ToInt32(args[key]));
+        }
+    }
+}
