@@ -27,15 +27,16 @@ public class StockTests(ApiFactory factory)
         return JsonDocument.Parse(text).RootElement;
     }
 
+    // The API writes snake_case names (is_success).
     private static JsonElement? Prop(JsonElement e, string name) => e.ValueKind != JsonValueKind.Object ? null :
-        e.EnumerateObject().Where(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)).Select(p => (JsonElement?)p.Value).FirstOrDefault();
+        e.EnumerateObject().Where(p => string.Equals(p.Name.Replace("_", ""), name, StringComparison.OrdinalIgnoreCase)).Select(p => (JsonElement?)p.Value).FirstOrDefault();
 
     // No SQL Server here: each job reaches its procedure or repository and answers with its own failure.
     [Theory]
     [InlineData("DELETE", "DeleteStock", """{"ID":1}""")]                                  // 70
     [InlineData("GET", "GetStockList", null)]                                              // 71
     [InlineData("GET", "GetStockPrices?ID=1", null)]                                       // 72
-    [InlineData("POST", "CreateWarehouses", """{"WarehouseCode":1,"WarehouseName":"D"}""")] // 73
+    [InlineData("POST", "CreateWarehouses", """{"warehouse_code":1,"warehouse_name":"D"}""")] // 73
     [InlineData("POST", "StockCensusCancellation", """{"Date":"2024-01-02"}""")]           // 74
     [InlineData("GET", "GetStockTransactionReport", null)]                                 // 75
     [InlineData("DELETE", "DeleteServiceRecord", """{"ID":1}""")]                          // 76
