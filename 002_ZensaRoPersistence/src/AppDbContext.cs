@@ -16,8 +16,14 @@ using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.General;
 using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Entities.Restaurant;
+using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Application.Models.Stock.Entity;
+using vw_StoklarListesi = ZensaRo.Domain.Entities.Stock.vw_StoklarListesi;
+using Sayaclar = ZensaRo.Application.Models.Invoice.Entity.Sayaclar;
+using Belgeler = ZensaRo.Application.Models.General.Entity.Belgeler;
+using FaturaKdv = ZensaRo.Application.Models.PrintAndDesignSettings.Entity.FaturaKdv;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 
@@ -115,6 +121,22 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
     public DbSet<BulkInvoiceDetail> BulkInvoiceDetailDto { get; set; }
     public DbSet<vw_Fatura> vw_Fatura { get; set; }
     public DbSet<StokHareketleriExtre> StokHareketleriExtre { get; set; }
+    /// <summary>
+    /// Rows and one-value results of the customer transaction list queries.
+    /// </summary>
+    public DbSet<CariHareketleriV2> CustomerList { get; set; }
+    public DbSet<CustomerListCounter> CustomerListCounter { get; set; }
+    public DbSet<TlBakiyeSonucu> TlBakiyeSonucu { get; set; }
+    public DbSet<DovizBakiyeSonucu> DovizBakiyeSonucu { get; set; }
+    /// <summary>
+    /// Sets the restaurant, cheque/note and case reports read; Currencies is Dovizler under English
+    /// names (configured in CurrencyDtoEntityConfiguration).
+    /// </summary>
+    public DbSet<Adisyonlar> Adisyonlar { get; set; }
+    public DbSet<AdisyonOdemeleri> AdisyonOdemeleri { get; set; }
+    public DbSet<AdisyonDetay> AdisyonDetay { get; set; }
+    public DbSet<Cekler> Cekler { get; set; }
+    public DbSet<CurrencyDto> Currencies { get; set; }
     
     public DbSet<RestaurantAdisyonUst> RestaurantAdisyonUst { get; set; }
     public DbSet<RestaurantMasalar> RestaurantMasalar { get; set; }
@@ -197,6 +219,14 @@ public class AppDbContext(DbContextOptions<AppDbContext> options, IPublisher pub
         modelBuilder.Entity<BulkInvoiceDetail>().HasNoKey();
         modelBuilder.Entity<vw_Fatura>().HasNoKey();
         modelBuilder.Entity<StokHareketleriExtre>().HasNoKey();
+        modelBuilder.Entity<CariHareketleriV2>().HasNoKey();
+        modelBuilder.Entity<CustomerListCounter>().HasNoKey();
+        modelBuilder.Entity<TlBakiyeSonucu>().HasNoKey();
+        modelBuilder.Entity<DovizBakiyeSonucu>().HasNoKey();
+        modelBuilder.Entity<Adisyonlar>().HasNoKey();
+        modelBuilder.Entity<AdisyonOdemeleri>().HasNoKey();
+        modelBuilder.Entity<AdisyonDetay>().HasNoKey();
+        modelBuilder.Entity<Cekler>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonUst>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKalem>().HasNoKey();
         modelBuilder.Entity<RestaurantAdisyonKasa>().HasNoKey();
