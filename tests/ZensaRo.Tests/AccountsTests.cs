@@ -8,7 +8,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
 using System.Text;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
@@ -21,7 +20,7 @@ namespace ZensaRo.Tests;
 public class AccountsTests(ApiFactory api)
 {
     private static readonly ConcurrentQueue<string> Sent = new();
-    private static WebApplicationFactory<Program>? recording;
+    private static HttpClient? recording;
 
     /// <summary>Hands every call on to the real repository and notes "procedure k=v,...".</summary>
     public class Recorder : DispatchProxy
@@ -34,9 +33,9 @@ public class AccountsTests(ApiFactory api)
         }
     }
 
-    private async Task<(int Status, JObject Body)> Call(string method, string url, string? json = null, WebApplicationFactory<Program>? host = null)
+    private async Task<(int Status, JObject Body)> Call(string method, string url, string? json = null, HttpClient? client = null)
     {
-        var client = (host ?? api).CreateClient();
+        client ??= api.CreateClient();
         client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "FIRMA"));
         var request = new HttpRequestMessage(new HttpMethod(method), url);
         if (json != null) request.Content = new StringContent(json, Encoding.UTF8, "application/json");
@@ -89,7 +88,7 @@ public class AccountsTests(ApiFactory api)
             var proxy = DispatchProxy.Create<IStoredProcedureRepository, Recorder>();
             ((Recorder)(object)proxy).Inner = ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp);
             return proxy;
-        })));
+        }))).CreateClient();
         Sent.Clear();
         var watch = Stopwatch.StartNew();
         await Call(method, url, json, recording);
