@@ -5,8 +5,6 @@
  */
 using AutoMapper;
 using Dapper;
-using DevExpress.Pdf.Native.BouncyCastle.Utilities.Collections;
-using DevExpress.Pdf.Native;
 using DevExpress.XtraReports.UI;
 using FluentValidation;
 using ZensaRo.Application.Models;
@@ -16,18 +14,11 @@ using Microsoft.CodeAnalysis.Operations;
 using System;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Data.SqlClient;
-using DevExpress.Data.Async;
-using DevExpress.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.LookAndFeel;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
-using DevExpress.Data.Browsing;
-using DevExpress.XtraPrintingLinks;
-using DevExpress.XtraReports.Parameters;
 using System.Security.Cryptography;
-using DevExpress.Utils;
 using Swashbuckle.AspNetCore.Annotations;
 
 
