@@ -28,7 +28,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListDesign
             try
             {
                 string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-                int _KullaniciID = _contextAccessor.HttpContext.User.GetUserIdValue() ?? 0;
+                int _KullaniciID = int.TryParse(_contextAccessor.HttpContext.User.GetUserIdValue(), out var kullaniciId) ? kullaniciId : 0;
                 string _UserFullName = _contextAccessor.HttpContext.User.GetFullName();
                 string _branchId = _contextAccessor.HttpContext.User.GetBranchId();
 

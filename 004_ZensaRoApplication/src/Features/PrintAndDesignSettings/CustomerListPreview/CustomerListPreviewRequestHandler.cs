@@ -36,7 +36,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
             try
             {
                 string _UserName = _contextAccessor.HttpContext?.User?.GetUserName() ?? "";
-                int _KullaniciID = _contextAccessor.HttpContext?.User?.GetUserIdValue() ?? 0;
+                int _KullaniciID = int.TryParse(_contextAccessor.HttpContext?.User?.GetUserIdValue(), out var kullaniciId) ? kullaniciId : 0;
                 string _UserFullName = _contextAccessor.HttpContext?.User?.GetFullName();
                 string _branchId = _contextAccessor.HttpContext?.User?.GetBranchId();
                 string _sirketkodu = _contextAccessor.HttpContext?.User?.GetCompanyCode() ?? "";
@@ -75,7 +75,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
                 };
 
                 // Birden fazla tablo dönen SP'yi çağırıyoruz
-                var result = await _storedProcedureRepository.ExecuteQueryMultipleAsync<CariBilgileri, vw_p_Cariler, vw_p_CariFirmaCalisanlari, vw_p_CariBankaHesaplari>("pd_CariListesi", spCariPrms);
+                var result = await _storedProcedureRepository.ExecuteQueryMultipleAsync<vw_p_Cariler, vw_p_Cariler, vw_p_CariFirmaCalisanlari, vw_p_CariBankaHesaplari>("pd_CariListesi", spCariPrms);
                 var carilerData = result.Item2;
 
                 if ((carilerData?.Count() ?? 0) == 0)

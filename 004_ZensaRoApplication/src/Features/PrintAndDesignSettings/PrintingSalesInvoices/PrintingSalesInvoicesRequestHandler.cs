@@ -1,6 +1,7 @@
 using DevExpress.XtraReports.UI;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.Invoice.Entity;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
@@ -93,14 +94,14 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
                 { "KISIT", request.InvoiceIds }
             };
 
-            var (tableA, tableB, tableC, tableD, tableE, tableF, tableG, tableH, tableI)
+            var (tableA, tableB, tableC, tableD, tableE, tableF, tableG, (tableH, tableI))
          = await _storedProcedureRepository.ExecuteQueryMultipleAsync<
              vw_p_Cariler,
              vw_p_Cariler,
              FaturaKalemBilgi,
              FaturaKalemBilgi,
              vw_p_Stoklar,
-             FaturaBilgi,
+             FaturaBilgileri,
              FaturaKdv,
              KapaliFatura,
              OzelAlan>(

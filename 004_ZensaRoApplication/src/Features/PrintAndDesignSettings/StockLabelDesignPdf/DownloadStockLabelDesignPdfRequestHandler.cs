@@ -353,12 +353,11 @@ public class DownloadStockLabelDesignPdfRequestHandler : MediatR.IRequestHandler
             }
 
             var stockId = Convert.ToInt32(row["StokID"]);
-            if (!priceMap.TryGetValue(stockId, out var prices))
+            if (!priceMap.TryGetValue(stockId, out var prices) || prices.SatisFiyat1 is not decimal price)
             {
                 continue;
             }
 
-            var price = prices.SatisFiyat1;
             TrySetColumnValue(stockTable, row, "Tutar", price);
             TrySetColumnValue(stockTable, row, "Fiyat", price);
             TrySetColumnValue(stockTable, row, "SatisFiyat1", price);

@@ -328,10 +328,9 @@ public class StockLabelDesignPrintRequestHandler : IRequestHandler<StockLabelDes
                 continue;
 
             var stokId = Convert.ToInt32(row["StokID"]);
-            if (!latestPrices.TryGetValue(stokId, out var latest))
+            if (!latestPrices.TryGetValue(stokId, out var latest) || latest.SatisFiyat1 is not decimal salesPrice)
                 continue;
 
-            var salesPrice = latest.SatisFiyat1;
             TrySetColumnValue(stockTable, row, "Tutar", salesPrice);
             TrySetColumnValue(stockTable, row, "Fiyat", salesPrice);
             TrySetColumnValue(stockTable, row, "SatisFiyat1", salesPrice);
