@@ -68,7 +68,8 @@ public class XtraReport : System.ComponentModel.Component
     public void Print(string printerName) =>
         throw new InvalidOperationException($"Printer '{printerName}' is not installed on this machine.");
 
-    // One byte a character (Latin-1), so string lengths are byte offsets; others become '?'.
-    private static string Escape(string s) => new string(s.Select(c => c > 255 || c < 32 ? '?' : c).ToArray())
+    // One byte a character (Latin-1), so string lengths are byte offsets; other letters lose their accent (ş -> s).
+    private static string Escape(string s) => new string(s.Select(c => c < 32 ? '?' : c <= 255 ? c : c == 'ı' ? 'i'
+            : c.ToString().Normalize(NormalizationForm.FormD)[0] is var b && b <= 255 ? b : '?').ToArray())
         .Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
 }
