@@ -5,6 +5,8 @@
  */
 using System.Diagnostics;
 using System.Text;
+using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;
+using ZensaRo.Application.Services;
 
 namespace ZensaRo.Tests;
 
@@ -103,5 +105,20 @@ public class PrintTests(ApiFactory api)
         var (status, body) = await Send("GET", "GetInstalledPrinters", null);
         Assert.Equal(200, status);
         Assert.Contains("Yüklü yazıcılar alınamadı", body);
+    }
+
+    // The design the dynamic PDF uses: default and visible first, then default, then visible, then the highest ID.
+    [Theory]
+    [InlineData("1DV,2D,3V,9", 1)]
+    [InlineData("3V,2D,9", 2)]
+    [InlineData("4,3V", 3)]
+    [InlineData("4,6,5", 6)]
+    public void DefaultDesign_FollowsTheSelectionOrder(string designs, int expectedId)
+    {
+        var list = designs.Split(',').Select(d => new Dizaynlar
+        {
+            ID = int.Parse(d.TrimEnd('D', 'V')), Varsayilan = d.Contains('D'), Gorunum = d.Contains('V')
+        });
+        Assert.Equal(expectedId, DesignSelectionService.GetDefaultDesign(list)!.ID);
     }
 }
