@@ -11,7 +11,7 @@ using System.Xml.Linq;
 
 namespace ZensaRo.Application.Features.EDocumentIntegration.Invoices;
 
-/// <summary>UBL XML'den DocumentNumber/SourceDocumentId cikarma ve base64 UBL alanlarini eslestirme.</summary>
+/// <summary>UBL XML'den InvoiceId/InvoiceUuid cikarma ve base64 UBL alanlarini eslestirme.</summary>
 internal static class EdmUblPayloadBuilder
 {
     /// <summary>
@@ -38,18 +38,18 @@ internal static class EdmUblPayloadBuilder
         }
     }
 
-    /// <summary>XML girildiginde DocumentNumber/SourceDocumentId/UblXmlBase64 otomatik hesaplanir.</summary>
-    public static (string DocumentNumber, string SourceDocumentId, string UblXmlBase64) FromXml(string ublXml)
+    /// <summary>XML girildiginde InvoiceId/InvoiceUuid/ContentBase64 otomatik hesaplanir.</summary>
+    public static (string InvoiceId, string InvoiceUuid, string ContentBase64) FromXml(string ublXml)
     {
         var ids = ParseUblXml(ublXml, "ubl_xml");
         // The base64 is built from the exact string passed in, not from the parsed document, so
         // its formatting is sent unchanged.
         var b64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(ublXml));
-        return (ids.DocumentNumber, ids.SourceDocumentId, b64);
+        return (ids.InvoiceId, ids.InvoiceUuid, b64);
     }
 
-    /// <summary>DTO'da base64 kabul edilir; DocumentNumber/SourceDocumentId icindeki UBL'den cikarilir.</summary>
-    public static (string DocumentNumber, string SourceDocumentId) FromBase64(string contentBase64)
+    /// <summary>DTO'da base64 kabul edilir; InvoiceId/InvoiceUuid icindeki UBL'den cikarilir.</summary>
+    public static (string InvoiceId, string InvoiceUuid) FromBase64(string contentBase64)
         => ParseUblXml(DecodeBase64ToXml(contentBase64, "content_base64"), "content_base64");
 
     /// <summary>
@@ -70,7 +70,7 @@ internal static class EdmUblPayloadBuilder
         }
     }
 
-    private static (string DocumentNumber, string SourceDocumentId) ParseUblXml(string ublXml, string sourceName)
+    private static (string InvoiceId, string InvoiceUuid) ParseUblXml(string ublXml, string sourceName)
     {
         XDocument doc;
         try
