@@ -83,7 +83,7 @@ public class EDocumentIntegrationLegacyIniReader
 
     private string ResolveFilePath(EDocumentIntegrationLegacyIniOptions settings)
     {
-        var configured = settings.FilePath?.Trim();
+        var configured = settings.FilePath?.Trim().Replace('\\', '/');
         if (string.IsNullOrWhiteSpace(configured))
         {
             return string.Empty;
