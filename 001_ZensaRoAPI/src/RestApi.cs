@@ -8,6 +8,7 @@
 using ZensaRo.API;
 using Flap.LicenseExpiration.Core.Configuration;
 using ZensaRo.Application.Extensions;
+using ZensaRo.Application.Mapping;
 using ZensaRo.Persistence.Extensions;
 using ZensaRo.Api.Log;
 using ZensaRo.Api.Middlewares;
@@ -70,6 +71,8 @@ public static class RestApi
         {
             builder.Configuration["ConnectionStrings:FlapDb"] = flapConn;
         }
+
+        builder.Services.AddAutoMapper(_ => { }, typeof(SettingsMappingProfile).Assembly);
 
         builder.Host.UseSerilog((context, configuration) => configuration
             .WriteTo.Console());

@@ -1,6 +1,6 @@
 /*
- * Registers the application layer: AutoMapper with this assembly's profiles, the MediatR handlers
- * and FluentValidation validators found in this assembly, and three pipeline behaviors.
+ * Registers the application layer: AutoMapper, the MediatR handlers and FluentValidation validators
+ * found in this assembly, and three pipeline behaviors.
  */
 using AutoMapper;
 using ZensaRo.Application.Behaviors;
@@ -14,9 +14,10 @@ public static class ServiceCollectionExtensions
 {
     public static IServiceCollection AddApplication(this IServiceCollection services)
     {
+        // The configuration action is empty, so this call adds no mapping profiles of its own.
         services.AddAutoMapper(_ =>
         {
-        }, Assembly.GetExecutingAssembly());
+        });
 
         services.AddValidatorsFromAssembly(Assembly.GetExecutingAssembly());
 
