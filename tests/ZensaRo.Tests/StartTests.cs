@@ -1,0 +1,57 @@
+/*
+ * The API's start (root, OpenAPI document, 401 without a token, login refused without SQL Server)
+ * and the exception handler's answers, with the registered validators running before the handler.
+ */
+using System.Diagnostics;
+using System.Net.Http.Json;
+using MediatR;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Features.Auth.Login;
+using ZensaRo.Application.Models;
+
+namespace ZensaRo.Tests;
+
+[Collection("api")]
+public class StartTests(ApiFactory api)
+{
+    private static object Login(string user) => new { user_name = user, password = "p", company_id = 1, client_app_id = "MobilRaporlama" };
+
+    [Fact]
+    public async Task Start_ServesRootAndDocs_RefusesWithoutToken_LoginFailsCleanly()
+    {
+        var client = api.CreateClient();
+        Assert.Equal("ZensaRo", await client.GetStringAsync("/"));
+        Assert.Contains("\"openapi\"", await client.GetStringAsync("/swagger/v1/swagger.json"));
+        Assert.Equal(401, (int)(await client.GetAsync("/api/Admin/GetAdminPassword")).StatusCode);
+
+        var watch = Stopwatch.StartNew();
+        var login = await client.PostAsJsonAsync("/Authentication/login", Login("u"));
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30));
+        Assert.False(login.IsSuccessStatusCode);
+        Assert.Contains("\"errors\"", await login.Content.ReadAsStringAsync());
+        Assert.Equal("ZensaRo", await client.GetStringAsync("/"));
+    }
+
+    [Theory]
+    [InlineData("", 403, "Kullanıcı adı boş olamaz.")]
+    [InlineData("base", 400, "refused here")]
+    [InlineData("other", 500, "Unhandled Exception")]
+    public async Task ExceptionHandler_AnswersByType_ValidatorRunsBeforeHandler(string user, int status, string error)
+    {
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s =>
+            s.AddTransient<IRequestHandler<LoginRequest, Response<LoginResponse>>, ThrowingLogin>())).CreateClient();
+        var answer = await client.PostAsJsonAsync("/Authentication/login", Login(user));
+        var body = await answer.Content.ReadAsStringAsync();
+        Assert.Equal(status, (int)answer.StatusCode);
+        Assert.Contains(error, body);
+        Assert.DoesNotContain("inner detail", body);
+    }
+
+    private class ThrowingLogin : IRequestHandler<LoginRequest, Response<LoginResponse>>
+    {
+        public Task<Response<LoginResponse>> Handle(LoginRequest request, CancellationToken ct)
+            => throw (request.UserName == "base" ? new GlobalException("refused here") : new InvalidOperationException("inner detail"));
+    }
+}
