@@ -3,6 +3,8 @@
  * entry, carrying the account id as the structured AccountId property, then returns an already
  * completed task.
  */
+using ZensaRo.Domain.Events.Accounts;
+
 using MediatR;
 using Microsoft.Extensions.Logging;
 
