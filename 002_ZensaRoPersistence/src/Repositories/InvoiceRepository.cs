@@ -23,6 +23,7 @@ using ZensaRo.Persistence.Extensions;
 using System.Linq.Expressions;
 using Microsoft.Data.SqlClient;
 using ZensaRo.Domain.Entities.Invoice;
+using Sayaclar = ZensaRo.Application.Models.Invoice.Entity.Sayaclar;
 using System.Data;
 using Microsoft.Extensions.DependencyInjection;
 namespace ZensaRo.Persistence.Repositories
@@ -41,6 +42,12 @@ namespace ZensaRo.Persistence.Repositories
         /// transaction that is open on it.
         /// </summary>
         AppDbContext _context;
+
+        public InvoiceRepository(AppDbContext context) : base(context)
+        {
+            _context = context;
+        }
+
         public async Task<List<Sayaclar>> GetByDocumentNoCounterIdAsync(string Type)
         {
 
@@ -712,12 +719,11 @@ namespace ZensaRo.Persistence.Repositories
                     if (request.cgrup1?.Count > 0)
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
-                        // Contains is looked up on List<int> with an int argument, so
-                        // Expression.Call accepts GrupKodu1ID only if it is an int property. The
-                        // list itself is embedded as a constant that EF Core translates into the
-                        // IN test.
+                        // Contains is looked up on List<int> with an int argument, so the
+                        // nullable GrupKodu1ID is converted to int for it. The list itself is
+                        // embedded as a constant that EF Core translates into the IN test.
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -726,7 +732,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -735,7 +741,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -744,7 +750,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -753,7 +759,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -762,7 +768,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1641,7 +1647,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1650,7 +1656,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1659,7 +1665,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1668,7 +1674,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1677,7 +1683,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -1686,7 +1692,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2542,7 +2548,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu1ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup1), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2551,7 +2557,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu2ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup2), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2560,7 +2566,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu3ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup3), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2569,7 +2575,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu4ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup4), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2578,7 +2584,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu5ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup5), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }
@@ -2587,7 +2593,7 @@ namespace ZensaRo.Persistence.Repositories
                     {
                         var property = Expression.PropertyOrField(parameter, "GrupKodu6ID");
                         var containsMethod = typeof(List<int>).GetMethod("Contains", new[] { typeof(int) });
-                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, property);
+                        var contains = Expression.Call(Expression.Constant(request.cgrup6), containsMethod, Expression.Convert(property, typeof(int)));
 
                         body = body != null ? Expression.OrElse(body, contains) : contains;
                     }

@@ -13,6 +13,7 @@ using ZensaRo.Application.Features.Stock;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Dtos;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Stock;
@@ -115,7 +116,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                     // whose value is empty keeps whatever default GenelParametre gives it.
                     GenelParametre dr = new GenelParametre();
                     //Stok Parametreleri
-                    DataTableResult<Parametre> Parametreler = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
+                    StoredProcedureResult<Parametre> Parametreler = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
                     // Each row is matched on ParametreAdi; names not listed in the switch reach
                     // the default branch and change nothing.
                     foreach (Parametre item in Parametreler.Data)
@@ -292,7 +293,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                         { "StokKod",  request.StockCode },
                     };
 
-                    DataTableResult<object> kc = await _storedProcedureRepository.ExecuteQueryAsync<object>("p_StokKayitKontrol", parameters4);
+                    StoredProcedureResult<object> kc = await _storedProcedureRepository.ExecuteQueryAsync<object>("p_StokKayitKontrol", parameters4);
                     // Any returned row aborts the save with DuplicateStockException; only an empty
                     // result lets the save continue.
                     if (kc.Data.Any())//kayıt tablosunda var demektir
