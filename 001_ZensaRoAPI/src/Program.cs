@@ -14,7 +14,7 @@ using ZensaRo.Application.Extensions;
 using ZensaRo.Persistence.Extensions;
 using Serilog;
 
-public class Program
+internal class Program
 {
     static async Task Main(string[] args)
     {
