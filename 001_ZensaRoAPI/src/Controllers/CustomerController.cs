@@ -8,7 +8,6 @@
  * order. Any business rules and data access are reached only through the dispatched handlers; none
  * of them appear in this class.
  */
-using ZensaRo.Application.Features.AccountActivities.AccountActivitySave;
 using ZensaRo.Application.Features.Customer.CreateCustomer;
 using ZensaRo.Application.Features.Customer.CreateCustomerCode;
 using ZensaRo.Application.Features.Customer.CreateCustomerPaymentNote;
@@ -21,6 +20,7 @@ using ZensaRo.Application.Features.Customer.DeleteCustomerBankAccounts;
 using ZensaRo.Application.Features.Customer.DeleteCustomerCompanyEmployees;
 using ZensaRo.Application.Features.Customer.DeleteCustomerGuarantorDelete;
 using ZensaRo.Application.Features.Customer.DeleteCustomerNotes;
+using ZensaRo.Application.Features.Customer.DeleteCustomerPaymentNote;
 using ZensaRo.Application.Features.Customer.DeleteCustomerProducts;
 using ZensaRo.Application.Features.Customer.DeleteCustomerRoute;
 using ZensaRo.Application.Features.Customer.DeleteCustomerTransaction;
@@ -475,18 +475,17 @@ namespace ZensaRo.Api.Controllers
         /// <summary>
         /// Bir Cari Ödeme Notu silmek için gerekli bilgileri giriniz.
         /// </summary>
-        /// <param name="deleteCustomerGuarantorRequest"></param>
+        /// <param name="deleteCustomerPaymentNoteRequest"></param>
         /// <returns></returns>
         [HttpDelete]
         [SwaggerOperation(Summary = "Cari Ödeme Notu silinir", Description = "Bir Cari Ödeme Notu silmek için gerekli bilgileri giriniz.")]
         [SwaggerResponse(200, "Cari Ödeme Notu başarıyla silindi.")]
         [SwaggerResponse(400, "Geçersiz istek.")]
-        public async Task<IActionResult> DeleteCustomerPaymentNote(DeleteCustomerGuarantorRequest deleteCustomerGuarantorRequest)
+        public async Task<IActionResult> DeleteCustomerPaymentNote(DeleteCustomerPaymentNoteRequest deleteCustomerPaymentNoteRequest)
         {
-            // MediatR selects the handler from the request object's type alone. This action
-            // therefore reaches whichever handler is registered for
-            // DeleteCustomerGuarantorRequest, the same type used by DeleteCustomerGuarantor.
-            var response = await _ph.Send(deleteCustomerGuarantorRequest);
+            // MediatR selects the handler from the request object's type alone, so this reaches
+            // the payment-note handler (p_CariOdemeNotuSil).
+            var response = await _ph.Send(deleteCustomerPaymentNoteRequest);
             return Ok(response);
         }
 

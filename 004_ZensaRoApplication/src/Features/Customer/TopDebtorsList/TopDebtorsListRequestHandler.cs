@@ -8,6 +8,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
+using ZensaRo.Application.Features.Customer.TopCreditorsList;
 
 namespace ZensaRo.Application.Features.Customer.TopDebtorsList;
 
