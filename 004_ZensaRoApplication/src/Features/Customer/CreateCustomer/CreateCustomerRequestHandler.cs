@@ -39,10 +39,10 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                     throw new ForbiddenException();
                 }
 
-                var _UserName = Common.ClaimsExtensions.GetUserName(_contextAccessor.HttpContext.User);
-                var _userId = Common.ClaimsExtensions.GetUserIdValue(_contextAccessor.HttpContext.User);
-                var _fullName = Common.ClaimsExtensions.GetFullName(_contextAccessor.HttpContext.User);
-                var _branchId = Common.ClaimsExtensions.GetBranchId(_contextAccessor.HttpContext.User);
+                var _UserName = ClaimsExtensions.GetUserName(_contextAccessor.HttpContext.User);
+                var _userId = ClaimsExtensions.GetUserIdValue(_contextAccessor.HttpContext.User);
+                var _fullName = ClaimsExtensions.GetFullName(_contextAccessor.HttpContext.User);
+                var _branchId = ClaimsExtensions.GetBranchId(_contextAccessor.HttpContext.User);
 
 
 

@@ -39,8 +39,8 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomerTransfer
                 }
 
                 // 2. Kullanıcı/branch bilgileri
-                var _UserName = Common.ClaimsExtensions.GetUserName(_contextAccessor.HttpContext.User);
-                var _branchId = Common.ClaimsExtensions.GetBranchId(_contextAccessor.HttpContext.User);
+                var _UserName = ClaimsExtensions.GetUserName(_contextAccessor.HttpContext.User);
+                var _branchId = ClaimsExtensions.GetBranchId(_contextAccessor.HttpContext.User);
              
 
                 var customertranId1=0;

@@ -248,7 +248,7 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                 }
                 _values.Add("Kur", request.ExchangeRate);
                 _values.Add("Aciklama", request.ChannelType==CustomerTransactionChannelType.Pos? request.PosInfo+" - "+request.Description:(request.Description ?? ""));
-                _values.Add("DovizID", request.CurrencyCode);
+                _values.Add("DovizID", request.CurrencyID);
                 _values.Add("PlasiyerID", request.SalesmanId != -1 ? request.SalesmanId : null);
                 _values.Add("KayitYapanKullanici", string.IsNullOrEmpty(request.User) ? _UserName : request.User);
                 _values.Add("UstID", null);

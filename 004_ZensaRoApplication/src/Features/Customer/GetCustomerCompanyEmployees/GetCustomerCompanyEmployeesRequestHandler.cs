@@ -61,6 +61,7 @@ public class GetCustomerCompanyEmployeesRequestHandler : IRequestHandler<GetCust
                 CustomerCompanyEmployeeId = x.CariFirmaCalisanlariID,  
                 CustomerId = x.CariID,  
                 FullName = x.CalisanAdSoyad,  
+                PhoneNumber = x.CalisanCepTelefonu,
                 Email = x.CalisanEMail,  
                 SendEmail = x.CalisanEmailGonder,  
                 JobTitle = x.CalisanGorevi,  

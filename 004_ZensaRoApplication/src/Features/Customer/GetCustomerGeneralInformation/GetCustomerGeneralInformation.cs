@@ -51,7 +51,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerGeneralInformation
                 
                 var storedProc_Result = await _storedProcedureRepository.ExecuteQueryAsync<CariGenelBilgileri>(
                  "p_CariGenelBilgileriGetir",
-                    null
+                    new Dictionary<string, object> { { "ID", request.ID } }
                 );
 
 

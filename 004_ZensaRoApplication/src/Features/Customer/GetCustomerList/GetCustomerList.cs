@@ -1,4 +1,4 @@
-using ZensaRo.Application.Enums;
+using ZensaRo.Domain.Enum;
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Customer.Dtos;

@@ -5,7 +5,7 @@
  * paging fields. This type itself fixes only the defaults: no sort column, "DESC" order, page 1
  * and a page size of 10.
  */
-using ZensaRo.Application.Enums;
+using ZensaRo.Domain.Enum;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Features.Customer.GetCustomerTransactionList;

@@ -117,7 +117,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionList
 
                 // Only the CariHareketListesi opening type is served. Any other value, including
                 // null, goes to the else branch and returns a failure message without querying.
-                if (request.CustomerListOpeningType == Application.Enums.CustomerListOpeningType.CariHareketListesi)
+                if (request.CustomerListOpeningType == Domain.Enum.CustomerListOpeningType.CariHareketListesi)
                 {
                     if (!string.IsNullOrEmpty(request.SortColumn))
                     {
