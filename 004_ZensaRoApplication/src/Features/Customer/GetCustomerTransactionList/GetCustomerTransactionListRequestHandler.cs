@@ -7,7 +7,6 @@
  * CustomerTransactionV2Dto objects and wrapped with the paging figures in a Response.
  */
 using AutoMapper;
-using DevExpress.Data.Filtering;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Customer.GetCustomerList;
 using ZensaRo.Application.Models;
