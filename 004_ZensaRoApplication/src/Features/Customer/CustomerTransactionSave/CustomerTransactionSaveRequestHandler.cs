@@ -40,7 +40,7 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                 throw new ForbiddenException();
             }
             string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-            int _UserID = _contextAccessor.HttpContext.User.GetUserIdValue();
+            var _UserID = _contextAccessor.HttpContext.User.GetUserIdValue();
             string _FullName = _contextAccessor.HttpContext.User.GetFullName();
             string _branchId = _contextAccessor.HttpContext.User.GetBranchId();
             decimal riskLimiti = 0;
