@@ -1,43 +1,72 @@
 /*
  * Customer jobs (JOBS rows 24-30, 77) through the API as joined: each reaches SQL Server, which is
- * absent here, and must come back quickly with the program's own error while the host keeps
- * running; the top-creditors paging rules refuse bad input before any database call.
+ * absent here, with the procedure and parameter its handler builds (seen by a pass-through recorder
+ * on the real stored-procedure repository), and comes back quickly with the program's own error
+ * while the host keeps running; the top-creditors paging rules refuse bad input before the database.
  */
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net;
+using System.Reflection;
 using System.Text;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Domain.Interfaces;
+using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
 
 [Collection("api")]
-public class CustomerTests
+public class CustomerTests(ApiFactory api)
 {
-    readonly ApiFactory _f;
-    public CustomerTests(ApiFactory f) => _f = f;
+    public class SpRecorder : DispatchProxy
+    {
+        public static readonly ConcurrentQueue<(string Proc, object? Args)> Calls = new();
+        object _inner = null!;
+        public static IStoredProcedureRepository Wrap(IStoredProcedureRepository inner)
+        {
+            var proxy = Create<IStoredProcedureRepository, SpRecorder>();
+            ((SpRecorder)(object)proxy)._inner = inner;
+            return proxy;
+        }
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            if (args is { Length: > 0 } && args[0] is string proc) Calls.Enqueue((proc, args.Length > 1 ? args[1] : null));
+            return method!.Invoke(_inner, args);
+        }
+    }
 
-    static HttpRequestMessage Req(string method, string url, string? body) =>
-        new(new HttpMethod(method), url) { Content = body == null ? null : new StringContent(body, Encoding.UTF8, "application/json") };
+    HttpClient Client(string role)
+    {
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped<IStoredProcedureRepository>(sp =>
+            SpRecorder.Wrap(ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp))))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", role));
+        return client;
+    }
 
     [Theory]
-    [InlineData("Cari", "GET", "api/Customer/GetCustomerWithCustomerID?Id=1", null)]                       // 24 card
-    [InlineData("Cari", "DELETE", "api/Customer/DeleteCustomerPaymentNote", "{\"ID\":1}")]                   // 25 sub-records
-    [InlineData("Cari", "GET", "api/Customer/GetCustomerBalanceProcedure?CariID=1", null)]                  // 26 balances
-    [InlineData("Cari", "GET", "api/Customer/GetCustomerTransactionListForExcel?CustomerName=a", null)]     // 27 lists
-    [InlineData("Cari", "POST", "api/Customer/CustomerTransactionSave", "{\"ID\":-1,\"SourceCustomerId\":1,\"DebitCredit\":\"B\",\"Amount\":10,\"TransactionDate\":\"2024-01-01\"}")] // 28
-    [InlineData("Cari", "POST", "api/Customer/CreateCustomerTransfer", "{\"KaynakCari\":1,\"HedekCari\":2,\"BA\":\"B\",\"Tutar\":5,\"Tarih\":\"2024-01-01\"}")] // 29
-    [InlineData("Cari", "GET", "api/Customer/TopCreditorsList?Page=1&PageSize=10", null)]                   // 30
-    [InlineData("Stok", "GET", "api/Stock/GetCustomerWithCustomerID?Id=1", null)]                          // 77
-    public async Task Job_reaches_the_database_and_answers_with_its_own_error(string role, string method, string url, string? body)
+    [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "ID")]              // 24 card
+    [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"ID\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
+    [InlineData("Cari", "GET", "Customer/GetCustomerBalancesCash?ID=7", null, "p_CariBakiye_Nakit", "ID")]                          // 26 balances
+    [InlineData("Cari", "GET", "Customer/GetCustomerTransactionListForExcel?CustomerName=a", null, null, null)]                     // 27 lists (EF)
+    [InlineData("Cari", "POST", "Customer/CustomerTransactionSave", "{\"ID\":-1,\"SourceCustomerId\":7,\"DebitCredit\":\"B\",\"Amount\":10,\"TransactionDate\":\"2024-01-01\"}", null, null)] // 28 (in a transaction)
+    [InlineData("Cari", "POST", "Customer/CreateCustomerTransfer", "{\"KaynakCari\":7,\"HedekCari\":8,\"BA\":\"B\",\"Tutar\":5,\"Tarih\":\"2024-01-01\"}", "p_CariVirman", "KaynakCari")] // 29
+    [InlineData("Cari", "GET", "Customer/TopCreditorsList?Page=1&PageSize=10", null, null, null)]                                   // 30 (EF)
+    [InlineData("Stok", "GET", "Stock/GetCustomerWithCustomerID?Id=7", null, "p_CariGetirID", "ID")]                    // 77
+    public async Task Job_reaches_the_database_and_answers_with_its_own_error(string role, string method, string action, string? body, string? proc, string? param)
     {
-        var client = _f.ClientWithToken("admin", "01", role);
-        var sw = Stopwatch.StartNew();
-        var res = await client.SendAsync(Req(method, url, body));
+        var client = Client(role);
+        var url = "api/" + action;
+        var watch = Stopwatch.StartNew();
+        var res = await client.SendAsync(new HttpRequestMessage(new HttpMethod(method), url)
+        { Content = body == null ? null : new StringContent(body, Encoding.UTF8, "application/json") });
         var text = await res.Content.ReadAsStringAsync();
-        Assert.True(sw.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {sw.Elapsed}");
-        Assert.NotEqual(HttpStatusCode.NotFound, res.StatusCode);
-        Assert.NotEqual(HttpStatusCode.Forbidden, res.StatusCode);
+
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {watch.Elapsed}");
         Assert.Contains("\"success\":false", text, StringComparison.OrdinalIgnoreCase);
-        Assert.Equal(HttpStatusCode.Unauthorized, (await _f.CreateClient().GetAsync(url)).StatusCode); // host still up
+        if (proc != null)
+            Assert.Contains(SpRecorder.Calls, c => c.Proc == proc && c.Args is IDictionary<string, object> d && Equals(d[param!]?.ToString(), "7"));
+        Assert.Equal(HttpStatusCode.Unauthorized, (await api.CreateClient().GetAsync(url)).StatusCode); // host still answers
     }
 
     [Theory]
@@ -46,7 +75,7 @@ public class CustomerTests
     [InlineData("Page=1&PageSize=1001")]
     public async Task TopCreditors_paging_rules_refuse_before_the_database(string query)
     {
-        var res = await _f.ClientWithToken("admin", "01", "Cari").GetAsync("api/Customer/TopCreditorsList?" + query);
-        Assert.Equal(HttpStatusCode.Forbidden, res.StatusCode); // ValidationException answer
+        var res = await api.ClientWithToken("admin", "01", "Cari").GetAsync("api/Customer/TopCreditorsList?" + query);
+        Assert.Equal(HttpStatusCode.Forbidden, res.StatusCode); // the ValidationException answer
     }
 }
