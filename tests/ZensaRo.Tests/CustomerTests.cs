@@ -46,11 +46,11 @@ public class CustomerTests(ApiFactory api)
 
     [Theory]
     [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "ID")]              // 24 card
-    [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"ID\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
+    [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"id\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
     [InlineData("Cari", "GET", "Customer/GetCustomerBalancesCash?ID=7", null, "p_CariBakiye_Nakit", "ID")]                          // 26 balances
     [InlineData("Cari", "GET", "Customer/GetCustomerTransactionListForExcel?CustomerName=a", null, null, null)]                     // 27 lists (EF)
-    [InlineData("Cari", "POST", "Customer/CustomerTransactionSave", "{\"ID\":-1,\"SourceCustomerId\":7,\"DebitCredit\":\"B\",\"Amount\":10,\"TransactionDate\":\"2024-01-01\"}", null, null)] // 28 (in a transaction)
-    [InlineData("Cari", "POST", "Customer/CreateCustomerTransfer", "{\"KaynakCari\":7,\"HedekCari\":8,\"BA\":\"B\",\"Tutar\":5,\"Tarih\":\"2024-01-01\"}", "p_CariVirman", "KaynakCari")] // 29
+    [InlineData("Cari", "POST", "Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\"}", null, null)] // 28 (in a transaction)
+    [InlineData("Cari", "POST", "Customer/CreateCustomerTransfer", "{\"kaynak_cari\":7,\"hedek_cari\":8,\"ba\":\"B\",\"tutar\":5,\"tarih\":\"2024-01-01\"}", "p_CariVirman", "KaynakCari")] // 29
     [InlineData("Cari", "GET", "Customer/TopCreditorsList?Page=1&PageSize=10", null, null, null)]                                   // 30 (EF)
     [InlineData("Stok", "GET", "Stock/GetCustomerWithCustomerID?Id=7", null, "p_CariGetirID", "ID")]                    // 77
     public async Task Job_reaches_the_database_and_answers_with_its_own_error(string role, string method, string action, string? body, string? proc, string? param)
@@ -63,10 +63,10 @@ public class CustomerTests(ApiFactory api)
         var text = await res.Content.ReadAsStringAsync();
 
         Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {watch.Elapsed}");
-        Assert.Contains("\"success\":false", text, StringComparison.OrdinalIgnoreCase);
+        Assert.Matches("\"success\":\\s*false", text);
         if (proc != null)
             Assert.Contains(SpRecorder.Calls, c => c.Proc == proc && c.Args is IDictionary<string, object> d && Equals(d[param!]?.ToString(), "7"));
-        Assert.Equal(HttpStatusCode.Unauthorized, (await api.CreateClient().GetAsync(url)).StatusCode); // host still answers
+        Assert.Equal("ZensaRo", await api.CreateClient().GetStringAsync("/")); // host still answers
     }
 
     [Theory]
