@@ -1,5 +1,6 @@
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Case.Entity;
 using ZensaRo.Application.Models.Currency.Entity;
@@ -820,7 +821,7 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettings
                 var onlineCellReportingList =
                     await _generalRepository.GetByParameterAsyncFilterParameterNameUser("OnlineCepRaporlama", "");
 
-                allStingList.OnlineCellReportingDtos = resultDynamicStockNameList
+                allStingList.OnlineCellReportingDtos = onlineCellReportingList
                     .Select(x => new ParameterDto
                     {
                         ParameterID = x.ParametreID,
