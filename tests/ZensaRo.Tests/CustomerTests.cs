@@ -45,7 +45,7 @@ public class CustomerTests(ApiFactory api)
     }
 
     [Theory]
-    [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "ID")]              // 24 card
+    [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "Id")]              // 24 card
     [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"id\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
     [InlineData("Cari", "GET", "Customer/GetCustomerBalancesCash?ID=7", null, "p_CariBakiye_Nakit", "ID")]                          // 26 balances
     [InlineData("Cari", "GET", "Customer/GetCustomerTransactionListForExcel?CustomerName=a", null, null, null)]                     // 27 lists (EF)

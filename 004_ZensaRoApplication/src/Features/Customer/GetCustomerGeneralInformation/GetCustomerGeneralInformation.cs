@@ -51,7 +51,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerGeneralInformation
                 
                 var storedProc_Result = await _storedProcedureRepository.ExecuteQueryAsync<CariGenelBilgileri>(
                  "p_CariGenelBilgileriGetir",
-                    new Dictionary<string, object> { { "ID", request.ID } }
+                    new Dictionary<string, object> { { "Id", request.ID } }
                 );
 
 

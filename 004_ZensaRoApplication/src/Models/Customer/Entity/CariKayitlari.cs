@@ -1,7 +1,8 @@
 /*
  * Row shapes read from the customer stored procedures (p_CariGetir/p_CariGetirID, p_CariNotlari,
  * p_CariUrunleri, p_DinamikKayitlariGetir, p_CariVirmanHareketiGetirs, p_CariHareketiGetir) and
- * the customer-movement parameter set read from p_StokParametreleri.
+ * the customer-movement parameter set read from p_StokParametreleri; p_CariGenelBilgileriGetir as
+ * the invoice save reads it.
  */
 namespace ZensaRo.Application.Models.Customer.Entity;
 
@@ -79,4 +80,33 @@ public class CariParametreleri
     public string? BA { get; set; }
     public bool RiskAsimindaDurdur { get; set; }
     public bool RiskAsimindaUyar { get; set; }
+}
+
+/// <summary>
+/// The p_CariGenelBilgileriGetir row as the invoice save reads it (nullable flags and limit).
+/// </summary>
+public class CariGenelBilgileriGetir
+{
+    public int? CariID { get; set; }
+    public string? CariKod { get; set; }
+    public string? CariIsim { get; set; }
+    public string? Adres { get; set; }
+    public string? Ilce { get; set; }
+    public string? Il { get; set; }
+    public string? Ulke { get; set; }
+    public string? UlkeKodu { get; set; }
+    public string? VergiDairesi { get; set; }
+    public string? VergiNumarasi { get; set; }
+    public string? TCKimlikNo { get; set; }
+    public string? Telefon1 { get; set; }
+    public string? CepTelefonu { get; set; }
+    public string? DovizKod { get; set; }
+    public string? FaturaTipi { get; set; }
+    public string? VarsayilanFaturaTuru { get; set; }
+    public string? MailKutusu { get; set; }
+    public string? EIrsaliyeMailKutusu { get; set; }
+    public bool? EIrsaliyeKullanicisi { get; set; }
+    public bool? KrediAsimindaUyar { get; set; }
+    public bool? KrediAsimindaDurdur { get; set; }
+    public decimal? RiskLimiti { get; set; }
 }
