@@ -2,6 +2,7 @@ using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
+using ZensaRo.Application.Models.Customer.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
@@ -39,7 +40,7 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                 throw new ForbiddenException();
             }
             string _UserName = _contextAccessor.HttpContext.User.GetUserName();
-            int _UserID = _contextAccessor.HttpContext.User.GetUserIdValue();
+            var _UserID = _contextAccessor.HttpContext.User.GetUserIdValue();
             string _FullName = _contextAccessor.HttpContext.User.GetFullName();
             string _branchId = _contextAccessor.HttpContext.User.GetBranchId();
             decimal riskLimiti = 0;
@@ -247,7 +248,7 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                 }
                 _values.Add("Kur", request.ExchangeRate);
                 _values.Add("Aciklama", request.ChannelType==CustomerTransactionChannelType.Pos? request.PosInfo+" - "+request.Description:(request.Description ?? ""));
-                _values.Add("DovizID", request.CurrencyCode);
+                _values.Add("DovizID", request.CurrencyID);
                 _values.Add("PlasiyerID", request.SalesmanId != -1 ? request.SalesmanId : null);
                 _values.Add("KayitYapanKullanici", string.IsNullOrEmpty(request.User) ? _UserName : request.User);
                 _values.Add("UstID", null);

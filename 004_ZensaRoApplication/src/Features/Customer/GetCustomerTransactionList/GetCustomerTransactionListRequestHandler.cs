@@ -7,7 +7,6 @@
  * CustomerTransactionV2Dto objects and wrapped with the paging figures in a Response.
  */
 using AutoMapper;
-using DevExpress.Data.Filtering;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Features.Customer.GetCustomerList;
 using ZensaRo.Application.Models;
@@ -117,7 +116,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionList
 
                 // Only the CariHareketListesi opening type is served. Any other value, including
                 // null, goes to the else branch and returns a failure message without querying.
-                if (request.CustomerListOpeningType == Application.Enums.CustomerListOpeningType.CariHareketListesi)
+                if (request.CustomerListOpeningType == Domain.Enum.CustomerListOpeningType.CariHareketListesi)
                 {
                     if (!string.IsNullOrEmpty(request.SortColumn))
                     {
