@@ -1,5 +1,5 @@
 /*
- * Record actions numbered 0–5 for use across modules.
+ * Record actions numbered 0–8 for use across modules.
  */
 namespace ZensaRo.Application.Enums;
 
@@ -10,5 +10,8 @@ public enum RecordOperation
     Sil = 2,
     Vazgec = 3,
     Temizle = 4,
-    Yenile = 5
+    Yenile = 5,
+    Ekle = 6,
+    Tanimla = 7,
+    Duzelt = 8
 }

@@ -11,6 +11,7 @@
 using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Customer;
 using ZensaRo.Domain.Entities.Invoice;

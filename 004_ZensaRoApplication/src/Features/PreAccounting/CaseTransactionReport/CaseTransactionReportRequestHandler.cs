@@ -63,7 +63,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CaseTransactionReport
                 {
                     TransactionDate = h.IslemTarihi,
                     CaseName = k.KasaIsim,
-                    Type = h.KnvTuru,
+                    Type = h.Tip,
                     DocumentNo = h.BelgeNo,
                     Description = h.Aciklama,
                     MovementType = h.IslemTipi,
