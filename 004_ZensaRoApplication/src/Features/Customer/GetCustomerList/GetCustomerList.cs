@@ -121,7 +121,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerList
                 {
 
 
-                    var result = await _customerRepository.GetCustomerTransactionsFilterAsync(
+                    var result = await _customerRepository.GetCustomerListAsync(
                       customerStoredProc, request.PageNumber!.Value, request.PageSize!.Value);
 
                     var queryable = result.Cariler.AsQueryable();
