@@ -10,8 +10,6 @@
  */
 using ZensaRo.Api;
 using ZensaRo.Api.Log;
-using ZensaRo.Api.Redis;
-using ZensaRo.Api.Responses;
 using ZensaRo.Option.Classes;
 using ZensaRo.Option.Forms;
 using Microsoft.Data.SqlClient;
@@ -28,6 +26,8 @@ using System.Windows.Forms;
 
 namespace ZensaRo.Option.Forms
 {
+    using Application = System.Windows.Forms.Application;
+
     public partial class ServerConfig : Form
     {
         /// <summary>
@@ -406,7 +406,7 @@ namespace ZensaRo.Option.Forms
                     return;
                 }
 
-                UpdateUIState(args.state, args.isRunning);
+                UpdateUIState(args.State, args.IsRunning);
             };
         }
 
@@ -1027,6 +1027,16 @@ namespace ZensaRo.Option.Forms
         }
 
         /// <summary>
+        /// Forgets the loaded users and permissions; UpdatePermissionUI then hides their panels.
+        /// </summary>
+        private void Logout()
+        {
+            _loggedIn = false;
+            userList.Items.Clear();
+            _selectedPermissions = new MobilePermissions();
+        }
+
+        /// <summary>
         /// The user and permission panels appear only when logged in. Selecting index 0 raises
         /// userList_SelectedIndexChanged, which loads the default entry's permissions.
         /// </summary>
@@ -1366,6 +1376,39 @@ namespace ZensaRo.Option.Forms
         }
 
         /// <summary>
+        /// The default entry's permissions written onto every listed user, key by key as
+        /// CopyFromDefault does for one user ("MobilKullanici" is not copied).
+        /// </summary>
+        private async Task CopyToAllUsers()
+        {
+            try
+            {
+                var names = userList.Items.Cast<object>().Select(i => i.ToString()).ToList();
+                using var sysDb = new FlapDb();
+                var permissions = new MobilePermissionService(sysDb.Connection);
+                var d = await permissions.GetPermissionsAsync(names[0]);
+                (string Key, bool Value)[] values =
+                {
+                    ("MasaIptalEdebilsin", d.AllowCancelTable), ("MasaAktarabilsin", d.AllowTransferTable),
+                    ("HesapAlabilsin", d.AllowCollectPayment), ("HesapYazdirabilsin", d.AllowPrintCheck),
+                    ("FiyatDegistirebilsin", d.AllowChangePrice), ("IndirimYapabilsin", d.AllowDiscount),
+                    ("IkramYapabilsin", d.AllowOfferTreat), ("IptalEdebilsin", d.AllowCancel),
+                    ("YazdirilaniIptalEdebilsin", d.AllowCancelPrinted), ("MiktarGorebilsin", d.AllowViewQuantity),
+                    ("TumMasalaraMudehaleEdebilsin", d.AllowManageAllTables), ("TekrarYazdirabilsin", d.AllowReprint)
+                };
+                foreach (var userName in names.Skip(1))
+                    foreach (var (key, value) in values)
+                        await permissions.SetPermissionAsync(key, value, userName);
+                Logger.Write("Varsayılan yetkiler tüm kullanıcılara kopyalandı.");
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
         /// The permission list is visible only for mobile users. When a user is selected, the flag
         /// is saved: on the UI thread the call blocks until the write completes, and any exception
         /// is swallowed.
@@ -1624,13 +1667,13 @@ namespace ZensaRo.Option.Forms
                 string certificatePassword = "";
                 string domainName = "";
 
-                // With SSL, the port comes from the saved HttpsPort, not from the combo box. An
-                // empty or non-numeric value makes int.Parse throw, which the outer catch reports
-                // as "Başlatılamadı".
+                // With SSL, the port comes from the HttpsPort saved in the UI SSL dialog, not from
+                // the combo box. An empty or non-numeric value makes int.Parse throw, which the
+                // outer catch reports as "Başlatılamadı".
                 if (useSSL)
                 {
                     // SSL aktifken HTTPS port kullan
-                    uiPort = int.Parse(Settings.Instance.UISettings.HttpsPort);
+                    uiPort = int.Parse(Settings.Instance.UISslSettings.HttpsPort);
                     certificatePath = Settings.Instance.UISslSettings.CertificatePath;
                     certificatePassword = Settings.Instance.UISslSettings.CertificatePassword;
                     domainName = Settings.Instance.UISslSettings.DomainName;
@@ -1792,7 +1835,7 @@ namespace ZensaRo.Option.Forms
                     return;
                 }
 
-                UpdateUIServerState(args.state, args.isRunning);
+                UpdateUIServerState(args.status, args.isReady);
             };
         }
 
