@@ -5,13 +5,17 @@
  * while the host keeps running; the top-creditors paging rules refuse bad input before the database.
  */
 using System.Collections.Concurrent;
+using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
 using System.Reflection;
 using System.Text;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Persistence;
 using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
@@ -67,6 +71,33 @@ public class CustomerTests(ApiFactory api)
         if (proc != null)
             Assert.Contains(SpRecorder.Calls, c => c.Proc == proc && c.Args is IDictionary<string, object> d && Equals(d[param!]?.ToString(), "7"));
         Assert.Equal("ZensaRo", await api.CreateClient().GetStringAsync("/")); // host still answers
+    }
+
+    // The company context's first command is caught where it would go to SQL Server (no open, no result).
+    class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
+    {
+        public Dictionary<string, object?>? Sent;
+        public override ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
+        ValueTask<InterceptionResult<DbDataReader>> IDbCommandInterceptor.ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t)
+        {
+            Sent ??= c.Parameters.Cast<DbParameter>().ToDictionary(p => p.ParameterName, p => p.Value);
+            throw new InvalidOperationException("no SQL Server");
+        }
+    }
+
+    [Theory] // 27: the transaction list's filters reach its SQL: the account (looked up by id), the signed-in user, no parameter left unset
+    [InlineData(0, "admin")]
+    [InlineData(7, 7)]
+    public async Task Transaction_list_sends_its_filters_as_parameters(int customerId, object expected)
+    {
+        var seam = new SqlSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "Cari"));
+        var text = await client.GetStringAsync($"api/Customer/GetCustomerTransactionList?CustomerListOpeningType=CariHareketListesi&CustomerID={customerId}");
+
+        Assert.Matches("\"success\":\\s*false", text);
+        Assert.Contains(expected, seam.Sent!.Values);
+        Assert.DoesNotContain(null, seam.Sent.Values);
     }
 
     [Theory]

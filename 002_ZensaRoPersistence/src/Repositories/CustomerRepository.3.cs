@@ -2,11 +2,12 @@
  * Builds one query over non-deleted customer accounts. It joins each account to its non-deleted
  * transactions to sum local and foreign debit, credit and balance, and attaches the newest payment
  * note, group code texts and currency code through correlated subqueries. Optional request fields
- * then add filters and, for the Cari opening type, an ordering on a whitelisted column, all
+ * then add filters and, for the MusteriListesi opening type, an ordering on a whitelisted column, all
  * composed onto the same IQueryable so the database runs them as one statement. The method counts
  * the filtered rows and loads one page. It then replaces each loaded row's Bakiye with the value
- * of the database function dbo.CariBakiye. Only the Cari and CariHareket opening types get the
- * page back; other types receive an empty response.
+ * of the database function dbo.CariBakiye. Only the MusteriListesi and EtkinlestirilmisSecime
+ * opening types (the ones GetCustomerList serves) get the page back; other types receive an
+ * empty response.
  */
 using System;
 using System.Linq.Expressions;
@@ -183,7 +184,7 @@ public partial class CustomerRepository : GenericRepository<Cariler>, ICustomerR
             // For SortColumn "Bakiye" and isAscDsc "asc" this gives "Bakiye asc", which is split
             // into column and direction below.
             var orderBy = request.SortColumn + " " + request.isAscDsc;
-            if (request.CustomerListOpeningType == CustomerListOpeningType.Cari)
+            if (request.CustomerListOpeningType == CustomerListOpeningType.MusteriListesi)
             {
                 // Alanları kontrol et ve varsayılan olarak "CariID" kullan
                 // ASC/DESC parametresini de kontrol et
@@ -202,7 +203,7 @@ public partial class CustomerRepository : GenericRepository<Cariler>, ICustomerR
                 // Combined with the fallback, a bad request sorts by CariID descending.
                 var isAscending = splitOrderBy.Length == 2 && splitOrderBy[1].Equals("ASC", StringComparison.OrdinalIgnoreCase);
 
-                // Sorting is added only for the Cari opening type; other types are paged without
+                // Sorting is added only for the MusteriListesi opening type; other types are paged without
                 // an ordering set here. Where clauses composed after this keep the ordering.
                 cariQueryable = cariQueryable.OrderByDynamic(finalOrderBy, isAscending);
             }
@@ -295,9 +296,9 @@ public partial class CustomerRepository : GenericRepository<Cariler>, ICustomerR
                 else
                     car.Bakiye = decimal.Zero;
             }
-            // The queries above run for every opening type, but only Cari and CariHareket return
-            // the page. Any other type gets null Cariler and zeroed paging fields.
-            if (request.CustomerListOpeningType == CustomerListOpeningType.Cari || request.CustomerListOpeningType == CustomerListOpeningType.CariHareket)
+            // The queries above run for every opening type, but only MusteriListesi and
+            // EtkinlestirilmisSecime return the page. Any other type gets null Cariler and zeroed paging fields.
+            if (request.CustomerListOpeningType == CustomerListOpeningType.MusteriListesi || request.CustomerListOpeningType == CustomerListOpeningType.EtkinlestirilmisSecime)
             {
                 var result = new GetCustomerListResponse
                 {

@@ -373,15 +373,18 @@ namespace ZensaRo.Persistence.Repositories
         /// </summary>
         public async Task<GetCustomerListResponse> GetCustomerTransactionOptinalFilterAsync(CustomerListFilter request, int PageNumber, int PageSize)
         {
+            // The callers name the account by CustomerID; CariKod is matched by its code. Filters
+            // left unset go as empty text (every parameter needs a value).
+            var cariKod = request.CustomerID > 0 ? await _appDbContext.Cariler.Where(x => x.CariID == request.CustomerID).Select(x => x.CariKod).FirstOrDefaultAsync() : null;
             var param = new[]
             {
                 new SqlParameter("@Page",PageNumber ),
                 new SqlParameter("@PageSize",PageSize ),
-                new SqlParameter("@FilterValue",request.Starts ),
-                new SqlParameter("@CariKod",request.CariIsim ),
-                 new SqlParameter("@HareketTipi",request.HareketTipi ),
-                 new SqlParameter("@Item",request.Item ),
-                 new SqlParameter("@KayitYapanKullanici",request.Kullanici )
+                new SqlParameter("@FilterValue",request.Starts ?? "" ),
+                new SqlParameter("@CariKod",cariKod ?? "" ),
+                 new SqlParameter("@HareketTipi",request.HareketTipi ?? "" ),
+                 new SqlParameter("@Item",request.Item ?? "" ),
+                 new SqlParameter("@KayitYapanKullanici",request.Kullanici ?? "" )
             };
 
             // Applies the same filters as the date-range query, apart from the date bounds.

@@ -10,8 +10,6 @@ namespace ZensaRo.Domain.Enum
         MusteriListesi,
         CariHareketListesi,
         CariFinansalAnaliz,
-        Cari,
-        CariHareket,
         EtkinlestirilmisSecime,
         Borclular
     }

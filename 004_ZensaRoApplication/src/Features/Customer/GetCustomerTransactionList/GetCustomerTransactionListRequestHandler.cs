@@ -52,11 +52,13 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionList
         /// credit and balance totals.
         /// </summary>
         ICustomerRepository _customerRepository;
+        IHttpContextAccessor _contextAccessor;
 
         public GetCustomerTransactionListRequestHandler(IStoredProcedureRepository storedProcedureRepository,
              UserPermissionService permission,
-            ICustomerRepository customerRepository)
+            ICustomerRepository customerRepository, IHttpContextAccessor contextAccessor)
         {
+            _contextAccessor = contextAccessor;
             _storedProcedureRepository = storedProcedureRepository;
             _permission = permission;
             _customerRepository = customerRepository;
@@ -84,8 +86,8 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionList
                     throw new ForbiddenException();
                 }
 
-                // Every filter value is copied one for one from the request. The repository
-                // receives this object, not the request itself.
+                // Every filter value is copied one for one from the request, and Kullanici is the
+                // signed-in user. The repository receives this object, not the request itself.
                 CustomerListFilter filter = new()
                 {
                     CustomerListOpeningType= request.CustomerListOpeningType,
@@ -111,7 +113,8 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransactionList
                     CustomerName = request.CustomerName,
                     ExcludeZeroBalance = request.ExcludeZeroBalance,
                     SortColumn = request.SortColumn,
-                    isAscDsc = request.isAscDsc
+                    isAscDsc = request.isAscDsc,
+                    Kullanici = _contextAccessor.HttpContext?.User?.GetUserName()
                 };
 
                 // Only the CariHareketListesi opening type is served. Any other value, including

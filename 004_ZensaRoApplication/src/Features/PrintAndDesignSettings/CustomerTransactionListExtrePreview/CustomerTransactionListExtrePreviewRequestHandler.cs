@@ -97,7 +97,8 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                     CustomerName = null,
                     ExcludeZeroBalance = null,
                     SortColumn = "",
-                    isAscDsc = ""
+                    isAscDsc = "",
+                    Kullanici = _contextAccessor.HttpContext?.User?.GetUserName()
                 };
 
                 //Carilerin devir toplamları

@@ -60,7 +60,8 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                     CustomerID = request.CustomerIDs,
                     CustomerID2 = request.CustomerIDs,
                     SortColumn = "",
-                    isAscDsc = ""
+                    isAscDsc = "",
+                    Kullanici = _contextAccessor.HttpContext?.User?.GetUserName()
                 };
                 var response = await _customerRepository.GetCustomerTransactionOptinalFilterAsync(filter, 0, 100000);
                 var hareketler = response.CustomerTransactionDto ?? new List<CariHareketleriV2>();
