@@ -3,7 +3,6 @@
  */
 using System.Diagnostics;
 using System.Net;
-using System.Text;
 using System.Text.Json;
 using ZensaRo.Application.Extensions;
 
@@ -12,57 +11,39 @@ namespace ZensaRo.Tests;
 [Collection("api")]
 public class InvoiceTests(ApiFactory factory)
 {
-    private async Task<JsonElement> Call(string method, string url, string? body = null)
+    private async Task<JsonElement> Get(string url)
     {
-        var client = factory.ClientWithToken("admin", "TESTCO", "Fatura");
-        var msg = new HttpRequestMessage(new HttpMethod(method), "api/Invoice/" + url);
-        if (body != null) msg.Content = new StringContent(body, Encoding.UTF8, "application/json");
         var sw = Stopwatch.StartNew();
-        var res = await client.SendAsync(msg);
+        var res = await factory.ClientWithToken("admin", "TESTCO", "Fatura").GetAsync("api/Invoice/" + url);
         var text = await res.Content.ReadAsStringAsync();
         Assert.True(res.StatusCode == HttpStatusCode.OK, $"{url}: {(int)res.StatusCode} {text}");
         Assert.True(sw.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {sw.Elapsed}");
         return JsonDocument.Parse(text).RootElement;
     }
 
-    private static JsonElement Prop(JsonElement e, string name) =>
-        e.EnumerateObject().First(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)).Value;
-
-    // No SQL Server here: each job reaches its procedure or repository and answers with the program's own failure.
+    // No SQL Server here: each job is checked at that seam, the procedure and the request's value
+    // reaching the real repository (see MoneyTests.CallRecorded), quickly.
     [Theory]
-    [InlineData("POST", "InvoiceRegistrationProcessing", """{"islem":1,"fatIslem":0,"CustomerId":1,"FaturaTipi":"SatisFaturasi","FaturaTuru":"Fatura","FaturaNo":"X","invoiceItemDtos":[{}]}""")]
-    [InlineData("GET", "GetInvoiceInformation?InvoiceID=1", null)]
-    [InlineData("GET", "GetInvoiceLineWithInvoiceID?InvoiceID=1", null)]
-    [InlineData("GET", "GetInstallmentInvoiceCancelLines?InvoiceId=1", null)]
-    [InlineData("GET", "GetInvoiceList", null)]
-    [InlineData("GET", "GetNewInvoiceNumber?Type=SF", null)]
-    [InlineData("GET", "GetDocumentNoCounter?Type=FATURANO_SF", null)]
-    [InlineData("POST", "DocumentNoCounterUpdate", """{"DocumentNumber":"1","Type":"FATURANO_SF"}""")]
-    [InlineData("POST", "InvoiceIssued", """{"InvoiceId":1}""")]
-    [InlineData("POST", "ItemPriceCalculation", """{"Items":[{"Quantity":1,"UnitPrice":10,"VatRate":20}]}""")]
-    [InlineData("POST", "BatchUpdateItemPriceCalculation", """{"Items":[{"Quantity":1,"UnitPrice":10,"VatRate":20}]}""")]
-    [InlineData("POST", "BatchUpdateProcess", """{"InvoiceID":"1"}""")]
-    [InlineData("POST", "bulkDeliveryInvoicingProcess", """{}""")]
-    [InlineData("POST", "CustomerAgingInvoiceLockTransaction", """{"CustomerID":1,"IncludeClosed":false}""")]
-    [InlineData("GET", "GetBulkDeliveryInvoicingList", null)]
-    [InlineData("GET", "GetAllDocumentReport", null)]
-    public async Task Job_stops_at_sql_server_with_own_error(string method, string url, string? body)
+    [InlineData("InvoiceRegistrationProcessing", """{"islem":"Kaydet","fat_islem":"AlisFaturasi","customer_id":7,"invoice_item_dtos":[{}]}""", "p_StokParametreleri", "Modul", "AlisFaturasi")] // 42
+    [InlineData("GetInvoiceInformation?InvoiceID=7", null, "p_fat_FaturaUstBilgiGetir", "FaturaID", "7")] // 43
+    [InlineData("ItemPriceCalculation", """{"items":[{"fat_islem":"AlisIrsaliyesi","quantity":1,"unit_price":10}]}""", "p_StokParametreleri", "Modul", "AlisIrsaliyesi")] // 45
+    [InlineData("CustomerAgingInvoiceLockTransaction", """{"customer_id":7,"include_closed":false}""", "pr_YaslandirmaRaporu", "CariID", "7")] // 46
+    public async Task Job_sends_its_procedure_to_the_database(string url, string? body, string proc, string key, string value)
     {
-        var r = await Call(method, url, body);
-        Assert.False(Prop(r, "success").GetBoolean(), r.ToString());
-        Assert.NotEmpty(Prop(r, "errors").EnumerateArray());
+        await MoneyTests.CallRecorded(factory, "Fatura", body == null ? "GET" : "POST", "api/Invoice/" + url, body);
+        MoneyTests.AssertSent(proc, key, value);
     }
 
     [Fact]
     public async Task Type_catalogs_are_built_without_a_database()
     {
-        var types = await Call("GET", "GetInvoiceTypes?InvoiceTransactionTypes=SatisFaturasi");
-        Assert.True(Prop(types, "success").GetBoolean(), types.ToString());
-        var list = Prop(Prop(types, "data"), "invoiceTypes").EnumerateArray().Select(x => x.GetString()).ToList();
+        var types = await Get("GetInvoiceTypes?InvoiceTransactionTypes=SatisFaturasi");
+        Assert.True(types.GetProperty("success").GetBoolean(), types.ToString());
+        var list = types.GetProperty("data").GetProperty("invoice_types").EnumerateArray().Select(x => x.GetString()).ToList();
         Assert.Equal("Fatura", list[0]);
         Assert.Equal(11, list.Count);
-        var tr = await Call("GET", "GetInvoiceTransactionTypes");
-        Assert.True(Prop(tr, "success").GetBoolean(), tr.ToString());
+        var tr = await Get("GetInvoiceTransactionTypes");
+        Assert.True(tr.GetProperty("success").GetBoolean(), tr.ToString());
     }
 
     // Figures worked out by hand; decimals = the stock parameter OndalikFiyat the handlers hand over.

@@ -1,47 +1,69 @@
 /*
- * Bank, cash box and currency jobs (JOBS 15-23) through the API with a minted admin token. With no
- * SQL Server each job must answer with the program's own failure quickly and keep the host serving;
- * the bank movement branches that the handler decides before the database are checked by message.
+ * Bank, cash box and currency jobs (JOBS 15-23) through the API with an admin token, checked at the
+ * SQL Server seam: the procedure and the request's value reach the real repository (CustomerTests'
+ * pass-through recorder) quickly. Bank movement branches decided before the database, by message.
  */
 using System.Diagnostics;
+using System.Globalization;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Interfaces;
+using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
 
 [Collection("api")]
 public class MoneyTests(ApiFactory factory)
 {
-    private HttpClient Client(string role) => factory.ClientWithToken("admin", "01", role);
+    private static HttpClient? recording;
 
-    // The reply envelope as (success, errors); the error handler may write other name casing.
+    // Calls a job on a host whose repository is the real one behind the recorder.
+    public static async Task CallRecorded(ApiFactory api, string role, string method, string url, string? json)
+    {
+        recording ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped<IStoredProcedureRepository>(sp =>
+            CustomerTests.SpRecorder.Wrap(ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp))))).CreateClient();
+        CustomerTests.SpRecorder.Calls.Clear();
+        var request = new HttpRequestMessage(new HttpMethod(method), url) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+        request.Headers.Authorization = new("Bearer", api.Token("admin", "01", role));
+        var watch = Stopwatch.StartNew();
+        await recording.SendAsync(request);
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {watch.Elapsed}");
+        Assert.Equal("ZensaRo", await recording.GetStringAsync("/")); // host still answers
+    }
+
+    // The procedure reached the repository, with key (plain, @-named, ParamSpec or anonymous member) = value.
+    public static void AssertSent(string proc, string? key, string? value) => Assert.Contains(CustomerTests.SpRecorder.Calls, c =>
+    {
+        if (c.Proc != proc || key == null) return c.Proc == proc;
+        var v = c.Args is System.Collections.IDictionary d ? d[key] ?? d["@" + key] : c.Args?.GetType().GetProperty(key)?.GetValue(c.Args);
+        return Convert.ToString(v is ParamSpec p ? p.Value : v, CultureInfo.InvariantCulture) == value;
+    });
+
+    [Theory]
+    [InlineData("Banka", "Bank/GetBanks", "p_BankalariGetir", null, null)] // 15
+    [InlineData("Banka", "Bank/GetBankAccountInformation?ID=7", "p_BankaHesapBilgisi", "ID", "7")] // 16
+    [InlineData("Banka", "Bank/GetBankHEVTransactions?AccountId=7", "p_BankaHEVHareketleri", "HesapID", "7")] // 17
+    [InlineData("Banka", "Bank/GetCheckBillList?OperationType=Portfoy,Ciro&ChequeType=Cek", "p_CekSenetListesi", "IslemTuru", "'Portfoy','Ciro'")] // 18
+    [InlineData("Kasa", "Case/GetCaseCode?ID=7", "p_KasaGetir", "ID", "7")] // 19
+    [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7", "p_KasaHareketListesi", "KasaKod", "7")] // 20
+    [InlineData("Kasa", "Case/GetCaseGeneralStatusReport", "pr_KasaGenelDurumRaporu", null, null)] // 21
+    [InlineData("Doviz", "Currency/GetCurrency", "p_Dovizler", null, null)] // 22
+    [InlineData("Doviz", "Currency/GetDailyRate?Tarih=2024-01-02", "p_GunlukKurGetir", "Tarih", "01/02/2024 00:00:00")] // 23
+    public async Task Job_sends_its_procedure_to_the_database(string role, string url, string proc, string? key, string? value)
+    {
+        await CallRecorded(factory, role, "GET", "api/" + url, null);
+        AssertSent(proc, key, value);
+    }
+
+    // The reply envelope as (success, errors).
     private static async Task<(bool Success, string?[] Errors)> Body(HttpResponseMessage response)
     {
         using var doc = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
-        var props = doc.RootElement.EnumerateObject().ToDictionary(p => p.Name.ToLowerInvariant(), p => p.Value.Clone());
-        var errors = props["errors"].ValueKind == JsonValueKind.Array ? props["errors"].EnumerateArray().Select(e => e.GetString()).ToArray() : [];
-        return (props["success"].GetBoolean(), errors);
-    }
-
-    [Theory]
-    [InlineData("Banka", "api/Bank/GetBanks")] // 15 definitions
-    [InlineData("Banka", "api/Bank/GetBankAccountsFullWithVadesiz?Vadesiz=true")] // 16 lookups
-    [InlineData("Banka", "api/Bank/GetBankHEVTransactions?AccountId=1")] // 17 transactions
-    [InlineData("Banka", "api/Bank/GetCheckBillList?OperationType=Portfoy&ChequeType=Cek")] // 18 cheques
-    [InlineData("Kasa", "api/Case/GetCaseCode?ID=1")] // 19 cash boxes
-    [InlineData("Kasa", "api/Case/GetCaseTransactionList")] // 20 cash movements
-    [InlineData("Kasa", "api/Case/GetCaseGeneralStatusReport")] // 21 cash report
-    [InlineData("Doviz", "api/Currency/GetCurrency")] // 22 currencies
-    [InlineData("Doviz", "api/Currency/GetDailyRate?Tarih=2024-01-02")] // 23 daily rates
-    public async Task Job_reaches_the_database_and_fails_cleanly_without_it(string role, string url)
-    {
-        var client = Client(role);
-        var watch = Stopwatch.StartNew();
-        var body = await Body(await client.GetAsync(url));
-        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30));
-        Assert.False(body.Success);
-        Assert.NotEmpty(body.Errors);
-        Assert.False((await Body(await Client("Banka").GetAsync("api/Bank/GetBanks"))).Success);
+        var errors = doc.RootElement.GetProperty("errors");
+        return (doc.RootElement.GetProperty("success").GetBoolean(), errors.ValueKind == JsonValueKind.Array ? errors.EnumerateArray().Select(e => e.GetString()).ToArray() : []);
     }
 
     [Theory]
@@ -51,7 +73,7 @@ public class MoneyTests(ApiFactory factory)
     [InlineData("{\"operation\":\"Vazgec\"}", true, null)]
     public async Task Bank_movement_branches_decided_before_the_database(string json, bool success, string? error)
     {
-        var response = await Client("Banka").PostAsync("api/Bank/BankTransactions", new StringContent(json, Encoding.UTF8, "application/json"));
+        var response = await factory.ClientWithToken("admin", "01", "Banka").PostAsync("api/Bank/BankTransactions", new StringContent(json, Encoding.UTF8, "application/json"));
         var body = await Body(response);
         Assert.Equal(success, body.Success);
         if (error != null) Assert.Contains(error, body.Errors);
