@@ -442,7 +442,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                 // For example, a sales invoice and a purchase invoice can have different default
                 // customers or currencies.
                 var _param = new Dictionary<string, object>{
-                 { "Modul", request.fatIslem },
+                 { "Modul", request.fatIslem.ToString() },
                 };
                 var resultFaturaParametre = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", _param);
                 FaturaParametre faturaParametre = _faturaParametre = new();
