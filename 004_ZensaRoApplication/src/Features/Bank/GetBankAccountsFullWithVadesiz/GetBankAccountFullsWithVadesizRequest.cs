@@ -43,7 +43,7 @@ public class GetBankAccountsFullWithVadesizRequestHandler(AppDbContext dbContext
 
         GetBankAccountsFullWithVadesizResponse response = new GetBankAccountsFullWithVadesizResponse();
         response.Data = await dbContext.Database
-            .SqlQueryRaw<Models.Bank.Dtos.BankAccountsFullWithIdsDto>("p_BankaHesaplariGetir_Full @Vadesiz", new SqlParameter("@Vadesiz", request.Vadesiz))
+            .SqlQueryRaw<Models.Bank.Dtos.BankAccountsFullWithIdsDto>("p_BankaHesaplariGetir_Full_Vadesiz @Vadesiz", new SqlParameter("@Vadesiz", request.Vadesiz))
         .ToListAsync(cancellationToken);
         return Response<GetBankAccountsFullWithVadesizResponse>.SuccessResult(response);
     }
