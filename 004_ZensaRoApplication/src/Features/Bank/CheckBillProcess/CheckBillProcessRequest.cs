@@ -28,6 +28,7 @@ using FluentValidation;
 using ZensaRo.Application.Models.Bank.Entity;
 using System.Security.Cryptography;
 using Microsoft.Extensions.Configuration;
+using ZensaRo.Application.Parameters;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
 using Microsoft.EntityFrameworkCore.Infrastructure;

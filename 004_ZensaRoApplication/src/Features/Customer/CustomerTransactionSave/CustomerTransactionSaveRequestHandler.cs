@@ -2,6 +2,7 @@ using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Parameter.Entity;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Models.Customer.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;

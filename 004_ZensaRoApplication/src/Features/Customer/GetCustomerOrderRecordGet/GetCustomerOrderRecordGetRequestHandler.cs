@@ -13,6 +13,7 @@ using ZensaRo.Application.Models;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Repositories;
+using ZensaRo.Application.Models.Customer.Entity;
 using ZensaRo.Domain.Entities.Customer;
 using MediatR;
 

@@ -3,6 +3,7 @@
  * rules, so every instance passes it.
  */
 using ZensaRo.Application.Models.Stock.Dtos;
+using ZensaRo.Application.Parameters;
 using FluentValidation;
 
 namespace ZensaRo.Application.Features.Stock.GetUncountedStocks;
