@@ -6,17 +6,14 @@
  */
 using System.Collections.Concurrent;
 using System.Data.Common;
-using System.Diagnostics;
 using System.Net;
 using System.Reflection;
-using System.Text;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Persistence;
-using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
 
@@ -40,14 +37,6 @@ public class CustomerTests(ApiFactory api)
         }
     }
 
-    HttpClient Client(string role)
-    {
-        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped<IStoredProcedureRepository>(sp =>
-            SpRecorder.Wrap(ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp))))).CreateClient();
-        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", role));
-        return client;
-    }
-
     [Theory]
     [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "Id")]              // 24 card
     [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"id\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
@@ -59,18 +48,9 @@ public class CustomerTests(ApiFactory api)
     [InlineData("Stok", "GET", "Stock/GetCustomerWithCustomerID?Id=7", null, "p_CariGetirID", "ID")]                    // 77
     public async Task Job_reaches_the_database_and_answers_with_its_own_error(string role, string method, string action, string? body, string? proc, string? param)
     {
-        var client = Client(role);
-        var url = "api/" + action;
-        var watch = Stopwatch.StartNew();
-        var res = await client.SendAsync(new HttpRequestMessage(new HttpMethod(method), url)
-        { Content = body == null ? null : new StringContent(body, Encoding.UTF8, "application/json") });
-        var text = await res.Content.ReadAsStringAsync();
-
-        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {watch.Elapsed}");
+        var text = await MoneyTests.CallRecorded(api, role, method, "api/" + action, body);
         Assert.Matches("\"success\":\\s*false", text);
-        if (proc != null)
-            Assert.Contains(SpRecorder.Calls, c => c.Proc == proc && c.Args is IDictionary<string, object> d && Equals(d[param!]?.ToString(), "7"));
-        Assert.Equal("ZensaRo", await api.CreateClient().GetStringAsync("/")); // host still answers
+        if (proc != null) MoneyTests.AssertSent(proc, param, "7");
     }
 
     // The company context's first command is caught where it would go to SQL Server (no open, no result).

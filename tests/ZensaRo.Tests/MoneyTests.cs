@@ -20,8 +20,8 @@ public class MoneyTests(ApiFactory factory)
 {
     private static HttpClient? recording;
 
-    // Calls a job on a host whose repository is the real one behind the recorder.
-    public static async Task CallRecorded(ApiFactory api, string role, string method, string url, string? json)
+    // Calls a job on a host whose repository is the real one behind the recorder; returns the reply body.
+    public static async Task<string> CallRecorded(ApiFactory api, string role, string method, string url, string? json)
     {
         recording ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped<IStoredProcedureRepository>(sp =>
             CustomerTests.SpRecorder.Wrap(ActivatorUtilities.CreateInstance<StoredProcedureRepository>(sp))))).CreateClient();
@@ -29,9 +29,10 @@ public class MoneyTests(ApiFactory factory)
         var request = new HttpRequestMessage(new HttpMethod(method), url) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
         request.Headers.Authorization = new("Bearer", api.Token("admin", "01", role));
         var watch = Stopwatch.StartNew();
-        await recording.SendAsync(request);
+        var text = await (await recording.SendAsync(request)).Content.ReadAsStringAsync();
         Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), $"{url} took {watch.Elapsed}");
         Assert.Equal("ZensaRo", await recording.GetStringAsync("/")); // host still answers
+        return text;
     }
 
     // The procedure reached the repository, with key (plain, @-named, ParamSpec or anonymous member) = value.

@@ -3,12 +3,8 @@
  */
 using System.Diagnostics;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.Json;
-using Microsoft.AspNetCore.TestHost;
-using Microsoft.Extensions.DependencyInjection;
-using ZensaRo.Domain.Interfaces;
 
 namespace ZensaRo.Tests;
 
@@ -58,31 +54,12 @@ public class StockTests(ApiFactory factory)
         Assert.Null(Prop(data, "description"));
     }
 
-    public class Spy : DispatchProxy
-    {
-        public static readonly List<(string Proc, object? Args)> Calls = new();
-        protected override object? Invoke(MethodInfo? m, object?[]? a)
-        {
-            lock (Calls) Calls.Add(((a?.FirstOrDefault() as string) ?? m!.Name, a?.Skip(1).FirstOrDefault()));
-            throw new InvalidOperationException("no server");
-        }
-    }
-
     [Theory]
     [InlineData("GET", "GetStockSuppliers?ID=42", null, "p_StokTedarikcileriGetir", "ID")]
     [InlineData("POST", "CreateStockCode", """{"Type":42}""", "p_StokKoduOlustur", "TIP")]
     public async Task Handler_sends_the_requested_value(string method, string url, string? body, string proc, string key)
     {
-        var spy = DispatchProxy.Create<IStoredProcedureRepository, Spy>();
-        using var app = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped(_ => spy)));
-        var client = app.CreateClient();
-        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "TESTCO", "Stok"));
-        var r = await Call(client, method, url, body);
-        Assert.False(Prop(r, "success")!.Value.GetBoolean());
-        lock (Spy.Calls)
-        {
-            var args = Assert.IsAssignableFrom<System.Collections.IDictionary>(Spy.Calls.Last(c => c.Proc == proc).Args);
-            Assert.Equal(42, Convert.ToInt32(args[key]));
-        }
+        await MoneyTests.CallRecorded(factory, "Stok", method, "api/Stock/" + url, body);
+        MoneyTests.AssertSent(proc, key, "42");
     }
 }
