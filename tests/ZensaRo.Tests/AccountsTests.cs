@@ -79,7 +79,7 @@ public class AccountsTests(ApiFactory api)
     [InlineData("GET", "/api/Parameter/GetParameter?Modul=Stok", null, "p_StokParametreleri Modul=Stok")]
     [InlineData("GET", "/api/Salesman/GetSalesman", null, "p_Plasiyerler ")]
     [InlineData("GET", "/api/Setting/GetReceiptStatuses", null, "p_ServisFisDurumulariGetir ")]
-    [InlineData("GET", "/api/Setting/GetAppointmentReceipt", null, "p_RandevuFisDurumulariGetir ")]
+    [InlineData("GET", "/api/Setting/GetAppointmentReceipt", null, "p_ServisFisDurumulariGetir ")]
     [InlineData("GET", "/api/Test/GetTest", null, "p_BankalariGetir ")]
     public async Task Job_SendsItsProcedureAndParameters(string method, string url, string? json, string expected)
     {

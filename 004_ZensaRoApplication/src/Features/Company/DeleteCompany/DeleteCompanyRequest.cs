@@ -1,6 +1,7 @@
 /*
- * Deletes a company's Sirket row by ID; the company's own database is left in place. A missing
- * company throws CompanyNotFoundException. The validator requires a positive ID.
+ * Soft-deletes a company by ID: its Sirket row is kept with Aktif set to false, and the company's
+ * own database is left in place. A missing company throws CompanyNotFoundException. The validator
+ * requires a positive ID.
  */
 using FluentValidation;
 using MediatR;
@@ -26,7 +27,7 @@ namespace ZensaRo.Application.Features.Company.DeleteCompany
             if (company == null)
                 throw new CompanyNotFoundException("Şirket bulunamadı.");
 
-            dbContext.Sirket.Remove(company);
+            company.Aktif = false;
             await dbContext.SaveChangesAsync(cancellationToken);
             return new Response<DeleteCompanyResponse>(new DeleteCompanyResponse { Deleted = true });
         }

@@ -8,7 +8,6 @@
  * exception ends in a failed Response instead of propagating.
  */
 using System;
-using ZensaRo.Application.Parameters;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;
@@ -18,6 +17,7 @@ using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Parameter.Entity;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 

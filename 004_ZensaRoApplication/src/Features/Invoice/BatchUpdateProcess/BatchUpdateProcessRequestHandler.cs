@@ -8,13 +8,13 @@
  * including the permission and not-found ones, returns a failed Response instead of propagating.
  */
 using AutoMapper;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Invoice.Entity;
 using ZensaRo.Application.Models.Parameter.Entity;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using MediatR;
 using Microsoft.EntityFrameworkCore;

@@ -9,12 +9,12 @@
  * entry, VAT breakdown.
  */
 using MediatR;
-using ZensaRo.Application.Parameters;
-using ZensaRo.Application.Features.Commercial.SaleInvoiceCalculateInvoiceLines;
 using Microsoft.AspNetCore.Http;
 using ZensaRo.Application.Enums;
 using ZensaRo.Application.Exceptions;
+using ZensaRo.Application.Features.Commercial.SaleInvoiceCalculateInvoiceLines;
 using ZensaRo.Application.Models;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Interfaces;

@@ -9,7 +9,6 @@
  * a Response back.
  */
 using ZensaRo.Application.Exceptions;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing;
 // InvoiceRegistrationProcessingRequest - same namespace
@@ -18,6 +17,7 @@ using ZensaRo.Application.Models.Customer.Entity;
 using ZensaRo.Application.Models.Invoice.Entity;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Entity;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Entities.Customer;

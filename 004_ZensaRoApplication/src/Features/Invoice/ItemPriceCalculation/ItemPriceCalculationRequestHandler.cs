@@ -9,13 +9,13 @@
  * converts VAT-inclusive amounts and withholding into the target currency.
  */
 using ZensaRo.Application.Enums;
-using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Models.Stock.Dtos;
+using ZensaRo.Application.Parameters;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;

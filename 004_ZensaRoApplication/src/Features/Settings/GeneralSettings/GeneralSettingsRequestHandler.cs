@@ -1,11 +1,11 @@
 using ZensaRo.Application.Interfaces;
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Case.Entity;
 using ZensaRo.Application.Models.Currency.Entity;
 using ZensaRo.Application.Models.Group.Entity;
 using ZensaRo.Application.Models.Settings.Entity;
+using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Interfaces;

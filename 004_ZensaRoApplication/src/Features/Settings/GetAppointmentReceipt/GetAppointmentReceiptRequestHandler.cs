@@ -1,7 +1,7 @@
 /*
- * Lists appointment receipt entries for users who hold the Plasiyer right. It runs
- * p_RandevuFisDurumulariGetir, reads the rows as RandevuFis and maps them to
- * AppointmentReceiptDto. A missing right, an
+ * Lists appointment receipt entries for users who hold the Plasiyer right. It runs the same
+ * p_ServisFisDurumulariGetir procedure as the service receipt status handler, but reads the rows
+ * as RandevuFis and maps them to AppointmentReceiptDto without the SMS flag. A missing right, an
  * empty result and any other exception all become a failed response with the Turkish
  * unexpected-error prefix.
  */
@@ -39,7 +39,7 @@ public class GetAppointmentReceiptRequestHandler : IRequestHandler<GetAppointmen
             }
 
 
-            var result = await _storedProcedureRepository.ExecuteQueryAsync<RandevuFis>("p_RandevuFisDurumulariGetir");
+            var result = await _storedProcedureRepository.ExecuteQueryAsync<RandevuFis>("p_ServisFisDurumulariGetir");
 
             if (result == null || result.Data == null || !result.Data.Any())
             {

@@ -1,10 +1,10 @@
 using ZensaRo.Application.Models;
-using ZensaRo.Application.Models.Salesman.Dtos;
-using ZensaRo.Application.Models.Salesman.Entity;
 using ZensaRo.Application.Models.Bank.Dtos;
 using ZensaRo.Application.Models.Bank.Entity;
 using ZensaRo.Application.Models.Currency.Dtos;
 using ZensaRo.Application.Models.Currency.Entity;
+using ZensaRo.Application.Models.Salesman.Dtos;
+using ZensaRo.Application.Models.Salesman.Entity;
 using ZensaRo.Domain.Interfaces;
 using BankAccountsFullDto = ZensaRo.Domain.Entities.Settings.BankAccountsFullDto;
 using Bankalar = ZensaRo.Domain.Entities.Bank.Bankalar;

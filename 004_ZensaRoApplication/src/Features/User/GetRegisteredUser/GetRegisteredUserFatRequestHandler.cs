@@ -1,8 +1,8 @@
-using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Domain.Entities.Settings;
 using MediatR;
 using System.Linq;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Application.Models.User.Entity;
 using ZensaRo.Application.Models;
 
 namespace ZensaRo.Application.Features.User.GetRegisteredUser;
