@@ -57,7 +57,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CaseTransactionReport
             IQueryable<CaseTransactionReportItemDto> query =
                 from h in db.KasaHareketleri.Where(BuildKasaIdOrExpression(kasaIdList))
                 join k in db.Kasalar on (int?)h.KasaID equals (int?)k.KasaID
-                join c in db.Dovizler on (int?)h.DovizID equals (int?)c.DovizID
+                join c in db.Currencies on (int?)h.DovizID equals (int?)c.CurrencyID
                 where h.IslemTarihi >= start && h.IslemTarihi <= end
                 select new CaseTransactionReportItemDto
                 {
@@ -68,7 +68,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CaseTransactionReport
                     Description = h.Aciklama,
                     MovementType = h.IslemTipi,
                     Amount = h.Tutar,
-                    CurrencyCode = c.DovizKod,
+                    CurrencyCode = c.CurrencyCode,
                     CurrencyAmount = h.DovizTutar,
                     IsForeignCurrency = h.Dovizli
                 };

@@ -1,7 +1,7 @@
 /*
- * Shared by the income and expense reports: the date/time range rules of IncomeGeneralTotal, a
- * validator for the four range fields, and the cash register (KasaHareketleri) and bank
- * (BankaHareketleri) movement rows with their total.
+ * Shared by the income and expense reports: the date and time formats of IncomeGeneralTotal (here
+ * the end time, when given, bounds the range), a validator for the four range fields, and the cash
+ * register (KasaHareketleri) and bank (BankaHareketleri) movement rows with their total.
  */
 using System.Globalization;
 using Microsoft.EntityFrameworkCore;
