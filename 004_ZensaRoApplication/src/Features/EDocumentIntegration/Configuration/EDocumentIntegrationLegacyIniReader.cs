@@ -83,7 +83,7 @@ public class EDocumentIntegrationLegacyIniReader
 
     private string ResolveFilePath(EDocumentIntegrationLegacyIniOptions settings)
     {
-        var configured = settings.FilePath?.Trim().Replace('\\', '/');
+        var configured = settings.FilePath?.Trim();
         if (string.IsNullOrWhiteSpace(configured))
         {
             return string.Empty;
