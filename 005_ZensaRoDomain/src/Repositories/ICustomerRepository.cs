@@ -65,7 +65,7 @@ namespace ZensaRo.Domain.Repositories
         );
 
         /// <summary>
-        /// The customer card list (Cariler with balances) for the Cari and CariHareket opening types.
+        /// The customer card list (Cariler with balances) for the MusteriListesi and EtkinlestirilmisSecime opening types.
         /// </summary>
         Task<GetCustomerListResponse> GetCustomerListAsync(CustomerListFilter request, int PageNumber, int PageSize);
 
