@@ -297,7 +297,7 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
 
         /// <summary>
         /// The movement rows of vw_StokHareketListesi narrowed by every filter value that is set;
-        /// group, warehouse and customer ids of 0 mean no filter.
+        /// group, warehouse and customer ids of 0 mean no filter; the view names the customer by CariKod.
         /// </summary>
         private IQueryable<vw_StokHareketListesi> StockTransactionListQuery(StockTransactionListFilter f)
         {
@@ -309,7 +309,7 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
             if (f.StockId > 0) q = q.Where(x => x.StokID == f.StockId);
             if (!string.IsNullOrWhiteSpace(f.Barcode)) q = q.Where(x => x.Barkod == f.Barcode);
             if (!string.IsNullOrWhiteSpace(f.DocumentNumber)) q = q.Where(x => x.BelgeNo.Contains(f.DocumentNumber));
-            if (f.CustomerId > 0) q = q.Where(x => x.CariID == f.CustomerId);
+            if (f.CustomerId > 0) q = q.Where(x => context.Cariler.Any(c => c.CariID == f.CustomerId && c.CariKod == x.CariKod));
             if (f.GroupCode1Ids > 0) q = q.Where(x => x.GrupKodu1ID == f.GroupCode1Ids);
             if (f.GroupCode2Ids > 0) q = q.Where(x => x.GrupKodu2ID == f.GroupCode2Ids);
             if (f.GroupCode3Ids > 0) q = q.Where(x => x.GrupKodu3ID == f.GroupCode3Ids);

@@ -376,8 +376,6 @@ namespace ZensaRo.Application.Models.Stock.Entity
         [StringLength(100)]
         public string? PlasiyerIsim { get; set; }
 
-        public int? CariID { get; set; }
-
         [StringLength(100)]
         public string? CariKod { get; set; }
 
