@@ -333,7 +333,7 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                         ["Kur"] = 0,
                         ["RefNo"] = string.Empty,
                         ["Guid"] = string.Empty,
-                        ["PrincipalAmount"] = 0
+                        ["AnaPara"] = 0
                     };
                     var queryBankaHareketi = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHareketiKaydet", paramBankaHareketi);
                     break;
@@ -513,7 +513,7 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                                 ["Kur"] = 0,
                                 ["RefNo"] = string.Empty,
                                 ["Guid"] = string.Empty,
-                                ["PrincipalAmount"] = 0
+                                ["AnaPara"] = 0
                             };
                             var queryBankaHareketiP = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHareketiKaydet", paramBankaHareketiP);
                             break;
