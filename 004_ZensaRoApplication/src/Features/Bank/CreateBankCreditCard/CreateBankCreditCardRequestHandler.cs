@@ -75,12 +75,10 @@ public class CreateBankCreditCardRequestHandler : IRequestHandler<CreateBankCred
             {
                 var id = Convert.ToInt32((cbAccountStoredProcedure).Data.FirstOrDefault());
 
-                // The response reports request.Id as BankCreditCardId, so a card saved with Id 0
-                // returns 0.
                 return Response<CreateBankCreditCardResponse>.SuccessResult(
                     new CreateBankCreditCardResponse
                     {
-                        BankCreditCardId = request.Id,
+                        BankCreditCardId = id,
                         IsSuccess = cbAccountStoredProcedure.IsSuccess,
                         Message = "Kayıt Başarı İle kaydedildi"
                     });

@@ -72,12 +72,10 @@ public class CreateBankPOSRequestHandler : IRequestHandler<CreateBankPOSRequest,
             {
                 var id = Convert.ToInt32((cbAccountStoredProcedure).Data.FirstOrDefault());
 
-                // The response reports request.Id as BankPOSId, so a request with a null Id gets a
-                // null BankPOSId back.
                 return Response<CreateBankPOSResponse>.SuccessResult(
                     new CreateBankPOSResponse
                     {
-                        BankPOSId = request.Id,
+                        BankPOSId = id,
                         IsSuccess = cbAccountStoredProcedure.IsSuccess,
                         Message = "Kayıt Başarı İle kaydedildi"
                     });
