@@ -251,6 +251,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
 
                 for (int i = 0; i < response.CustomerTransactionDto.Count; i++)
                 {
+                    if (response.CustomerTransactionDto[i].Tarih < request.StartDate1 || response.CustomerTransactionDto[i].Tarih > request.StartDate2) continue;
                     DataRow newDs = TableCariHareket.NewRow();
                     newDs["CariHareketleriID"] = Convert.ToString(response.CustomerTransactionDto[i].CariHareketleriID);
                     newDs["Bakiye"] = Convert.ToDecimal(response.CustomerTransactionDto[i].Borc - response.CustomerTransactionDto[i].Alacak);

@@ -72,7 +72,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                     .Select(x => new { x.DovizCinsi, x.ToplamBorc, x.ToplamAlacak, DevirBakiyesi = x.AltToplamBakiyesi }).ToList();
 
                 var dsyeni = new DataSet("CariHareketListesi");
-                dsyeni.Tables.Add(CustomerTransactionListExtrePreviewRequestHandler.ToDataTable(hareketler));
+                dsyeni.Tables.Add(CustomerTransactionListExtrePreviewRequestHandler.ToDataTable(hareketler.Where(x => !(x.Tarih < request.StartDate1 || x.Tarih > request.StartDate2))));
                 dsyeni.Tables.Add(CustomerTransactionListExtrePreviewRequestHandler.ToDataTable(Totals(hareketler)));
                 dsyeni.Tables.Add(CustomerTransactionListExtrePreviewRequestHandler.ToDataTable(devirList));
                 dsyeni.Tables[0].TableName = "CariHareketleri";
