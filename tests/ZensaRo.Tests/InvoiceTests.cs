@@ -3,6 +3,7 @@
  */
 using System.Diagnostics;
 using System.Net;
+using System.Text;
 using System.Text.Json;
 using ZensaRo.Application.Extensions;
 
@@ -76,4 +77,19 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(10m, s.SaticiKdv);
         Assert.Equal(110m, s.NetTutar);
     }
+
+    // 45: both forms total the same lines alike: 2×100 and 150, 10 % off, VAT 20 %, half withheld.
+    [Theory]
+    [InlineData("ItemPriceCalculation")]
+    [InlineData("BatchUpdateItemPriceCalculation")]
+    public async Task Price_totals_take_the_net_after_discount(string url)
+    {
+        const string line = """{"unit_price":100,"is_vat_included":false,"discount_rate1":10,"withholding_numerator":5,"withholding_denominator":10""";
+        var res = await factory.ClientWithToken("admin", "01", "Fatura").PostAsync("api/Invoice/" + url,
+            new StringContent($$"""{"items":[{{line}},"quantity":2},{{line.Replace("100", "150")}}}]}""", Encoding.UTF8, "application/json"));
+        var data = JsonDocument.Parse(await res.Content.ReadAsStringAsync()).RootElement.GetProperty("data");
+        Assert.Equal(315m, data.GetProperty("sub_total").GetDecimal());
+        Assert.Equal(346.5m, data.GetProperty("grand_total").GetDecimal());
+    }
+
 }

@@ -253,7 +253,7 @@ public class BatchUpdateItemPriceCalculationRequestHandler : IRequestHandler<Bat
                 calculatedItems.Add(priceCalculationResults);
                 // The sums use the per-line values exactly as the calculator returns them;
                 // rounding is applied once, to the totals below.
-                grandTotalNet += result.KdvsizTutar;
+                grandTotalNet += result.IndirimliTutar;
                 totalDiscount += result.ToplamIskontoTutari;
                 totalCalculatedVat += result.KdvTutari;
                 totalPaidVat += result.KdvTutari;
