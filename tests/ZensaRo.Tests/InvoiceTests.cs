@@ -1,11 +1,17 @@
 /*
  * Invoice jobs (42-46) through the API up to the SQL Server seam, and the item price calculator's rules.
  */
+using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
+using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Extensions;
+using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
 
@@ -92,4 +98,29 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(346.5m, data.GetProperty("grand_total").GetDecimal());
     }
 
+    // Stops the company context where it would reach SQL Server, keeping the first @FaturaID sent.
+    class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
+    {
+        public object? FaturaId;
+        public override ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
+        ValueTask<InterceptionResult<DbDataReader>> IDbCommandInterceptor.ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t)
+        {
+            FaturaId ??= c.Parameters["@FaturaID"].Value;
+            throw new InvalidOperationException("no SQL Server");
+        }
+    }
+
+    // 46: notes 7 and 8 of one customer make one row "7,8"; its return discount is asked per note.
+    [Fact]
+    public async Task Grouped_notes_reach_the_database_one_by_one()
+    {
+        var seam = new SqlSeam();
+        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "Fatura"));
+        const string note = """{"customer_id":3,"post_to_customer_transaction":true,"post_to_stock_transaction":true,"post_to_customer_currency_transaction":false,"is_foreign_currency":false,"default_currency_rate":1""";
+        var res = await client.PostAsync("api/Invoice/bulkDeliveryInvoicingProcess", new StringContent(
+            $$"""{"group_based_on_invoiced_customer":true,"invoice_ag_dtos":[{{note}},"invoice_id":7},{{note}},"invoice_id":8}]}""", Encoding.UTF8, "application/json"));
+        Assert.Contains("no SQL Server", await res.Content.ReadAsStringAsync());
+        Assert.Equal(7, seam.FaturaId);
+    }
 }

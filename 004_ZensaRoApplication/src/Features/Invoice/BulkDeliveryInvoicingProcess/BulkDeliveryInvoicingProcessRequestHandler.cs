@@ -205,9 +205,14 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 // delivery fields taken from the request.
                 foreach (DataRow item in table2.Rows)
                 {
-                    var altIskonto = await _invoiceRepository.InvoiceReturnDiscount(Convert.ToInt32(item["FaturaID"]));
-                    item["AltIskontoToplam"] = Convert.ToDecimal(altIskonto);
-                    var faturateslimcari = await _invoiceRepository.InvoiceReturnInvoiceDeliveryCustomer(Convert.ToInt32(item["FaturaID"]));
+                    // A grouped row's FaturaID lists its notes ("12,15"): the return discount is
+                    // summed over them and the delivery customer is read from the first note.
+                    string[] notIdleri = item["FaturaID"].ToString().Split(',');
+                    decimal altIskonto = 0;
+                    foreach (var notId in notIdleri)
+                        altIskonto += await _invoiceRepository.InvoiceReturnDiscount(Convert.ToInt32(notId));
+                    item["AltIskontoToplam"] = altIskonto;
+                    var faturateslimcari = await _invoiceRepository.InvoiceReturnInvoiceDeliveryCustomer(Convert.ToInt32(notIdleri[0]));
                     if (faturateslimcari.Count > 0)
                     {
                         // The delivery fields are overwritten only when the first
