@@ -1,10 +1,17 @@
 /*
  * Invoice jobs (42-46) through the API up to the SQL Server seam, and the item price calculator's rules.
  */
+using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
+using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
+using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Extensions;
+using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
 
@@ -75,5 +82,45 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(10m, s.TevkifatKdv);
         Assert.Equal(10m, s.SaticiKdv);
         Assert.Equal(110m, s.NetTutar);
+    }
+
+    // 45: both forms total the same lines alike: 2×100 and 150, 10 % off, VAT 20 %, half withheld.
+    [Theory]
+    [InlineData("ItemPriceCalculation")]
+    [InlineData("BatchUpdateItemPriceCalculation")]
+    public async Task Price_totals_take_the_net_after_discount(string url)
+    {
+        const string line = """{"unit_price":100,"is_vat_included":false,"discount_rate1":10,"withholding_numerator":5,"withholding_denominator":10""";
+        var res = await factory.ClientWithToken("admin", "01", "Fatura").PostAsync("api/Invoice/" + url,
+            new StringContent($$"""{"items":[{{line}},"quantity":2},{{line.Replace("100", "150")}}}]}""", Encoding.UTF8, "application/json"));
+        var data = JsonDocument.Parse(await res.Content.ReadAsStringAsync()).RootElement.GetProperty("data");
+        Assert.Equal(315m, data.GetProperty("sub_total").GetDecimal());
+        Assert.Equal(346.5m, data.GetProperty("grand_total").GetDecimal());
+    }
+
+    // Stops the company context where it would reach SQL Server, keeping the first @FaturaID sent.
+    class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
+    {
+        public object? FaturaId;
+        public override ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
+        ValueTask<InterceptionResult<DbDataReader>> IDbCommandInterceptor.ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t)
+        {
+            FaturaId ??= c.Parameters["@FaturaID"].Value;
+            throw new InvalidOperationException("no SQL Server");
+        }
+    }
+
+    // 46: notes 7 and 8 of one customer make one row "7,8"; its return discount is asked per note.
+    [Fact]
+    public async Task Grouped_notes_reach_the_database_one_by_one()
+    {
+        var seam = new SqlSeam();
+        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "Fatura"));
+        const string note = """{"customer_id":3,"post_to_customer_transaction":true,"post_to_stock_transaction":true,"post_to_customer_currency_transaction":false,"is_foreign_currency":false,"default_currency_rate":1""";
+        var res = await client.PostAsync("api/Invoice/bulkDeliveryInvoicingProcess", new StringContent(
+            $$"""{"group_based_on_invoiced_customer":true,"invoice_ag_dtos":[{{note}},"invoice_id":7},{{note}},"invoice_id":8}]}""", Encoding.UTF8, "application/json"));
+        Assert.Contains("no SQL Server", await res.Content.ReadAsStringAsync());
+        Assert.Equal(7, seam.FaturaId);
     }
 }
