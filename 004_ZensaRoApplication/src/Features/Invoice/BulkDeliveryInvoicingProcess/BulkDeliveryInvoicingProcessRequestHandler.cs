@@ -400,9 +400,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 }
 
 
-                // Loads the stock lines for the row's FaturaID, parsed as one integer, and
+                // Loads the stock lines of every note in the row's FaturaID, and
                 // converts them into BulkInvoiceDetail objects for pricing.
-                var bulkInvoicebyId = await _invoiceRepository.GetByBulkInvoiceIdAsync(Convert.ToInt32(item["FaturaID"].ToString()));
+                var bulkInvoicebyId = new List<BulkInvoice>();
+                foreach (var notId in faturaId)
+                    bulkInvoicebyId.AddRange(await _invoiceRepository.GetByBulkInvoiceIdAsync(Convert.ToInt32(notId)));
                 var bulkInvoiceDetails = new List<BulkInvoiceDetail>();
                 // With AccumulateStocks the first line is copied, and later lines of the same item
                 // are merged into a line already in the list. Without it, every note line becomes
