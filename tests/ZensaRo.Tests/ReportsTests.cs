@@ -3,11 +3,17 @@
  * its controller and handler to SQL Server and answers with the program's own error here; the
  * validators and the handlers' own date rules refuse bad input before any database call.
  */
+using System.Data.Common;
 using System.Diagnostics;
 using MediatR;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Data.SqlClient;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Features.QuickSalesReport.Common;
 using ZensaRo.Application.Features.QuickSalesReport.InvoiceProfitabilityWithVatDetail;
+using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
 
@@ -55,6 +61,23 @@ public class ReportsTests(ApiFactory api)
         Assert.Equal(status, (int)answer.StatusCode);
         Assert.Contains(status == 500 ? "Unhandled Exception" : "SQL Server", await answer.Content.ReadAsStringAsync());
         Assert.Equal(200, (int)(await client.GetAsync("/api/RestaurantReport/Test")).StatusCode);
+    }
+
+    [Fact] // 56: the unprinted cancellations batch is read as written (no EF composition over it), so it fails at SQL Server
+    public async Task UnprintedCancellations_FailsAtTheSqlServerConnection()
+    {
+        var seam = new ConnectionSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "MobilRaporlama"));
+        var answer = await client.GetAsync("/api/RestaurantReport/UnprintedCancellations?" + Range);
+        Assert.Equal(500, (int)answer.StatusCode);
+        Assert.IsType<SqlException>(seam.Failed);
+    }
+
+    class ConnectionSeam : DbConnectionInterceptor
+    {
+        public Exception? Failed;
+        public override Task ConnectionFailedAsync(DbConnection c, ConnectionErrorEventData e, CancellationToken t = default) { Failed = e.Exception; return Task.CompletedTask; }
     }
 
     [Theory]

@@ -2,7 +2,8 @@
  * Builds the unprinted kitchen cancellation report with one raw SQL query on AppDbContext. The two
  * optional times are first normalized to hh:mm:ss strings. Those times and the two date strings
  * are embedded in the query, and EF Core's FromSqlInterpolated sends them as parameters rather
- * than pasted text. Rows come back through the AdisyonDetay entity set and are projected to
+ * than pasted text. Rows come back through the AdisyonDetay entity set, read first because EF
+ * Core cannot compose over the SET DATEFORMAT batch, and are then mapped in memory to
  * UnprintedCancellationsItemDto. There is no try/catch here, so a query or conversion error
  * reaches the caller instead of becoming a Fail response.
  */
@@ -29,7 +30,7 @@ public class UnprintedCancellationsRequestHandler(AppDbContext db)
         // SET DATEFORMAT dmy makes SQL Server read the date strings as day-month-year, so
         // 03.04.2024 is 3 April. BETWEEN includes both end dates. A null time parameter makes its
         // IS NULL test true, which turns that time bound off.
-        var data = await _db.AdisyonDetay
+        var data = (await _db.AdisyonDetay
             .FromSqlInterpolated($@"
 SET DATEFORMAT dmy;
 
@@ -68,22 +69,22 @@ WHERE A.AdisyonDetayID = 0
   AND CONVERT(date, S.OpenDateTime2, 105) BETWEEN {request.StartDate} AND {request.EndDate}
   AND ({startTime} IS NULL OR CONVERT(time, S.OpenDateTime2, 108) >= {startTime})
   AND ({endTime} IS NULL OR CONVERT(time, S.OpenDateTime2, 108) <= {endTime});
-")
+").ToListAsync(cancellationToken))
             .Select(x => new UnprintedCancellationsItemDto
             {
-                TableName = x.TableName.ToString(),
-                AdisyonNo = x.AdisyonNo.ToString(),
-                StockCode = x.StockCode.ToString(),
-                StockName = x.StockName.ToString(),
+                TableName = x.TableName,
+                AdisyonNo = x.AdisyonNo,
+                StockCode = x.StockCode,
+                StockName = x.StockName,
                 PrintedCancelQuantity = (decimal?)x.PrintedCancelQuantity,
                 Quantity = (decimal?)x.Quantity,
                 Price = (decimal?)x.Price,
                 Amount = (decimal?)x.Amount,
-                EditDate = x.EditDate.Value,
+                EditDate = x.EditDate,
                 CancelReason = x.CancelReason,
                 EditedByUser = x.EditedByUser
             })
-            .ToListAsync();
+            .ToList();
 
         // The handler returns success even when the query yields no rows, with an empty Data list.
         return Response<UnprintedCancellationsResponse>.SuccessResult(new UnprintedCancellationsResponse
