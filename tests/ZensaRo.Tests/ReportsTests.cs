@@ -93,6 +93,7 @@ public class ReportsTests(ApiFactory api)
     [InlineData("PreAccountingReport/InvoiceDetail", 403, "DocumentNo is required")]
     [InlineData("QuickSalesReport/ExpenseEftTransfer?StartDate=2026/01/01&EndDate=31.01.2026", 400, "Invalid date format")]
     [InlineData("PreAccountingReport/IncomeExpenseBalance?StartDate=1.13.2026&EndDate=31.01.2026", 400, "Invalid date format")]
+    [InlineData("RestaurantReport/ComplimentaryItemsTotal?StartDate=2026.01.01&EndDate=31.01.2026", 200, "Invalid date format")] // 56
     [InlineData("PreAccountingReport/TopSellingProductsList?Page=1&PageSize=10&StartDate=01.01.2026", 200, "birlikte verilmelidir")]
     public async Task BadInput_IsRefusedBeforeAnyDatabaseCall(string url, int status, string error)
     {

@@ -1,6 +1,7 @@
 /*
  * Answers a complimentary-items totals request. Handle awaits CalculateAmounts with the whole
- * request and copies the three returned decimals into a success response.
+ * request and copies the three returned decimals into a success response, or answers Fail when a
+ * date does not parse (as ComplimentaryItems does).
  */
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
@@ -24,7 +25,10 @@ public partial class ComplimentaryItemsTotalRequestHandler : IRequestHandler<Com
 
         // The tuple is deconstructed by position as miktar, fiyat, tutar, so this order must match
         // what CalculateAmounts returns.
-        var (amountMiktar, amountFiyat, amountTutar) =await CalculateAmounts(request);
+        var amounts = await CalculateAmounts(request);
+        if (amounts is null)
+            return Response<ComplimentaryItemsTotalResponse>.Fail("Invalid date format. Example: 10.01.2025 or 2025-01-10");
+        var (amountMiktar, amountFiyat, amountTutar) = amounts.Value;
 
         return Response<ComplimentaryItemsTotalResponse>.SuccessResult(new ComplimentaryItemsTotalResponse { 
             Fiyat = amountFiyat,
