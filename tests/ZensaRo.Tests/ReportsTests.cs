@@ -74,6 +74,14 @@ public class ReportsTests(ApiFactory api)
         Assert.IsType<SqlException>(seam.Failed);
     }
 
+    [Fact] // 53: price changes come from the stock label job's procedure over the request's range
+    public async Task StockPriceChanges_SendsTheRangeToThePriceChangeProcedure()
+    {
+        await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockPriceChanges?StartDate=05.01.2026&EndDate=31.01.2026", null);
+        MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi1", "20260105");
+        MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi2", "20260131");
+    }
+
     class ConnectionSeam : DbConnectionInterceptor
     {
         public Exception? Failed;

@@ -1,11 +1,11 @@
 /*
- * Stok fiyatı değişenler: active stocks (vw_Stoklar) whose card was updated (DuzenlemeTarihi) in
- * the range, with their latest first purchase and sales prices from StokFiyatlar (highest
- * StokFiyatID of Tip 'A' / 'S', Sira 1).
+ * Stok fiyatı değişenler: the stocks whose price changed in the range, as the stock label job reads
+ * them (p_FiyatiDegisenStokListesi, IslemTarihi1/IslemTarihi2 as yyyyMMdd), with their first
+ * purchase and sales prices; the procedure gives no unit or editing user.
  */
-using Microsoft.EntityFrameworkCore;
 using ZensaRo.Application.Features.QuickSalesReport.Common;
-using ZensaRo.Persistence;
+using ZensaRo.Application.Models.Stock.Entity;
+using ZensaRo.Domain.Interfaces;
 
 namespace ZensaRo.Application.Features.QuickSalesReport.StockPriceChanges;
 
@@ -28,27 +28,27 @@ public class StockPriceChangesItemDto
 
 public class StockPriceChangesRequestValidator : DateTimeRangeValidator<StockPriceChangesRequest> { }
 
-public class StockPriceChangesRequestHandler(AppDbContext db) : IRequestHandler<StockPriceChangesRequest, Response<StockPriceChangesResponse>>
+public class StockPriceChangesRequestHandler(IStoredProcedureRepository storedProcedureRepository) : IRequestHandler<StockPriceChangesRequest, Response<StockPriceChangesResponse>>
 {
     public async Task<Response<StockPriceChangesResponse>> Handle(StockPriceChangesRequest request, CancellationToken cancellationToken)
     {
         if (!MovementQuery.TryParseRange(request, out var start, out var end))
             return Response<StockPriceChangesResponse>.Fail(MovementQuery.InvalidDate);
-        var data = await db.vw_Stoklar
-            .Where(s => s.Silindi != true && s.DuzenlemeTarihi != null && s.DuzenlemeTarihi >= start && s.DuzenlemeTarihi <= end)
-            .OrderByDescending(s => s.DuzenlemeTarihi)
-            .Select(s => new StockPriceChangesItemDto
-            {
-                StokID = s.StokID,
-                StokKodu = s.StokKod,
-                StokIsim = s.StokIsim,
-                Birim = s.OlcuBirimi,
-                AlisFiyati = db.StokFiyatlar.Where(p => p.StokID == s.StokID && p.Tip == "A" && p.Sira == 1).OrderByDescending(p => p.StokFiyatID).Select(p => p.Fiyat).FirstOrDefault(),
-                SatisFiyati = db.StokFiyatlar.Where(p => p.StokID == s.StokID && p.Tip == "S" && p.Sira == 1).OrderByDescending(p => p.StokFiyatID).Select(p => p.Fiyat).FirstOrDefault(),
-                DegisiklikTarihi = s.DuzenlemeTarihi,
-                DegistirenKullanici = s.DuzenlemeYapanKullanici
-            })
-            .ToListAsync(cancellationToken);
+        var result = await storedProcedureRepository.ExecuteQueryAsync<FiyatiDegisenStokListesi>("p_FiyatiDegisenStokListesi", new Dictionary<string, object>
+        {
+            { "IslemTarihi1", start.ToString("yyyyMMdd") }, { "IslemTarihi2", end.ToString("yyyyMMdd") }
+        });
+        if (result is null || !result.IsSuccess)
+            return Response<StockPriceChangesResponse>.Fail(result?.ErrorMessage ?? "p_FiyatiDegisenStokListesi failed.");
+        var data = result.Data.Select(s => new StockPriceChangesItemDto
+        {
+            StokID = s.StokID,
+            StokKodu = s.StokKod,
+            StokIsim = s.StokIsim,
+            AlisFiyati = s.AlisFiyat1,
+            SatisFiyati = s.SatisFiyat1,
+            DegisiklikTarihi = s.DuzenlemeTarihi
+        }).ToList();
         return Response<StockPriceChangesResponse>.SuccessResult(new StockPriceChangesResponse { Data = data });
     }
 }
