@@ -3,11 +3,17 @@
  * its controller and handler to SQL Server and answers with the program's own error here; the
  * validators and the handlers' own date rules refuse bad input before any database call.
  */
+using System.Data.Common;
 using System.Diagnostics;
 using MediatR;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Data.SqlClient;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Features.QuickSalesReport.Common;
 using ZensaRo.Application.Features.QuickSalesReport.InvoiceProfitabilityWithVatDetail;
+using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
 
@@ -57,6 +63,31 @@ public class ReportsTests(ApiFactory api)
         Assert.Equal(200, (int)(await client.GetAsync("/api/RestaurantReport/Test")).StatusCode);
     }
 
+    [Fact] // 56: the unprinted cancellations batch is read as written (no EF composition over it), so it fails at SQL Server
+    public async Task UnprintedCancellations_FailsAtTheSqlServerConnection()
+    {
+        var seam = new ConnectionSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "MobilRaporlama"));
+        var answer = await client.GetAsync("/api/RestaurantReport/UnprintedCancellations?" + Range);
+        Assert.Equal(500, (int)answer.StatusCode);
+        Assert.IsType<SqlException>(seam.Failed);
+    }
+
+    [Fact] // 53: price changes come from the stock label job's procedure over the request's range
+    public async Task StockPriceChanges_SendsTheRangeToThePriceChangeProcedure()
+    {
+        await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockPriceChanges?StartDate=05.01.2026&EndDate=31.01.2026", null);
+        MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi1", "20260105");
+        MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi2", "20260131");
+    }
+
+    class ConnectionSeam : DbConnectionInterceptor
+    {
+        public Exception? Failed;
+        public override Task ConnectionFailedAsync(DbConnection c, ConnectionErrorEventData e, CancellationToken t = default) { Failed = e.Exception; return Task.CompletedTask; }
+    }
+
     [Theory]
     [InlineData("PreAccountingReport/Test", "PreAccounting")]
     [InlineData("QuickSalesReport/Test", "Quick Sales")]
@@ -70,6 +101,7 @@ public class ReportsTests(ApiFactory api)
     [InlineData("PreAccountingReport/InvoiceDetail", 403, "DocumentNo is required")]
     [InlineData("QuickSalesReport/ExpenseEftTransfer?StartDate=2026/01/01&EndDate=31.01.2026", 400, "Invalid date format")]
     [InlineData("PreAccountingReport/IncomeExpenseBalance?StartDate=1.13.2026&EndDate=31.01.2026", 400, "Invalid date format")]
+    [InlineData("RestaurantReport/ComplimentaryItemsTotal?StartDate=2026.01.01&EndDate=31.01.2026", 200, "Invalid date format")] // 56
     [InlineData("PreAccountingReport/TopSellingProductsList?Page=1&PageSize=10&StartDate=01.01.2026", 200, "birlikte verilmelidir")]
     public async Task BadInput_IsRefusedBeforeAnyDatabaseCall(string url, int status, string error)
     {
