@@ -116,13 +116,6 @@ public static class RestApi
                     // Sertifikayı yükle
                     var certificate = new X509Certificate2(certificatePath, certificatePassword);
                     
-                    // HTTPS Portu - Belirtilen adresleri dinle
-                    serverOptions.ListenLocalhost(port, listenOptions =>
-                    {
-                        listenOptions.UseHttps(certificate);
-                        listenOptions.Protocols = Microsoft.AspNetCore.Server.Kestrel.Core.HttpProtocols.Http1AndHttp2;
-                    });
-                    
                     // Tüm IP'lerden de HTTPS'i aktif et (Domain erişimi için)
                     serverOptions.ListenAnyIP(port, listenOptions =>
                     {
@@ -164,7 +157,6 @@ public static class RestApi
                     Logger.Write($"[API] HTTP ile devam ediliyor...");
                     
                     // SSL başarısız olursa HTTP'ye fallback
-                    serverOptions.ListenLocalhost(port);
                     serverOptions.ListenAnyIP(port);
                     Logger.Write($"[API] HTTP yapılandırıldı (Port: {port})");
                 }
@@ -172,7 +164,6 @@ public static class RestApi
             else
             {
                 // Normal HTTP kullanımı (localhost ve IP'den erişim)
-                serverOptions.ListenLocalhost(port);
                 serverOptions.ListenAnyIP(port); // Network erişimi için
                 Logger.Write($"[API] HTTP yapılandırıldı (Port: {port})");
                 
