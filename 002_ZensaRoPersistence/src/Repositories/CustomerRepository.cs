@@ -119,7 +119,7 @@ namespace ZensaRo.Persistence.Repositories
         {
             var param = new SqlParameter("@ID", id);
 
-            return await _appDbContext.CariHareketleri.FromSqlRaw(@"SELECT CariHareketleriID FROM CariHareketleri WHERE UstID=@ID", param).ToListAsync();
+            return await _appDbContext.CariHareketleri.FromSqlRaw(@"SELECT * FROM CariHareketleri WHERE UstID=@ID", param).ToListAsync();
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace ZensaRo.Persistence.Repositories
         /// </summary>
         public async Task<GetCustomerListResponse> GetCustomerTransactionsFilterAsync(CustomerListFilter request, int PageNumber, int PageSize)
         {
-            // The dates are sent as strings that span whole days: FirstDate begins at midnight and
+            // The dates are sent as values that span whole days: FirstDate begins at midnight and
             // LastDate ends at 23:59:59.999. This makes the range include every entry on the last
             // day.
             var param = new[]
@@ -294,8 +294,8 @@ namespace ZensaRo.Persistence.Repositories
                 new SqlParameter("@Page",PageNumber ),
                 new SqlParameter("@PageSize",PageSize ),
                 new SqlParameter("@FilterValue",request.Starts ),
-                new SqlParameter("@FirstDate",request.FirstDate.ToShortDateString() +" 00:00:00.000" ),
-                new SqlParameter("@LastDate",request.LastDate.ToShortDateString() +" 23:59:59.999" ),
+                new SqlParameter("@FirstDate",request.FirstDate.Date ),
+                new SqlParameter("@LastDate",System.Data.SqlDbType.DateTime2){Value = request.LastDate.Date.AddHours(23).AddMinutes(59).AddSeconds(59).AddMilliseconds(999) },
                  new SqlParameter("@CariKod",request.CariIsim ),
                  new SqlParameter("@HareketTipi",request.HareketTipi ),
                  new SqlParameter("@Item",request.Item ),
@@ -340,15 +340,15 @@ namespace ZensaRo.Persistence.Repositories
           and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)
           and Islem like '%'+@Item+'%' 
           and Tip not in('KB','KC')";
-            // The count applies only the Silindi, date, CariKod and HareketTipi conditions, and it
+            // The count applies the same conditions as the list query, and it
             // is what TotalCount and TotalPages are based on.
-            var count = $"Select Count(*) From vw_CariHareketleri Where Silindi = 0  and Tarih>=@FirstDate and Tarih<=@LastDate and CariKod like '%'+@CariKod+'%' and HareketTipi like '%'+@HareketTipi+'%'";
-            // Opening foreign-currency balance is debits minus credits up to @FirstDate for an
+            var count = $"Select Count(*) From vw_CariHareketleri Where Silindi = 0  and Tarih>=@FirstDate and Tarih<=@LastDate and CariKod like '%'+@CariKod+'%' and HareketTipi like '%'+@HareketTipi+'%' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici) and Islem like '%'+@Item+'%' and Tip not in('KB','KC')";
+            // Opening foreign-currency balance is debits minus credits before @FirstDate for an
             // exact CariKod match. ISNULL turns an empty sum into 0.
-            var DovizBakiye = $"select isnull(sum(DovizBorc),0)-isnull(sum(DovizAlacak),0) DovizBakiye  from vw_CariHareketleri where CariKod  = @CariKod and Tarih <=@FirstDate  and Silindi = 0  and Islem like '%'+@Item+'%' and Tip !='KB' and Tip !='KC' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)";
+            var DovizBakiye = $"select isnull(sum(DovizBorc),0)-isnull(sum(DovizAlacak),0) DovizBakiye  from vw_CariHareketleri where CariKod  = @CariKod and Tarih <@FirstDate  and Silindi = 0  and Islem like '%'+@Item+'%' and Tip !='KB' and Tip !='KC' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)";
             // Opening local-currency balance, built the same way. Example: 1,000 debit and 400
             // credit before the start date give 600.
-            var TLBakiye = $"select isnull(sum(Borc),0) -isnull(sum(Alacak),0) Bakiye  from vw_CariHareketleri where CariKod =  @CariKod and Tarih <=@FirstDate and Silindi = 0  and Islem like '%'+@Item+'%' and Tip !='KB' and Tip !='KC' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)";
+            var TLBakiye = $"select isnull(sum(Borc),0) -isnull(sum(Alacak),0) Bakiye  from vw_CariHareketleri where CariKod =  @CariKod and Tarih <@FirstDate and Silindi = 0  and Islem like '%'+@Item+'%' and Tip !='KB' and Tip !='KC' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)";
             var TlBakiye = await _appDbContext.TlBakiyeSonucu.FromSqlRaw(TLBakiye, param).ToListAsync();
             var DvzBakiye= await _appDbContext.DovizBakiyeSonucu.FromSqlRaw(DovizBakiye, param).ToListAsync();
             var cnt = await _appDbContext.CustomerListCounter.FromSqlRaw(count, param).ToListAsync();
@@ -419,8 +419,8 @@ namespace ZensaRo.Persistence.Repositories
           and HareketTipi like '%'+@HareketTipi+'%'
           and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)
           and Islem like '%'+@Item+'%' and Tip not in('KB','KC')";
-            // The count again uses only the Silindi, CariKod and HareketTipi conditions.
-            var count = $"Select Count(*) From vw_CariHareketleri Where Silindi = 0 and CariKod like '%'+@CariKod+'%' and HareketTipi like '%'+@HareketTipi+'%'";
+            // The count again applies the same conditions as the list query.
+            var count = $"Select Count(*) From vw_CariHareketleri Where Silindi = 0 and CariKod like '%'+@CariKod+'%' and HareketTipi like '%'+@HareketTipi+'%' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici) and Islem like '%'+@Item+'%' and Tip not in('KB','KC')";
             // With no date bound and a LIKE match on CariKod, this is the full balance of every
             // matching account, not an opening balance.
             var TLBakiye = "select isnull(sum(Borc),0) -isnull(sum(Alacak),0) Bakiye from vw_CariHareketleri where CariKod  like '%'+@CariKod+'%' and Silindi = 0  and Islem like '%'+@Item+'%' and Tip !='KB' and Tip !='KC' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)";
