@@ -33,8 +33,8 @@ namespace ZensaRo.Persistence.Repositories
         public async Task<bool> ProcessedAllSettings(AllSettingsDto allSettingsDto, string UserName)
         {
             // A single try covers every statement, so the first failing command ends the whole
-            // save. This method opens no transaction of its own, so commands that already ran stay
-            // in the database when a later one fails.
+            // save. This method opens a transaction only around the scale barcode rows, so other
+            // commands that already ran stay in the database when a later one fails.
             try
             {
                 // IncludeOrderRequestInStatistics is bound as it is, without BoolToDB, so
@@ -750,7 +750,8 @@ namespace ZensaRo.Persistence.Repositories
                     // DefaultProductBrand and DefaultReceiptStatus were turned into text
                     // beforehand; the rest are converted in the loop. After the loop,
                     // KalemEklemedenKayitYapilsin is saved through p_ParametreKaydet, with
-                    // AllowSaveWithoutItem bound as it is, without any conversion.
+                    // AllowSaveWithoutItem bound as it is, without any conversion, and a null as
+                    // an empty string.
                     foreach (var item in servisUpdates)
                     {
                         // Example: a bool PostToCustomer becomes its BoolToDB result, and a
@@ -772,7 +773,7 @@ namespace ZensaRo.Persistence.Repositories
                     await this.dB.Database.ExecuteSqlRawAsync(
                         "EXEC p_ParametreKaydet  @ParametreAdi, @Deger , @Modul",
                         new SqlParameter("@ParametreAdi", "KalemEklemedenKayitYapilsin"),
-                        new SqlParameter("@Deger", allSettingsDto.ServiceSettings.FirstOrDefault().AllowSaveWithoutItem),
+                        new SqlParameter("@Deger", allSettingsDto.ServiceSettings.FirstOrDefault().AllowSaveWithoutItem ?? ""),
                         new SqlParameter("@Modul", "Servis")
                     );
                 }
@@ -863,21 +864,21 @@ namespace ZensaRo.Persistence.Repositories
                     // @Modul.
                     foreach (var kvp in exchangeParams)
                     {
-                        // The rate value is bound without any ?? fallback, so a null rate reaches
-                        // the procedure as a null parameter value.
+                        // A null rate is bound as an empty string, like the other sections.
                         await this.dB.Database.ExecuteSqlRawAsync(
                             "EXEC p_ParametreKaydet  @ParametreAdi, @Deger , @Modul",
                             new SqlParameter("@ParametreAdi", "DovizKuru"),
-                            new SqlParameter("@Deger", kvp.Value),
+                            new SqlParameter("@Deger", kvp.Value ?? ""),
                             new SqlParameter("@Modul", kvp.Key)
                         );
                     }
 
-                    // UseFixedRate is passed without conversion, under module Doviz.
+                    // UseFixedRate is passed without conversion, under module Doviz; a null goes as
+                    // an empty string.
                     await this.dB.Database.ExecuteSqlRawAsync(
         "EXEC p_ParametreKaydet @ParametreAdi, @Deger ,  @Modul ",
         new SqlParameter("@ParametreAdi", "SabitKurKullan"),
-        new SqlParameter("@Deger", allSettingsDto.CurrencySettings.FirstOrDefault().UseFixedRate),
+        new SqlParameter("@Deger", (object)allSettingsDto.CurrencySettings.FirstOrDefault().UseFixedRate ?? ""),
         new SqlParameter("@Modul", "Doviz")
     );
 
@@ -910,9 +911,10 @@ namespace ZensaRo.Persistence.Repositories
 
                     // Replaces the scale barcode rows completely: every GrupKodlari row with Tur
                     // TeraziBarkodAyarlari is deleted, then one row is inserted per item. Because
-                    // the guard requires a non-empty list, an empty list keeps the old rows. If an
-                    // insert fails after the delete, this method does not restore the deleted
+                    // the guard requires a non-empty list, an empty list keeps the old rows. The
+                    // delete and inserts share one transaction, so a failed insert keeps the old
                     // rows.
+                    using var scaleTransaction = await this.dB.Database.BeginTransactionAsync();
                     await this.dB.Database.ExecuteSqlRawAsync("DELETE FROM GrupKodlari WHERE Tur = 'TeraziBarkodAyarlari'");
 
                     foreach (var scale in allSettingsDto.ScaleSettingsDtos)
@@ -934,6 +936,7 @@ namespace ZensaRo.Persistence.Repositories
                         new SqlParameter("@Tur", "TeraziBarkodAyarlari")
                         );
                     }
+                    await scaleTransaction.CommitAsync();
                 }
 
                 // 4. RESTORAN AYARLARI
