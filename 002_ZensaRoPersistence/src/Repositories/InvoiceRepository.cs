@@ -144,7 +144,7 @@ namespace ZensaRo.Persistence.Repositories
 
             var id = new Microsoft.Data.SqlClient.SqlParameter[]
             {
-                new Microsoft.Data.SqlClient.SqlParameter("@ID", FaturaID)
+                new Microsoft.Data.SqlClient.SqlParameter("@ID", FaturaID.ToString())
               };
 
  
@@ -185,7 +185,7 @@ namespace ZensaRo.Persistence.Repositories
 
             var id = new Microsoft.Data.SqlClient.SqlParameter[]
             {
-                new Microsoft.Data.SqlClient.SqlParameter("@ID", FaturaID)
+                new Microsoft.Data.SqlClient.SqlParameter("@ID", FaturaID.ToString())
               };
 
  
@@ -254,9 +254,8 @@ namespace ZensaRo.Persistence.Repositories
 
         /// <summary>
         /// Inserts one FaturaIadeBilgileri row that links the invoice id to a return document
-        /// number and date. The INSERT goes through the entity set's FromSqlRaw, and EF Core only
-        /// sends it when ToListAsync enumerates the query. The list that comes back is discarded
-        /// and the method returns 1.
+        /// number and date. The INSERT is sent with ExecuteSqlRawAsync, the affected row count is
+        /// discarded and the method returns 1.
         /// </summary>
         public async Task<int> AddRefundInvoice(int faturaID, string faturaNo, DateTime faturaTarihi)
         {
@@ -270,9 +269,8 @@ namespace ZensaRo.Persistence.Repositories
 
         // Each call adds a new row. Nothing here checks for an existing row with the same FaturaID
         // and FaturaNo, so calling it twice stores two rows.
-        await _context.FaturaIadeBilgileri.FromSqlRaw(@"INSERT INTO FaturaIadeBilgileri (FaturaID, FaturaNo, FaturaTarihi)
-                        VALUES (@FaturaID, @FaturaNo, @FaturaTarihi)", parameters)
-                        .ToListAsync();
+        await _context.Database.ExecuteSqlRawAsync(@"INSERT INTO FaturaIadeBilgileri (FaturaID, FaturaNo, FaturaTarihi)
+                        VALUES (@FaturaID, @FaturaNo, @FaturaTarihi)", parameters);
 
 
 
@@ -374,10 +372,9 @@ namespace ZensaRo.Persistence.Repositories
                    new Microsoft.Data.SqlClient.SqlParameter("@Tutar", (object)additionalDeductions[i].Amount),
                };
 
-                // As in AddRefundInvoice, the INSERT is issued through FromSqlRaw and runs only
-                // when ToListAsync enumerates it. The empty result is discarded.
-                await _context.FaturaEkKesintiler.FromSqlRaw(@"insert into FaturaEkKesintiler(FaturaID,GrupKodID,Tutar) values(@faturaID,@GrupKodID,@Tutar)", parameters)
-                .ToListAsync();
+                // As in AddRefundInvoice, the INSERT is sent with ExecuteSqlRawAsync. The affected
+                // row count is discarded.
+                await _context.Database.ExecuteSqlRawAsync(@"insert into FaturaEkKesintiler(FaturaID,GrupKodID,Tutar) values(@faturaID,@GrupKodID,@Tutar)", parameters);
 
 
 
@@ -1194,10 +1191,10 @@ namespace ZensaRo.Persistence.Repositories
 
             
 
-            // Types maps a type name to a single FaturaTipi letter. Each recognised item ends the
-            // loop with break, so only the first recognised item becomes a condition: ['Iade',
-            // 'Proforma'] filters FaturaTipi to 'İ' only. Unrecognised items let the loop move on
-            // to the next item.
+            // Types maps a type name to a single FaturaTipi letter. Each recognised item ends its
+            // pass with break and adds one condition to the OR chain: ['Iade', 'Proforma']
+            // filters FaturaTipi to 'İ' or 'P'. Unrecognised items let the loop move on to the
+            // next item.
             if (request.Types.Count() != 0)
             {
 
@@ -1206,6 +1203,7 @@ namespace ZensaRo.Persistence.Repositories
                     Expression body = null;
 
                     foreach (var item in request.Types)
+                    do
                     {
                         // The three warehouse names map to 'A' whatever fatTru is, because this
                         // test runs before the fatTru-specific tables.
@@ -1554,7 +1552,7 @@ namespace ZensaRo.Persistence.Repositories
 
                             break;
                         }
-                    }
+                    } while (false);
 
                     // body stays null when no item was recognised, and then no FaturaTipi filter
                     // is applied at all.
@@ -2050,20 +2048,21 @@ namespace ZensaRo.Persistence.Repositories
 
 
 
-                // Types follows the same three tables and first-match break as InvoiceList,
-                // applied to vw_Irsaliye's FaturaTipi. Example: fatTru 'Irsaliye' with Types
-                // ['Fatura', 'Iade'] skips 'Fatura' through continue and stops at 'Iade',
-                // filtering FaturaTipi to 'İ'.
+                // Types follows the same three tables as InvoiceList, applied to vw_Irsaliye's
+                // FaturaTipi, and every recognised item adds one condition to the OR chain.
+                // Example: fatTru 'Irsaliye' with Types ['Fatura', 'Iade'] skips 'Fatura'
+                // through continue and filters FaturaTipi to 'İ'.
                 if (request.Types.Count() != 0)
                 {
                     ParameterExpression parameter1 = Expression.Parameter(typeof(vw_Irsaliye), "x");
                     Expression conditions = null; // Toplu koşulu başlangıçta null olarak başlatın
 
                     foreach (string item in request.Types)
+                    do
                     {
 
                         // The warehouse names map to 'A' before fatTru is consulted, and break
-                        // stops the loop there.
+                        // ends this item's pass there.
                         if (item == "AmbarGirisCikis" || item == "AmbarGiris" || item == "AmbarCikis")
                         {
                             MemberExpression property = Expression.PropertyOrField(parameter1, "FaturaTipi");
@@ -2451,7 +2450,7 @@ namespace ZensaRo.Persistence.Repositories
 
                             break;
                         }
-                    }
+                    } while (false);
 
 
                     // No recognised item leaves conditions null, and no FaturaTipi filter is
@@ -2847,7 +2846,7 @@ namespace ZensaRo.Persistence.Repositories
         public async Task<decimal> InvoiceReturnDiscount(int FaturaID)
         {
             return await _context.Database.SqlQueryRaw<decimal>(
-                @"SELECT ISNULL(SUM(AltIskonto),0) 
+                @"SELECT ISNULL(SUM(AltIskonto),0) AS Value 
               FROM Fatura F WITH (NOLOCK) 
               WHERE F.FaturaID IN (
                   SELECT * FROM dbo.fnInOperationStringString(@FaturaID)
