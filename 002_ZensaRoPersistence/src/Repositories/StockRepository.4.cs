@@ -141,6 +141,8 @@ namespace ZensaRo.Persistence.Repositories
 				GrupKodu4ID = s.Stok.GrupKodu4ID,
 				GrupKodu5ID = s.Stok.GrupKodu5ID,
 				GrupKodu6ID = s.Stok.GrupKodu6ID,
+				MarkaID = s.Stok.MarkaID,
+				ModelID = s.Stok.ModelID,
 				AlisFiyat1 = (decimal?)(s.AlisFiyatlar.ElementAtOrDefault(0) ?? new decimal(0)),
 				AlisFiyat2 = (decimal?)(s.AlisFiyatlar.ElementAtOrDefault(1) ?? new decimal(0)),
 				AlisFiyat3 = (decimal?)(s.AlisFiyatlar.ElementAtOrDefault(2) ?? new decimal(0)),
