@@ -331,7 +331,7 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
             var param = new SqlParameter[] 
             {
                 new SqlParameter("@StokID", System.Data.SqlDbType.Int){Value = stokid},
-                new SqlParameter("@DepoID", System.Data.SqlDbType.BigInt){Value = 0},
+                new SqlParameter("@DepoID", System.Data.SqlDbType.BigInt){Value = depoId},
                 new SqlParameter("@Tarih", System.Data.SqlDbType.DateTime){Value = dateCurrent}
             };
             // Sums TemelMiktar over processed, non-deleted movements up to the combined moment,
@@ -355,9 +355,9 @@ ISNULL((Select TOP(1) CAST(F.Fiyat as DECIMAL(18,2)) From StokFiyatlar F(NOLOCK)
         public async Task<Stoklar> GetByStockWithBarcodeFromStokUnitAsync(string Barkod)
         {
             SqlParameter x = new SqlParameter("@Barkod", Barkod);
-            // The StokHareketleri set is used only to read StokID from the first unit whose
+            // The StokBirim set is used only to read StokID from the first unit whose
             // barcode matches; the full card is then loaded by that id.
-            var result = await context.StokHareketleri.FromSqlRaw("select S.StokID from StokBirim S(NOLOCK) Where Barkod = @Barkod", x).FirstOrDefaultAsync();
+            var result = await context.StokBirim.FromSqlRaw("select S.* from StokBirim S(NOLOCK) Where Barkod = @Barkod", x).FirstOrDefaultAsync();
             if (result == null)
                 return null;
             return await context.Stoklar.Where(x => x.StokID == result.StokID).FirstOrDefaultAsync();
