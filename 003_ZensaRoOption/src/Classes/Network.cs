@@ -84,8 +84,8 @@ public static class Network
             return null;
 
         var trimmed = value.Trim();
-        if (Uri.TryCreate(trimmed, UriKind.Absolute, out var uri))
-            return string.IsNullOrWhiteSpace(uri.Host) ? null : uri.Host.Trim();
+        if (Uri.TryCreate(trimmed, UriKind.Absolute, out var uri) && !string.IsNullOrWhiteSpace(uri.Host))
+            return uri.Host.Trim();
 
         var cleaned = trimmed;
         var schemeIndex = cleaned.IndexOf("://", StringComparison.Ordinal);
