@@ -15,8 +15,8 @@ public static class PrintServiceClient
 {
     private static NamedPipeClientStream? _client;
     /// <summary>
-    /// Set only when this class launched the process itself; it stays false when the process was
-    /// found already running.
+    /// Refreshed on each call; set when the process was found already running or was launched by
+    /// this class.
     /// </summary>
     private static bool _isServerStarted;
 
@@ -30,8 +30,8 @@ public static class PrintServiceClient
         Logger.WriteDebug($"[PrintServiceClient] PrintAsync START | TableID={tableID} | BillNr='{billNr}' | Company='{companyCode}' | Design='{designCode}' | Repeat={repeat} | Test={TestPrint}");
         EnsureServerIsRunning();
 
-        // ConnectAsync gets no timeout or token, so this waits until the print process has created
-        // the pipe.
+        // ConnectAsync waits at most 5 s for the print process to create the pipe, then throws
+        // TimeoutException.
         await EnsureClientIsConnected();
         
         var startTime = DateTime.Now;
@@ -76,7 +76,8 @@ public static class PrintServiceClient
     private static void EnsureServerIsRunning()
     {
         // The process is looked up by name without the ".exe" extension that the launch uses.
-        if (!_isServerStarted && Process.GetProcessesByName("FlapServer.Print.Son").Length == 0)
+        _isServerStarted = Process.GetProcessesByName("FlapServer.Print.Son").Length > 0;
+        if (!_isServerStarted)
         {
             var startInfo = new ProcessStartInfo
             {
@@ -110,7 +111,7 @@ public static class PrintServiceClient
             _client = new NamedPipeClientStream(".", "minetra-printing-pipe-option", PipeDirection.InOut, PipeOptions.Asynchronous);
             
             Logger.WriteDebug("[PrintServiceClient] Pipe connect START | Pipe='minetra-printing-pipe-option'");
-            await _client.ConnectAsync();
+            await _client.ConnectAsync(5000);
             Logger.WriteDebug("[PrintServiceClient] Pipe connect OK");
         }
     }
