@@ -1,7 +1,7 @@
 /*
  * Creates a self-signed RSA certificate for a domain, saves it as a password-protected PFX and
  * tries to have it trusted, then checks or reads such PFX files for the HTTPS server.
- * CreateSelfSignedCertificate builds the certificate with SAN, CA and key-usage extensions, writes
+ * CreateSelfSignedCertificate builds the certificate with SAN, basic-constraints and key-usage extensions, writes
  * the PFX, and calls InstallCertificateToTrustedRoot. That method puts a public-only copy in the
  * LocalMachine Root store or, if that fails, in the CurrentUser one. ValidateCertificate and
  * GetCertificateInfo load the PFX back with the same password, and
@@ -69,21 +69,18 @@ namespace ZensaRo.Option.Classes
                     RSASignaturePadding.Pkcs1
                 );
 
-                // Basic Constraints: CA sertifikası
+                // Basic Constraints: CA olmayan sertifika
                 request.CertificateExtensions.Add(
-                    new X509BasicConstraintsExtension(true, false, 0, true)
+                    new X509BasicConstraintsExtension(false, false, 0, true)
                 );
 
-                // The basic-constraints extension just above marks the certificate as a CA, with
-                // no path-length limit, and is critical. Key usage here is critical too: it allows
-                // certificate and CRL signing, which fits that CA flag, plus digital signature and
-                // key encipherment for TLS.
+                // The basic-constraints extension just above marks the certificate as an end
+                // entity, not a CA, and is critical. Key usage here is critical too: it allows
+                // only digital signature and key encipherment for TLS.
                 request.CertificateExtensions.Add(
                     new X509KeyUsageExtension(
                         X509KeyUsageFlags.DigitalSignature |
-                        X509KeyUsageFlags.KeyEncipherment |
-                        X509KeyUsageFlags.KeyCertSign |
-                        X509KeyUsageFlags.CrlSign,
+                        X509KeyUsageFlags.KeyEncipherment,
                         true
                     )
                 );
