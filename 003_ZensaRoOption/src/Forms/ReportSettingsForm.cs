@@ -31,6 +31,7 @@ public class ReportSettingsForm : Form
     private TextBox txtRaporTanimi;
     private Button btnOk;
     private Button btnCancel;
+    private string _copiedLisansNo;
 
     public ReportSettingsForm()
     {
@@ -62,15 +63,18 @@ public class ReportSettingsForm : Form
     }
 
     /// <summary>
-    /// Returns early if either box is null. Because it acts only on a blank target, typing "AB" one
-    /// key at a time copies "A" on the first keystroke and then leaves the field alone; pasting the
-    /// whole code copies it entire.
+    /// Returns early if either box is null. It acts on a blank target, or on one that still holds
+    /// the value it last copied, so typing "AB" one key at a time ends with "AB" in the field.
     /// </summary>
     private void ApplyLisansNoToRaporLisansNoIfEmpty()
     {
         if (txtRaporLisansNo == null || txtLisansNo == null) return;
-        if (string.IsNullOrWhiteSpace(txtRaporLisansNo.Text) && !string.IsNullOrWhiteSpace(txtLisansNo.Text))
-            txtRaporLisansNo.Text = (txtLisansNo.Text ?? "").Trim();
+        bool autoFilled = _copiedLisansNo != null && txtRaporLisansNo.Text == _copiedLisansNo;
+        if ((string.IsNullOrWhiteSpace(txtRaporLisansNo.Text) || autoFilled) && !string.IsNullOrWhiteSpace(txtLisansNo.Text))
+        {
+            _copiedLisansNo = (txtLisansNo.Text ?? "").Trim();
+            txtRaporLisansNo.Text = _copiedLisansNo;
+        }
     }
 
     /// <summary>
