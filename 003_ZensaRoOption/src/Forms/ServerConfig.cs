@@ -361,6 +361,7 @@ namespace ZensaRo.Option.Forms
                 {
                     // ToggleService only launches the start on a background task and returns. The
                     // result arrives through OnStateChange, which updates _lastServiceState.
+                    _lastServiceState = "";
                     ToggleService();
                     var waitUntil = DateTime.Now.AddSeconds(30);
                     // The loop ends on either final state or at the 30-second deadline, whichever
