@@ -97,6 +97,9 @@ public class BankTransactionsRequestHandler : IRequestHandler<BankTransactionsRe
                     if (request.Amount <= 0)
                         return Response<BankTransactionsResponse>.Fail("Tutar sıfır olamaz.");
 
+                    if (request.TransactionType == "Kasa" && request.CashAccountId == null)
+                        return Response<BankTransactionsResponse>.Fail("Kasa seçimi yapmadan kayıt işlemi yapamazsınız.");
+
                     var refGuid = Guid.NewGuid().ToString();
 
                     var parameters = new Dictionary<string, object>
@@ -162,7 +165,9 @@ public class BankTransactionsRequestHandler : IRequestHandler<BankTransactionsRe
                             { "RefNo", refGuid }
                         };
 
-                        await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet", cashParams);
+                        var cashResult = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet", cashParams);
+                        if (!cashResult.IsSuccess)
+                            return Response<BankTransactionsResponse>.Fail(cashResult.ErrorMessage);
                     }
 
                     return Response<BankTransactionsResponse>.SuccessResult(new BankTransactionsResponse
