@@ -67,13 +67,13 @@ public class BankTransferEFTTransactionsRequestHandler : IRequestHandler<BankTra
 
                    
 
-                    if (request.TransactionFee != null)
+                    if (result.IsSuccess && request.TransactionFee != null)
                     {
                         if(request.TransactionFee.Value > 0)
                         {
                             var parametersFee = new Dictionary<string, object>
                             {
-                                { "ID", request.Id.HasValue ? request.Id.Value : DBNull.Value },
+                                { "ID", DBNull.Value },
                                 { "HesapID", request.AccountId! },
                                 { "IslemTarihi", request.TransactionDate! },
                                 { "BelgeNo", request.DocumentNumber! },
@@ -89,7 +89,9 @@ public class BankTransferEFTTransactionsRequestHandler : IRequestHandler<BankTra
                                 { "KayitYapanKullanici", userName! },
                                 { "Guid", uniqueGuid }
                             };
-                            await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHEVKaydet", parametersFee);
+                            var feeResult = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHEVKaydet", parametersFee);
+                            if (!feeResult.IsSuccess)
+                                return Response<BankTransferEFTTransactionsResponse>.Fail(feeResult.ErrorMessage);
                         }
                     }
 
