@@ -158,7 +158,12 @@ public class BulkCheckPromissoryNoteRequestHandler : IRequestHandler<BulkCheckPr
                 { "UstID", null }
             } ;
             
-            await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CekSenetIslemKaydet", check_bill_process_Parameters);
+            var check_bill_process_result = await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_CekSenetIslemKaydet", check_bill_process_Parameters);
+
+            if (!check_bill_process_result.IsSuccess)
+            {
+                return Response<BulkCheckPromissoryNoteResponse>.Fail(new[] { check_bill_process_result.ErrorMessage });
+            }
 
             // Each note's movement has BA set to A, Amount in Alacak and 0 in Borc. With Quantity
             // 3 and Amount 100, three movements of 100 are written, 300 in all. SubeID comes from
@@ -184,7 +189,12 @@ public class BulkCheckPromissoryNoteRequestHandler : IRequestHandler<BulkCheckPr
                 , { "Tip", "CS"}
                 , { "GrupKodu1ID", null }
             };
-                await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_CekSenet_CariHareketiKaydet", account_process_Parameters);
+                var account_process_result = await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_CekSenet_CariHareketiKaydet", account_process_Parameters);
+
+                if (!account_process_result.IsSuccess)
+                {
+                    return Response<BulkCheckPromissoryNoteResponse>.Fail(new[] { account_process_result.ErrorMessage });
+                }
                 
                 
             }
