@@ -253,6 +253,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                         // ilkTutar stays zero, so both checks below compare the current balance
                         // plus the full amount against the limit.
                         decimal ilkTutar = 0;
+                        string riskUyari = "";
 
                         var cariparametre = new CariParametreleri();
                         // Convert.ToDecimal and Convert.ToBoolean turn null into 0 and false, so a
@@ -291,8 +292,8 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                                 }
                             }
                             // Repeats the same balance query and comparison. When the limit is
-                            // exceeded it also throws, so the catch returns a failed response and
-                            // no record is written.
+                            // exceeded it keeps the warning for the success message and the save
+                            // continues.
                             if (cariparametre.RiskAsimindaUyar)
                             {
                                 var spparamRiskUyar = new Dictionary<string, object>
@@ -308,7 +309,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
 
                                 if (Convert.ToDecimal(resultRiskUyar.Data.FirstOrDefault().Bakiye) + (tutar - ilkTutar) > riskLimiti)
                                 {
-                                    throw new GlobalException("Uyarı! Risk limiti aşımı(Limit:" + string.Format("{0:N2}", riskLimiti) + "). İşleminiz devam edecektir.");
+                                    riskUyari = "Uyarı! Risk limiti aşımı(Limit:" + string.Format("{0:N2}", riskLimiti) + "). İşleminiz devam edecektir.";
                               }
                             }
                         }
@@ -555,7 +556,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                         return Models.Response<CheckBillProcessResponse>.SuccessResult(new CheckBillProcessResponse
                         {
                             CheckBillId = savedIdcheckbill,
-                            Message = "İşlem başarıyla kaydedildi."
+                            Message = (riskUyari + " İşlem başarıyla kaydedildi.").Trim()
                         });
 
                     // Deletes by ID through p_CekSenetSil, recording the user name; all other
