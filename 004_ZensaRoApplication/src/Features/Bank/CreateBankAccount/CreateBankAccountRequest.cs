@@ -14,7 +14,7 @@ namespace ZensaRo.Application.Features.Bank.CreateBankAccount
     /// properties have defaults that reach the database when the client omits them. BranchId starts
     /// at -1 and is sent as SubeID. Type starts at "Hesap", is sent as Tip and is also part of the
     /// duplicate lookup. Id has no default, so an omitted Id arrives as null. The handler raises
-    /// its duplicate error only for Id -1 and sends a null Id as NULL. AccountName, AccountType,
+    /// its duplicate error for Id null, 0 or -1 and sends a null Id as NULL. AccountName, AccountType,
     /// CurrencyType, OpeningDate and LockDescription also go to the procedure as NULL when they are
     /// left null.
     /// </summary>

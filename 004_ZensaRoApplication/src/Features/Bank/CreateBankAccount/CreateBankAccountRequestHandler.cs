@@ -54,10 +54,10 @@ namespace ZensaRo.Application.Features.Bank.CreateBankAccount
                 var _BranchID = _contextAccessor.HttpContext.User.GetBranchId();
 
                 var _BankName = await _bankRepository.GetByBankAccountNameAsync(request.Type,request.AccountCode,request.AccountNumber, request.IBAN);
-                // Only Id == -1 triggers the duplicate error. Id defaults to null on the request,
-                // and null compares false here, so such a request skips the check and is sent to
-                // the procedure as NULL.
-                if (_BankName!=null && request.Id==-1)
+                // An Id of null, 0 or -1 marks a new record and triggers the duplicate error.
+                // Id defaults to null on the request, and a null Id is sent to the procedure
+                // as NULL.
+                if (_BankName!=null && (request.Id==null || request.Id==0 || request.Id==-1))
                 {
                     throw new AlreadyExistException("Göndermiş Olduğunuz Bilgilere Ait Banka Hesabı Daha Önce Kayıtlıdır!!!");
                 }
