@@ -158,8 +158,8 @@ public class GetCaseTransactionListRequestHandler : IRequestHandler<GetCaseTrans
 
 
             // The user name comes from the current request's claims. If it equals admin, ignoring
-            // case, KaydedenKullanici is sent as an empty string; otherwise the caller's own name
-            // is sent.
+            // case, KaydedenKullanici is sent as the CreatedBy filter, or an empty string when that
+            // is empty; otherwise the caller's own name is sent.
             var userName = _contextAccessor.HttpContext.User.GetUserName();
             var userId = _contextAccessor.HttpContext.User.GetUserIdValue();
             var fullName = _contextAccessor.HttpContext.User.GetFullName();
@@ -178,7 +178,7 @@ public class GetCaseTransactionListRequestHandler : IRequestHandler<GetCaseTrans
                 { "RaporKodu", string.IsNullOrEmpty(request.ReportCode) ? null : request.ReportCode },
                 { "IslemTipi", string.IsNullOrEmpty(request.TransactionType) ? null : "'" +request.TransactionType.Replace("'", "''")+"'" },
                 { "DovizBirimi", string.IsNullOrEmpty(request.CurrencyUnit) ? null : request.CurrencyUnit },
-                { "KaydedenKullanici", string.Equals(userName, "admin", StringComparison.OrdinalIgnoreCase) ? "" : userName }
+                { "KaydedenKullanici", string.Equals(userName, "admin", StringComparison.OrdinalIgnoreCase) ? (string.IsNullOrEmpty(request.CreatedBy) ? "" : request.CreatedBy) : userName }
             };
 
             // Saklı yordamdan listeyi al
