@@ -12,6 +12,7 @@ using Entity = ZensaRo.Application.Models.Currency.DailyRate.Entity;
 using ZensaRo.Domain.Interfaces;
 using MediatR;
 using System.Data;
+using System.Globalization;
 
 namespace ZensaRo.Application.Features.Currency.GetDailyRate
 {
@@ -147,18 +148,17 @@ namespace ZensaRo.Application.Features.Currency.GetDailyRate
                                 if (kurquery.Data != null && kurquery.Data.Any())
                                 {
                                     // With an existing rate, its KurID is sent as ID, and DovizID
-                                    // carries the currency code string. Each rate text has "."
-                                    // replaced by "," before Convert.ToDecimal, which uses the
-                                    // current culture. "32.1234" becomes "32,1234" and reads as
-                                    // 32.1234 only where the comma is the decimal separator.
+                                    // carries the currency code string. Each rate text is read
+                                    // by Convert.ToDecimal with the invariant culture, so
+                                    // "32.1234" reads as 32.1234 whatever the server culture.
                                     var parameters4 = new Dictionary<string, object>
                                     {
                                         { "ID", kurquery.Data.FirstOrDefault().KurID },
                                         { "DovizID", dovizkod },
-                                        { "Alis", Convert.ToDecimal(kur[2].ToString().Length == 0 ? "0" : kur[2].ToString().Replace(".", ",")) },
-                                        { "Satis", Convert.ToDecimal(kur[3].ToString().Length == 0 ? "0" : kur[3].ToString().Replace(".", ",")) },
-                                        { "EfektifAlis", Convert.ToDecimal(kur[4].ToString().Length == 0 ? "0" : kur[4].ToString().Replace(".", ",")) },
-                                        { "EfektifSatis", Convert.ToDecimal(kur[5].ToString().Length == 0 ? "0" : kur[5].ToString().Replace(".", ",")) },
+                                        { "Alis", Convert.ToDecimal(kur[2].ToString().Length == 0 ? "0" : kur[2].ToString(), CultureInfo.InvariantCulture) },
+                                        { "Satis", Convert.ToDecimal(kur[3].ToString().Length == 0 ? "0" : kur[3].ToString(), CultureInfo.InvariantCulture) },
+                                        { "EfektifAlis", Convert.ToDecimal(kur[4].ToString().Length == 0 ? "0" : kur[4].ToString(), CultureInfo.InvariantCulture) },
+                                        { "EfektifSatis", Convert.ToDecimal(kur[5].ToString().Length == 0 ? "0" : kur[5].ToString(), CultureInfo.InvariantCulture) },
                                         { "Tarih", tarih2 },
                                     };
                                     await _storedProcedureRepository.ExecuteQueryAsync<int>("p_KurKaydet", parameters4);
@@ -171,10 +171,10 @@ namespace ZensaRo.Application.Features.Currency.GetDailyRate
                                     {
                                         { "ID", "-1" },
                                         { "DovizID", dovizkod },
-                                        { "Alis", Convert.ToDecimal(kur[2].ToString().Length == 0 ? "0" : kur[2].ToString().Replace(".", ",")) },
-                                        { "Satis", Convert.ToDecimal(kur[3].ToString().Length == 0 ? "0" : kur[3].ToString().Replace(".", ",")) },
-                                        { "EfektifAlis", Convert.ToDecimal(kur[4].ToString().Length == 0 ? "0" : kur[4].ToString().Replace(".", ",")) },
-                                        { "EfektifSatis", Convert.ToDecimal(kur[5].ToString().Length == 0 ? "0" : kur[5].ToString().Replace(".", ",")) },
+                                        { "Alis", Convert.ToDecimal(kur[2].ToString().Length == 0 ? "0" : kur[2].ToString(), CultureInfo.InvariantCulture) },
+                                        { "Satis", Convert.ToDecimal(kur[3].ToString().Length == 0 ? "0" : kur[3].ToString(), CultureInfo.InvariantCulture) },
+                                        { "EfektifAlis", Convert.ToDecimal(kur[4].ToString().Length == 0 ? "0" : kur[4].ToString(), CultureInfo.InvariantCulture) },
+                                        { "EfektifSatis", Convert.ToDecimal(kur[5].ToString().Length == 0 ? "0" : kur[5].ToString(), CultureInfo.InvariantCulture) },
                                         { "Tarih", tarih2 },
                                     };
                                     await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_KurKaydet", parameters4);
