@@ -59,13 +59,13 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
 
 
 
-                            if ((!string.IsNullOrEmpty(request.TaxNumber) || !string.IsNullOrEmpty(request.IdentityNumber)) && (request.CustomerId == -1))
+                            if ((!string.IsNullOrEmpty(request.TaxNumber) || !string.IsNullOrEmpty(request.IdentityNumber)) && ((request.CustomerId ?? -1) == -1))
                             {
                                 var checkResult = await _storedProcedureRepository.ExecuteQueryAsync<int>(
                                     "p_CariKoduKontrolu",
                                     new Dictionary<string, object>
                                     {
-                                        { "ID", request.CustomerId },
+                                        { "ID", request.CustomerId ?? -1 },
                                         { "VergiNumarasi", request.TaxNumber },
                                         { "TCKimlikNo", request.IdentityNumber }
                                     });
@@ -87,7 +87,7 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
 
                             if (checkCustomerResult != null && checkCustomerResult.Data != null && checkCustomerResult.Data.Any())
                             {
-                                if (request.CustomerId == -1)
+                                if ((request.CustomerId ?? -1) == -1)
                                 {
                                  
                                         throw new NoCustomerFoundException("Cari Kodu Daha Önce Kullanılmış.");
@@ -189,7 +189,7 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
 
                             var savedId = 0;
 
-                            if (request.CustomerId == -1)
+                            if ((request.CustomerId ?? -1) == -1)
                             {
                                 var saveResult = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CariKaydet", cariSaveParams);
 
@@ -228,7 +228,11 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                                     { "DovizKod", bank.CurrencyCode ?? (object)DBNull.Value }
                                 };
 
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariBankaHesaplariKaydet", bankParams);
+                                var bankResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariBankaHesaplariKaydet", bankParams);
+                                if (!bankResult.IsSuccess)
+                                {
+                                    throw new Exception("Cari banka hesabı kaydı başarısız: " + bankResult.ErrorMessage);
+                                }
                             }
 
                             // 4. CariNotlar
@@ -243,7 +247,11 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                                     { "CariID", savedId }
                                 };
 
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariNotlarKaydet", noteParams);
+                                var noteResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariNotlarKaydet", noteParams);
+                                if (!noteResult.IsSuccess)
+                                {
+                                    throw new Exception("Cari not kaydı başarısız: " + noteResult.ErrorMessage);
+                                }
                             }
 
                             // 6. CariFirmaCalisanlari
@@ -262,7 +270,11 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                                     { "CalisanSmsGonder", emp.SendSms }
                                 };
 
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariFirmaCalisanlariKaydet", empParams);
+                                var empResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariFirmaCalisanlariKaydet", empParams);
+                                if (!empResult.IsSuccess)
+                                {
+                                    throw new Exception("Cari firma çalışanı kaydı başarısız: " + empResult.ErrorMessage);
+                                }
                             }
 
                             // 7. CariUrunler
@@ -283,7 +295,11 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                                     { "SatinAlmaBitis", product.PurchaseEndDate }
                                 };
 
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariUrunlerKaydet", productParams);
+                                var productResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariUrunlerKaydet", productParams);
+                                if (!productResult.IsSuccess)
+                                {
+                                    throw new Exception("Cari ürün kaydı başarısız: " + productResult.ErrorMessage);
+                                }
                             }
 
                             foreach (var guarantor in request.CustomerGuarantorDto)
@@ -295,7 +311,11 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomer
                                 { "CariID", savedId },
                                 { "Kefil_Id", guarantor.CustomerGuarantorId },
                                 };
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariKefilKaydet", guarantorParams);
+                                var guarantorResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariKefilKaydet", guarantorParams);
+                                if (!guarantorResult.IsSuccess)
+                                {
+                                    throw new Exception("Cari kefil kaydı başarısız: " + guarantorResult.ErrorMessage);
+                                }
                             }
                             return Response<CreateCustomerResponse>.SuccessResult(new CreateCustomerResponse { CustomerId = savedId });
                         },
