@@ -124,10 +124,10 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomerTransfer
             {
                 throw;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return Response<CreateCustomerTransferResponse>
-                    .Fail("Beklenmedik bir hata oluştu: " + ex.Message + " | StackTrace: " + ex.StackTrace);
+                    .Fail("Beklenmedik bir hata oluştu.");
             }
 
 
