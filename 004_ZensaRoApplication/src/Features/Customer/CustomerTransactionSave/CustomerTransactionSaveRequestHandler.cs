@@ -343,7 +343,11 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                                 { "@RefNo", request.ReferenceNumber },
                                 { "@Baglanti", request.Connection ??string.Empty},
                             };
-                            await _repository.ExecuteScalarAsync<decimal>("p_CariBankaHareketiKaydet", costAccountTransValuesBank);
+                            var bankMovementResult = await _repository.ExecuteScalarAsync<decimal>("p_CariBankaHareketiKaydet", costAccountTransValuesBank);
+                            if (!bankMovementResult.IsSuccess)
+                            {
+                                throw new GlobalException("Banka hareketi kaydedilemedi: " + bankMovementResult.ErrorMessage);
+                            }
                             decimal feeAmount = request.FeeAmount;
                             if (feeAmount > 0)
                             {
@@ -366,7 +370,11 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                                     { "@DovizKod", "" },
                                     { "@Kur", 0 }
                                 };
-                                await _repository.ExecuteScalarAsync<decimal>("p_CariBankaHareketiKaydet", costAccountTransValuesFee);
+                                var feeMovementResult = await _repository.ExecuteScalarAsync<decimal>("p_CariBankaHareketiKaydet", costAccountTransValuesFee);
+                                if (!feeMovementResult.IsSuccess)
+                                {
+                                    throw new GlobalException("Masraf hareketi kaydedilemedi: " + feeMovementResult.ErrorMessage);
+                                }
                             }
 
                             break;
@@ -398,7 +406,11 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                                 { "Tip", "CH" },
                                 { "RefNo", request.ReferenceNumber}
                             };
-                            await _repository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet_Cari", cashMovementValues);
+                            var cashMovementResult = await _repository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet_Cari", cashMovementValues);
+                            if (!cashMovementResult.IsSuccess)
+                            {
+                                throw new GlobalException("Kasa hareketi kaydedilemedi: " + cashMovementResult.ErrorMessage);
+                            }
                             break;
                         default:
                             return Response<CustomerTransactionSaveResponse>.Fail("Geçersiz işlem türü.");
