@@ -40,6 +40,8 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
             };
 
             var dbResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", parameters);
+            if (dbResult == null || !dbResult.IsSuccess)
+                return Response<DeleteCustomerTransactionV2Response>.Fail("Kayıt silinemedi.");
 
             if (request.ConnectionType == "TaksitIade")
             {
@@ -54,6 +56,8 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
                         };
 
                         var dbResultd = await _storedProcedureRepository.ExecuteNonQueryAsync("p_TaksitIadeGuncelleme", parametersd);
+                        if (dbResultd == null || !dbResultd.IsSuccess)
+                            return Response<DeleteCustomerTransactionV2Response>.Fail("Taksit iade güncellemesi yapılamadı.");
                     }
                 }
             }
@@ -73,7 +77,9 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
                         { "Kullanici", request.DeleteUser }
                     };
 
-                    await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", sParameters);
+                    var sResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", sParameters);
+                    if (sResult == null || !sResult.IsSuccess)
+                        return Response<DeleteCustomerTransactionV2Response>.Fail("Bağlı cari hareket silinemedi.");
                 }
             }
 
