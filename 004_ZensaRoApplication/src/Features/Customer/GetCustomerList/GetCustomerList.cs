@@ -220,7 +220,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerList
                             DeliveryCustomerId = x.TeslimCariID,
                             IsServiceStaff = x.ServisPersoneli,
                             Username = x.KullaniciAdi,       
-                            Password = x.Parola,
+                            Password = null,
                             RiskDescription = x.RiskAciklama,
                             CustomerFirstName = x.CariAdi,
                             CustomerLastName = x.CariSoyadi,
