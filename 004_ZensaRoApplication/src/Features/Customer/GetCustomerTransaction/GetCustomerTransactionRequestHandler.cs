@@ -85,11 +85,18 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerTransaction
                     .ExecuteQueryAsync<Models.Customer.Entity.CariBakiyeProcedure>(
                         "p_CariBakiyeGetir", new Dictionary<string, object> { { "CariID", request.CariID } });
 
+                decimal previousPagesNet = 0;
+                if (request.PageNumber.Value > 1)
+                {
+                    var previousRows = await _customerRepository.GetCustomerTransactionsIdAsync(request.CariID, 1, (request.PageNumber.Value - 1) * request.PageSize.Value);
+                    previousPagesNet = previousRows.vw_CariHareketleri.Sum(x => Convert.ToDecimal(x.Borc) - Convert.ToDecimal(x.Alacak));
+                }
+
 
                 for (int i = 0; i < dataList.Count; i++)
                 {
                     if (i == 0)
-                        dataList[i].Balance = dbResult.Data.FirstOrDefault(z => z.ParaBirimi == "TL")?.Bakiye ?? 0;
+                        dataList[i].Balance = (dbResult.Data.FirstOrDefault(z => z.ParaBirimi == "TL")?.Bakiye ?? 0) - previousPagesNet;
 
                     else
                     {
