@@ -123,7 +123,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerWithCustomerID
                     DeliveryCustomerId = x.TeslimCariID,
                     IsServiceStaff = x.ServisPersoneli,
                     Username = x.KullaniciAdi,
-                    Password = x.Parola,
+                    Password = default,
                     RiskDescription = x.RiskAciklama,
                     CustomerFirstName = x.CariAdi,
                     CustomerLastName = x.CariSoyadi,
