@@ -61,7 +61,7 @@ internal static class EdmUblPayloadBuilder
         try
         {
             var raw = Convert.FromBase64String(base64Value);
-            return Encoding.UTF8.GetString(raw);
+            return Encoding.UTF8.GetString(raw).TrimStart('\uFEFF');
         }
         catch (FormatException ex)
         {
