@@ -601,9 +601,9 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
                 fatura.SubTotal = subTotal;
                 fatura.LineDiscount = lineDiscount;
                 fatura.CalculatedVat = calculatedVat;
-                // PayableVat gets the calculated VAT unchanged; withholding is reported separately
-                // in WithholdingAmount.
-                fatura.PayableVat = calculatedVat;
+                // PayableVat is the calculated VAT minus withholding; withholding is also reported
+                // separately in WithholdingAmount.
+                fatura.PayableVat = calculatedVat - withholdingAmount;
                 fatura.ExciseTaxAmount = exciseTax;
                 fatura.WithholdingAmount = withholdingAmount;
                 // TotalDiscount and LineDiscount hold the same value, the summed line discounts.
