@@ -136,11 +136,11 @@ namespace ZensaRo.Application.Features.PreAccounting.CaseTransactionReport
         /// <summary>
         /// Builds k.KasaID != null &amp;&amp; (k.KasaID == id0 || k.KasaID == id1 ...), with each
         /// constant typed as int? to match the property. For ids [3, 7] this gives KasaID != null
-        /// &amp;&amp; (KasaID == 3 || KasaID == 7). An empty list adds no filter.
+        /// &amp;&amp; (KasaID == 3 || KasaID == 7). An empty list matches no row.
         /// </summary>
         private static Expression<Func<Domain.Entities.Case.KasaHareketleri, bool>> BuildKasaIdOrExpression(IList<int> ids)
         {
-            if (ids == null || ids.Count == 0) return _ => true;
+            if (ids == null || ids.Count == 0) return _ => false;
 
             var p = Expression.Parameter(typeof(Domain.Entities.Case.KasaHareketleri), "k");
             var left = Expression.Property(p, "KasaID");
