@@ -47,6 +47,7 @@ public class CustomerAddressListRequestHandler : IRequestHandler<CustomerAddress
         List<CustomerAddressListItemDto> data;
 
         data = await query
+            .OrderBy(c => c.CariKod)
             .Select(c => new CustomerAddressListItemDto
             {
                 CustomerCode = c.CariKod,
