@@ -77,7 +77,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CustomerBalanceList
                     Balance = s.Where(t => !(t.DovizHareketineIsle ?? false)).Sum(t => (t.Borc ?? 0) - (t.Alacak ?? 0))
                 };
 
-            query = query.Skip(skip).Take(Math.Max(1, request.PageSize));
+            query = query.OrderBy(x => x.CustomerId).Skip(skip).Take(Math.Max(1, request.PageSize));
 
             // Grouping, sums and paging run in the database, and only this page's rows are loaded.
             var data = await query.ToListAsync(cancellationToken);
