@@ -117,7 +117,9 @@ var baseQuery = _context.Fatura
         if (string.IsNullOrWhiteSpace(time))
             return null;
         time = time.Trim();
-        if (TimeSpan.TryParse(time, out var ts))
+        if (!time.Contains(':'))
+            time += ":00";
+        if (TimeSpan.TryParse(time, out var ts) && ts.Days == 0)
             return ts.ToString(@"hh\:mm\:ss");
         return string.Empty; // indicates invalid
     }
