@@ -115,6 +115,8 @@ public class DomesticSalesTotalRequestHandler : IRequestHandler<DomesticSalesTot
         if (string.IsNullOrWhiteSpace(time))
             return null;
         time = time.Trim();
+        if (!time.Contains(':'))
+            time += ":00";
         if (TimeSpan.TryParse(time, out var ts))
             return ts.ToString(@"hh\:mm\:ss");
         return string.Empty; // indicates invalid
