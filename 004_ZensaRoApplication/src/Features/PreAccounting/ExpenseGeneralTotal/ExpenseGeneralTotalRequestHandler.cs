@@ -34,14 +34,16 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
     };
 
     /// <summary>
-    /// Fallback layouts for TryParseTime, tried only when TimeSpan.TryParse rejects the input.
+    /// Fallback layouts for TryParseTime, tried when TimeSpan.TryParse is skipped or rejects the input.
     /// </summary>
     private static readonly string[] TimeFormats =
     {
         "HH:mm:ss",
         "HH:mm",
         "H:mm:ss",
-        "H:mm"
+        "H:mm",
+        "HH",
+        "%H"
     };
 
     /// <summary>
@@ -68,10 +70,10 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
 
         // Hareket tipi C = Ödeme.
         const char odemeTipi = 'C';
-        // Only the date part of end is used here, so the ceiling is always the last tick of the
-        // end day. For example, an end of 05.01.2026 14:00 gives 05.01.2026 23:59:59.9999999,
+        // The ceiling is end itself, except that an end time of 23:59:59 is widened to the last
+        // tick of the end day. For example, an end of 05.01.2026 14:00 stays 05.01.2026 14:00,
         // while start keeps any parsed start time.
-        var endCeil = end.Date.AddDays(1).AddTicks(-1);
+        var endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
 
         // Kasa hareketleri: sadece var olan kayýtlar ele alýnýyor.
         List<IncomeDetailItemDto> kasaItems;
@@ -254,7 +256,7 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
         {
             return true;
         }
@@ -271,6 +273,7 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
             return true;
         }
 
+        ts = default;
         return false;
     }
 }
