@@ -37,10 +37,10 @@ public class IncomeGeneralTotalRequestHandler : IRequestHandler<IncomeGeneralTot
         if (!TryParseRange(request, out var start, out var end, out var fail))
             return fail!;
 
-        // Only the date part of end is used, so the upper bound is the last tick of that day. For
-        // example, an end of 05.01.2026 14:30 gives 05.01.2026 23:59:59.9999999. The start keeps
-        // any parsed time.
-        var endCeil = end.Date.AddDays(1).AddTicks(-1);
+        // When end carries the default 23:59:59, the upper bound is the last tick of that day. For
+        // example, an end of 05.01.2026 23:59:59 gives 05.01.2026 23:59:59.9999999. Otherwise the
+        // parsed end time is kept. The start keeps any parsed time.
+        var endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
         List<IncomeDetailItemDto> kasaItems;
         List<IncomeDetailItemDto> bankaPosItems;
         List<IncomeDetailItemDto> bankaItems;
@@ -206,15 +206,16 @@ public class IncomeGeneralTotalRequestHandler : IRequestHandler<IncomeGeneralTot
 
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        // This tries TimeSpan syntax first. If that fails, it falls back to the clock formats and
-        // takes the resulting time of day.
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        // This tries TimeSpan syntax first when the text has a colon. Otherwise, or if that fails,
+        // it falls back to the clock formats and takes the resulting time of day.
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 
@@ -223,5 +224,5 @@ public class IncomeGeneralTotalRequestHandler : IRequestHandler<IncomeGeneralTot
     /// calendar's cutoff, so 01.01.26 parses as 2026.
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 }
