@@ -33,6 +33,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
 
         public async Task<Response<CustomerListPreviewResponse>> Handle(CustomerListPreviewRequest request, CancellationToken cancellationToken)
         {
+            XtraReport? rapor = null;
             try
             {
                 string _UserName = _contextAccessor.HttpContext?.User?.GetUserName() ?? "";
@@ -60,7 +61,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
                 }
 
                 // 2. Raporu Derle
-                var rapor = CompileAndCreateReport(reportDesignCode);
+                rapor = CompileAndCreateReport(reportDesignCode);
 
                 // 3. Verileri Çek
                 var ds = new DataSet("CariListesi");
@@ -228,6 +229,16 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
                 }
 
                 return Response<CustomerListPreviewResponse>.Fail(errorBuilder.ToString());
+            }
+            finally
+            {
+                if (rapor != null)
+                {
+                    var raporContext = AssemblyLoadContext.GetLoadContext(rapor.GetType().Assembly);
+                    rapor.Dispose();
+                    if (raporContext != null && raporContext.IsCollectible)
+                        raporContext.Unload();
+                }
             }
         }
 
