@@ -68,7 +68,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                     return Response<CustomerTransactionListExtrePreviewResponse>.Fail("Dizayn kodu boş veya null.");
                 }
                 // 2. Dinamik raporu derle
-                var tempReport = CompileAndCreateReport(reportCode);
+                using var tempReport = CompileAndCreateReport(reportCode);
 
 
                 #region datasetleri oluştur
@@ -473,6 +473,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                 throw new Exception("XtraReport türevi sınıf bulunamadı.");
 
             var report = (XtraReport)Activator.CreateInstance(reportType);
+            report.Disposed += (s, e) => loadContext.Unload();
             return report;
         }
 
