@@ -71,6 +71,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.DynamicDesignPdfPr
                 report.PrintingSystem.ShowMarginsWarning = false;
                 using var pdfStream = new MemoryStream();
                 report.ExportToPdf(pdfStream);
+                AssemblyLoadContext.GetLoadContext(report.GetType().Assembly)?.Unload();
 
                 pdfStream.Position = 0;
                 string fileName = request.DizaynKodu.Trim() + ".pdf";
@@ -126,6 +127,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.DynamicDesignPdfPr
 
             if (reportType == null)
             {
+                loadContext.Unload();
                 throw new Exception("XtraReport türevi sınıf bulunamadı.");
             }
 
