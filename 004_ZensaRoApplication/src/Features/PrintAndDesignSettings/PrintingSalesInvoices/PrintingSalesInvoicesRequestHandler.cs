@@ -29,6 +29,7 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
     }
     public async Task<Response<PrintingInvoicesResponse>> Handle(PrintingInvoicesRequest request, CancellationToken cancellationToken)
     {
+        XtraReport? rapor = null;
         try
         {
             // 1. Token'dan kullanıcı bilgileri al
@@ -81,7 +82,7 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
             string code = Tasarim.Dizayn?.ToString() ?? "";
             if (string.IsNullOrWhiteSpace(code))
                 return Response<PrintingInvoicesResponse>.Fail("Dizayn kodu boş veya null.");
-            XtraReport rapor = CompileAndCreateReport(code);
+            rapor = CompileAndCreateReport(code);
 
 
             // --- DataSet objesi oluştur ---
@@ -177,6 +178,16 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
         {
             var innerMessage = Ex.InnerException?.Message ?? "";
             return Response<PrintingInvoicesResponse>.Fail($"Hata: {Ex.Message} | Inner: {innerMessage}");
+        }
+        finally
+        {
+            if (rapor != null)
+            {
+                var reportContext = AssemblyLoadContext.GetLoadContext(rapor.GetType().Assembly);
+                rapor.Dispose();
+                if (reportContext != null && reportContext.IsCollectible)
+                    reportContext.Unload();
+            }
         }
     }
 
