@@ -312,6 +312,7 @@ public class StockLabelDesignPipePrintRequestHandler
 
         for (int attempt = 1; attempt <= pipeRetryCount; attempt++)
         {
+            var messageSent = false;
             try
             {
                 LogDebug($"Pipe connect attempt {attempt}/{pipeRetryCount} | Pipe='{PipeName}' | TimeoutMs={pipeTimeoutMs}");
@@ -329,6 +330,7 @@ public class StockLabelDesignPipePrintRequestHandler
                 await client.ConnectAsync(timeoutCts.Token);
                 LogDebug($"Pipe connected on attempt {attempt}.");
 
+                messageSent = true;
                 await client.WriteAsync(buffer, timeoutCts.Token);
                 await client.FlushAsync(timeoutCts.Token);
 
@@ -341,12 +343,12 @@ public class StockLabelDesignPipePrintRequestHandler
 
                 return Encoding.UTF8.GetString(responseBuffer, 0, read);
             }
-            catch (OperationCanceledException) when (attempt < pipeRetryCount)
+            catch (OperationCanceledException) when (attempt < pipeRetryCount && !messageSent)
             {
                 LogDebug($"Pipe attempt {attempt} cancelled/time out, retrying...");
                 await Task.Delay(pipeRetryDelayMs, cancellationToken);
             }
-            catch (TimeoutException) when (attempt < pipeRetryCount)
+            catch (TimeoutException) when (attempt < pipeRetryCount && !messageSent)
             {
                 LogDebug($"Pipe attempt {attempt} timeout, retrying...");
                 await Task.Delay(pipeRetryDelayMs, cancellationToken);
