@@ -26,9 +26,10 @@ public class CancellationsRequestHandler : IRequestHandler<CancellationsRequest,
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
     /// <summary>
-    /// TryParseTime uses these formats only when TimeSpan.TryParse has already failed.
+    /// TryParseTime uses these formats only when TimeSpan.TryParse has failed or was skipped
+    /// because the text has no colon.
     /// </summary>
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
     private AppDbContext _db;
 
@@ -141,18 +142,19 @@ public class CancellationsRequestHandler : IRequestHandler<CancellationsRequest,
     }
 
     /// <summary>
-    /// Tries TimeSpan.TryParse with the invariant culture first. If that fails, it tries
+    /// Tries TimeSpan.TryParse with the invariant culture first when the text contains a colon. Otherwise, or if that fails, it tries
     /// TimeFormats and takes the time of day.
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
