@@ -40,10 +40,11 @@ public class DailySalesChartRequestHandler : IRequestHandler<DailySalesChartRequ
         else
             endDt = endDt.Add(new TimeSpan(23, 59, 59));
 
-        // The filter compares calendar dates only, so 01.01.2026 to 03.01.2026 covers all records
-        // from the first through the third.
-        var startDate = startDt.Date;
-        var endDateInclusive = endDt.Date;
+        // The filter compares full timestamps, so 01.01.2026 to 03.01.2026 with no times covers
+        // records from the start of the first through the last tick of the third; the 23:59:59
+        // default is widened to that tick.
+        var startDate = startDt;
+        var endDateInclusive = endDt.TimeOfDay == new TimeSpan(23, 59, 59) ? endDt.Date.AddDays(1).AddTicks(-1) : endDt;
 
         // A null GenelToplam counts as zero, so a day with only İ/AF rows yields a Total of 0.
         var list = await _db.Fatura
@@ -51,8 +52,8 @@ public class DailySalesChartRequestHandler : IRequestHandler<DailySalesChartRequ
                 && (f.FaturaTipi == "H" || f.FaturaTipi == "İ")
                 && (f.FaturaTuru == "SF" || f.FaturaTuru == "AF")
                 && f.KayitTarihi != null
-                && f.KayitTarihi.Value.Date >= startDate
-                && f.KayitTarihi.Value.Date <= endDateInclusive)
+                && f.KayitTarihi.Value >= startDate
+                && f.KayitTarihi.Value <= endDateInclusive)
             .GroupBy(f => new { Year = f.KayitTarihi.Value.Year, Month = f.KayitTarihi.Value.Month, Day = f.KayitTarihi.Value.Day })
             .Select(g => new
             {
