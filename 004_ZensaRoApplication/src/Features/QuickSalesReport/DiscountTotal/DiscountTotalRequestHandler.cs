@@ -24,9 +24,9 @@ public class DiscountTotalRequestHandler : IRequestHandler<DiscountTotalRequest,
     {
         if (!TryParseRange(request, out var start, out var end, out var fail))
             return fail!;
-        // The upper bound is the last tick of end's calendar day; for example, end 05.01.2026
-        // 14:00 gives 05.01.2026 23:59:59.9999999, so only end's date counts here.
-        var endCeil = end.Date.AddDays(1).AddTicks(-1);
+        // The upper bound is the parsed end time; the 23:59:59 default is widened to the last
+        // tick of end's calendar day, for example 05.01.2026 23:59:59.9999999.
+        var endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
 
         decimal total = 0;
         try
