@@ -86,9 +86,9 @@ public class DomesticSalesTotalRequestHandler : IRequestHandler<DomesticSalesTot
         if (!TryParseRange(request, out var start, out var end, out var fail))
             return fail!;
 
-        // The query's upper bound is the last tick of the end day whatever the end time, e.g.
-        // 05.01.2026 14:00 gives 05.01.2026 23:59:59.9999999.
-        var endCeil = end.Date.AddDays(1).AddTicks(-1);
+        // The query's upper bound is the last tick of the end time's second, e.g.
+        // 05.01.2026 14:00 gives 05.01.2026 14:00:00.9999999.
+        var endCeil = end.AddSeconds(1).AddTicks(-1);
         decimal total = 0;
 
         try
