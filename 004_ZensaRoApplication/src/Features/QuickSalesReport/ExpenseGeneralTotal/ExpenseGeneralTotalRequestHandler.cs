@@ -38,8 +38,8 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
         if (!TryParseRange(request, out var start, out var end, out var fail))
             return fail!;
 
-        // Set endCeil to the last tick of the end day so the entire end day is included
-        var endCeil = end.Date.AddDays(1).AddTicks(-1);
+        // Use the requested end time; when it is the 23:59:59 default, set endCeil to the last tick of the end day so the entire end day is included
+        var endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
 
         List<IncomeDetailItemDto> kasaItems;
         List<IncomeDetailItemDto> bankaItems;
