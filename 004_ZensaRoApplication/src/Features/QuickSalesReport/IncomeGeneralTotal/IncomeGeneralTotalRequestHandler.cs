@@ -46,9 +46,10 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
             if (!TryParseRange(request, out var start, out var end, out var fail))
                 return fail!;
 
-            // Only the date part of end is used here, so the upper bound is the last tick of that
-            // day. For example, an end of 05.01.2026 23:59:59 gives 05.01.2026 23:59:59.9999999.
-            var endCeil = end.Date.AddDays(1).AddTicks(-1);
+            // When end carries the default 23:59:59, the upper bound is the last tick of that day.
+            // For example, an end of 05.01.2026 23:59:59 gives 05.01.2026 23:59:59.9999999.
+            // Any other end time is used as the upper bound as given.
+            var endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
 
             // 1) NAKİT — dbo.KasaHareketleri (HareketTipi = 'G')
             List<IncomeDetailItemDto> cashItems;
