@@ -77,12 +77,12 @@ ORDER BY FaturaTarihi";
         }
 
         // Start = start of day (or start date + start time)
-        // End = last timestamp of day (Date.AddDays(1).AddTicks(-1) when no time)
+        // End = last timestamp of day that SQL datetime can hold (Date.AddDays(1).AddMilliseconds(-3) when no time)
         DateTime filterStart;
         DateTime filterEnd;
         // Supplying either time switches both ends to the timed form. From 01.01.2026 to
         // 02.01.2026 with only StartTime 08:00, the range is 01.01 08:00:00 to 02.01 23:59:59.
-        // With no times, the end is 02.01 23:59:59.9999999.
+        // With no times, the end is 02.01 23:59:59.997.
         if (startTime.HasValue || endTime.HasValue)
         {
             filterStart = startDate.Date.Add(startTime ?? TimeSpan.Zero);
@@ -91,7 +91,7 @@ ORDER BY FaturaTarihi";
         else
         {
             filterStart = startDate.Date;
-            filterEnd = endDate.Date.AddDays(1).AddTicks(-1);
+            filterEnd = endDate.Date.AddDays(1).AddMilliseconds(-3);
         }
 
         // The connection is opened only when it is not already open, so a connection the context
@@ -213,9 +213,10 @@ ORDER BY FaturaTarihi";
     private static TimeSpan? NormalizeTime(string? time)
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
-        // This is the same TimeSpan check the validator makes, so a value that passes validation
-        // also passes here.
-        if (TimeSpan.TryParse(time.Trim(), out var ts)) return ts;
+        // This is the TimeSpan check the validator makes, but a ':' is also required here so that a
+        // bare number is not read as a count of days; a bare hour such as "14" is read as 14:00.
+        if (time.Contains(':') && TimeSpan.TryParse(time.Trim(), out var ts)) return ts;
+        if (DateTime.TryParseExact(time.Trim(), new[] { "HH", "%H" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var h)) return h.TimeOfDay;
         return null;
     }
 }
