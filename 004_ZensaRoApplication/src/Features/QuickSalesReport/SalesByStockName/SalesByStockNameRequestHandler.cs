@@ -111,10 +111,12 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByStockName
         /// </summary>
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
-            if (TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts))
+            if (TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts) &&
+                ts >= TimeSpan.Zero && ts < TimeSpan.FromDays(1))
                 return true;
             if (DateTime.TryParseExact(time, TimeFormats, System.Globalization.CultureInfo.InvariantCulture,
                 System.Globalization.DateTimeStyles.None, out var dt)) { ts = dt.TimeOfDay; return true; }
+            ts = TimeSpan.Zero;
             return false;
         }
 
@@ -122,6 +124,6 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByStockName
         /// Every date form except yyyy-MM-dd puts the day before the month.
         /// </summary>
         private static readonly string[] DateFormats = new[] { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-        private static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        private static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
     }
 }
