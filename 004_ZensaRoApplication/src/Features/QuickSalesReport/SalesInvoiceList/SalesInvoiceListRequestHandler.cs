@@ -155,7 +155,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesInvoiceList
         }
 
         private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
         /// <summary>
         /// The time of day replaces the time part of the date; without a time, the date is returned
@@ -172,13 +172,14 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesInvoiceList
         {
             // TimeSpan.TryParse is tried first, and the exact clock formats in TimeFormats are the
             // fallback; only the time of day of the fallback's result is kept.
-            if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
                 return true;
             if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
             {
                 ts = dt.TimeOfDay;
                 return true;
             }
+            ts = default;
             return false;
         }
     }
