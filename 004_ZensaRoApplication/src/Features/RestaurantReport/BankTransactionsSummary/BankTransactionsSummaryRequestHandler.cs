@@ -42,17 +42,20 @@ public class BankTransactionsSummaryRequestHandler: IRequestHandler<BankTransact
             !DateTime.TryParseExact(endDateStr, DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var endDate))
             return Response<BankTransactionsSummaryResponse>.Fail("Invalid date format. Example: 10.01.2025 or 2025-01-10");
 
-        // A missing or unparseable time is ignored, leaving that edge of the range at midnight; a
-        // valid one replaces the time part of the date.
+        // A missing or unparseable start time leaves the start at midnight, and a missing or
+        // unparseable end time extends the end to the following midnight; a valid one replaces
+        // the time part of the date.
         if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
         if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
+        else
+            endDate = endDate.Date.AddDays(1);
 
-        // Both bounds are exclusive: with EndDate "10.01.2025" and no EndTime, endDate is
-        // 10.01.2025 00:00, so that day's transactions fall outside. Rows with Silindi true are
-        // skipped, while null counts as not deleted.
-        var query = db.BankaHareketleri.Where(c => c.IslemTarihi != null && c.IslemTarihi > startDate && c.IslemTarihi < endDate && c.Silindi != true)
+        // The start bound is inclusive and the end bound exclusive: with EndDate "10.01.2025" and
+        // no EndTime, endDate is 11.01.2025 00:00, so that day's transactions fall inside. Rows
+        // with Silindi true are skipped, while null counts as not deleted.
+        var query = db.BankaHareketleri.Where(c => c.IslemTarihi != null && c.IslemTarihi >= startDate && c.IslemTarihi < endDate && c.Silindi != true)
             .GroupBy(c => c.HesapID)
             .Select(s => new BankTransactionsSummaryItemDto
             {
