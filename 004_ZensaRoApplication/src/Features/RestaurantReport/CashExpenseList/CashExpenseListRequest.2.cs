@@ -47,10 +47,12 @@ public class CashExpenseListRequestHandler : IRequestHandler<CashExpenseListRequ
         // Optional time range (e.g. 08:00-23:00)
         if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTs))
             startDate = startDate.Date.Add(startTs);
-        // Without a parseable end time, endDate stays at 00:00 of the end day, so only that day's
-        // movements stamped exactly at midnight pass the filter.
+        // Without a parseable end time, endDate moves to the last tick of the end day, so all of
+        // that day's movements pass the filter.
         if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTs))
             endDate = endDate.Date.Add(endTs);
+        else
+            endDate = endDate.Date.AddDays(1).AddTicks(-1);
 
         // Silindi != true keeps rows where it is false or null; the char literal is compared as
         // its integer code.
