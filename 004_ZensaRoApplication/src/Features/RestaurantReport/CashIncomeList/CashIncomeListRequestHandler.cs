@@ -1,7 +1,7 @@
 /*
  * Builds the cash income report by turning two free-form date strings into instants, optionally
  * replacing their time of day, and then querying cash movements of type 'G' that are not marked
- * deleted and fall strictly between those instants. If either date does not parse, it returns a
+ * deleted and fall from the first to just before the second. If either date does not parse, it returns a
  * failure before touching the database. The same filter runs twice: once to sum the amounts and
  * once to list the rows, with each row's register name taken from a subquery.
  */
@@ -58,15 +58,17 @@ public class CashIncomeListRequestHandler(AppDbContext db) : IRequestHandler<Cas
             startDate = startDate.Date.Add(startTimeSpan);
         if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTimeSpan))
             endDate = endDate.Date.Add(endTimeSpan);
+        else if (endNorm.IndexOfAny(new[] { ' ', 'T' }) < 0)
+            endDate = endDate.Date.AddDays(1);
 
-        // Both bounds are exclusive: an EndDate of "10.01.2025" with no EndTime stops at midnight,
-        // which leaves out that whole day.
+        // The start bound is inclusive and the end bound exclusive: an EndDate of "10.01.2025" with
+        // no EndTime stops at the next midnight, which keeps that whole day.
         var baseQuery = _db.KasaHareketleri
             .Where(c =>
                 c.Silindi != true &&
                 c.HareketTipi == 'G' &&
                 c.IslemTarihi != null &&
-                c.IslemTarihi.Value > startDate &&
+                c.IslemTarihi.Value >= startDate &&
                 c.IslemTarihi.Value < endDate);
 
         // A null Tutar counts as zero, so an empty result gives a total of 0, not null.
