@@ -105,14 +105,16 @@ public class CheckListRequestHandler(AppDbContext db) : IRequestHandler<CheckLis
         // list.
         if (faturaNos.Count > 0)
         {
-            // Builds one numbered placeholder per distinct number; for example, three numbers give
+            foreach (var chunk in faturaNos.Chunk(2000))
+            {
+            // Builds one numbered placeholder per distinct number in the batch; for example, three numbers give
             // '{0},{1},{2}'. EF Core turns each placeholder into a parameter bound to the value at
             // that index of the argument array, so the numbers never enter the SQL text.
-            var inClause = string.Join(",", faturaNos.Select((_, i) => "{" + i + "}"));
+            var inClause = string.Join(",", chunk.Select((_, i) => "{" + i + "}"));
             // Sums 'SF' cash movements per document number, treating a null Silindi as not deleted
             // and a null Tutar as zero.
             var kasaSql = "SELECT BelgeNo, SUM(ISNULL(Tutar,0)) AS Total FROM KasaHareketleri WITH(NOLOCK) WHERE (Silindi IS NULL OR Silindi <> 1) AND Tip = 'SF' AND BelgeNo IN (" + inClause + ") GROUP BY BelgeNo";
-            var kasaRows = await db.Database.SqlQueryRaw<BelgeSumRow>(kasaSql, faturaNos.Cast<object>().ToArray()).ToListAsync(cancellationToken);
+            var kasaRows = await db.Database.SqlQueryRaw<BelgeSumRow>(kasaSql, chunk.Cast<object>().ToArray()).ToListAsync(cancellationToken);
             // Rows without a BelgeNo are dropped, and a later row whose key matches under the
             // case-insensitive comparer overwrites the earlier one.
             foreach (var r in kasaRows.Where(x => !string.IsNullOrEmpty(x.BelgeNo)))
@@ -121,9 +123,10 @@ public class CheckListRequestHandler(AppDbContext db) : IRequestHandler<CheckLis
             // Same aggregation over bank movements, reusing the placeholder list with the same
             // argument order.
             var bankaSql = "SELECT BelgeNo, SUM(ISNULL(Tutar,0)) AS Total FROM BankaHareketleri WITH(NOLOCK) WHERE (Silindi IS NULL OR Silindi <> 1) AND Tip = 'SF' AND BelgeNo IN (" + inClause + ") GROUP BY BelgeNo";
-            var bankaRows = await db.Database.SqlQueryRaw<BelgeSumRow>(bankaSql, faturaNos.Cast<object>().ToArray()).ToListAsync(cancellationToken);
+            var bankaRows = await db.Database.SqlQueryRaw<BelgeSumRow>(bankaSql, chunk.Cast<object>().ToArray()).ToListAsync(cancellationToken);
             foreach (var r in bankaRows.Where(x => !string.IsNullOrEmpty(x.BelgeNo)))
                 bankaByBelge[r.BelgeNo] = r.Total;
+            }
         }
 
         var responseList = list.Select(r =>
