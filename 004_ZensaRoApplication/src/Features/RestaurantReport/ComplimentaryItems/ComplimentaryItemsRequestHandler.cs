@@ -66,14 +66,18 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
                 TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 // The time of day is added to the bare date: 10.01.2025 with 08:30 gives
-                // 2025-01-10 08:30:00. An unparseable time leaves the bound at midnight, and with
-                // no EndTime the inclusive end bound is 00:00:00.
+                // 2025-01-10 08:30:00. An unparseable start time leaves the bound at midnight, and
+                // without a usable EndTime the inclusive end bound is the last moment of the end day.
                 startDate = startDate.Date.Add(startTs);
             }
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
                 TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 endDate = endDate.Date.Add(endTs);
+            }
+            else
+            {
+                endDate = endDate.Date.AddDays(1).AddTicks(-1);
             }
 
             // A null CariIsim becomes an empty string in the projection, so CustomerName is never
