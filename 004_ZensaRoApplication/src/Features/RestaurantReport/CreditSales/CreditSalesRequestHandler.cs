@@ -49,9 +49,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
                 TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
-                // With no EndTime the end bound is midnight of the end date. Both bounds are
+                // With no EndTime the end bound is the last moment of the end date. Both bounds are
                 // inclusive.
                 endDate = endDate.Date.Add(endTs);
+            }
+            else
+            {
+                endDate = endDate.Date.AddDays(1).AddTicks(-1);
             }
 
             // Rows are not grouped, so a customer with several matching rows appears several
