@@ -59,12 +59,18 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
                 // midnight.
                 startDate = startDate.Date.Add(startTs);
             }
+            var endIsExclusive = false;
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
                 TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
-                // With no EndTime the end bound stays at 00:00:00 of the end date, and the range
-                // test below includes that instant.
+                // With an EndTime the range test below includes that instant.
                 endDate = endDate.Date.Add(endTs);
+            }
+            else
+            {
+                // Without a usable EndTime the whole end date is included, up to the next midnight.
+                endDate = endDate.Date.AddDays(1);
+                endIsExclusive = true;
             }
 
             // This is an inner join, so RestaurantAdisyonKasa rows without a matching AdisyonNo
@@ -82,7 +88,8 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
                     })
                 .Where(x =>
                     x.DuzenlemeTarihi >= startDate &&
-                    x.DuzenlemeTarihi <= endDate)
+                    (x.DuzenlemeTarihi < endDate ||
+                     (!endIsExclusive && x.DuzenlemeTarihi == endDate)))
                 .GroupBy(x => new
                 {
                     x.DuzenlemeTarihi!.Value.Year,
