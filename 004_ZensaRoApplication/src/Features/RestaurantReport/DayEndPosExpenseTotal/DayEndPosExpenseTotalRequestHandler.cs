@@ -39,11 +39,14 @@ public class DayEndPosExpenseTotalRequestHandler : IRequestHandler<DayEndPosExpe
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
             TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
+        else
+            endDate = endDate.Date.AddDays(1);
 
         // The query selects outgoing C rows of any type except Pos that are not flagged deleted
-        // and fall strictly between the bounds; it is only built here and executes below.
+        // and fall from the start up to, not including, the end; it is only built here and
+        // executes below.
         var baseQuery = _db.BankaHareketleri
-            .Where(c => c.IslemTipi != "Pos" && c.GC == "C" && c.Silindi != true && c.KayitTarihi != null && c.KayitTarihi.Value > startDate && c.KayitTarihi.Value < endDate);
+            .Where(c => c.IslemTipi != "Pos" && c.GC == "C" && c.Silindi != true && c.KayitTarihi != null && c.KayitTarihi.Value >= startDate && c.KayitTarihi.Value < endDate);
 
         // This is a separate database round trip, where a null Tutar adds zero even though Amount
         // stays null in the list.
