@@ -40,14 +40,17 @@ public class DayEndPosIncomeTotalRequestHandler : IRequestHandler<DayEndPosIncom
             TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var st))
             startDate = startDate.Date.Add(st);
 
+        // Without a valid end time the end bound is the next midnight, so the whole end day counts.
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
             TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
+        else
+            endDate = endDate.Date.AddDays(1);
 
-        // Both bounds are exclusive, and only incoming G rows not flagged deleted count, with a
-        // null Tutar adding zero.
+        // The start bound is inclusive and the end bound exclusive, and only incoming G rows not
+        // flagged deleted count, with a null Tutar adding zero.
         var total = await _db.BankaHareketleri
-            .Where(c => c.IslemTipi == "Pos" && c.GC == "G" && c.Silindi != true && c.KayitTarihi != null && c.KayitTarihi.Value > startDate && c.KayitTarihi.Value < endDate)
+            .Where(c => c.IslemTipi == "Pos" && c.GC == "G" && c.Silindi != true && c.KayitTarihi != null && c.KayitTarihi.Value >= startDate && c.KayitTarihi.Value < endDate)
             .SumAsync(c => c.Tutar ?? 0, cancellationToken);
 
         return Response<DayEndPosIncomeTotalResponse>.SuccessResult(new DayEndPosIncomeTotalResponse { Total = total });
