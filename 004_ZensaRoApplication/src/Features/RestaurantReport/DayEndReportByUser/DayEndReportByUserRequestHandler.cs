@@ -104,9 +104,10 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
             if (names.Count > 0)
                 usersToFilter = names;
 
-            // Upper bound is the last tick of the end day, so an end date of 10.01.2025 gives
-            // 10.01.2025 23:59:59.9999999 and every entry on that day is inside the range.
-            var endDateCeil = endDate.Date.AddDays(1).AddTicks(-1);
+            // With an end time, the upper bound is that time on the end day. Without one, it is the
+            // last tick of the end day, so an end date of 10.01.2025 gives 10.01.2025
+            // 23:59:59.9999999 and every entry on that day is inside the range.
+            var endDateCeil = endDate.TimeOfDay != TimeSpan.Zero ? endDate : endDate.Date.AddDays(1).AddTicks(-1);
 
             // The order of rows is the report layout. RowType tells the consumer how to render
             // each row, and empty rows act as spacers.
