@@ -1,5 +1,5 @@
 /*
- * Sums the AltIskonto discount of every Fatura row whose KayitTarihi lies strictly between two
+ * Sums the AltIskonto discount of every Fatura row whose KayitTarihi lies between two
  * bounds. The date strings are normalized and parsed against DateFormats, and an optional time of
  * day replaces the midnight part of each bound. A single database aggregate then produces the
  * total, which is returned in a success Response.
@@ -38,7 +38,8 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
             return Response<DiscountsTotalResponse>.Fail(["Invalid date format. Example: 10.01.2025 or 2025-01-10"]);
         }
 
-        // A time that is blank or does not parse is ignored, so the bound stays at midnight.
+        // A time that is blank or does not parse is ignored, so the start stays at midnight and the
+        // end moves to the following midnight, taking in the whole end day.
         // Example: 10.01.2025 with 08:00 gives 2025-01-10 08:00.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
             TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
@@ -51,12 +52,16 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
         {
             endDate = endDate.Date.Add(endTime);
         }
+        else
+        {
+            endDate = endDate.Date.AddDays(1);
+        }
 
-        // Both bounds are exclusive, rows without KayitTarihi are skipped, and a null discount
-        // counts as zero.
+        // The start bound is inclusive and the end bound exclusive, rows without KayitTarihi are
+        // skipped, and a null discount counts as zero.
         var total = await _db.Fatura
             .Where(c => c.KayitTarihi != null &&
-                        c.KayitTarihi.Value > startDate &&
+                        c.KayitTarihi.Value >= startDate &&
                         c.KayitTarihi.Value < endDate)
             .SumAsync(c => c.AltIskonto ?? 0, cancellationToken);
 
