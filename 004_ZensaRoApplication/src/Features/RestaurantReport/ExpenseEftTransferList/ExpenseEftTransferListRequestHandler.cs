@@ -49,17 +49,20 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseEftTransferList
             if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
                 startDate = startDate.Date.Add(startTime);
 
-            // A blank or unparseable time is skipped, which leaves the bound at midnight. EndTime
-            // "18:30" on 12.01.2025 gives 12 January 18:30.
+            // A blank or unparseable start time leaves the start at midnight, and a blank or
+            // unparseable end time moves the end to the next midnight. EndTime "18:30" on
+            // 12.01.2025 gives 12 January 18:30.
             if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
                 endDate = endDate.Date.Add(endTime);
+            else
+                endDate = endDate.Date.AddDays(1);
 
-            // Both bounds are exclusive. With no times, a range of 10.01.2025 to 12.01.2025 leaves
-            // out records stamped exactly at either midnight and everything later on the 12th.
+            // The start bound is inclusive and the end bound exclusive. With no times, a range of
+            // 10.01.2025 to 12.01.2025 takes in all of the 12th, up to midnight on the 13th.
             var query = _db.BankaHareketleri
                 .Where(c =>
                     c.IslemTarihi != null &&
-                    c.IslemTarihi.Value > startDate &&        // strictly > başlangıç
+                    c.IslemTarihi.Value >= startDate &&       // >= başlangıç
                     c.IslemTarihi.Value < endDate &&          // strictly < bitiş
                     c.Silindi != true &&
                     c.IslemTipi != "Pos" &&                    // EFT kaynaklara özel
