@@ -36,8 +36,9 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
       return Response<ExpensesTotalResponse>.Fail(["Invalid date format. Example: 10.01.2025 or 2025-01-10"]);
     }
 
-    // A blank or unparsable time is ignored, so the date stays at midnight; for example,
-    // "10.01.2025" with "18:30" gives 2025-01-10 18:30.
+    // A blank or unparsable start time leaves the start at midnight, and a blank or unparsable
+    // end time moves the end to the last tick of its day; for example, "10.01.2025" with "18:30"
+    // gives 2025-01-10 18:30.
     if (!string.IsNullOrWhiteSpace(request.StartTime) &&
         TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
     {
@@ -49,16 +50,20 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
     {
       endDate = endDate.Date.Add(endTs);
     }
+    else
+    {
+      endDate = endDate.Date.AddDays(1).AddTicks(-1);
+    }
 
-    // Groups the joined rows by register code and name, and FirstOrDefaultAsync returns the sum of
-    // one group, or 0 when no rows match.
-    var balance = await db.KasaHareketleri
+    // Groups the joined rows by register code and name, and the sums of all groups are added
+    // together, giving 0 when no rows match.
+    var balance = (await db.KasaHareketleri
       .Join(db.Kasalar, c => c.KasaID, z => z.KasaID, (c, z) => new { c, z })
       .Where(h => h.c.Silindi != true && h.z.Silindi != true &&
                   h.c.IslemTarihi >= startDate && h.c.IslemTarihi <= endDate)
       .GroupBy(s => new { s.z.KasaKod, s.z.KasaIsim }, s => s.c)
       .Select(s => s.Where(t => t.HareketTipi != 'G').Sum(t => t.Tutar ?? 0m))
-      .FirstOrDefaultAsync(cancellationToken);
+      .ToListAsync(cancellationToken)).Sum();
 
     return Response<ExpensesTotalResponse>.SuccessResult(new ExpensesTotalResponse { Balance = balance });
   }
