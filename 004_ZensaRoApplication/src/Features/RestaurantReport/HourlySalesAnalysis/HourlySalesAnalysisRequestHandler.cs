@@ -1,6 +1,6 @@
 /*
  * Builds the hourly sales grid for one day. The date string is parsed, then paid and uncancelled
- * tickets for that day are joined to their payment rows, grouped by the hour of AVTarih and
+ * tickets for that day that have payment rows are grouped by the hour of AVTarih and
  * summed. Groups come back in ascending hour order. Only hours that have sales appear, and no zero
  * rows are added for the other hours.
  */
@@ -41,13 +41,11 @@ public class HourlySalesAnalysisRequestHandler : IRequestHandler<HourlySalesAnal
             return Response<HourlySalesAnalysisResponse>.Fail("Invalid date format. Example: 15.01.2025");
         }
 
-        // The join yields a ticket once per payment row. A ticket with two payments therefore adds
-        // its Toplam twice, and a ticket with no payment rows is left out.
+        // A ticket counts once however many payment rows it has, and a ticket with no payment
+        // rows is left out.
         var grouped = await _db.Adisyonlar
-            .Join(_db.AdisyonOdemeleri,
-                adisyon => adisyon.ID,
-                odeme => odeme.AdisyonID,
-                (adisyon, odeme) => new { adisyon, odeme })
+            .Where(adisyon => _db.AdisyonOdemeleri.Any(odeme => odeme.AdisyonID == adisyon.ID))
+            .Select(adisyon => new { adisyon })
             .Where(g => g.adisyon.AVTarih != null
                      && g.adisyon.AVTarih.Value.Date == date.Date
                      && g.adisyon.Odendi == true
