@@ -38,19 +38,21 @@ public class IncomePosListRequestHandler : IRequestHandler<IncomePosListRequest,
             return Response<IncomePosListResponse>.Fail(new[] { "Invalid date format. Example: 10.01.2025 or 2025-01-10" });
         }
 
-        // Without a valid time the bound stays at midnight; for example, start 10.01.2025 with
+        // Without a valid time the start bound stays at midnight; for example, start 10.01.2025 with
         // 08:00 becomes 2025-01-10 08:00.
         if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
-        // Both bounds are exclusive, so equal dates with no times give an empty window, which
-        // yields a zero total and no rows.
+        // The start bound is inclusive and the end bound exclusive; without a valid end time the
+        // whole end day is included.
         if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
+        else
+            endDate = endDate.Date.AddDays(1);
 
         // Base filter for POS income
         var baseQuery = _db.BankaHareketleri
             .Where(c => c.IslemTarihi != null
-                && c.IslemTarihi.Value > startDate
+                && c.IslemTarihi.Value >= startDate
                 && c.IslemTarihi.Value < endDate
                 && c.Silindi != true
                 && c.IslemTipi == "Pos"
