@@ -127,8 +127,12 @@ group by
             if (!string.IsNullOrWhiteSpace(request.EndTime) && 
                 TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
             {
-                // Without a usable EndTime, the upper bound is 00:00 on the end day.
+                // Without a usable EndTime, the upper bound is the last moment of the end day.
                 endDate = endDate.Date.Add(endTime);
+            }
+            else
+            {
+                endDate = endDate.Date.AddDays(1).AddTicks(-1);
             }
 
             var dataList = new List<PrintedCancellationsItemDto>();
@@ -155,6 +159,9 @@ group by
             var endP = cmd.CreateParameter();
             endP.ParameterName = "@endDate";
             endP.Value = endDate;
+            // Sent as datetime2, so the last tick of the end day is not rounded up to the next
+            // midnight as a datetime parameter would be.
+            endP.DbType = DbType.DateTime2;
             cmd.Parameters.Add(endP);
 
             await using var reader = await cmd.ExecuteReaderAsync(cancellationToken);
