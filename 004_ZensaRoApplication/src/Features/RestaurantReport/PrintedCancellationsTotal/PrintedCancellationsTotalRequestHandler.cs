@@ -85,13 +85,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.PrintedCancellationsTota
 
         /// <summary>
         /// Returns a canonical hh:mm:ss string, for example 8:5 becomes 08:05:00, or an empty
-        /// string when TimeSpan.TryParse rejects the trimmed input.
+        /// string when TimeSpan.TryParse rejects the trimmed input or the value has a day part.
         /// </summary>
         private static string? NormalizeTimeString(string time)
         {
             if (string.IsNullOrWhiteSpace(time)) return null;
             time = time.Trim();
-            if (TimeSpan.TryParse(time, out var ts))
+            if (TimeSpan.TryParse(time, out var ts) && ts.Days == 0)
                 return ts.ToString(@"hh\:mm\:ss");
             return string.Empty;
         }
