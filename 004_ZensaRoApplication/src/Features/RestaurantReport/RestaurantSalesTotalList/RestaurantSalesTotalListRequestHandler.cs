@@ -68,8 +68,12 @@ namespace ZensaRo.Application.Features.RestaurantReport.RestaurantSalesTotalList
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
                 TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
             {
-                // Without a usable EndTime, the upper bound is 00:00 on the end day.
                 endDate = endDate.Date.Add(endTime);
+            }
+            else
+            {
+                // Without a usable EndTime, the upper bound is the last moment of the end day.
+                endDate = endDate.Date.AddDays(1).AddTicks(-1);
             }
 
             // Keeps rows whose Silindi is 0 or null, FaturaTuru is SF, FaturaTipi is R and
