@@ -87,6 +87,7 @@ ORDER BY w.GrupKod",
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
         var trimmed = time.Trim();
+        if (int.TryParse(trimmed, NumberStyles.None, CultureInfo.InvariantCulture, out _)) trimmed += ":00";
         return TimeSpan.TryParse(trimmed, out var ts) ? ts : null;
     }
 }
