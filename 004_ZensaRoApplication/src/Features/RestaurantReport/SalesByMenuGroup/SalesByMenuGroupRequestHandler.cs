@@ -88,6 +88,8 @@ ORDER BY f.MenuGroupName",
     private static TimeSpan? NormalizeTime(string? time)
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
+        if (int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out var hour))
+            return hour < 24 ? TimeSpan.FromHours(hour) : null;
         return TimeSpan.TryParse(time.Trim(), out var ts) ? ts : null;
     }
 }
