@@ -129,13 +129,18 @@ namespace ZensaRo.Application.Features.RestaurantReport.SalesByStockName
             "dd.MM.yy",
             "d.M.yy",
             "yyyy-MM-dd",
-            "dd/MM/yyyy"
+            "dd/MM/yyyy",
+            "d/M/yyyy",
+            "d/M/yy"
         };
 
         private static TimeSpan? NormalizeTime(string time)
         {
             if (string.IsNullOrWhiteSpace(time))
                 return null;
+
+            if (int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _))
+                time = time.Trim() + ":00";
 
             if (!TimeSpan.TryParse(time.Trim(), out var result))
                 return null;
