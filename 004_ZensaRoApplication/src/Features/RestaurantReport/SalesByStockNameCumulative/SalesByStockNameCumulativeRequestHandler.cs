@@ -36,7 +36,9 @@ public class SalesByStockNameCumulativeRequestHandler
         "dd.MM.yy",
         "d.M.yy",
         "yyyy-MM-dd",
-        "dd/MM/yyyy"
+        "dd/MM/yyyy",
+        "d/M/yyyy",
+        "d/M/yy"
     };
 
     public SalesByStockNameCumulativeRequestHandler(AppDbContext db)
@@ -179,6 +181,9 @@ public class SalesByStockNameCumulativeRequestHandler
         // Blank input yields null, which Handle reads as no time bound.
         if (string.IsNullOrWhiteSpace(time))
             return null;
+
+        if (int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _))
+            time = time.Trim() + ":00";
 
         if (!TimeSpan.TryParse(time.Trim(), out var parsed))
             return null;
