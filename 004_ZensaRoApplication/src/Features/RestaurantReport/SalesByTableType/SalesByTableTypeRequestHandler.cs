@@ -77,8 +77,8 @@ namespace ZensaRo.Application.Features.RestaurantReport.SalesByTableType
             // rebuilds each invoice's timestamp from the date part of FaturaTarihi (style 120) and
             // the hh:mi:ss part of FaturaSaati (style 114), using midnight when FaturaSaati is
             // null, and keeps it if it is BETWEEN the inclusive bounds. Tip codes S, P and Y get
-            // their own labels and anything else becomes TABLE. Because grouping is on the raw
-            // Tip, several codes can each yield a TABLE row. The aliases TableType and Total must
+            // their own labels and anything else becomes TABLE. Grouping is on the label, so all
+            // other codes share one TABLE row. The aliases TableType and Total must
             // match the DTO's property names.
             var aggregated = await _db.Database
                 .SqlQueryRaw<SalesByTableTypeItemDto>(
@@ -101,7 +101,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.SalesByTableType
                     INNER JOIN RestaurantMasalar x WITH (NOLOCK) ON z.MasaID = x.ID
                     INNER JOIN FaturaIds fi ON f.FaturaID = fi.FaturaID
                     WHERE (f.Silindi = 0 OR f.Silindi IS NULL) AND f.FaturaTipi = 'R' AND f.FaturaTuru = 'SF'
-                    GROUP BY x.Tip
+                    GROUP BY
+                        CASE ISNULL(x.Tip, '')
+                            WHEN 'S' THEN 'VIRTUAL TABLE'
+                            WHEN 'P' THEN 'PACKAGE SALE'
+                            WHEN 'Y' THEN 'FOOD BASKET'
+                            ELSE 'TABLE'
+                        END
                     ORDER BY TableType
                     """,
                     filterStart,
@@ -125,6 +131,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.SalesByTableType
 
             // Accept either HH:mm or HH:mm:ss
             var trimmed = time.Trim();
+            if (int.TryParse(trimmed, NumberStyles.None, CultureInfo.InvariantCulture, out _)) trimmed += ":00";
             if (!TimeSpan.TryParse(trimmed, out var ts))
                 return null;
 
