@@ -51,7 +51,7 @@ public class DeleteStockCensusRequestHandler : IRequestHandler<DeleteStockCensus
             var parameters = new Dictionary<string, object?>
             {
                 { "@ID", request.StockTakingID },
-                { "@Kullanici", string.IsNullOrEmpty(request.DeleteUser) ? _UserName : request.DeleteUser },
+                { "@Kullanici", _UserName },
             };
 
             var result = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSayimSil", parameters);
