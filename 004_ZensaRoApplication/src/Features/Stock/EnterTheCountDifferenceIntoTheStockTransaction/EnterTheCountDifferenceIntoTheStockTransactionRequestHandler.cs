@@ -128,10 +128,10 @@ public class EnterTheCountDifferenceIntoTheStockTransactionRequestHandler : IReq
                         newRow["StokID"] = g.Key.StokID;  // StokID value is part of the grouping key
                         newRow["TemelMiktar"] = g.Sum(r => r.TemelMiktar);  // Sum TemelMiktar for grouped rows
                         newRow["TemelBirim"] = g.Select(r => r.TemelBirim).FirstOrDefault();  // Get the TemelBirim (assumed to be the same for all rows in the group)
-                        // A null DepoID forms its own group and is stored as 0. The -1 test in the
+                        // A null DepoID forms its own group and is stored as -1. The -1 test in the
                         // movement parameters sends a null warehouse only when the stored value is
                         // -1.
-                        newRow["DepoID"] = g.Key.DepoID ?? default(int);  // DepoID value is part of the grouping key
+                        newRow["DepoID"] = g.Key.DepoID ?? -1;  // DepoID value is part of the grouping key
 
                         return newRow;  // Return the new row directly to be added to the DataTable
                     });
@@ -239,6 +239,10 @@ public class EnterTheCountDifferenceIntoTheStockTransactionRequestHandler : IReq
                                 // for Birim and TemelBirim. The returned scalar is read as the new
                                 // movement ID.
                                 var result = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokHareketiKaydet", parameters);
+                                if (!result.IsSuccess)
+                                {
+                                    throw new Exception(result.ErrorMessage);
+                                }
                                 stokHareketIds.Add(Convert.ToInt32(result.Data.FirstOrDefault()));
 
                                 parameters = null;
@@ -320,6 +324,10 @@ public class EnterTheCountDifferenceIntoTheStockTransactionRequestHandler : IReq
                                 };
 
                             var Dif_result = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokHareketiKaydet", dif_parameters);
+                            if (!Dif_result.IsSuccess)
+                            {
+                                throw new Exception(Dif_result.ErrorMessage);
+                            }
                             stokHareketIds.Add(Convert.ToInt32(Dif_result.Data.FirstOrDefault()));
 
                             dif_parameters = null;
