@@ -184,10 +184,10 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                     {
                         if (resultstokgetir.Data.FirstOrDefault().LimitDisindaIslemiDurdur == true)
                         {
-                            // Compares the existing balance, without this movement's quantity,
-                            // against MaxsimumStok. With a maximum of 100, a balance of 100 still
-                            // lets the movement through and a balance of 101 stops it.
-                            if (Convert.ToDecimal(stokbakiye.Bakiye) > resultstokgetir.Data.FirstOrDefault().MaxsimumStok && resultstokgetir.Data.FirstOrDefault().MaxsimumStok != null)
+                            // Compares the existing balance plus this movement's BasicQuantity
+                            // against MaxsimumStok. With a maximum of 100, a resulting balance of
+                            // 100 still lets the movement through and 101 stops it.
+                            if (Convert.ToDecimal(stokbakiye.Bakiye) + request.BasicQuantity > resultstokgetir.Data.FirstOrDefault().MaxsimumStok && resultstokgetir.Data.FirstOrDefault().MaxsimumStok != null)
                             {
                                 throw new GlobalException("Uyarı! Maksimum stok miktarına ulaştınız. İşleminiz durduruldu.");
                             }
@@ -295,8 +295,8 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                             {
                                 SeriKontrol = SeriKontrol + item.Quantity;
                                 // Each kept serial row is linked to the new movement through both
-                                // HareketID and UstID, with GC always "C" and the current user's
-                                // name.
+                                // HareketID and UstID, with the movement's GC and the current
+                                // user's name.
                                 var parametersp_fat_StokSeriKaydet = new Dictionary<string, object>
                                 {
                                     { "@ID",  item.ID},
@@ -305,7 +305,7 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                                     { "@UstID", savedId},
                                     { "@SeriNo", item.SerialNumber},
                                     { "@Tarih", item.RecordDate},
-                                    { "@GC", "C" },
+                                    { "@GC", request.GC ?? (object)DBNull.Value },
                                     { "@Miktar", item.Quantity },
                                     { "@Birim", item.Unit},
                                     { "@Aciklama1", item.Description1},
