@@ -37,13 +37,13 @@ public class CreateCaseTransferMovementsRequestHandler : IRequestHandler<CreateC
 
             if (!string.IsNullOrWhiteSpace(request.GuidID.ToString()))
             {
-                if(request.GuidID.ToString()!="-1")
+                if(request.GuidID != Guid.Empty)
                 {
                     await _customerRepository.DeleteCaseTransactionWithGuid(request.GuidID.ToString(), "KT");
                 }
             }
 
-            string guid = string.IsNullOrWhiteSpace(request.GuidID.ToString()) ? Guid.NewGuid().ToString() : request.GuidID.ToString();
+            string guid = string.IsNullOrWhiteSpace(request.GuidID.ToString()) || request.GuidID == Guid.Empty ? Guid.NewGuid().ToString() : request.GuidID.ToString();
 
             // Çıkış Hareketi
             var outParams = new Dictionary<string, object>
