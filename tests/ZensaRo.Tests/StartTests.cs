@@ -3,7 +3,11 @@
  * and the exception handler's answers, with the registered validators running before the handler.
  */
 using System.Diagnostics;
+using System.Net;
 using System.Net.Http.Json;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using MediatR;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
@@ -47,6 +51,36 @@ public class StartTests(ApiFactory api)
         Assert.Equal(status, (int)answer.StatusCode);
         Assert.Contains(error, body);
         Assert.DoesNotContain("inner detail", body);
+    }
+
+    [Theory]
+    [InlineData(false, false)]
+    [InlineData(true, false)]
+    [InlineData(true, true)]
+    public async Task TrayHost_StartsOnItsPort_OverHttpHttpsAndHttpFallback(bool useSsl, bool badCertificate)
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        var certificate = Path.GetTempFileName();
+        using (var rsa = RSA.Create(2048))
+            File.WriteAllBytes(certificate, badCertificate ? new byte[] { 1 } : new CertificateRequest("CN=localhost", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                .CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx, "p"));
+        var state = new TaskCompletionSource<string>();
+        EventHandler<(string State, bool IsRunning)> seen = (_, s) => { if (s.State is "Çalışıyor" or "Başlatılamadı") state.TrySetResult(s.State); };
+        RestApi.OnStateChange += seen;
+        try
+        {
+            _ = RestApi.StartAsync(port, "", "", useSsl, useSsl ? certificate : "", "p");
+            Assert.Equal("Çalışıyor", await state.Task.WaitAsync(TimeSpan.FromSeconds(60)));
+        }
+        finally
+        {
+            RestApi.OnStateChange -= seen;
+            await RestApi.StopAsync();
+            File.Delete(certificate);
+        }
     }
 
     private class ThrowingLogin : IRequestHandler<LoginRequest, Response<LoginResponse>>
