@@ -1,21 +1,31 @@
 /*
  * Data layer rules: what a stored procedure call hands to SqlClient, the company database chosen
- * from the companycode claim, database-name checks, and quick failure without a SQL Server.
+ * from the companycode claim, database-name checks, quick failure without a SQL Server, and what
+ * the repositories send, recorded by a stand-in for the server.
  */
 using System.Data;
+using System.Data.Common;
+using System.Data.SqlTypes;
 using System.Diagnostics;
+using System.Globalization;
 using System.Security.Claims;
 using MediatR;
 using Microsoft.Data.SqlClient;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Entities.Customer;
+using ZensaRo.Domain.Entities.Invoice;
+using ZensaRo.Domain.Entities.Settings;
+using ZensaRo.Domain.Entities.Stock;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Persistence;
 using ZensaRo.Persistence.Common;
 using ZensaRo.Persistence.Extensions;
+using ZensaRo.Persistence.Repositories;
 
 namespace ZensaRo.Tests;
 
@@ -23,7 +33,7 @@ public class PersistenceTests
 {
     private const string Server = "Server=127.0.0.1,1;User Id=sa;Password=x;TrustServerCertificate=True;Connect Timeout=1";
 
-    private static IServiceProvider Services(string db, string? companyCode)
+    private static IServiceProvider Services(string db, string? companyCode, FakeDb? fake = null)
     {
         var config = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
@@ -33,6 +43,7 @@ public class PersistenceTests
         var services = new ServiceCollection().AddSingleton<IConfiguration>(config).AddHttpContextAccessor()
             .AddSingleton<IPublisher>(sp => new Mediator(sp));
         services.AddInfrastructure(config);
+        if (fake != null) services.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(fake));
         var provider = services.BuildServiceProvider();
         var claims = companyCode == null ? new Claim[0] : new[] { new Claim("companycode", companyCode) };
         provider.GetRequiredService<IHttpContextAccessor>().HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(claims, "test")) };
@@ -102,5 +113,122 @@ public class PersistenceTests
         Assert.NotEmpty(result.ErrorMessage);
         Assert.False(repository.HasActiveTransaction);
         Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), watch.Elapsed.ToString());
+    }
+
+    [Fact]
+    public async Task Invoice_writes_reach_the_database_as_commands_and_store_every_deduction()
+    {
+        var db = new FakeDb();
+        var invoices = new InvoiceRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        Assert.Equal(1, await invoices.AddRefundInvoice(7, "SF1", new DateTime(2026, 1, 5)));
+        Assert.Equal(1, await invoices.InsertInvoiceAdditionalDeductions(new() { new() { InvoiceId = 7, GroupCodeId = 1, Amount = 2 }, new() { InvoiceId = 7, GroupCodeId = 2, Amount = 3 } }));
+        Assert.Equal(3, db.Commands.Count(c => c.Sql.Contains("insert", StringComparison.OrdinalIgnoreCase)));
+    }
+
+    [Fact]
+    public async Task Invoice_list_filters_by_every_chosen_type()
+    {
+        var db = new FakeDb();
+        var invoices = new InvoiceRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        await Record.ExceptionAsync(() => invoices.InvoiceList(new WarehouseEntryExitReportFilter { fatTru = "Fatura", Types = new() { "Iade", "Proforma" } }, 1, 20));
+        Assert.Contains("N'İ'", db.Commands[0].Sql);
+        Assert.Contains("N'P'", db.Commands[0].Sql);
+    }
+
+    [Fact]
+    public async Task Stock_labels_filter_by_brand_and_model()
+    {
+        var db = new FakeDb();
+        var stocks = new StockRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        await Record.ExceptionAsync(() => stocks.GetStockLabelsPrinting(new StockLabelsPrintingFilter { BrandIds = new() { 3 }, ModelIds = new() { 4 } }, 1, 20));
+        Assert.Contains("[MarkaID]", Assert.Single(db.Commands).Sql);
+    }
+
+    [Fact]
+    public async Task Customer_transaction_dates_are_sent_as_the_chosen_days_whatever_the_culture()
+    {
+        var db = new FakeDb();
+        var customers = new CustomerRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+        try
+        {
+            await Record.ExceptionAsync(() => customers.GetCustomerTransactionsFilterAsync(new CustomerListFilter
+            {
+                CustomerListOpeningType = default, FirstDate = new DateTime(2026, 1, 15, 10, 0, 0), LastDate = new DateTime(2026, 1, 20, 10, 0, 0),
+                Starts = "", CariIsim = "C1", HareketTipi = "", Item = "", Kullanici = "u"
+            }, 1, 20));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+
+        var p = db.Commands[0].Parameters.ToDictionary(x => x.ParameterName);
+        Assert.Equal(new DateTime(2026, 1, 15), p["@FirstDate"].Value);
+        var last = (DateTime)p["@LastDate"].Value;
+        Assert.Equal(new DateTime(2026, 1, 20), (p["@LastDate"].SqlDbType == SqlDbType.DateTime ? new SqlDateTime(last).Value : last).Date);
+    }
+
+    [Fact]
+    public async Task Scale_barcode_settings_are_replaced_in_one_committed_transaction()
+    {
+        var db = new FakeDb();
+        var repository = Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<ZensaRo.Domain.Repositories.IGeneralRepository>();
+
+        Assert.True(await repository.ProcessedAllSettings(new AllSettingsDto
+        {
+            SystemSettings = new() { new() }, InvoiceModuleSettings = new() { new() }, ScaleSettingsDtos = new() { new(), new() }
+        }, "u"));
+        Assert.Equal(1, db.Commits);
+        Assert.True(db.Commands.Single(c => c.Sql.StartsWith("DELETE FROM GrupKodlari")).InTransaction);
+        Assert.Equal(2, db.Commands.Count(c => c.Sql.StartsWith("INSERT INTO GrupKodlari")));
+    }
+
+    /// <summary>Stands in for SQL Server: opens nothing, records each command and answers with no rows; transactions only count commits.</summary>
+    public sealed class FakeDb : DbCommandInterceptor, IDbConnectionInterceptor, IDbTransactionInterceptor
+    {
+        public readonly List<(string Sql, List<SqlParameter> Parameters, bool InTransaction)> Commands = new();
+        public int Commits;
+
+        public override InterceptionResult<DbCommand> CommandCreating(CommandCorrelatedEventData e, InterceptionResult<DbCommand> r) => InterceptionResult<DbCommand>.SuppressWithResult(new FakeCommand());
+        private void Add(DbCommand c) => Commands.Add((c.CommandText, c.Parameters.Cast<SqlParameter>().ToList(), c.Transaction != null));
+        public InterceptionResult ConnectionOpening(DbConnection c, ConnectionEventData e, InterceptionResult r) => InterceptionResult.Suppress();
+        public ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken ct = default) => new(InterceptionResult.Suppress());
+        public override ValueTask<InterceptionResult<DbDataReader>> ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken ct = default)
+        { Add(c); return new(InterceptionResult<DbDataReader>.SuppressWithResult(new DataTable().CreateDataReader())); }
+        public override ValueTask<InterceptionResult<int>> NonQueryExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<int> r, CancellationToken ct = default)
+        { Add(c); return new(InterceptionResult<int>.SuppressWithResult(1)); }
+        public ValueTask<InterceptionResult<DbTransaction>> TransactionStartingAsync(DbConnection c, TransactionStartingEventData e, InterceptionResult<DbTransaction> r, CancellationToken ct = default)
+            => new(InterceptionResult<DbTransaction>.SuppressWithResult(new FakeTransaction(c)));
+        public ValueTask<InterceptionResult> TransactionCommittingAsync(DbTransaction t, TransactionEventData e, InterceptionResult r, CancellationToken ct = default)
+        { Commits++; return new(InterceptionResult.Suppress()); }
+        public ValueTask<InterceptionResult> TransactionRollingBackAsync(DbTransaction t, TransactionEventData e, InterceptionResult r, CancellationToken ct = default) => new(InterceptionResult.Suppress());
+
+        private sealed class FakeCommand : DbCommand
+        {
+            public override string CommandText { get; set; } = "";
+            public override int CommandTimeout { get; set; }
+            public override CommandType CommandType { get; set; }
+            public override bool DesignTimeVisible { get; set; }
+            public override UpdateRowSource UpdatedRowSource { get; set; }
+            protected override DbConnection? DbConnection { get; set; }
+            protected override DbParameterCollection DbParameterCollection { get; } = new SqlCommand().Parameters;
+            protected override DbTransaction? DbTransaction { get; set; }
+            public override void Cancel() { }
+            public override int ExecuteNonQuery() => 1;
+            public override object? ExecuteScalar() => null;
+            public override void Prepare() { }
+            protected override DbParameter CreateDbParameter() => new SqlParameter();
+            protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new DataTable().CreateDataReader();
+        }
+
+        private sealed class FakeTransaction(DbConnection connection) : DbTransaction
+        {
+            public override IsolationLevel IsolationLevel => IsolationLevel.ReadCommitted;
+            protected override DbConnection DbConnection => connection;
+            public override void Commit() { }
+            public override void Rollback() { }
+        }
     }
 }
