@@ -4,8 +4,11 @@
  * certificate.
  */
 #if WINDOWS // the tray program targets net10.0-windows; this file builds once the test project does too
+using System.Diagnostics;
+using System.IO.Pipes;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
 using System.Text.RegularExpressions;
@@ -97,6 +100,51 @@ public class TrayTests
         Assert.Equal("CN=ornek.local, O=Sample Labs, OU=IT", cert.Subject);
         // Creation also trusts it in a Root store; the test takes it out again.
         SslCertificateManager.RemoveCertificateFromTrustedRoot(cert.Thumbprint);
+    }
+
+    [Fact]
+    public void Self_signed_certificate_cannot_sign_other_certificates()
+    {
+        var path = Path.Combine(TempDir(), "ornek_local_api_cert.pfx");
+        SslCertificateManager.CreateSelfSignedCertificate("ornek.local", "pw", path, 1);
+        using var cert = X509CertificateLoader.LoadPkcs12FromFile(path, "pw");
+        SslCertificateManager.RemoveCertificateFromTrustedRoot(cert.Thumbprint);
+        Assert.False(cert.Extensions.OfType<X509BasicConstraintsExtension>().Single().CertificateAuthority);
+        Assert.False(cert.Extensions.OfType<X509KeyUsageExtension>().Single().KeyUsages.HasFlag(X509KeyUsageFlags.KeyCertSign));
+    }
+
+    [Theory]
+    [InlineData("myserver:5025", "myserver")]
+    [InlineData("http://myserver:5025/", "myserver")]
+    public void Configured_address_keeps_its_host_name(string configured, string host)
+    {
+        var extractHost = typeof(Network).GetMethod("ExtractHost", BindingFlags.NonPublic | BindingFlags.Static)!;
+        Assert.Equal(host, extractHost.Invoke(null, [configured]));
+    }
+
+    [Fact]
+    public async Task Print_job_reaches_a_print_service_that_is_already_running()
+    {
+        // A process with the print service's name (a copy of sleep) and the pipe it serves.
+        var exe = Path.Combine(TempDir(), "FlapServer.Print.Son");
+        File.Copy("/bin/sleep", exe);
+        using var service = Process.Start(exe, "60");
+        try
+        {
+            await using var pipe = new NamedPipeServerStream("minetra-printing-pipe-option", PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+            var serve = Task.Run(async () =>
+            {
+                await pipe.WaitForConnectionAsync();
+                await pipe.ReadAsync(new byte[4096]);
+                await pipe.WriteAsync("OK"u8.ToArray());
+            });
+            Assert.Equal("OK", await PrintServiceClient.PrintAsync(12, "A1", "01", "D1", false));
+            await serve;
+        }
+        finally
+        {
+            service.Kill();
+        }
     }
 }
 #endif
