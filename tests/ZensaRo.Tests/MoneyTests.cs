@@ -71,6 +71,7 @@ public class MoneyTests(ApiFactory factory)
     [Theory]
     [InlineData("{\"operation\":\"Kaydet\",\"amount\":5}", false, "Lütfen bir hesap seçiniz.")]
     [InlineData("{\"operation\":\"Kaydet\",\"account_id\":3,\"amount\":0}", false, "Tutar sıfır olamaz.")]
+    [InlineData("{\"operation\":\"Kaydet\",\"account_id\":3,\"amount\":5,\"transaction_type\":\"Kasa\"}", false, "Kasa seçimi yapmadan kayıt işlemi yapamazsınız.")]
     [InlineData("{\"operation\":\"Sil\",\"id\":1,\"type2\":\"HEV\"}", false, "Banka Havale/EFT kayıtları sadece ilgili işlem sayfasından silinebilir.")]
     [InlineData("{\"operation\":\"Vazgec\"}", true, null)]
     public async Task Bank_movement_branches_decided_before_the_database(string json, bool success, string? error)
