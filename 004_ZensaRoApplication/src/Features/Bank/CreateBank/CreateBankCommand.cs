@@ -1,7 +1,7 @@
 /*
  * Adds or updates a bank record through a MediatR request and its handler. The handler checks the
  * Banka and BankaTanimlamaKaydet flags and reads the caller's user name and branch from the HTTP
- * context. When the request ID is -1, it rejects a bank name the repository already holds. It then
+ * context. When the request ID is null, 0 or -1, it rejects a bank name the repository already holds. It then
  * calls p_BankaKaydet and turns the scalar that comes back into the response's BankId. Every
  * exception, including the permission and duplicate errors, is caught and returned as a failed
  * Response.
@@ -76,10 +76,10 @@ public class CreateBankRequestHandler : IRequestHandler<CreateBankRequest, Respo
             // check below.
             var getByBank = await _bankRepository.GetByBankNameAsync(request.BankName);
 
-            // Example: ID -1 with a name already stored raises AlreadyExistException, which the
-            // catch returns as a failure. ID 5 with the same name, or a null ID, skips this check
-            // and goes straight to the procedure.
-            if (getByBank != null && request.ID == -1)
+            // Example: ID -1, 0 or null with a name already stored raises AlreadyExistException,
+            // which the catch returns as a failure. ID 5 with the same name skips this check and
+            // goes straight to the procedure.
+            if (getByBank != null && (request.ID == null || request.ID == 0 || request.ID == -1))
             {
                 throw new AlreadyExistException($"{request.BankName} Banka Daha Önce Kayıtlıdır!!!");
             }
