@@ -62,10 +62,9 @@ namespace ZensaRo.Application.Features.Bank.CreateBankBranch
                 var _BranchID = _contextAccessor.HttpContext.User.GetBranchId();
 
                 var _Branches = await _bankRepository.GetByBankBranchesAsync(request.SubeKodu, request.SubeAdi);
-                // The duplicate error is raised only when ID is -1. A null ID compares false here,
-                // so it skips the check and is later sent as NULL; any other ID also skips it,
-                // whatever the lookup returns.
-                if (_Branches != null && request.ID == -1)
+                // The duplicate error is raised when ID is null, 0 or -1; a null ID is later sent
+                // as NULL. Any other ID skips it, whatever the lookup returns.
+                if (_Branches != null && (request.ID == null || request.ID == 0 || request.ID == -1))
                 {
                     throw new AlreadyExistException("Göndermiş Olduğunuz Bilgilere Ait Banka Subesi Daha Önce Kayıtlıdır!!!");
                 }
