@@ -59,8 +59,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
     }
     /// <summary>
     /// Never lets an exception escape: early Fail returns cover an empty payroll-number result, a
-    /// missing cash register and a missing bank, and the catch turns every other failure into a
-    /// Fail result.
+    /// missing cash register, a missing bank and a failed ledger movement save, and the catch turns
+    /// every other failure into a Fail result.
     /// </summary>
     public async Task<Models.Response<CheckNoteTransactionsResponse>> Handle(CheckNoteTransactionsRequest request, CancellationToken cancellationToken)
     {
@@ -212,6 +212,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                         ["TaksitIadeCariHareketleri"] = string.Empty
                     };
                     var queryCariHaraket = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CariHareketiKaydet", paramCariHareketi);
+                    if (!queryCariHaraket.IsSuccess)
+                        return Models.Response<CheckNoteTransactionsResponse>.Fail(queryCariHaraket.ErrorMessage);
                     break;
                 // Moving the document to a cash register needs CaseID; without it the request
                 // fails before any row is written.
@@ -276,6 +278,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                         ["RefNo"] = request.DocumentStatus
                     };
                     var queryKasaHareketi = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet", paramKasaHareketi);
+                    if (!queryKasaHareketi.IsSuccess)
+                        return Models.Response<CheckNoteTransactionsResponse>.Fail(queryKasaHareketi.ErrorMessage);
                     break;
                 // BankID is required because it serves both as IslemID on the transaction row and
                 // as HesapID on the bank movement.
@@ -336,6 +340,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                         ["AnaPara"] = 0
                     };
                     var queryBankaHareketi = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHareketiKaydet", paramBankaHareketi);
+                    if (!queryBankaHareketi.IsSuccess)
+                        return Models.Response<CheckNoteTransactionsResponse>.Fail(queryBankaHareketi.ErrorMessage);
                     break;
                 // Returning the document to the portfolio reverses its last move. The latest
                 // earlier transaction decides which ledger gets the entry, and its IslemID names
@@ -405,6 +411,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                                 ["TaksitIadeCariHareketleri"] = string.Empty
                             };
                             var queryCariHaraketP = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CariHareketiKaydet", paramCariHareketiP);
+                            if (!queryCariHaraketP.IsSuccess)
+                                return Models.Response<CheckNoteTransactionsResponse>.Fail(queryCariHaraketP.ErrorMessage);
                             break;
                         // The cash movement goes to request.CaseID, which must be set. The
                         // transaction row's IslemID records the register taken from the last
@@ -464,6 +472,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                                 ["RefNo"] = request.DocumentStatus
                             };
                             var queryKasaHareketiP = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_KasaHareketiKaydet", paramKasaHareketiP);
+                            if (!queryKasaHareketiP.IsSuccess)
+                                return Models.Response<CheckNoteTransactionsResponse>.Fail(queryKasaHareketiP.ErrorMessage);
                             break;
                         // No BankID check is made, because the transaction row and the bank
                         // movement both use the account taken from the last transaction.
@@ -516,6 +526,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                                 ["AnaPara"] = 0
                             };
                             var queryBankaHareketiP = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_BankaHareketiKaydet", paramBankaHareketiP);
+                            if (!queryBankaHareketiP.IsSuccess)
+                                return Models.Response<CheckNoteTransactionsResponse>.Fail(queryBankaHareketiP.ErrorMessage);
                             break;
                     }
                     break;
@@ -598,6 +610,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                         paramCariHareketi3["Aciklama"] = request.TransactionType.ToString() + " İadesi " + request.PayrollNumber + "  " + request.Description;
                     }
                     var queryCariHaraket3 = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CariHareketiKaydet", paramCariHareketi3);
+                    if (!queryCariHaraket3.IsSuccess)
+                        return Models.Response<CheckNoteTransactionsResponse>.Fail(queryCariHaraket3.ErrorMessage);
                     break;
             }
 
