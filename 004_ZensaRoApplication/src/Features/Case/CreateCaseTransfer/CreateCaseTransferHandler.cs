@@ -64,7 +64,9 @@ namespace ZensaRo.Application.Features.Case.CreateCaseTransfer
                         { "RefNo", tx.ReferenceNo ?? (object)DBNull.Value },
                         { "Baglanti", DBNull.Value }
                     };
-                    await _repository.ExecuteNonQueryAsync("p_KasaHareketiKaydet", parameters);
+                    var result = await _repository.ExecuteNonQueryAsync("p_KasaHareketiKaydet", parameters);
+                    if (!result.IsSuccess)
+                        throw new GlobalException(result.ErrorMessage);
                 }
 
                 await InsertAsync(request.CashOutRequest, request.CashOutRequest.CashRegisterId, 'C');
