@@ -156,7 +156,7 @@ public class GetBankActionReportRequestHandler : IRequestHandler<GetBankActionRe
                 { "IslemIBAN", request.TransactionIBAN != null ? $"'{request.TransactionIBAN}'" : null },
                 { "KayitTarihi", request.CreatedDate ?? string.Empty },
                 { "VadeTarihi", request.DueDate ?? string.Empty },
-                { "KayitYapanKullanici", string.Equals(userName, "admin", StringComparison.OrdinalIgnoreCase) ? "" : userName },
+                { "KayitYapanKullanici", string.Equals(userName, "admin", StringComparison.OrdinalIgnoreCase) ? request.CreatedBy ?? string.Empty : userName },
                 { "DuzenlemeTarihi", request.UpdatedDate ?? string.Empty },
                 { "DuzenlemeYapanKullanici", request.UpdatedBy ?? string.Empty }
             };
