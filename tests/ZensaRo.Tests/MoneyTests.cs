@@ -51,6 +51,7 @@ public class MoneyTests(ApiFactory factory)
     [InlineData("Kasa", "Case/GetCaseCode?ID=7", "p_KasaGetir", "ID", "7")] // 19
     [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7", "p_KasaHareketListesi", "KasaKod", "7")] // 20
     [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7&CreatedBy=ali", "p_KasaHareketListesi", "KaydedenKullanici", "ali")] // 20, admin filters by creator
+    [InlineData("Banka", "Bank/GetBankActionReport?CreatedBy=ali", "p_BankaHareketListesi", "KayitYapanKullanici", "ali")] // admin filters by creator
     [InlineData("Kasa", "Case/GetCaseGeneralStatusReport", "pr_KasaGenelDurumRaporu", null, null)] // 21
     [InlineData("Doviz", "Currency/GetCurrency", "p_Dovizler", null, null)] // 22
     [InlineData("Doviz", "Currency/GetDailyRate?Tarih=2024-01-02", "p_GunlukKurGetir", "Tarih", "01/02/2024 00:00:00")] // 23
