@@ -39,12 +39,13 @@ public class MovementTotalResponse
 public static class MovementQuery
 {
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
     public const string InvalidDate = "Invalid date format. Use dd.MM.yyyy (e.g. 01.01.2026).";
 
     /// <summary>
     /// Start is the start date plus the optional start time; end is the end date plus the end time,
-    /// or the last tick of the end date when no end time is given.
+    /// or, when no end time is given, the last moment of the end date that SQL datetime can hold
+    /// (23:59:59.997), so a datetime parameter does not round it up to the next midnight.
     /// </summary>
     public static bool TryParseRange(IDateTimeRangeRequest r, out DateTime start, out DateTime end)
     {
@@ -56,7 +57,7 @@ public static class MovementQuery
             start = start.Date.Add(st);
         end = !string.IsNullOrWhiteSpace(r.EndTime) && TryParseTime(r.EndTime.Trim(), out var et)
             ? end.Date.Add(et)
-            : end.Date.AddDays(1).AddTicks(-1);
+            : end.Date.AddDays(1).AddMilliseconds(-3);
         return true;
     }
 
@@ -70,8 +71,9 @@ public static class MovementQuery
 
     public static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt)) { ts = dt.TimeOfDay; return true; }
+        ts = default;
         return false;
     }
 
