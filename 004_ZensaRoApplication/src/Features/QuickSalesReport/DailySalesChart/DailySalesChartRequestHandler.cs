@@ -78,15 +78,17 @@ public class DailySalesChartRequestHandler : IRequestHandler<DailySalesChartRequ
     }
 
     private static readonly string[] DateFormats = ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"];
-    private static readonly string[] TimeFormats = ["HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm"];
+    private static readonly string[] TimeFormats = ["HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H"];
     /// <summary>
-    /// Tries a general invariant TimeSpan parse first, so 14:30 gives 14 h 30 min. It then falls
-    /// back to the clock formats in TimeFormats and takes the time of day.
+    /// Tries a general invariant TimeSpan parse first when the text has a colon, so 14:30 gives
+    /// 14 h 30 min. It then falls back to the clock formats in TimeFormats, where a bare "14" is
+    /// 14:00, and takes the time of day.
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt)) { ts = dt.TimeOfDay; return true; }
+        ts = default;
         return false;
     }
 }
