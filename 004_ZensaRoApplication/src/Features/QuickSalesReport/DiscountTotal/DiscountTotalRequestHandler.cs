@@ -96,19 +96,20 @@ public class DiscountTotalRequestHandler : IRequestHandler<DiscountTotalRequest,
         return true;
     }
 
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        // TimeSpan.TryParse is tried first; the exact formats only handle input it rejects and
-        // keep just the time of day.
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        // TimeSpan.TryParse is tried first when the text has a colon (it reads a bare "14" as 14
+        // days); the exact formats handle the rest and keep just the time of day.
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
