@@ -28,7 +28,7 @@ public class DomesticSalesTotalRequestHandler : IRequestHandler<DomesticSalesTot
     /// four-digit years both pass.
     /// </summary>
     private static readonly string[] DateFormats = ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"];
-    private static readonly string[] TimeFormats = ["HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm"];
+    private static readonly string[] TimeFormats = ["HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H"];
 
     /// <summary>
     /// Turns the request strings into a range; on failure, fail holds a ready error response that
@@ -66,18 +66,20 @@ public class DomesticSalesTotalRequestHandler : IRequestHandler<DomesticSalesTot
     }
 
     /// <summary>
-    /// TimeSpan.TryParse runs first, so inputs like 7:30 or 1.02:00:00 pass; otherwise the clock
-    /// formats are tried and only the time of day is kept.
+    /// TimeSpan.TryParse runs first when the text has a colon, so inputs like 7:30 or 1.02:00:00
+    /// pass; otherwise the clock formats are tried (a bare "14" is 14:00) and only the time of day
+    /// is kept.
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 
