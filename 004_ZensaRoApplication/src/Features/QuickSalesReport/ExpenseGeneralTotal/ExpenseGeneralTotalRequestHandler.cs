@@ -24,9 +24,10 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
     /// <summary>
-    /// These are fallback clock formats, used by TryParseTime only when TimeSpan parsing fails.
+    /// These are fallback clock formats, used by TryParseTime only when TimeSpan parsing fails or
+    /// is skipped because the text has no colon.
     /// </summary>
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
     private AppDbContext bsd;
 
     public ExpenseGeneralTotalRequestHandler(AppDbContext db) => bsd = db;
@@ -140,14 +141,15 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
 
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        // TimeSpan parsing is tried first. If it fails, the clock formats are tried through
-        // DateTime, and only the time of day is kept.
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
+        // TimeSpan parsing is tried first when the text has a colon. Otherwise, or if it fails, the
+        // clock formats are tried through DateTime, and only the time of day is kept.
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
