@@ -24,9 +24,10 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
         /// </summary>
         private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
         /// <summary>
-        /// This is the fallback for TryParseTime when TimeSpan.TryParse rejects the text.
+        /// This is the fallback for TryParseTime when TimeSpan.TryParse rejects the text or is
+        /// skipped because the text has no colon.
         /// </summary>
-        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
         /// <summary>
         /// The handler queries this context and never disposes it; the instance comes from the
@@ -221,11 +222,12 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
 
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
-            // TimeSpan.TryParse accepts forms such as "8:30" or "08:30:15". It also accepts a bare
-            // "8", which it reads as 8 days.
-            if (TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts)) return true;
+            // TimeSpan.TryParse accepts forms such as "8:30" or "08:30:15". It would read a bare
+            // "8" as 8 days, so text without a colon goes to the formats, which read it as 08:00.
+            if (time.Contains(':') && TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts)) return true;
             // TimeOfDay takes only the clock part of the parsed DateTime, whose date is ignored.
             if (DateTime.TryParseExact(time, TimeFormats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var dt)) { ts = dt.TimeOfDay; return true; }
+            ts = default;
             return false;
         }
     }
