@@ -26,16 +26,17 @@ namespace ZensaRo.Application.Features.QuickSalesReport.CashRegisterSummary
         }
 
         private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
         /// <summary>
-        /// Tries TimeSpan parsing first. If that fails, it matches the string exactly against
-        /// TimeFormats and keeps only the time of day. On failure it returns false.
+        /// Tries TimeSpan parsing first when the text has a colon. Otherwise, or if that fails, it
+        /// matches the string exactly against TimeFormats (a bare "14" is 14:00) and keeps only the
+        /// time of day. On failure it returns false.
         /// </summary>
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
             // TimeSpan biçimleri
-            if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
                 return true;
 
             // Saat biçimleri (HH:mm)
@@ -47,6 +48,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.CashRegisterSummary
                 ts = dt.TimeOfDay;
                 return true;
             }
+            ts = default;
             return false;
         }
     }
