@@ -23,7 +23,7 @@ public class PlasiyerCommissionReportRequestHandler : IRequestHandler<PlasiyerCo
     /// "1.2.2026" and "2026-02-01" give the same date.
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
     private readonly AppDbContext _db;
 
@@ -109,15 +109,17 @@ public class PlasiyerCommissionReportRequestHandler : IRequestHandler<PlasiyerCo
     /// <summary>TimeSpan veya saat:dakika string'ini parse eder.</summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        // Invariant TimeSpan parsing runs first and accepts "8:30" and "8:30:15"; the DateTime
-        // formats are a second attempt for hour and minute strings.
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        // Invariant TimeSpan parsing runs first for text with a colon and accepts "8:30" and
+        // "8:30:15"; the DateTime formats are a second attempt for hour and minute strings and
+        // for a bare hour such as "8".
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
