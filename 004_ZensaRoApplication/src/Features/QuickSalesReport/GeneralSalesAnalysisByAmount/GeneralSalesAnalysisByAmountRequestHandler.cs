@@ -33,7 +33,7 @@ public class GeneralSalesAnalysisByAmountRequestHandler
 
     static readonly string[] TimeFormats = new[]
     {
-        "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm"
+        "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H"
     };
 
     public async Task<Response<GeneralSalesAnalysisByAmountResponse>> Handle(
@@ -94,12 +94,12 @@ public class GeneralSalesAnalysisByAmountRequestHandler
     }
 
     /// <summary>
-    /// Tries general TimeSpan parsing first, then the fixed TimeFormats layouts, keeping only the
-    /// time of day.
+    /// Tries general TimeSpan parsing first when the text has a colon, then the fixed TimeFormats
+    /// layouts (a bare "14" is 14:00), keeping only the time of day.
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
         {
             return true;
         }
@@ -109,6 +109,7 @@ public class GeneralSalesAnalysisByAmountRequestHandler
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
