@@ -100,14 +100,16 @@ public class GeneralSalesAnalysisByQuantityRequestHandler : IRequestHandler<Gene
     /// form named in the error message.
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        // TimeSpan.TryParse goes first, so it also accepts a day part such as 1.02:00:00, which
-        // moves the bound past its date; the exact formats only catch what it rejects.
-        if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
+        // TimeSpan.TryParse goes first for text with a colon, so it also accepts a day part such as
+        // 1.02:00:00, which moves the bound past its date; the exact formats catch the rest, so a
+        // bare "14" is 14:00.
+        if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;
         if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt)) { ts = dt.TimeOfDay; return true; }
+        ts = default;
         return false;
     }
 }
