@@ -19,7 +19,7 @@ public class ComplimentaryItemsRequestHandler : IRequestHandler<ComplimentaryIte
     /// "2026-01-31" both parse.
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+    private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
     private AppDbContext _context;
 
@@ -97,17 +97,19 @@ public class ComplimentaryItemsRequestHandler : IRequestHandler<ComplimentaryIte
     }
 
     /// <summary>
-    /// TimeSpan parsing is tried first, then the DateTime formats, keeping only the time of day.
+    /// TimeSpan parsing is tried first when the text has a colon, then the DateTime formats (a
+    /// bare "14" is 14:00), keeping only the time of day.
     /// </summary>
     private static bool TryParseTime(string time, out TimeSpan ts)
     {
-        if (TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts))
+        if (time.Contains(':') && TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out ts))
             return true;
         if (DateTime.TryParseExact(time, TimeFormats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var dt))
         {
             ts = dt.TimeOfDay;
             return true;
         }
+        ts = default;
         return false;
     }
 }
