@@ -44,7 +44,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByUser
         /// input is always read day-first, whatever the server locale.
         /// </summary>
         static readonly string[] DateFormats = new[] { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
-        static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
         public async Task<Response<SalesByUserResponse>> Handle(SalesByUserRequest request, CancellationToken cancellationToken)
         {
@@ -94,18 +94,20 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByUser
         }
 
         /// <summary>
-        /// TimeSpan.TryParse is tried first and handles inputs like "8:30". Only if it fails are
-        /// TimeFormats tried, and then only the time of day is kept.
+        /// TimeSpan.TryParse is tried first for text with a colon and handles inputs like "8:30".
+        /// Otherwise, or if it fails, TimeFormats are tried (a bare "8" is 08:00), and then only
+        /// the time of day is kept.
         /// </summary>
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
-            if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
                 return true;
             if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
             {
                 ts = dt.TimeOfDay;
                 return true;
             }
+            ts = default;
             return false;
         }
     }
