@@ -55,10 +55,10 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
         else
             end = end.Add(new TimeSpan(23, 59, 59));
 
-        // endCeil is the last tick of the end date: an end of 15.01.2026 14:30 gives 15.01.2026
-        // 23:59:59.9999999. Every query below uses it as the inclusive upper bound and start as
-        // the lower one.
-        DateTime endCeil = end.Date.AddDays(1).AddTicks(-1);
+        // endCeil is the parsed end: an end of 15.01.2026 14:30 gives 15.01.2026 14:30, and the
+        // 23:59:59 default is widened to the last tick of the end date, 23:59:59.9999999. Every
+        // query below uses it as the inclusive upper bound and start as the lower one.
+        DateTime endCeil = end.TimeOfDay == new TimeSpan(23, 59, 59) ? end.Date.AddDays(1).AddTicks(-1) : end;
 
         // Stays null when neither UserNames nor UserIds yield a name, and the sections below read
         // null as no user filter.
