@@ -116,12 +116,38 @@ public class ReportsTests(ApiFactory api)
     [InlineData("01.01.2026", "31.01.2026", null, null, "2026-01-01 00:00:00", "2026-01-31 23:59:59")]
     [InlineData("2026-01-05", "5.1.26", "08:30", "18:00", "2026-01-05 08:30:00", "2026-01-05 18:00:00")]
     [InlineData("01/02/2026", "01.02.2026", "x", "7:05", "2026-02-01 00:00:00", "2026-02-01 07:05:00")]
+    [InlineData("05.01.2026", "05.01.2026", "9", "14", "2026-01-05 09:00:00", "2026-01-05 14:00:00")]
     public void MovementRange_AddsTimes_EndDefaultsToEndOfDay(string sd, string ed, string? st, string? et, string start, string end)
     {
         Assert.True(MovementQuery.TryParseRange(new RangeText(sd, ed, st, et), out var s, out var e));
         Assert.Equal(start, s.ToString("yyyy-MM-dd HH:mm:ss"));
         Assert.Equal(end, e.ToString("yyyy-MM-dd HH:mm:ss"));
         Assert.False(MovementQuery.TryParseRange(new RangeText("2026.01.01", ed, null, null), out _, out _));
+    }
+
+    [Theory] // the times reach the query as clock times: a bare hour is that hour, and the end time bounds the range
+    [InlineData("DiscountTotal", "05.01 14:00:00")]
+    [InlineData("DomesticSalesTotal", "05.01 14:00:00.9999999")]
+    [InlineData("IncomeGeneralTotal", "05.01 14:00:00")]
+    [InlineData("ExpenseGeneralTotal", "05.01 14:00:00")]
+    [InlineData("DailySalesChart", "05.01 14:00:00")]
+    [InlineData("SalesByStockName", "05.01 14:00:00")]
+    [InlineData("CashRegisterSummary", "05.01 14:00:00")]
+    public async Task ReportTimes_BoundTheQueriedRange(string report, string end)
+    {
+        var seam = new CommandSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "MobilRaporlama"));
+        await client.GetAsync($"/api/QuickSalesReport/{report}?StartDate=05.01.2026&EndDate=05.01.2026&StartTime=9&EndTime=14");
+        Assert.Equal(["05.01 09:00:00", end], seam.Dates.Select(d => d.ToString("dd.MM HH:mm:ss.FFFFFFF")).Take(2));
+    }
+
+    // Skips the connection (there is no SQL Server) and keeps the date values each query was given.
+    class CommandSeam : IDbConnectionInterceptor, IDbCommandInterceptor
+    {
+        public List<DateTime> Dates = [];
+        public ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
+        public DbCommand CommandInitialized(CommandEndEventData e, DbCommand c) { Dates.AddRange(c.Parameters.Cast<DbParameter>().Select(p => p.Value).OfType<DateTime>()); return c; }
     }
 
     [Theory]
