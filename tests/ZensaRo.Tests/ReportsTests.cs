@@ -4,6 +4,7 @@
  * validators and the handlers' own date rules refuse bad input before any database call.
  */
 using System.Data.Common;
+using System.Data.SqlTypes;
 using System.Diagnostics;
 using MediatR;
 using Microsoft.AspNetCore.TestHost;
@@ -80,6 +81,14 @@ public class ReportsTests(ApiFactory api)
         await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockPriceChanges?StartDate=05.01.2026&EndDate=31.01.2026", null);
         MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi1", "20260105");
         MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi2", "20260131");
+    }
+
+    [Fact] // 53: with no end time, the inventory procedure's end bound stays on the end date as a SQL datetime
+    public async Task StockInventory_EndBoundStaysOnTheEndDate()
+    {
+        await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockInventoryReport?" + Range, null);
+        var args = (IDictionary<string, object?>)CustomerTests.SpRecorder.Calls.First(c => c.Proc == "pr_StokEnvanterRaporu").Args!;
+        Assert.Equal(new DateTime(2026, 1, 31), new SqlDateTime((DateTime)args["Bitis"]!).Value.Date);
     }
 
     class ConnectionSeam : DbConnectionInterceptor
