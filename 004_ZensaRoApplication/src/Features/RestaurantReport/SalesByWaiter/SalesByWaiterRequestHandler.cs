@@ -122,6 +122,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.SalesByWaiter
                 return null;
 
             var trimmed = time.Trim();
+            if (int.TryParse(trimmed, NumberStyles.None, CultureInfo.InvariantCulture, out _)) trimmed += ":00";
             if (!TimeSpan.TryParse(trimmed, out var ts))
                 return null;
 
