@@ -142,6 +142,7 @@ public class GeneralSalesAnalysisByAmountRequestHandler
         if (string.IsNullOrWhiteSpace(time)) return null;
 
         time = time.Trim();
+        if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
 
         if (!TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out var ts))
         {
