@@ -125,6 +125,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.GeneralSalesAnalysisByQu
         {
             if (string.IsNullOrWhiteSpace(time)) return null;
             time = time.Trim();
+            if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
 
             // The invariant culture is tried first, so "08:00" and "23:59:59" parse the same
             // whatever the server culture is.
