@@ -168,7 +168,7 @@ public class ManagerScreenSummaryRequestHandler(AppDbContext db) : IRequestHandl
         });
     }
 
-    private static readonly string[] DateFormats = ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"];
+    private static readonly string[] DateFormats = ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy", "d/M/yyyy", "d/M/yy"];
 
     /// <summary>
     /// Apart from mapping 'z' to ':', two other dot-like characters are replaced with '.', so those
@@ -199,6 +199,7 @@ public class ManagerScreenSummaryRequestHandler(AppDbContext db) : IRequestHandl
     private static TimeSpan? NormalizeTime(string time)
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
+        if (int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _)) time = time.Trim() + ":00";
         return TimeSpan.TryParse(time.Trim(), out var ts) ? ts : null;
     }
 }
