@@ -3,7 +3,7 @@
  * range and their summed amount. Dates are parsed against DateFormats, and a valid time moves its
  * bound forward from midnight. One filtered query is then run twice, once for the sum and once for
  * the rows. An unparseable date ends the call with a failed Response, while an unparseable time is
- * ignored and leaves its bound at midnight.
+ * ignored, leaving the start at midnight and the end at the next midnight.
  */
 using System.Globalization;
 using MediatR;
@@ -16,7 +16,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.IncomeEftTransferList;
 /// <summary>
 /// GetIncomeEftTransferList
 /// - Gelir hareket listesi (GC = G, IslemTipi != 'Pos', silinmemiş kayıtlar)
-/// - Başlangıç (StartDate + opsiyonel StartTime) ve Bitiş (EndDate + opsiyonel EndTime) arası (strict: > start, &lt; end)
+/// - Başlangıç (StartDate + opsiyonel StartTime) ve Bitiş (EndDate + opsiyonel EndTime) arası (>= start, &lt; end)
 /// - Total = Tutar toplamı
 /// </summary>
 public class IncomeEftTransferListRequestHandler : IRequestHandler<IncomeEftTransferListRequest, Response<IncomeEftTransferListResponse>>
@@ -44,18 +44,20 @@ public class IncomeEftTransferListRequestHandler : IRequestHandler<IncomeEftTran
         }
 
         // A time replaces the midnight of its date, so 10.01.2025 with 08:30 gives 10.01.2025
-        // 08:30. With no end time the end bound is midnight at the start of EndDate, so that whole
-        // day falls outside the strict range.
+        // 08:30. With no end time the end bound is the midnight after EndDate, so that whole day
+        // falls inside the range.
         if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
         if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
+        else
+            endDate = endDate.Date.AddDays(1);
 
-        // Both bounds are exclusive. Rows with no date, rows whose Silindi is true, rows whose
-        // IslemTipi is "Pos" and rows whose GC is not "G" are left out. A null Silindi still
-        // passes the filter.
+        // The start bound is inclusive and the end bound exclusive. Rows with no date, rows whose
+        // Silindi is true, rows whose IslemTipi is "Pos" and rows whose GC is not "G" are left
+        // out. A null Silindi still passes the filter.
         var query = _db.BankaHareketleri
-            .Where(c => c.IslemTarihi != null && c.IslemTarihi.Value > startDate && c.IslemTarihi.Value < endDate
+            .Where(c => c.IslemTarihi != null && c.IslemTarihi.Value >= startDate && c.IslemTarihi.Value < endDate
                      && c.Silindi != true && c.IslemTipi != "Pos" && c.GC == "G");
 
         // Null amounts count as zero, and with no matching rows the sum is 0.
