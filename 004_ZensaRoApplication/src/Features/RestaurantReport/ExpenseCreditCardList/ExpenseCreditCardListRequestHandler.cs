@@ -48,14 +48,17 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseCreditCardList
             if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
                 startDate = startDate.Date.Add(startTime);
 
-            // Times are applied to the date part only, so a blank or unparseable time leaves the
-            // bound at midnight.
+            // Times are applied to the date part only, so a blank or unparseable start time leaves
+            // the start at midnight and a blank or unparseable end time moves the end to the last
+            // tick of its day.
             if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
                 endDate = endDate.Date.Add(endTime);
+            else
+                endDate = endDate.Date.AddDays(1).AddTicks(-1);
 
             // Both bounds are inclusive. A range of 10.01.2025 to 10.01.2025 with EndTime "23:59"
-            // covers 00:00 through 23:59:00, while the same dates with no times match only records
-            // stamped exactly at midnight.
+            // covers 00:00 through 23:59:00, while the same dates with no times cover the whole
+            // day.
             var query = _db.BankaHareketleri
                 .Where(c =>
                     c.IslemTarihi != null &&
