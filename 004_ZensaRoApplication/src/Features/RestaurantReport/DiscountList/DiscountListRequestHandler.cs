@@ -1,5 +1,5 @@
 /*
- * Lists sales invoices with a positive AltIskonto whose KayitTarihi falls strictly between two
+ * Lists sales invoices with a positive AltIskonto whose KayitTarihi falls between two
  * bounds, together with the sum of those discounts. Dates and times are parsed the same way as in
  * the discounts total handler. One filtered query then runs twice, once as a sum and once
  * projected into DiscountListItemDto rows, so the total and the rows share the same filter.
@@ -37,7 +37,8 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
             return Response<DiscountListResponse>.Fail(["Invalid date format. Example: 10.01.2025 or 2025-01-10"]);
         }
 
-        // A blank or unparsable time leaves the bound at midnight. Example: EndDate 11.01.2025
+        // A blank or unparsable start time leaves the start at midnight, and a blank or unparsable
+        // end time moves the end to the next midnight. Example: EndDate 11.01.2025
         // with EndTime 05:00 gives 2025-01-11 05:00, which includes the early hours after 10
         // January.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
@@ -51,13 +52,17 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
         {
             endDate = endDate.Date.Add(endTime);
         }
+        else
+        {
+            endDate = endDate.Date.AddDays(1);
+        }
 
-        // Keeps only FaturaTuru SF rows whose discount is above zero, with null read as zero; both
-        // date bounds are exclusive.
+        // Keeps only FaturaTuru SF rows whose discount is above zero, with null read as zero; the
+        // start bound is inclusive and the end bound exclusive.
         var query = _db.Fatura
             .Where(c =>
                 c.KayitTarihi != null &&
-                c.KayitTarihi.Value > startDate &&
+                c.KayitTarihi.Value >= startDate &&
                 c.KayitTarihi.Value < endDate &&
                 c.FaturaTuru == "SF" &&
                 (c.AltIskonto ?? 0) > 0);
