@@ -68,11 +68,15 @@ public class DayEndGeneralTotalRequestHandler : IRequestHandler<DayEndGeneralTot
         {
             endDate = endDate.Date.Add(endTimeSpan);
         }
+        else if (end.IndexOfAny(new[] { ' ', 'T' }) < 0)
+        {
+            endDate = endDate.Date.AddDays(1);
+        }
 
-        // Both bounds are exclusive: dates 10.01.2025 to 11.01.2025 with no times match records
-        // after midnight on the 10th and before midnight on the 11th.
+        // The start bound is inclusive and the end bound exclusive: dates 10.01.2025 to 11.01.2025
+        // with no times match records from midnight on the 10th to before midnight on the 12th.
         var baseQuery = _db.Fatura.Where(c => (c.Silindi == 0 || c.Silindi == null) && c.FaturaTuru == "SF" && c.FaturaTipi == "R"
-                                                && (c.FaturasiIptal != true) && (c.KayitTarihi != null && c.KayitTarihi.Value > startDate && c.KayitTarihi.Value < endDate));
+                                                && (c.FaturasiIptal != true) && (c.KayitTarihi != null && c.KayitTarihi.Value >= startDate && c.KayitTarihi.Value < endDate));
 
         // The cast together with ?? 0 makes invoices with a null GenelToplam count as zero.
         var total = await baseQuery.SumAsync(c => (decimal?)c.GenelToplam ?? 0, cancellationToken);
