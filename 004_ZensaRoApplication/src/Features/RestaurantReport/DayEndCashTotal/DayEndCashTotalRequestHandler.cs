@@ -65,11 +65,16 @@ public class DayEndCashTotalRequestHandler : IRequestHandler<DayEndCashTotalRequ
             // just before 10.01.2025 23:59:59.
             endDate = endDate.Date.Add(endTimeSpan);
         }
+        else if (end.IndexOfAny(new[] { ' ', 'T' }) < 0)
+        {
+            endDate = endDate.Date.AddDays(1);
+        }
 
         // Matches movements not flagged as deleted whose HareketTipi equals the character code of
-        // 'G' and that lie strictly between the bounds; a null Tutar counts as zero.
+        // 'G' and that lie from the start up to, not including, the end; a null Tutar counts as
+        // zero.
         var total = await _db.KasaHareketleri
-            .Where(c => c.Silindi != true && c.HareketTipi == (int?)'G' && c.IslemTarihi != null && c.IslemTarihi.Value > startDate && c.IslemTarihi.Value < endDate)
+            .Where(c => c.Silindi != true && c.HareketTipi == (int?)'G' && c.IslemTarihi != null && c.IslemTarihi.Value >= startDate && c.IslemTarihi.Value < endDate)
             .SumAsync(c => (decimal?)c.Tutar ?? 0, cancellationToken);
 
         return Response<DayEndCashTotalResponse>.SuccessResult(new DayEndCashTotalResponse
