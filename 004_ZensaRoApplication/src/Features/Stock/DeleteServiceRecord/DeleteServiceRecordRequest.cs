@@ -48,7 +48,7 @@ public class DeleteServiceRecordRequestHandler : IRequestHandler<DeleteServiceRe
             var parameters = new Dictionary<string, object?>
             {
                 { "ID", request.ID },
-                { "SilenKullanici", string.IsNullOrEmpty(request.DeleteUser) ? _UserName : request.DeleteUser },
+                { "SilenKullanici", _UserName },
             };
 
             var result = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSil", parameters);
