@@ -62,4 +62,15 @@ public class StockTests(ApiFactory factory)
         await MoneyTests.CallRecorded(factory, "Stok", method, "api/Stock/" + url, body);
         MoneyTests.AssertSent(proc, key, "42");
     }
+
+    // A user named in the body does not replace the signed-in one in the deletion record.
+    [Theory]
+    [InlineData("DeleteStock", """{"ID":1,"delete_user":"ali"}""", "p_StokSil", "SilenKullanici")]
+    [InlineData("DeleteStockCensus", """{"stock_taking_id":1,"delete_user":"ali"}""", "p_StokSayimSil", "Kullanici")]
+    [InlineData("DeleteServiceRecord", """{"ID":1,"delete_user":"ali"}""", "p_StokSil", "SilenKullanici")]
+    public async Task Delete_records_the_signed_in_user(string url, string body, string proc, string key)
+    {
+        await MoneyTests.CallRecorded(factory, "Stok", "DELETE", "api/Stock/" + url, body);
+        MoneyTests.AssertSent(proc, key, "admin");
+    }
 }
