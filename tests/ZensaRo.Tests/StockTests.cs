@@ -73,4 +73,15 @@ public class StockTests(ApiFactory factory)
         await MoneyTests.CallRecorded(factory, "Stok", "DELETE", "api/Stock/" + url, body);
         MoneyTests.AssertSent(proc, key, "admin");
     }
+
+    // A case transfer sent without a group id is saved under a new one, not the empty id.
+    [Fact]
+    public async Task Case_transfer_without_guid_gets_a_new_group_id()
+    {
+        await MoneyTests.CallRecorded(factory, "Kasa", "POST", "api/Test/CreateCaseTransferMovements",
+            """{"from_case_id":1,"to_case_id":2,"transaction_date":"2024-01-02","amount":5,"movement_type":"C","created_by":"admin"}""");
+        MoneyTests.AssertSent("p_KasaHareketiKaydet", null, null);
+        Assert.DoesNotContain(CustomerTests.SpRecorder.Calls, c => c.Proc == "p_KasaHareketiKaydet"
+            && Equals(((System.Collections.IDictionary)c.Args!)["GuidID"], Guid.Empty.ToString()));
+    }
 }
