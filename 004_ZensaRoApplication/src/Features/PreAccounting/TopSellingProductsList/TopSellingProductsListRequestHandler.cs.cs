@@ -37,11 +37,11 @@ namespace ZensaRo.Application.Features.PreAccounting.TopSellingProductsList
         };
 
         /// <summary>
-        /// Used by TryParseTime only after TimeSpan parsing has failed.
+        /// Used by TryParseTime when TimeSpan parsing is skipped or has failed.
         /// </summary>
         private static readonly string[] TimeFormats =
         {
-            "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm"
+            "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H"
         };
 
         public async Task<Response<TopSellingProductsListResponse>> Handle(
@@ -199,7 +199,7 @@ namespace ZensaRo.Application.Features.PreAccounting.TopSellingProductsList
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
             // HH:mm or HH:mm:ss
-            if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
                 return true;
 
             // fallback: parse as DateTime then use TimeOfDay
@@ -210,6 +210,7 @@ namespace ZensaRo.Application.Features.PreAccounting.TopSellingProductsList
                 return true;
             }
 
+            ts = default;
             return false;
         }
     }
