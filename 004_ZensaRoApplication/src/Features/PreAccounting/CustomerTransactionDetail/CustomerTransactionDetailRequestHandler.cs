@@ -208,7 +208,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CustomerTransactionDetail
         {
             "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd-MM-yyyy", "d-M-yyyy", "dd/MM/yyyy"
         };
-        private static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm" };
+        private static readonly string[] TimeFormats = new[] { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
 
         /// <summary>
         /// Tarih stringini normalize eder: boşlukları kırpar ve z karakterini : ile değiştirir.
@@ -241,9 +241,9 @@ namespace ZensaRo.Application.Features.PreAccounting.CustomerTransactionDetail
 
         private static bool TryParseTime(string time, out TimeSpan ts)
         {
-            // TimeSpan parsing comes first and accepts forms such as 8:30 or 8:30:28. The
+            // TimeSpan parsing comes first for text with a colon, such as 8:30 or 8:30:28. The
             // TimeFormats fallback parses through DateTime, so only a time of day can result.
-            if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts))
                 return true;
 
             if (DateTime.TryParseExact(time, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dateTime))
@@ -252,6 +252,7 @@ namespace ZensaRo.Application.Features.PreAccounting.CustomerTransactionDetail
                 return true;
             }
 
+            ts = default;
             return false;
         }
     }
