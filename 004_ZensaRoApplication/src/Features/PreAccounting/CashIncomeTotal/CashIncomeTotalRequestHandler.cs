@@ -99,7 +99,9 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
         if (string.IsNullOrWhiteSpace(time)) return null;
         // A non-blank value that TimeSpan cannot parse returns null, and Handle tells this apart
         // from blank input by checking the raw text again.
-        if (TimeSpan.TryParse(time.Trim(), out var ts)) return ts;
+        time = time.Trim();
+        if (!time.Contains(':')) time += ":00";
+        if (TimeSpan.TryParse(time, out var ts)) return ts;
         return null;
     }
 
