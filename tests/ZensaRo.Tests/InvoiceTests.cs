@@ -4,6 +4,7 @@
 using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using Microsoft.AspNetCore.TestHost;
@@ -11,6 +12,13 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Extensions;
+using ZensaRo.Application.Features.Invoice.BatchUpdateProcess;
+using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Application.Models.Invoice.Entity;
+using ZensaRo.Application.Models.Parameter.Entity;
+using ZensaRo.Application.Services;
+using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Interfaces;
 using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
@@ -96,6 +104,35 @@ public class InvoiceTests(ApiFactory factory)
         var data = JsonDocument.Parse(await res.Content.ReadAsStringAsync()).RootElement.GetProperty("data");
         Assert.Equal(315m, data.GetProperty("sub_total").GetDecimal());
         Assert.Equal(346.5m, data.GetProperty("grand_total").GetDecimal());
+    }
+
+    // Serves the batch update one stored invoice line: 1 × 100, VAT 20 % excluded, nothing else; no stock parameters.
+    public class OneLineInvoice : DispatchProxy
+    {
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            var line = new TaksitliFaturaIptalKalem { KdvDahil = "Hariç" };
+            foreach (var p in typeof(TaksitliFaturaIptalKalem).GetProperties().Where(p => p.PropertyType == typeof(decimal?))) p.SetValue(line, 0m);
+            (line.Miktar, line.Fiyat, line.Kdv, line.Kur) = (1m, 100m, 20m, 1m);
+            return args![0] switch
+            {
+                "p_fat_FaturaUstBilgiGetir" => Task.FromResult(new StoredProcedureResult<FaturaBilgileri> { Data = [new FaturaBilgileri()] }),
+                "p_fat_NewFaturaSatirlariGetir" => Task.FromResult((new List<TaksitliFaturaIptalKalem> { line }, new List<TaksitliFaturaIptalKalem2>())),
+                _ => Task.FromResult(new StoredProcedureResult<Parametre>())
+            };
+        }
+    }
+
+    // Batch update: with half the VAT withheld, the VAT payable is what is left of it, as in the grand total.
+    [Fact]
+    public async Task Batch_update_pays_the_vat_left_after_withholding()
+    {
+        var permission = new UserPermissionService();
+        permission.SetUserPermissionDto(new UserPermissionDto { Fatura = true });
+        var res = await new BatchUpdateProcessRequestHandler(DispatchProxy.Create<IStoredProcedureRepository, OneLineInvoice>(), permission)
+            .Handle(new BatchUpdateProcessRequest { InvoiceID = "7", WithholdingShare = 5, WithholdingDenominator = 10 }, default);
+        Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
+        Assert.Equal((20m, 10m, 10m, 110m), (res.Data.Data.CalculatedVat, res.Data.Data.WithholdingAmount, res.Data.Data.PayableVat, res.Data.Data.GrandTotal));
     }
 
     // Stops the company context where it would reach SQL Server, keeping the first @FaturaID sent.
