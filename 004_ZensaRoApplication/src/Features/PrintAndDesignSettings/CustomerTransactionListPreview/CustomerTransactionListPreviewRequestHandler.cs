@@ -51,7 +51,7 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerTransactio
                     return Response<CustomerTransactionListPreviewResponse>.Fail("Dizayn kodu boş veya null.");
 
                 // 2. Dinamik raporu derle
-                var tempReport = CompileAndCreateReport(reportCode);
+                using var tempReport = CompileAndCreateReport(reportCode);
 
                 // 3. Cari hareketleri, devir ve alt toplamlar
                 var filter = new CustomerListFilter
