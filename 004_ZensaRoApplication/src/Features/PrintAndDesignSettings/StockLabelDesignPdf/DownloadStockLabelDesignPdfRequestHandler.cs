@@ -103,7 +103,7 @@ public class DownloadStockLabelDesignPdfRequestHandler : MediatR.IRequestHandler
             }
 
             // 4. Raporu oluştur
-            var report = CompileAndCreateReport(designXml);
+            using var report = CompileAndCreateReport(designXml);
 
             // 5. Veri kümesini doldur
             var dataSetResult = await _storedProcedureRepository.ExecuteDataSetAsync("pd_BarkodListesi", new Dictionary<string, object>
