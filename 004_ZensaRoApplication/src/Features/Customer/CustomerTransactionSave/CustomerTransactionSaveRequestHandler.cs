@@ -315,7 +315,7 @@ namespace ZensaRo.Application.Features.Customer.CustomerTransactionSave
                             var bankResult = await _repository.ExecuteNonQueryAsync("p_BankaHareketiKaydet_Cari", costAccountTransValuesCash);
                             if (!bankResult.IsSuccess)
                             {
-                                return Response<CustomerTransactionSaveResponse>.Fail("Banka hareketi kaydedilemedi: " + bankResult.ErrorMessage);
+                                throw new GlobalException("Banka hareketi kaydedilemedi: " + bankResult.ErrorMessage);
                             }
                             break;
                         case CustomerTransactionChannelType.Bank:
