@@ -147,7 +147,7 @@ namespace ZensaRo.Application.Features.Customer.GetCustomerGeneralInformation
                                 ReasonForIssue = x.VerilisNedeni,
                                 DeliveryCustomerCode = x.TeslimCariKod,
                                 Username = x.KullaniciAdi,
-                                Password = x.Parola
+                                Password = default
                             }).ToList();
 
                 return Response<GetCustomerGeneralInformationResponse>.SuccessResult(
