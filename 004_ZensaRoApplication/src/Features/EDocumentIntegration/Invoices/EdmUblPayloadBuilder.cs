@@ -23,7 +23,7 @@ internal static class EdmUblPayloadBuilder
         try
         {
             var raw = Convert.FromBase64String(ublXmlBase64);
-            var text = Encoding.UTF8.GetString(raw);
+            var text = Encoding.UTF8.GetString(raw).TrimStart('\uFEFF');
             // Empty base64 decodes to zero bytes and so to empty text. Empty input therefore fails
             // here, not in the FormatException catch.
             if (string.IsNullOrWhiteSpace(text))
