@@ -89,6 +89,21 @@ public class EDocumentTests(ApiFactory api)
         Assert.Contains(expected, answer.ToJsonString(new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
     }
 
+    [Theory] // UTF-8 UBL saved with a byte order mark is read as XML and reaches the stand-in (stale session: nothing is stored)
+    [InlineData("content_base64")]
+    [InlineData("ubl_xml_base64")]
+    public async Task SendInvoice_ReadsBase64UblWithAByteOrderMark(string field)
+    {
+        var (client, _, _, _) = await Edm();
+        var uuid = Guid.NewGuid().ToString();
+        var ubl = $"\uFEFF<Invoice><ID>ZRT2025000000009</ID><UUID>{uuid}</UUID></Invoice>";
+        var answer = await Post(client, "SendInvoice", new Dictionary<string, string>
+        {
+            ["session_id"] = "stale", ["invoice_id"] = "ZRT2025000000009", ["invoice_uuid"] = uuid, ["receiver_vkn"] = "1234567890", ["receiver_alias"] = "urn:mail:alici@zensaro.test", [field] = B64(ubl)
+        });
+        Assert.Contains("Gecersiz oturum", answer.ToJsonString());
+    }
+
     [Theory]
     [InlineData("GET", "GetCompanyProfile")]
     [InlineData("GET", "GetEDocumentSettings?kullanici=admin")]
