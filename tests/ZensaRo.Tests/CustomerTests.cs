@@ -3,6 +3,7 @@
  * absent here, with the procedure and parameter its handler builds (seen by a pass-through recorder
  * on the real stored-procedure repository), and comes back quickly with the program's own error
  * while the host keeps running; the top-creditors paging rules refuse bad input before the database.
+ * Where a job's answer depends on what the database gives back, Fake answers for the repositories.
  */
 using System.Collections.Concurrent;
 using System.Data.Common;
@@ -12,7 +13,9 @@ using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Domain.Common;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
@@ -35,6 +38,92 @@ public class CustomerTests(ApiFactory api)
             if (args is { Length: > 0 } && args[0] is string proc) Calls.Enqueue((proc, args.Length > 1 ? args[1] : null));
             return method!.Invoke(_inner, args);
         }
+    }
+
+    // Stands in for the repositories where SQL Server would answer: Rows[proc] is the one row a procedure
+    // gives (null: the call fails; absent: no rows), a transaction commits when its operation returns,
+    // and any other repository call answers an empty result.
+    public class Fake : DispatchProxy
+    {
+        public static readonly Dictionary<string, Dictionary<string, object>?> Rows = new();
+        public static bool? Committed;
+        static HttpClient? client;
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            if (method!.Name == nameof(IStoredProcedureRepository.ExecuteInTransactionAsync))
+            {
+                var operation = (Task)((Delegate)args![0]!).DynamicInvoke([null])!;
+                Committed = operation.ContinueWith(t => t.IsCompletedSuccessfully).Result;
+                return operation;
+            }
+            var type = method.ReturnType.GetGenericArguments().FirstOrDefault();
+            if (type == null) return Task.CompletedTask;
+            var value = type == typeof(string) ? null : Activator.CreateInstance(type);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(StoredProcedureResult<>) && Rows.TryGetValue((string)args![0]!, out var row))
+            {
+                var t = type.GetGenericArguments()[0];
+                var data = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t))!;
+                if (row != null && t.IsClass && t != typeof(string))
+                {
+                    var item = Activator.CreateInstance(t);
+                    foreach (var (name, v) in row) t.GetProperty(name)!.SetValue(item, v);
+                    data.Add(item);
+                }
+                else if (row != null) data.Add(Convert.ChangeType(row.Values.First(), t));
+                type.GetProperty("Data")!.SetValue(value, data);
+                type.GetProperty("IsSuccess")!.SetValue(value, row != null);
+            }
+            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(type).Invoke(null, [value]);
+        }
+
+        public static async Task<string> Call(ApiFactory api, string method, string action, string? json)
+        {
+            client ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s
+                .AddScoped(_ => Create<IStoredProcedureRepository, Fake>()).AddScoped(_ => Create<ICustomerRepository, Fake>()))).CreateClient();
+            var request = new HttpRequestMessage(new HttpMethod(method), "api/" + action) { Content = json == null ? null : new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
+            request.Headers.Authorization = new("Bearer", api.Token("admin", "01", "Cari", "Stok"));
+            return await (await client.SendAsync(request)).Content.ReadAsStringAsync();
+        }
+    }
+
+    [Theory] // 24, 77: the account's stored password stays out of the card answers
+    [InlineData("Customer/GetCustomer?CustomerCode=C1", "p_CariGetir")]
+    [InlineData("Customer/GetCustomerWithCustomerID?Id=7", "p_CariGetirID")]
+    [InlineData("Customer/GetCustomerGeneralInformation?ID=7", "p_CariGenelBilgileriGetir")]
+    public async Task Card_answers_leave_the_stored_password_out(string action, string proc)
+    {
+        Fake.Rows.Clear();
+        Fake.Rows[proc] = new() { ["CariKod"] = "C1", ["Parola"] = "s3cret" };
+        var text = await Fake.Call(api, "GET", action, null);
+        Assert.Contains("\"C1\"", text);
+        Assert.DoesNotContain("s3cret", text);
+    }
+
+    [Theory] // 24, 28: a failed write inside the save's transaction fails the save and commits nothing
+    [InlineData("Customer/CreateCustomer", "{\"customer_code\":\"C1\",\"notes\":[{\"text\":\"n\"}]}", "p_CariNotlarKaydet")]
+    [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"account_id\":3}", "p_CariBankaHareketiKaydet")]
+    [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"channel_type\":\"Case\",\"cash_register_id\":2}", "p_KasaHareketiKaydet_Cari")]
+    [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"channel_type\":\"Pos\",\"account_id\":3}", "p_BankaHareketiKaydet_Cari")]
+    public async Task A_failed_write_fails_the_save_and_commits_nothing(string action, string body, string failing)
+    {
+        Fake.Rows.Clear();
+        Fake.Rows["p_CariKaydet"] = new() { [""] = 5m };
+        Fake.Rows["p_CariHareketiKaydet"] = new() { [""] = 11m };
+        Fake.Rows[failing] = null;
+        Fake.Committed = null;
+        var text = await Fake.Call(api, "POST", action, body);
+        Assert.Matches("\"success\":\\s*false", text);
+        Assert.False(Fake.Committed);
+    }
+
+    [Fact] // 24: a new account sent with "customer_id": null meets the repeated tax number check too
+    public async Task New_account_with_a_null_id_is_checked_for_a_repeated_tax_number()
+    {
+        Fake.Rows.Clear();
+        Fake.Rows["p_CariKoduKontrolu"] = new() { [""] = 3 };
+        Fake.Rows["p_CariKaydet"] = new() { [""] = 5m };
+        var text = await Fake.Call(api, "POST", "Customer/CreateCustomer", "{\"customer_id\":null,\"customer_code\":\"C1\",\"tax_number\":\"1234567890\"}");
+        Assert.Contains("Aynı vergi veya TC numarası ile kayıt mevcut.", text);
     }
 
     [Theory]
