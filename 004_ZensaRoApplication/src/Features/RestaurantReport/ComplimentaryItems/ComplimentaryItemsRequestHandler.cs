@@ -47,6 +47,10 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
         };
 
 
+        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+        private static string BareHourAsTime(string time) =>
+            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
         public async Task<Response<ComplimentaryItemsResponse>> Handle(ComplimentaryItemsRequest request, CancellationToken cancellationToken)
         {
             // Lowercase z becomes a colon and the result is trimmed, since DateTimeStyles.None
@@ -63,7 +67,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
 
             // Saat bilgisi varsa tarihe ekle
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 // The time of day is added to the bare date: 10.01.2025 with 08:30 gives
                 // 2025-01-10 08:30:00. An unparseable start time leaves the bound at midnight, and
@@ -71,7 +75,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
                 startDate = startDate.Date.Add(startTs);
             }
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 endDate = endDate.Date.Add(endTs);
             }
