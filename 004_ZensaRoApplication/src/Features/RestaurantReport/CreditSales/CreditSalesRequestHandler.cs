@@ -27,6 +27,10 @@ namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
             "dd/MM/yyyy"
         };
 
+        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+        private static string BareHourAsTime(string time) =>
+            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
         public async Task<Response<CreditSalesResponse>> Handle(CreditSalesRequest request, CancellationToken cancellationToken)
         {
             var startDateRaw = request.StartDate?.Replace("z", ":")?.Trim();
@@ -41,13 +45,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
             }
 
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 startDate = startDate.Date.Add(startTs);
             }
 
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 // With no EndTime the end bound is the last moment of the end date. Both bounds are
                 // inclusive.
