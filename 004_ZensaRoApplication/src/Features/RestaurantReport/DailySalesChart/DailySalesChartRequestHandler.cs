@@ -23,6 +23,10 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
             _db = db;
         }
 
+        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+        private static string BareHourAsTime(string time) =>
+            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
         public async Task<Response<DailySalesChartResponse>> Handle(
             DailySalesChartRequest request,
             CancellationToken cancellationToken)
@@ -52,7 +56,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
 
             // Saat bilgisi varsa tarihe ekle
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 // Only the date part is kept before adding, so StartDate 10.01.2025 with StartTime
                 // 08:30 gives 2025-01-10 08:30:00. An unparseable time leaves the bound at
@@ -61,7 +65,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
             }
             var endIsExclusive = false;
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 // With an EndTime the range test below includes that instant.
                 endDate = endDate.Date.Add(endTs);
