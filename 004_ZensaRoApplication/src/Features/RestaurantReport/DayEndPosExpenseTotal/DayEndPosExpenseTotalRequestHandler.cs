@@ -20,6 +20,10 @@ public class DayEndPosExpenseTotalRequestHandler : IRequestHandler<DayEndPosExpe
         _db = db;
     }
 
+    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+    private static string BareHourAsTime(string time) =>
+        int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
     public async Task<Response<DayEndPosExpenseTotalResponse>> Handle(DayEndPosExpenseTotalRequest request, CancellationToken cancellationToken)
     {
         // A lowercase z becomes a colon, and a null date becomes empty so that the parse fails.
@@ -33,11 +37,11 @@ public class DayEndPosExpenseTotalRequestHandler : IRequestHandler<DayEndPosExpe
         }
 
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var st))
+            TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var st))
             startDate = startDate.Date.Add(st);
 
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var et))
+            TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
         else
             endDate = endDate.Date.AddDays(1);
