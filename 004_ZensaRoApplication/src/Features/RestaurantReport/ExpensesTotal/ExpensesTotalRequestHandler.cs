@@ -17,6 +17,10 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
   private static readonly string[] DateFormats =
     ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"];
 
+  // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+  private static string BareHourAsTime(string time) =>
+    int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
   public async Task<Response<ExpensesTotalResponse>> Handle(
     ExpensesTotalRequest request,
     CancellationToken cancellationToken)
@@ -40,13 +44,13 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
     // end time moves the end to the last tick of its day; for example, "10.01.2025" with "18:30"
     // gives 2025-01-10 18:30.
     if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-        TimeSpan.TryParse(request.StartTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+        TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
     {
       startDate = startDate.Date.Add(startTs);
     }
 
     if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-        TimeSpan.TryParse(request.EndTime.Trim(), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+        TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
     {
       endDate = endDate.Date.Add(endTs);
     }
