@@ -1,5 +1,5 @@
 /*
- * Sums the AltIskonto discount of every Fatura row whose KayitTarihi lies between two
+ * Sums the AltIskonto discount of every undeleted Fatura row whose KayitTarihi lies between two
  * bounds. The date strings are normalized and parsed against DateFormats, and an optional time of
  * day replaces the midnight part of each bound. A single database aggregate then produces the
  * total, which is returned in a success Response.
@@ -22,6 +22,10 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
         _db = db;
     }
 
+    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+    private static string BareHourAsTime(string time) =>
+        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
     public async Task<Response<DiscountsTotalResponse>> Handle(
         DiscountsTotalRequest request,
         CancellationToken cancellationToken)
@@ -42,13 +46,13 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
         // end moves to the following midnight, taking in the whole end day.
         // Example: 10.01.2025 with 08:00 gives 2025-01-10 08:00.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
+            TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
         {
             startDate = startDate.Date.Add(startTime);
         }
 
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
+            TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
         {
             endDate = endDate.Date.Add(endTime);
         }
@@ -57,10 +61,11 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
             endDate = endDate.Date.AddDays(1);
         }
 
-        // The start bound is inclusive and the end bound exclusive, rows without KayitTarihi are
-        // skipped, and a null discount counts as zero.
+        // The start bound is inclusive and the end bound exclusive, deleted rows and rows without
+        // KayitTarihi are skipped, and a null discount counts as zero.
         var total = await _db.Fatura
-            .Where(c => c.KayitTarihi != null &&
+            .Where(c => (c.Silindi == 0 || c.Silindi == null) &&
+                        c.KayitTarihi != null &&
                         c.KayitTarihi.Value >= startDate &&
                         c.KayitTarihi.Value < endDate)
             .SumAsync(c => c.AltIskonto ?? 0, cancellationToken);
