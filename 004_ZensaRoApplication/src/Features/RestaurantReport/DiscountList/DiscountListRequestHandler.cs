@@ -1,5 +1,5 @@
 /*
- * Lists sales invoices with a positive AltIskonto whose KayitTarihi falls between two
+ * Lists undeleted sales invoices with a positive AltIskonto whose KayitTarihi falls between two
  * bounds, together with the sum of those discounts. Dates and times are parsed the same way as in
  * the discounts total handler. One filtered query then runs twice, once as a sum and once
  * projected into DiscountListItemDto rows, so the total and the rows share the same filter.
@@ -22,6 +22,10 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
         _db = db;
     }
 
+    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
+    private static string BareHourAsTime(string time) =>
+        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
     public async Task<Response<DiscountListResponse>> Handle(
         DiscountListRequest request,
         CancellationToken cancellationToken)
@@ -42,13 +46,13 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
         // with EndTime 05:00 gives 2025-01-11 05:00, which includes the early hours after 10
         // January.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(request.StartTime.Trim(), CultureInfo.InvariantCulture, out var startTime))
+            TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
         {
             startDate = startDate.Date.Add(startTime);
         }
 
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(request.EndTime.Trim(), CultureInfo.InvariantCulture, out var endTime))
+            TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
         {
             endDate = endDate.Date.Add(endTime);
         }
@@ -57,10 +61,11 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
             endDate = endDate.Date.AddDays(1);
         }
 
-        // Keeps only FaturaTuru SF rows whose discount is above zero, with null read as zero; the
-        // start bound is inclusive and the end bound exclusive.
+        // Keeps only undeleted FaturaTuru SF rows whose discount is above zero, with null read as
+        // zero; the start bound is inclusive and the end bound exclusive.
         var query = _db.Fatura
             .Where(c =>
+                (c.Silindi == 0 || c.Silindi == null) &&
                 c.KayitTarihi != null &&
                 c.KayitTarihi.Value >= startDate &&
                 c.KayitTarihi.Value < endDate &&
