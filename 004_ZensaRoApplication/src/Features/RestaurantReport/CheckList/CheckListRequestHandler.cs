@@ -236,6 +236,7 @@ public class CheckListRequestHandler(AppDbContext db) : IRequestHandler<CheckLis
     private static string? NormalizeTimeString(string time)
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
+        if (int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _)) time = time.Trim() + ":00";
         if (TimeSpan.TryParse(time.Trim(), out var ts))
             return ts.ToString(@"hh\:mm\:ss");
         return string.Empty;
