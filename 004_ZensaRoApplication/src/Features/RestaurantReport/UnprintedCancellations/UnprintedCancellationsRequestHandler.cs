@@ -101,6 +101,7 @@ WHERE A.AdisyonDetayID = 0
 
         // For example, " 8:30 " is trimmed, parsed below and returned as 08:30:00.
         time = time.Trim();
+        if (int.TryParse(time, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _)) time += ":00";
 
         // TimeSpan kabul eder: "08:00", "08:00:00", "8:30" vb.
         if (TimeSpan.TryParse(time, out var ts))
