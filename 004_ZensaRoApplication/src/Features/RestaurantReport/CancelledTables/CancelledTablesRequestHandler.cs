@@ -110,6 +110,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.CancelledTables
                 return null;
 
             time = time.Trim();
+            if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
 
             // HH:mm formatını HH:mm:ss formatına çevir
             if (TimeSpan.TryParse(time, out var parsed))
