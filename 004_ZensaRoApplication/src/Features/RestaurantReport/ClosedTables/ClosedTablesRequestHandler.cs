@@ -182,6 +182,7 @@ WHERE (f.Aciklama1 IS NULL OR f.Aciklama1 <> N'Restorant Üretilen Ürün Çık�
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
         time = time.Trim();
+        if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
 
         if (TimeSpan.TryParse(time, out var ts))
             return ts.ToString("hh\\:mm\\:ss");
