@@ -185,6 +185,7 @@ public class OpenTablesRequestHandler : IRequestHandler<OpenTablesRequest, Respo
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
         time = time.Trim();
+        if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
         if (TimeSpan.TryParse(time, out var ts))
             return ts.ToString("hh\\:mm\\:ss");
         return string.Empty;
