@@ -46,6 +46,7 @@ public partial class ComplimentaryItemsTotalRequestHandler : IRequestHandler<Com
     {
         if (string.IsNullOrWhiteSpace(time)) return null;
         time = time.Trim();
+        if (int.TryParse(time, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _)) time += ":00";
        
         if (TimeSpan.TryParse(time, out var ts))
             return ts.ToString("hh\\:mm\\:ss");
