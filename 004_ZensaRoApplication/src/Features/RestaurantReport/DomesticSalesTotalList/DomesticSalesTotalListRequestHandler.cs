@@ -140,6 +140,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DomesticSalesTotalList
             if (string.IsNullOrWhiteSpace(time))
                 return null;
             time = time.Trim();
+            if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
             if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out var ts))
                 return ts.ToString(@"hh\:mm\:ss");
             return string.Empty;
