@@ -119,6 +119,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DomesticSalesInvoiceTota
             if (string.IsNullOrWhiteSpace(time))
                 return null;
             time = time.Trim();
+            if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
             if (TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out var ts))
                 return ts.ToString(@"hh\:mm\:ss");
             return string.Empty;
