@@ -91,6 +91,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.PrintedCancellationsTota
         {
             if (string.IsNullOrWhiteSpace(time)) return null;
             time = time.Trim();
+            if (int.TryParse(time, NumberStyles.None, CultureInfo.InvariantCulture, out _)) time += ":00";
             if (TimeSpan.TryParse(time, out var ts) && ts.Days == 0)
                 return ts.ToString(@"hh\:mm\:ss");
             return string.Empty;
