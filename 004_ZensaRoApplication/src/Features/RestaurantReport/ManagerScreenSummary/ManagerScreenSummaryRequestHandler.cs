@@ -70,10 +70,11 @@ public class ManagerScreenSummaryRequestHandler(AppDbContext db) : IRequestHandl
         }
         else
         {
-            // With no times, the range runs from midnight of the start day to the last tick of the
-            // end day.
+            // With no times, the range runs from midnight of the start day to the last moment of the
+            // end day that a SQL datetime can hold (23:59:59.997), so it is not rounded up to the
+            // next midnight.
             filterStart = start.Date;
-            filterEnd = end.Date.AddDays(1).AddTicks(-1);
+            filterEnd = end.Date.AddDays(1).AddMilliseconds(-3);
         }
 
         // EF üzerinden connection; command ile SqlParameter eklenir, reader okunur (SQL dolaylı parametrik sorgular)
