@@ -71,10 +71,11 @@ namespace ZensaRo.Application.Features.Dashboard.Summary
             }
             else
             {
-                // Without times the window covers whole days and ends one tick before the midnight
-                // after EndDate, so the last moment of the end day is included.
+                // Without times the window covers whole days and ends at the last moment of the end
+                // day that SQL datetime can hold (23:59:59.997), so the parameter is not rounded up
+                // to the next midnight.
                 filterStart = startDate.Date;
-                filterEnd = endDate.Date.AddDays(1).AddTicks(-1);
+                filterEnd = endDate.Date.AddDays(1).AddMilliseconds(-3);
             }
 
             // The connection belongs to the EF context. It is opened here if needed and left open,
@@ -153,7 +154,7 @@ namespace ZensaRo.Application.Features.Dashboard.Summary
         private static readonly string[] DateFormats = new[]
         {
             "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy",
-            "yyyy-MM-dd", "dd/MM/yyyy"
+            "yyyy-MM-dd", "dd/MM/yyyy", "d/M/yyyy", "d/M/yy"
         };
 
         /// <summary>
@@ -182,14 +183,17 @@ namespace ZensaRo.Application.Features.Dashboard.Summary
 
         /// <summary>
         /// TimeSpan.TryParse uses the current culture, and both 08:00 and 08:00:00 give eight
-        /// hours. Text that cannot be parsed yields null, which Handle reports as an error.
+        /// hours. It runs only on text with a colon, so a bare hour such as 8 is read as 08:00, not
+        /// as eight days. Text that cannot be parsed yields null, which Handle reports as an error.
         /// </summary>
         private static TimeSpan? NormalizeTime(string time)
         {
             if (string.IsNullOrWhiteSpace(time))
                 return null;
-            if (TimeSpan.TryParse(time.Trim(), out var ts))
+            if (time.Contains(':') && TimeSpan.TryParse(time.Trim(), out var ts))
                 return ts;
+            if (DateTime.TryParseExact(time.Trim(), new[] { "HH", "%H" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var h))
+                return h.TimeOfDay;
             return null;
         }
     }
