@@ -36,10 +36,11 @@ namespace ZensaRo.Application.Features.Dashboard.Balances
             // Blank or whitespace values fall back to SonAlis. Any other text goes to the
             // inventory procedure unchanged.
             var calculationType = string.IsNullOrWhiteSpace(request.CalculationType) ? "SonAlis" : request.CalculationType;
-            // The window is today by the server's local clock, from midnight to one tick before
-            // the next midnight. It does not depend on any request input.
+            // The window is today by the server's local clock, from midnight to 23:59:59.997, the
+            // last moment SQL datetime can hold, so the parameter is not rounded up to the next
+            // midnight. It does not depend on any request input.
             var filterStart = DateTime.Today;
-            var filterEnd = DateTime.Today.AddDays(1).AddTicks(-1);
+            var filterEnd = DateTime.Today.AddDays(1).AddMilliseconds(-3);
             var connection = _db.Database.GetDbConnection();
             if (connection.State != ConnectionState.Open)
                 await connection.OpenAsync(cancellationToken);
