@@ -91,7 +91,7 @@ public class CashIncomeTotalRequestHandler : IRequestHandler<CashIncomeTotalRequ
 
     private static readonly string[] DateFormats = new[]
     {
-        "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"
+        "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy", "d/M/yyyy", "d/M/yy"
     };
 
     private static TimeSpan? NormalizeTime(string? time)
