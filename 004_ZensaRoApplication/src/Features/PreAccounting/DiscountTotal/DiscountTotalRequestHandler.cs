@@ -35,12 +35,17 @@ namespace ZensaRo.Application.Features.PreAccounting.DiscountTotal
                 return Response<DiscountTotalResponse>.Fail("Invalid date format.");
             }
 
-            // Both bounds are exclusive, so an invoice recorded exactly at the start or end is
-            // left out. A Silindi of 0 or null counts as not deleted. A null AltIskonto fails the
-            // comparison and is excluded.
+            // An end date given without a time runs to the next midnight, so the whole end day is
+            // taken in.
+            if (endDateStr.Trim().IndexOfAny(new[] { ' ', 'T' }) < 0)
+                endDate = endDate.Date.AddDays(1);
+
+            // The start bound is inclusive and the end bound exclusive, so an invoice recorded
+            // exactly at the start is kept and one at the end is left out. A Silindi of 0 or null
+            // counts as not deleted. A null AltIskonto fails the comparison and is excluded.
             var invoices = await db.Fatura
                 .Where(c =>
-                    c.KayitTarihi > startDate &&
+                    c.KayitTarihi >= startDate &&
                     c.KayitTarihi < endDate &&
                     (c.Silindi == 0 || c.Silindi == null) &&
                     c.AltIskonto > (decimal?)0)  
