@@ -54,10 +54,10 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByStockName
             else
                 endDate = endDate.Add(new TimeSpan(23, 59, 59));
 
-            // Both bounds are exclusive, so a row recorded exactly at the start or end instant is
-            // not returned. Rows whose Silindi is null count as not deleted, and only an Iskonto1
-            // of exactly 100 is dropped. Stock code and menu group come from lookups inside the
-            // projection, and each is null when no matching row is found.
+            // The start bound is inclusive and the end bound exclusive, so a row recorded exactly at
+            // the end instant is not returned. Rows whose Silindi is null count as not deleted, and
+            // only an Iskonto1 of exactly 100 is dropped. Stock code and menu group come from lookups
+            // inside the projection, and each is null when no matching row is found.
             var data = await _context.StokHareketleri
                     .Where(c =>
                         c.Silindi != true &&
@@ -69,7 +69,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.SalesByStockName
                         )
                         &&
                         c.KayitTarihi != null &&
-                        c.KayitTarihi > startDate &&
+                        c.KayitTarihi >= startDate &&
                         c.KayitTarihi < endDate
                     )
                     .Select(c => new SalesByStockNameItemDto
