@@ -26,7 +26,7 @@ public class ManagerScreenSummaryRequestHandler : IRequestHandler<ManagerScreenS
     /// Tried in order by TryParseExact before a looser fallback, so "01/02/2026" matches dd/MM/yyyy
     /// and means 1 February rather than the invariant culture's month-first reading.
     /// </summary>
-    private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
+    private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy", "d/M/yyyy", "d/M/yy" };
 
     public ManagerScreenSummaryRequestHandler(AppDbContext db)
     {
