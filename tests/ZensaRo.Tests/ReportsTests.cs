@@ -151,6 +151,18 @@ public class ReportsTests(ApiFactory api)
         Assert.Equal(["05.01 09:00:00", end], seam.Dates.Select(d => d.ToString("dd.MM HH:mm:ss.FFFFFFF")).Take(2));
     }
 
+    [Theory] // slash dates are day-first, and a date-only end takes in the whole end day
+    [InlineData("PreAccountingReport/CashIncomeTotal?StartDate=5/1/2026&EndDate=5/1/2026", "05.01 23:59:59.9999999")]
+    [InlineData("PreAccountingReport/DiscountTotal?StartDate=2026-01-05&EndDate=2026-01-05", "06.01 00:00:00")]
+    public async Task ReportDates_BoundTheQueriedRange(string url, string end)
+    {
+        var seam = new CommandSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "MobilRaporlama"));
+        await client.GetAsync("/api/" + url);
+        Assert.Equal(["05.01 00:00:00", end], seam.Dates.Select(d => d.ToString("dd.MM HH:mm:ss.FFFFFFF")).Take(2));
+    }
+
     // Skips the connection (there is no SQL Server) and keeps the date values each query was given.
     class CommandSeam : IDbConnectionInterceptor, IDbCommandInterceptor
     {
