@@ -15,12 +15,14 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
     private readonly IStoredProcedureRepository _storedProcedureRepository;
     private readonly ICustomerRepository _customerRepository;
     private readonly UserPermissionService _permission;
+    private readonly IHttpContextAccessor _contextAccessor;
 
-    public DeleteCustomerTransactionV2RequestHandler(IStoredProcedureRepository storedProcedureRepository, ICustomerRepository customerRepository, UserPermissionService permission)
+    public DeleteCustomerTransactionV2RequestHandler(IStoredProcedureRepository storedProcedureRepository, ICustomerRepository customerRepository, UserPermissionService permission, IHttpContextAccessor contextAccessor)
     {
         _storedProcedureRepository = storedProcedureRepository;
         _customerRepository = customerRepository;
         _permission = permission;
+        _contextAccessor = contextAccessor;
     }
     public async Task<Response<DeleteCustomerTransactionV2Response>> Handle(DeleteCustomerTransactionV2Request request, CancellationToken cancellationToken)
     {
@@ -33,10 +35,12 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
             if (resultIsLocked != null && resultIsLocked.Count() > 0)
                 throw new CustomerLockedException("Cari Kilitli! İşlem yapamazsınız.");
 
+            var _UserName = _contextAccessor.HttpContext.User.GetUserName();
+
             var parameters = new Dictionary<string, object>
             {
                 { "ID", request.ID },
-                { "Kullanici", request.DeleteUser }
+                { "Kullanici", _UserName }
             };
 
             var dbResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", parameters);
@@ -74,7 +78,7 @@ public class DeleteCustomerTransactionV2RequestHandler : IRequestHandler<DeleteC
                     var sParameters = new Dictionary<string, object>
                     {
                         { "ID", resultParentValidation.FirstOrDefault().CariHareketleriID},
-                        { "Kullanici", request.DeleteUser }
+                        { "Kullanici", _UserName }
                     };
 
                     var sResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_CariHareketiSil", sParameters);
