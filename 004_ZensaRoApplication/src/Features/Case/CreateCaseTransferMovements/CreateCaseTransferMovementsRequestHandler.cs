@@ -51,7 +51,7 @@ namespace ZensaRo.Application.Features.Case.CreateCaseTransferMovements
                 {
                     if (!string.IsNullOrWhiteSpace(request.GuidID.ToString()))
                     {
-                        if (request.GuidID.ToString() != "-1")
+                        if (request.GuidID != System.Guid.Empty)
                         {
                             await _customerRepository!.DeleteCaseTransactionWithGuid(request.GuidID.ToString(), "KT");
                         }
@@ -62,7 +62,7 @@ namespace ZensaRo.Application.Features.Case.CreateCaseTransferMovements
                         throw new GlobalException("Giriş ve Çıkış Kasa Aynı Olamaz !!! ");
                     }
 
-                    string Guid = (string.IsNullOrWhiteSpace(request.GuidID.ToString())) ? System.Guid.NewGuid().ToString() : request.GuidID.ToString();
+                    string Guid = (string.IsNullOrWhiteSpace(request.GuidID.ToString()) || request.GuidID == System.Guid.Empty) ? System.Guid.NewGuid().ToString() : request.GuidID.ToString();
 
                     var allParamsOut = new Dictionary<string, object>
                     {
@@ -94,7 +94,7 @@ namespace ZensaRo.Application.Features.Case.CreateCaseTransferMovements
                    allParamsOut
                );
                     if (!resultOut.IsSuccess)
-                        return Response<CreateCaseTransferMovementsResponse>.Fail("Çıkış hareketi kaydı başarısız: " + resultOut.ErrorMessage);
+                        throw new GlobalException("Çıkış hareketi kaydı başarısız: " + resultOut.ErrorMessage);
 
                     var allParamsIn = new Dictionary<string, object>(allParamsOut)
                     {
@@ -107,7 +107,7 @@ namespace ZensaRo.Application.Features.Case.CreateCaseTransferMovements
                         allParamsIn
                     );
                     if (!resultIn.IsSuccess)
-                        return Response<CreateCaseTransferMovementsResponse>.Fail("Giriş hareketi kaydı başarısız: " + resultIn.ErrorMessage);
+                        throw new GlobalException("Giriş hareketi kaydı başarısız: " + resultIn.ErrorMessage);
 
                     return Response<CreateCaseTransferMovementsResponse>.SuccessResult(new CreateCaseTransferMovementsResponse
                     {
