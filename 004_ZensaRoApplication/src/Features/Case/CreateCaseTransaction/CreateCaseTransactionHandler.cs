@@ -4,8 +4,9 @@
  * Handle checks two permission flags and reads the user name and branch from the request's claims.
  * It then runs every database step inside one ReadCommitted transaction given by
  * ExecuteInTransactionAsync. The cash row is saved first because its returned id is both the key
- * for deleting the old bank row and the RefNo of the new one. Any failed procedure call ends the
- * lambda with a Fail response carrying the procedure's error message.
+ * for deleting the old bank row and the RefNo of the new one. A failed cash save ends the lambda
+ * with a Fail response carrying the procedure's error message; a failed bank save throws, so the
+ * cash row and the bank delete are rolled back.
  */
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Repositories;
@@ -145,11 +146,11 @@ public class CreateCaseTransactionHandler : IRequestHandler<CreateCaseTransactio
 
                 };
 
-                    // A failed bank save returns Fail after the cash movement has already been
-                    // written in the same transaction.
+                    // A failed bank save throws, so the cash movement already written in the
+                    // same transaction is rolled back with it.
                     var bankResponse = await _storedProcRepository.ExecuteScalarAsync<decimal>("p_KasaBankaHareketiKaydet", bankParameters);
                     if (!bankResponse.IsSuccess)
-                        return Response<CreateCaseTransactionResponse>.Fail(new[] { string.Concat("Banka hareket girişi kaydı başarısız: ", bankResponse.ErrorMessage) });
+                        throw new GlobalException(string.Concat("Banka hareket girişi kaydı başarısız: ", bankResponse.ErrorMessage));
                 }
             }
 
