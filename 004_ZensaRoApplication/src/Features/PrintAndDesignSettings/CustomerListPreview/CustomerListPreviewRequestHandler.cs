@@ -203,7 +203,6 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
                 var errorBuilder = new System.Text.StringBuilder();
                 errorBuilder.AppendLine($"Main Error: {ex.Message}");
                 errorBuilder.AppendLine($"Main Type: {ex.GetType().FullName}");
-                errorBuilder.AppendLine($"Main Stack: {ex.StackTrace}");
 
                 var inner = ex.InnerException;
                 int level = 1;
@@ -212,7 +211,6 @@ namespace ZensaRo.Application.Features.PrintAndDesignSettings.CustomerListPrevie
                     errorBuilder.AppendLine($"\n--- Inner Exception Level {level} ---");
                     errorBuilder.AppendLine($"Message: {inner.Message}");
                     errorBuilder.AppendLine($"Type: {inner.GetType().FullName}");
-                    errorBuilder.AppendLine($"Stack: {inner.StackTrace}");
 
                     if (inner is System.TypeInitializationException tie)
                     {
