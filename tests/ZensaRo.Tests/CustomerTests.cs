@@ -79,9 +79,9 @@ public class CustomerTests(ApiFactory api)
         public static async Task<string> Call(ApiFactory api, string method, string action, string? json)
         {
             client ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s
-                .AddScoped(_ => Create<IStoredProcedureRepository, Fake>()).AddScoped(_ => Create<ICustomerRepository, Fake>()))).CreateClient();
+                .AddScoped(_ => Create<IStoredProcedureRepository, Fake>()).AddScoped(_ => Create<ICustomerRepository, Fake>()).AddScoped(_ => Create<IBankRepository, Fake>()))).CreateClient();
             var request = new HttpRequestMessage(new HttpMethod(method), "api/" + action) { Content = json == null ? null : new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
-            request.Headers.Authorization = new("Bearer", api.Token("admin", "01", "Cari", "Stok"));
+            request.Headers.Authorization = new("Bearer", api.Token("admin", "01", "Cari", "Stok", "Kasa"));
             return await (await client.SendAsync(request)).Content.ReadAsStringAsync();
         }
     }
@@ -99,21 +99,34 @@ public class CustomerTests(ApiFactory api)
         Assert.DoesNotContain("s3cret", text);
     }
 
-    [Theory] // 24, 28: a failed write inside the save's transaction fails the save and commits nothing
+    [Theory] // 24, 28, cash: a failed write inside the save's transaction fails the save and commits nothing
     [InlineData("Customer/CreateCustomer", "{\"customer_code\":\"C1\",\"notes\":[{\"text\":\"n\"}]}", "p_CariNotlarKaydet")]
     [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"account_id\":3}", "p_CariBankaHareketiKaydet")]
     [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"channel_type\":\"Case\",\"cash_register_id\":2}", "p_KasaHareketiKaydet_Cari")]
     [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"channel_type\":\"Pos\",\"account_id\":3}", "p_BankaHareketiKaydet_Cari")]
+    [InlineData("Case/CreateCaseTransferMovements", "{\"from_case_id\":1,\"to_case_id\":2,\"transaction_date\":\"2024-01-02\",\"amount\":5,\"movement_type\":\"C\",\"guid_id\":\"6f1c2a3b-0000-4000-8000-000000000001\"}", "p_KasaHareketiKaydet")]
+    [InlineData("Case/CreateCaseTransaction", "{\"cash_register_id\":1,\"amount\":5,\"transaction_type\":\"G\",\"operation_type\":\"Banka\",\"bank_id\":3,\"guid_id\":\"g\"}", "p_KasaBankaHareketiKaydet")]
     public async Task A_failed_write_fails_the_save_and_commits_nothing(string action, string body, string failing)
     {
         Fake.Rows.Clear();
         Fake.Rows["p_CariKaydet"] = new() { [""] = 5m };
         Fake.Rows["p_CariHareketiKaydet"] = new() { [""] = 11m };
+        Fake.Rows["p_KasaHareketiKaydet"] = new() { [""] = 11m };
         Fake.Rows[failing] = null;
         Fake.Committed = null;
         var text = await Fake.Call(api, "POST", action, body);
         Assert.Matches("\"success\":\\s*false", text);
         Assert.False(Fake.Committed);
+    }
+
+    [Fact] // cash: a case transfer sent without a group id is saved under a new one, not the empty id
+    public async Task Case_transfer_without_guid_gets_a_new_group_id()
+    {
+        Fake.Rows.Clear();
+        Fake.Rows["p_KasaHareketiKaydet"] = new() { [""] = 11m };
+        var text = await Fake.Call(api, "POST", "Case/CreateCaseTransferMovements", "{\"from_case_id\":1,\"to_case_id\":2,\"transaction_date\":\"2024-01-02\",\"amount\":5,\"movement_type\":\"C\"}");
+        Assert.Matches("\"success\":\\s*true", text);
+        Assert.DoesNotContain(Guid.Empty.ToString(), text);
     }
 
     [Fact] // 24: a new account sent with "customer_id": null meets the repeated tax number check too
