@@ -558,9 +558,10 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                             StoredProcedureResult<decimal> StKaydet = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokKaydet", parameters5);
                             if (!StKaydet.IsSuccess)
                             {
-                                // A failed variant save returns at once, skipping the remaining
-                                // rows and all the unit, price and supplier saves.
-                                return Response<CreateStockResponse>.Fail(["Stok kaydı başarısız: " + StKaydet.ErrorMessage]);
+                                // A failed variant save throws at once, skipping the remaining
+                                // rows and all the unit, price and supplier saves, so the
+                                // transaction rolls back the card saved above.
+                                throw new GlobalException("Stok kaydı başarısız: " + StKaydet.ErrorMessage);
                             }
                             var Sonuc = StKaydet.Data.First();
                             int ID = Convert.ToInt32(Sonuc);
@@ -588,12 +589,12 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                                 parametersFiy.Add("@KarMarji", 0);
                                 parametersFiy.Add("@KayitYapanKullanici", _UserName);
 
-                                // A price failure returns with the same message prefix as a card
+                                // A price failure throws with the same message prefix as a card
                                 // failure.
                                 StoredProcedureResult<decimal> StFiyat = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokFiyatKaydet", parametersFiy);
                                 if (!StFiyat.IsSuccess)
                                 {
-                                    return Response<CreateStockResponse>.Fail(["Stok kaydı başarısız: " + StFiyat.ErrorMessage]);
+                                    throw new GlobalException("Stok kaydı başarısız: " + StFiyat.ErrorMessage);
                                 }
                             }
                             #endregion
@@ -621,7 +622,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                                 StoredProcedureResult<decimal> StFiyat = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokFiyatKaydet", parametersFiym);
                                 if (!StFiyat.IsSuccess)
                                 {
-                                    return Response<CreateStockResponse>.Fail(["Stok kaydı başarısız: " + StFiyat.ErrorMessage]);
+                                    throw new GlobalException("Stok kaydı başarısız: " + StFiyat.ErrorMessage);
                                 }
                             }
                             #endregion
@@ -665,7 +666,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                             StoredProcedureResult<decimal> StBirim = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokBirimKaydet", parametersBir);
                             if (!StBirim.IsSuccess)
                             {
-                                return Response<CreateStockResponse>.Fail(["Stok Birim kaydı başarısız: " + StBirim.ErrorMessage]);
+                                throw new GlobalException("Stok Birim kaydı başarısız: " + StBirim.ErrorMessage);
                             }
                             var Sonuc = StBirim.Data.First();
                             int id = Convert.ToInt32(Sonuc);
@@ -679,7 +680,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                             StoredProcedureResult<int> StBirim = await _storedProcedureRepository.ExecuteScalarAsync<int>("p_StokBirimKaydet", parametersBir);
                             if (!StBirim.IsSuccess)
                             {
-                                return Response<CreateStockResponse>.Fail(["Stok Birim kaydı başarısız: " + StBirim.ErrorMessage]);
+                                throw new GlobalException("Stok Birim kaydı başarısız: " + StBirim.ErrorMessage);
                             }
                             var Sonuc = StBirim.Data.First();
                             int id = Convert.ToInt32(Sonuc);
@@ -721,7 +722,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                         StoredProcedureResult<decimal> StFiyat = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokFiyatKaydet", parametersFiy);
                         if (!StFiyat.IsSuccess)
                         {
-                            return Response<CreateStockResponse>.Fail(["Stok Alış Fiyat kaydı başarısız: " + StFiyat.ErrorMessage]);
+                            throw new GlobalException("Stok Alış Fiyat kaydı başarısız: " + StFiyat.ErrorMessage);
                         }
                         var Sonuc = StFiyat.Data.First();
                         int ID = Convert.ToInt32(Sonuc);
@@ -761,7 +762,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                         StoredProcedureResult<decimal> StFiyat = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokFiyatKaydet", parametersFiy);
                         if (!StFiyat.IsSuccess)
                         {
-                            return Response<CreateStockResponse>.Fail(["Stok Satış Fiyat kaydı başarısız: " + StFiyat.ErrorMessage]);
+                            throw new GlobalException("Stok Satış Fiyat kaydı başarısız: " + StFiyat.ErrorMessage);
                         }
                         var Sonuc = StFiyat.Data.First();
                         int ID = Convert.ToInt32(Sonuc);
@@ -795,7 +796,7 @@ namespace ZensaRo.Application.Features.Stock.CreateStock
                         StoredProcedureResult<decimal> StTedarikci = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_StokTedarikciKaydet", parametersTed);
                         if (!StTedarikci.IsSuccess)
                         {
-                            return Response<CreateStockResponse>.Fail(["Stok Tedarikçi kaydı başarısız: " + StTedarikci.ErrorMessage]);
+                            throw new GlobalException("Stok Tedarikçi kaydı başarısız: " + StTedarikci.ErrorMessage);
                         }
                         var Sonuc = StTedarikci.Data.First();
                         int ID = Convert.ToInt32(Sonuc);
