@@ -168,7 +168,7 @@ namespace ZensaRo.Application.Features.Stock.ResetUncountedStocks
                             }
                             else
                             {
-                                return Response<ResetUncountedStocksResponse>.Fail(resultStocktransaction.ErrorMessage);
+                                throw new GlobalException(resultStocktransaction.ErrorMessage);
                             }
 
                         }
@@ -213,7 +213,7 @@ namespace ZensaRo.Application.Features.Stock.ResetUncountedStocks
                             }
                             else
                             {
-                                return Response<ResetUncountedStocksResponse>.Fail(resultStocktransaction.ErrorMessage);
+                                throw new GlobalException(resultStocktransaction.ErrorMessage);
                             }
                         }
                     }
