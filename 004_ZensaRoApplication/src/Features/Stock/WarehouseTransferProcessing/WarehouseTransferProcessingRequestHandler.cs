@@ -385,7 +385,9 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
                                             { "@GuidID", item.GuidID != null ? item.GuidID : DBNull.Value },
                                         };
 
-                                        await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", dr);
+                                        var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", dr);
+                                        if (!seriResult.IsSuccess)
+                                            throw new GlobalException(seriResult.ErrorMessage);
                                     }
                                     else
                                     {
@@ -395,7 +397,9 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
                                             { "User", _UserName},
                                         };
 
-                                        await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", itemes);
+                                        var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", itemes);
+                                        if (!seriResult.IsSuccess)
+                                            throw new GlobalException(seriResult.ErrorMessage);
                                     }
                                 }
                             }
@@ -488,7 +492,9 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
                                         };
 
 
-                                        await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", dr);
+                                        var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", dr);
+                                        if (!seriResult.IsSuccess)
+                                            throw new GlobalException(seriResult.ErrorMessage);
                                     }
                                     else
                                     {
@@ -497,7 +503,9 @@ namespace ZensaRo.Application.Features.Stock.WarehouseTransferProcessing
                                             { "ID", item.ID},
                                             { "User", _UserName},
                                         };
-                                        await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", doI);
+                                        var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", doI);
+                                        if (!seriResult.IsSuccess)
+                                            throw new GlobalException(seriResult.ErrorMessage);
                                     }
                                 }
                             }
