@@ -316,7 +316,11 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                                     { "@DepoID", item.WarehouseCode },
                                     { "@GuidID", item.GuidID ?? (object)DBNull.Value },
                                 };
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", parametersp_fat_StokSeriKaydet);
+                                var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", parametersp_fat_StokSeriKaydet);
+                                if (!seriResult.IsSuccess)
+                                {
+                                    throw new GlobalException(seriResult.ErrorMessage);
+                                }
                             }
                             else //Her bir satır için ayrı silme işlemi
                             {
@@ -327,7 +331,11 @@ namespace ZensaRo.Application.Features.Stock.StockTransactionSave
                                     { "ID", item.ID },
                                     { "User", _UserName},
                                 };
-                                await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", parametersp_StokSeriSil);
+                                var seriResult = await _storedProcedureRepository.ExecuteNonQueryAsync("p_StokSeriSil", parametersp_StokSeriSil);
+                                if (!seriResult.IsSuccess)
+                                {
+                                    throw new GlobalException(seriResult.ErrorMessage);
+                                }
                             }
                         }
                     }
