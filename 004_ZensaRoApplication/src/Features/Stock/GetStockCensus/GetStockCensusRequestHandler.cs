@@ -3,9 +3,9 @@
  * loads the general module parameters through p_StokParametreleri into an IDGenelParametreler,
  * then runs p_StokSayimGetir for the requested date and maps each row to a StockCountingDto. Of
  * all the loaded parameters, only DovizKullan is read afterwards. When it is false, each row's
- * BaseQuantity is replaced by a stock balance taken from the stock repository at the request date
- * combined with the current time of day. Any exception comes back as a failed Response with its
- * message.
+ * BaseQuantity is replaced by the balance of its warehouse (none counts as 0) taken from the stock
+ * repository at the request date combined with the current time of day. Any exception comes back
+ * as a failed Response with its message.
  */
 using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Models;
@@ -171,7 +171,7 @@ public class GetStockCensusRequestHandler : IRequestHandler<GetStockCensusReques
                     DateTime currentDate = Convert.ToDateTime(request.Date.ToLongDateString() + " " + DateTime.Now.ToLongTimeString());
                     // StockID.Value throws when a row has no StockID. The catch then fails the
                     // whole request instead of skipping that row.
-                    var stockBalance = await _stockRepository.GetByStockTakingBalanceAsync(nextListItem.StockID.Value, 0, currentDate);
+                    var stockBalance = await _stockRepository.GetByStockTakingBalanceAsync(nextListItem.StockID.Value, nextListItem.WarehouseID ?? 0, currentDate);
 
                     decimal itemQty = nextListItem.Quantity ?? 0;
 
