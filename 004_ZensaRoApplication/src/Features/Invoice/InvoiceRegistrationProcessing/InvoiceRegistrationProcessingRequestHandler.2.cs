@@ -1699,9 +1699,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             {
                                 decimal quantity = 0;
                                 // Serial entries with a blank number are ignored. Entries not
-                                // marked deleted are saved through p_fat_StokSeriKaydet, with a
-                                // missing GuidID sent as DBNull. Entries marked deleted are
-                                // removed through p_StokSeriSil by their ID and the user.
+                                // marked deleted are saved through p_fat_StokSeriKaydet, with the
+                                // line's @GC and a missing GuidID sent as DBNull. Entries marked
+                                // deleted are removed through p_StokSeriSil by their ID and the user.
                                 foreach (var item in request.invoiceItemDtos[i].StockSeriesList)
                                 {
                                     if (string.IsNullOrWhiteSpace(item.SerialNumber))
@@ -1713,7 +1713,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
 
                                         var seriStockParameters = new Dictionary<string, object>
                                         {
-                                            { "@ID", item.ID },{ "@StokID", item.StockCode },{ "@HareketID",newInvoiceId },{ "@UstID", newInvoiceId },{ "@SeriNo", item.SerialNumber },{ "@Tarih", item.RecordDate },{ "@GC", "C" },{ "@Miktar", item.Quantity },{ "@Birim", item.Unit },{ "@Aciklama1", item.Description1 },{ "@Aciklama2", item.Description2 },{ "@Aciklama3", item.Description3 },{ "@Aciklama4", item.Description4 },{ "@KayitYapanKullanici", _UserName },{ "@DepoID", item.WarehouseCode },
+                                            { "@ID", item.ID },{ "@StokID", item.StockCode },{ "@HareketID",newInvoiceId },{ "@UstID", newInvoiceId },{ "@SeriNo", item.SerialNumber },{ "@Tarih", item.RecordDate },{ "@GC", parameters["@GC"] },{ "@Miktar", item.Quantity },{ "@Birim", item.Unit },{ "@Aciklama1", item.Description1 },{ "@Aciklama2", item.Description2 },{ "@Aciklama3", item.Description3 },{ "@Aciklama4", item.Description4 },{ "@KayitYapanKullanici", _UserName },{ "@DepoID", item.WarehouseCode },
                                             { "@GuidID",(object?)item.GuidID ?? System.DBNull.Value }
                                         };
                                         await _faturaDal.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", seriStockParameters);
