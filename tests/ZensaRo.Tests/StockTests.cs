@@ -1,10 +1,19 @@
 /*
  * Stock jobs (70-76) through the API up to the SQL Server seam, and what the mended handlers send.
+ * Where a job's answer depends on what the database gives back, CustomerTests.Fake answers the
+ * procedures and StockFake the stock repository.
  */
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Domain.Entities.Stock;
+using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 
 namespace ZensaRo.Tests;
 
@@ -83,5 +92,67 @@ public class StockTests(ApiFactory factory)
         MoneyTests.AssertSent("p_KasaHareketiKaydet", null, null);
         Assert.DoesNotContain(CustomerTests.SpRecorder.Calls, c => c.Proc == "p_KasaHareketiKaydet"
             && Equals(((System.Collections.IDictionary)c.Args!)["GuidID"], Guid.Empty.ToString()));
+    }
+
+    // Stands in for the stock repository: Answers[method] is what a call gives (otherwise null or 0),
+    // and Calls keeps every call with its arguments.
+    public class StockFake : DispatchProxy
+    {
+        public static readonly Dictionary<string, object?> Answers = new();
+        public static readonly ConcurrentQueue<(string Method, object?[] Args)> Calls = new();
+        static HttpClient? client;
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            Calls.Enqueue((method!.Name, args ?? []));
+            var type = method.ReturnType.GetGenericArguments().FirstOrDefault();
+            if (type == null) return Task.CompletedTask;
+            var value = Answers.GetValueOrDefault(method.Name) ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
+            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(type).Invoke(null, [value]);
+        }
+
+        public static async Task<string> Call(ApiFactory api, string method, string action, string? json)
+        {
+            client ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s
+                .AddScoped(_ => Create<IStoredProcedureRepository, CustomerTests.Fake>()).AddScoped(_ => Create<IStockRepository, StockFake>()))).CreateClient();
+            var request = new HttpRequestMessage(new HttpMethod(method), "api/Stock/" + action) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+            request.Headers.Authorization = new("Bearer", api.Token("admin", "01", "Stok"));
+            return await (await client.SendAsync(request)).Content.ReadAsStringAsync();
+        }
+    }
+
+    // A failed write inside the save's transaction fails the save and commits nothing.
+    [Theory]
+    [InlineData("CreateStock", """{"stock_id":-1,"stock_name":"S","stock_code":"K1","st_unit_info":[{"unit_code":"AD","barcode":"B1"}],"st_purchase_price_info":[],"st_sales_price_info":[],"st_supplier_info":[]}""", "p_StokBirimKaydet")]
+    [InlineData("StockTransactionSave", """{"stock_transaction_id":-1,"stock_id":7,"gc":"G","quantity":1,"stock_series_list":[{"serial_number":"S1","quantity":1}]}""", "p_fat_StokSeriKaydet")]
+    [InlineData("WarehouseTransferProcessing", """{"stock_transaction_lists":[{"stock_id":"7","quantity":1,"stock_series_lists":[{"serial_number":"S1","quantity":1}]}]}""", "p_fat_StokSeriKaydet")]
+    [InlineData("WarehouseTransferProcessing", """{"stock_transaction_lists":[{"stock_id":"7","quantity":1,"stock_series_lists":[{"serial_number":"S1","deleted":true}]}]}""", "p_StokSeriSil")]
+    [InlineData("ResetUncountedStocks", """{"warehouse_id":1,"start_date":"2024-01-02","end_date":"2024-01-02"}""", "p_StokHareketiKaydet")]
+    public async Task A_failed_write_fails_the_save_and_commits_nothing(string action, string body, string failing)
+    {
+        var rows = CustomerTests.Fake.Rows;
+        rows.Clear();
+        rows["p_StokKaydet"] = new() { [""] = 5m };
+        rows["p_StokGetir"] = new() { ["StokKod"] = "K1" };
+        rows["p_StokHareketiKaydet"] = new() { [""] = 11m };
+        rows["p_fat_FaturaKaydet"] = new() { [""] = 9m };
+        rows["p_dt_StokHareketiKaydet"] = new() { [""] = 11m };
+        rows[failing] = null;
+        StockFake.Answers["GetByStockIdAsync"] = new List<vw_StoklarListesi> { new() { Durumu = true, Silindi = false, StokKilitle = false } };
+        StockFake.Answers["GetWarehouseBasedCountListV2"] = new GetSayilmayanStoklarListesiResponseV2 { SayilmayanStoklarListesi = [new() { StokID = 7, Bakiye = 3 }] };
+        CustomerTests.Fake.Committed = null;
+        var text = await StockFake.Call(factory, "POST", action, body);
+        Assert.Matches("\"success\":\\s*false", text);
+        Assert.False(CustomerTests.Fake.Committed);
+    }
+
+    // A count row's balance is read for that row's warehouse.
+    [Fact]
+    public async Task Census_balance_is_read_for_the_rows_warehouse()
+    {
+        CustomerTests.Fake.Rows.Clear();
+        CustomerTests.Fake.Rows["p_StokSayimGetir"] = new() { ["StokID"] = 7, ["DepoID"] = 3 };
+        StockFake.Calls.Clear();
+        await StockFake.Call(factory, "GET", "GetStockTakingWithDate?Date=2024-01-02", null);
+        Assert.Contains(StockFake.Calls, c => c.Method == "GetByStockTakingBalanceAsync" && Equals(c.Args[1], 3));
     }
 }
