@@ -1,15 +1,17 @@
 /*
- * Defines a MediatR request answered with a wrapped GetParameterResponse, whose optional Modul
- * value is described in Swagger as a filter.
+ * Carries the module name that the parameter handler filters by; both the Required attribute and
+ * the required modifier demand it.
  */
 using ZensaRo.Application.Models;
 using MediatR;
 using Swashbuckle.AspNetCore.Annotations;
-namespace ZensaRo.Application.Features.Parameter
-{
-    public class GetParameterRequest : IRequest<Response<GetParameterResponse>>
-    {
-        [SwaggerSchema("Modul alanına göre filtre verir.", Nullable = true)]
-        public string Modul { get; set; }
-    }
+using System.ComponentModel.DataAnnotations;
+
+namespace ZensaRo.Application.Features.Parameter {
+  public class GetParameterRequest : IRequest<Response<GetParameterResponse>> {
+    [Required]
+    [SwaggerSchema("Modul alanına göre filtre verir.", Nullable = false)]
+    public required string Modul { get; set; }
+
+  }
 }

@@ -1,7 +1,7 @@
 /*
  * First part of the cash summary handler: the two database contexts, the date and time formats
  * and TryParseTime, which reads a time-of-day string using invariant formats. Handle is in
- * CashRegisterSummaryRequestHandler.2.cs.
+ * CashRegisterSummaryRequestHandler.Handle.cs.
  */
 using ZensaRo.Application.Models;
 using ZensaRo.Domain.Entities.Case;

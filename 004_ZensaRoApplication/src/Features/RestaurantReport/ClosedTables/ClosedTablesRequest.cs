@@ -1,20 +1,28 @@
 /*
- * Requests the closed-tables list. All four values arrive as text; the handler parses dates
- * against fixed formats and times with TimeSpan, and returns a failure on bad input.
+ * Carries the closed-tables report range as raw strings: two required dates and two optional
+ * times. The Swagger attributes only document them with sample formats.
  */
 using ZensaRo.Application.Models;
 using MediatR;
+using Swashbuckle.AspNetCore.Annotations;
 
 namespace ZensaRo.Application.Features.RestaurantReport.ClosedTables;
 
 public class ClosedTablesRequest : IRequest<Response<ClosedTablesResponse>>
 {
-    /// <summary>Başlangıç tarihi</summary>
+    [SwaggerSchema("Başlangıç tarihi. Örn: 10.01.2025, 2025-01-10", Nullable = false)]
     public string StartDate { get; set; } = string.Empty;
-    /// <summary>Bitiş tarihi</summary>
+
+    [SwaggerSchema("Bitiş tarihi. Örn: 10.01.2025, 2025-01-10", Nullable = false)]
     public string EndDate { get; set; } = string.Empty;
-    /// <summary>Başlangıç saati (opsiyonel, örn: 08:00)</summary>
+
+    /// <summary>
+    /// Null or whitespace means no time bound; any other value must pass the trimmed
+    /// TimeSpan.TryParse check in ClosedTablesRequestValidator.
+    /// </summary>
+    [SwaggerSchema("Başlangıç saati (opsiyonel). Örn: 08:30, 09:00:00", Nullable = true)]
     public string? StartTime { get; set; }
-    /// <summary>Bitiş saati (opsiyonel, örn: 23:59)</summary>
+
+    [SwaggerSchema("Bitiş saati (opsiyonel). Örn: 18:00, 23:59:59", Nullable = true)]
     public string? EndTime { get; set; }
 }
