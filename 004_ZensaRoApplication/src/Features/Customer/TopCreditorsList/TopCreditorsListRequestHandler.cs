@@ -17,11 +17,11 @@ public class TopCreditorsListRequestHandler : IRequestHandler<TopCreditorsListRe
     /// <summary>
     /// Injected context that both queries below run against.
     /// </summary>
-    private AppDbContext cbo;
+    private AppDbContext _db;
 
     public TopCreditorsListRequestHandler(AppDbContext db)
     {
-        this.cbo = db;
+        this._db = db;
     }
 
     public async Task<Response<TopCreditorsListResponse>> Handle(TopCreditorsListRequest request, CancellationToken cancellationToken)
@@ -36,8 +36,8 @@ public class TopCreditorsListRequestHandler : IRequestHandler<TopCreditorsListRe
 
         // Status kontrolü: Sadece 'Silindi = false' olanlar alınmalı.
         // Join: hareketlerden silinmemiş olanlar alınıyor. Cariyi de kontrol ediyoruz.
-        var joined = from c in cbo.Cariler
-                     join z in cbo.CariHareketleri 
+        var joined = from c in _db.Cariler
+                     join z in _db.CariHareketleri 
                          on c.CariID equals z.CariID
                      where (string.IsNullOrEmpty(search) || (c.CariKod != null && c.CariKod.Contains(search)) || (c.CariIsim != null && c.CariIsim.Contains(search)))
                         && z.Silindi == false 

@@ -14,9 +14,9 @@ namespace ZensaRo.Application.Features.Customer.TopDebtorsList;
 
 public class TopDebtorsListRequestHandler: IRequestHandler<TopDebtorsListRequest, Response<TopDebtorsListResponse>>
 {
-    private AppDbContext cbn;
+    private AppDbContext _db;
 
-    public TopDebtorsListRequestHandler(AppDbContext db) { cbn = db; }
+    public TopDebtorsListRequestHandler(AppDbContext db) { _db = db; }
 
     public async Task<Response<TopDebtorsListResponse>> Handle(TopDebtorsListRequest request, CancellationToken cancellationToken)
     {
@@ -33,8 +33,8 @@ public class TopDebtorsListRequestHandler: IRequestHandler<TopDebtorsListRequest
         int take = Math.Max(1, request.PageSize);
 
         // Toplam kayıt sayısı (grup sayısı)
-        var totalCount = await (from c in cbn.Cariler
-                                join z in cbn.CariHareketleri on c.CariID equals z.CariID
+        var totalCount = await (from c in _db.Cariler
+                                join z in _db.CariHareketleri on c.CariID equals z.CariID
                                 where (string.IsNullOrEmpty(search) || (c.CariKod != null && c.CariKod.Contains(search)) || (c.CariIsim != null && c.CariIsim.Contains(search)))
                                     && z.Silindi == false && c.Silindi != true && c.Durum == (bool?)true
                                 select c.CariID).Distinct().CountAsync(cancellationToken);
@@ -44,8 +44,8 @@ public class TopDebtorsListRequestHandler: IRequestHandler<TopDebtorsListRequest
         var totalPages = totalCount == 0 ? 0 : (int)Math.Ceiling(totalCount / (double)take);
 
         // Gruplanmış listeyi veritabanında sırala, sayfala ve getir.
-        var pageData = await (from c in cbn.Cariler
-                              join z in cbn.CariHareketleri on c.CariID equals z.CariID
+        var pageData = await (from c in _db.Cariler
+                              join z in _db.CariHareketleri on c.CariID equals z.CariID
                               where (string.IsNullOrEmpty(search) || (c.CariKod != null && c.CariKod.Contains(search)) || (c.CariIsim != null && c.CariIsim.Contains(search)))
                                   && z.Silindi == false && c.Silindi != true && c.Durum == (bool?)true
                               group z by new { z.CariID, c.CariIsim, c.CariKod } into g

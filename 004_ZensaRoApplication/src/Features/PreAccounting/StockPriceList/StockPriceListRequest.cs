@@ -40,11 +40,11 @@ public class StockPriceListResponse
 
 public class StockPriceListRequestHandler : IRequestHandler<StockPriceListRequest, Response<StockPriceListResponse>>
 {
-    private AppDbContext bus;
+    private AppDbContext _db;
 
     public StockPriceListRequestHandler(AppDbContext db)
     {
-        bus = db;
+        _db = db;
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public class StockPriceListRequestHandler : IRequestHandler<StockPriceListReques
         var alinacak = Math.Max(1, request.PageSize);
 
         // --- Stok koşullu TotalCount ---
-        var baseStokQ = bus.Stoklar.Where(c => c.Durumu == true && c.Silindi != true
+        var baseStokQ = _db.Stoklar.Where(c => c.Durumu == true && c.Silindi != true
             && (string.IsNullOrEmpty(ara)
                 || (c.StokIsim != null && c.StokIsim.Contains(ara))
                 || (c.StokKod != null && c.StokKod.Contains(ara))
@@ -113,10 +113,10 @@ public class StockPriceListRequestHandler : IRequestHandler<StockPriceListReques
         var stokIds = stokList.Select(s => s.StokID).ToList();
 
         // --- Bakiye: StokHareketleri GROUP BY StokID ---
-        var balanceLookup = await GetBakiyeByStokIds(bus, stokIds, cancellationToken);
+        var balanceLookup = await GetBakiyeByStokIds(_db, stokIds, cancellationToken);
 
         // --- Fiyatlar: StokFiyatlar tablosundan ---
-        var prices = await GetStokFiyatlarByStokIds(bus, stokIds, cancellationToken);
+        var prices = await GetStokFiyatlarByStokIds(_db, stokIds, cancellationToken);
         // Scans the whole price list for the first row matching the ID, order and type, so a
         // missing price stays null rather than becoming zero.
         decimal? GetFiyat(int stokId, int sira, string tip) =>

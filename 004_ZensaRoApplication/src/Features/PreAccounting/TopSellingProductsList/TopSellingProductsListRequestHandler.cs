@@ -22,8 +22,8 @@ namespace ZensaRo.Application.Features.PreAccounting.TopSellingProductsList
 {
     public class TopSellingProductsListRequestHandler : IRequestHandler<TopSellingProductsListRequest, Response<TopSellingProductsListResponse>>
     {
-        private AppDbContext bum;
-        public TopSellingProductsListRequestHandler(AppDbContext db) { bum = db; }
+        private AppDbContext _db;
+        public TopSellingProductsListRequestHandler(AppDbContext db) { _db = db; }
         /// <summary>
         /// These are tried in order with invariant culture. A value that carries a time part
         /// matches none of them.
@@ -73,7 +73,7 @@ namespace ZensaRo.Application.Features.PreAccounting.TopSellingProductsList
             int pageSize = Math.Max(1, request.PageSize);
 
             // ✅ Query
-            var query = bum.StokHareketleri
+            var query = _db.StokHareketleri
             .Where(c => c.Silindi == false &&
                 (string.IsNullOrEmpty(search) || (c.StokIsim != null && c.StokIsim.Contains(search))));
 

@@ -28,9 +28,9 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
     /// is skipped because the text has no colon.
     /// </summary>
     private static readonly string[] TimeFormats = { "HH:mm:ss", "HH:mm", "H:mm:ss", "H:mm", "HH", "%H" };
-    private AppDbContext bsd;
+    private AppDbContext _db;
 
-    public ExpenseGeneralTotalRequestHandler(AppDbContext db) => bsd = db;
+    public ExpenseGeneralTotalRequestHandler(AppDbContext db) => _db = db;
 
     public async Task<Response<ExpenseGeneralTotalResponse>> Handle(ExpenseGeneralTotalRequest request, CancellationToken cancellationToken)
     {
@@ -50,7 +50,7 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
         try
         {
             // Only Tediye (C) movements are taken from KasaHareketleri.
-            var kasaH = await bsd.KasaHareketleri
+            var kasaH = await _db.KasaHareketleri
                 .Where(k => k.Silindi != true && k.HareketTipi == 'C' && k.IslemTarihi != null && k.IslemTarihi >= start && k.IslemTarihi <= endCeil)
                 .OrderBy(k => k.IslemTarihi)
                 .Select(k => new { k.KasaID, k.HareketTipi, k.IslemTarihi, k.BelgeNo, k.Aciklama, k.Tutar })
@@ -62,7 +62,7 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
             if (kasaIds.Count > 0)
             {
                 // All registers with an ID are loaded, then matched in memory against kasaIds.
-                var kasalar = await bsd.Kasalar.Where(z => z.KasaID != null).Select(z => new { z.KasaID, z.KasaIsim }).ToListAsync(cancellationToken);
+                var kasalar = await _db.Kasalar.Where(z => z.KasaID != null).Select(z => new { z.KasaID, z.KasaIsim }).ToListAsync(cancellationToken);
                 foreach (var x in kasalar.Where(x => x.KasaID != null && kasaIds.Contains(x.KasaID!.Value)))
                     kasaNames[x.KasaID!.Value] = x.KasaIsim;
             }
@@ -84,7 +84,7 @@ public class ExpenseGeneralTotalRequestHandler : IRequestHandler<ExpenseGeneralT
         {
             // Bank outflows are selected by GC equal to "C" and projected inside the query, so
             // they never have a register name.
-            var bankaH = await bsd.BankaHareketleri
+            var bankaH = await _db.BankaHareketleri
                 .Where(b => b.Silindi != true && b.GC == "C" && b.IslemTarihi != null && b.IslemTarihi >= start && b.IslemTarihi <= endCeil)
                 .OrderBy(b => b.IslemTarihi)
                 .Select(b => new IncomeDetailItemDto

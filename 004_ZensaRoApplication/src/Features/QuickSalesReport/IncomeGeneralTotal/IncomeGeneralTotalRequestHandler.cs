@@ -33,11 +33,11 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
         /// The handler queries this context and never disposes it; the instance comes from the
         /// constructor.
         /// </summary>
-        private AppDbContext brm;
+        private AppDbContext _db;
 
         public IncomeGeneralTotalRequestHandler(AppDbContext db)
         {
-            brm = db;
+            _db = db;
         }
 
         public async Task<Response<IncomeGeneralTotalResponse>> Handle(IncomeGeneralTotalRequest request, CancellationToken cancellationToken)
@@ -59,7 +59,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
                 // Under EF Core null semantics, rows whose Silindi is false or null pass the
                 // filter. Only rows with HareketTipi 'G' that fall inside [start, endCeil] are
                 // kept.
-                var rawCash = await brm.KasaHareketleri
+                var rawCash = await _db.KasaHareketleri
                     .Where(k => k.Silindi != true
                         && k.HareketTipi == 'G'
                         && k.IslemTarihi != null
@@ -85,7 +85,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
                 {
                     // Every desk with an id is loaded, and the result is filtered against kasaIds
                     // in memory below.
-                    var kasalar = await brm.Kasalar
+                    var kasalar = await _db.Kasalar
                         .Where(z => z.KasaID != null)
                         .Select(z => new { z.KasaID, z.KasaIsim })
                         .ToListAsync(cancellationToken);
@@ -119,7 +119,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
             try
             {
                 // This list holds only incoming ("G") rows whose IslemTipi is exactly "Pos".
-                bankaHareketleriItems = await brm.BankaHareketleri
+                bankaHareketleriItems = await _db.BankaHareketleri
                     .Where(b => b.Silindi != true
                         && b.GC == "G"
                         && b.IslemTipi == "Pos"
@@ -141,7 +141,7 @@ namespace ZensaRo.Application.Features.QuickSalesReport.IncomeGeneralTotal
                 // This list holds incoming rows whose IslemTipi is anything other than "Pos".
                 // Together with the previous query, every incoming bank row in range is covered
                 // once.
-                bnkPos = await brm.BankaHareketleri
+                bnkPos = await _db.BankaHareketleri
                     .Where(b => b.Silindi != true
                         && b.GC == "G"
                         && b.IslemTipi != "Pos"
