@@ -43,13 +43,13 @@ public class CreateGroupCodesRequestHandler(
 
             // This stays 0 when the check call reports failure, and in that case the save still
             // runs.
-            int kayitTarihi = 0;
+            int existingCount = 0;
             if (result.IsSuccess)
-                kayitTarihi = System.Convert.ToInt32(result.Data.FirstOrDefault());
+                existingCount = System.Convert.ToInt32(result.Data.FirstOrDefault());
    
             // Example: the check returns 1 for an existing code, so 1 > 0 holds, and the throw
             // below is caught by this method's own catch.
-            if (kayitTarihi > 0)
+            if (existingCount > 0)
             {
                 throw new GroupCodeAlreadyExistException("Göndermiş olduğunuz filtrelere göre kayıt bulunmaktadır.");
             }

@@ -176,10 +176,10 @@ namespace ZensaRo.Application.Features.PreAccounting.CaseTransactionReport
         private static TimeSpan ParseTime(string timeStr, bool isEnd)
         {
             var parts = timeStr.Replace("z", ":").Split(':', StringSplitOptions.RemoveEmptyEntries);
-            int sec = parts.Length == 0 ? 0 : (int.TryParse(parts[0], out var vsec) ? Math.Clamp(vsec, 0, 23) : 0);
+            int hour = parts.Length == 0 ? 0 : (int.TryParse(parts[0], out var vhour) ? Math.Clamp(vhour, 0, 23) : 0);
             int min = parts.Length > 1 && int.TryParse(parts[1], out var vmin) ? Math.Clamp(vmin, 0, 59) : 0;
             int sn = parts.Length > 2 && int.TryParse(parts[2], out var vsn) ? Math.Clamp(vsn, 0, 59) : (isEnd ? 59 : 0);
-            return new TimeSpan(sec, min, sn);
+            return new TimeSpan(hour, min, sn);
         }
     }
 }
