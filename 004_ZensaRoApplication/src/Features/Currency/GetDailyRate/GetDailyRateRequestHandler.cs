@@ -94,7 +94,7 @@ namespace ZensaRo.Application.Features.Currency.GetDailyRate
                     // The name, code and rate lists are separate node lists matched by index, so
                     // entry i of each must belong to the same Currency element.
                     var isimnodes = kurdoc.SelectNodes("/Tarih_Date/Currency/Isim");
-                    var koddnodes = kurdoc.SelectNodes("/Tarih_Date/Currency/@Kod");
+                    var kodnodes = kurdoc.SelectNodes("/Tarih_Date/Currency/@Kod");
                     var kurAlis = kurdoc.SelectNodes("/Tarih_Date/Currency/ForexBuying");
                     var kurSatis = kurdoc.SelectNodes("/Tarih_Date/Currency/ForexSelling");
                     var EkurAlis = kurdoc.SelectNodes("/Tarih_Date/Currency/BanknoteBuying");
@@ -108,7 +108,7 @@ namespace ZensaRo.Application.Features.Currency.GetDailyRate
                         krow = kurtable.NewRow();
 
                         krow[0] = isimnodes.Item(i).InnerText.ToString();
-                        krow[1] = koddnodes.Item(i).InnerText.ToString();
+                        krow[1] = kodnodes.Item(i).InnerText.ToString();
                         // An empty rate text is stored as "0", so the decimal conversion later
                         // never sees an empty string.
                         krow[2] = kurAlis.Item(i).InnerText.Length == 0 ? "0" : kurAlis.Item(i).InnerText;

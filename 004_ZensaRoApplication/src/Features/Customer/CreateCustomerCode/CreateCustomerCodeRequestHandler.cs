@@ -42,19 +42,19 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomerCode
 
                 // TYPE is passed as TIP without a check; when the client omits it, the request
                 // default "-1" is sent.
-                var scallar = await _storedProcedureRepository.ExecuteScalarAsync<string>("p_CariKoduOlustur", parameters);
+                var customerCodeResult = await _storedProcedureRepository.ExecuteScalarAsync<string>("p_CariKoduOlustur", parameters);
 
-                if (scallar.IsSuccess)
+                if (customerCodeResult.IsSuccess)
                 {
                     // FirstOrDefault gives null when the call succeeds with no value, and the
                     // response then carries a null code.
-                    return Response<CreateCustomerCodeResponse>.SuccessResult(new CreateCustomerCodeResponse { CustomerCode = scallar.Data.FirstOrDefault() });
+                    return Response<CreateCustomerCodeResponse>.SuccessResult(new CreateCustomerCodeResponse { CustomerCode = customerCodeResult.Data.FirstOrDefault() });
                 }
                 else
                 {
                     // A failed call returns the repository's error message, without the generic
                     // prefix that the catch adds.
-                    return Response<CreateCustomerCodeResponse>.Fail([scallar.ErrorMessage]);
+                    return Response<CreateCustomerCodeResponse>.Fail([customerCodeResult.ErrorMessage]);
                 }
             }
             catch (Exception e)

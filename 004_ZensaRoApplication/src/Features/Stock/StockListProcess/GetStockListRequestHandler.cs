@@ -260,13 +260,13 @@ public class GetStockListRequestHandler : IRequestHandler<GetStockListRequest, R
 
             // This call takes no parameters, so TotalCount is the size of whatever list it
             // returns, whatever filters were sent.
-            var resultr = await stockRepository.GetByvw_StoklarAsync();
+            var stocks = await stockRepository.GetByvw_StoklarAsync();
             // A null PageSize throws here, and the result is a failed Response.
             int pageSize = request.PageSize.Value;
-            int totalCount = resultr.Count;
+            int totalCount = stocks.Count;
             // With 25 rows and pageSize 10, TotalPages is ceil(2.5) = 3. Zero or one row gives 1.
-            int totalPages = (resultr.Count <= 1) ? 1 : (int)Math.Ceiling((double)resultr.Count / pageSize);
-            var presponse = new GetStockListResponse
+            int totalPages = (stocks.Count <= 1) ? 1 : (int)Math.Ceiling((double)stocks.Count / pageSize);
+            var response = new GetStockListResponse
             {
                 Data = dtoList,
                 PageNumber = pageNumber.Value,
@@ -274,7 +274,7 @@ public class GetStockListRequestHandler : IRequestHandler<GetStockListRequest, R
                 TotalCount = totalCount,
                 TotalPages = totalPages
             };
-            return Response<GetStockListResponse>.SuccessResult(presponse);
+            return Response<GetStockListResponse>.SuccessResult(response);
 
         }
         catch (Exception ex)

@@ -41,7 +41,7 @@ public class GetTestRequestHandler : IRequestHandler<GetTestRequest, Response<Ge
                 Image = x.Resim,
                 GroupCode = x.GrupKod
             }).ToList();
-            var restuls = Response<GetTestResponse>.SuccessResult(new GetTestResponse()
+            var result = Response<GetTestResponse>.SuccessResult(new GetTestResponse()
             {
                 Status = true
             });
@@ -93,7 +93,7 @@ public class GetTestRequestHandler : IRequestHandler<GetTestRequest, Response<Ge
             }).ToList();
             ;
 
-            return restuls;
+            return result;
         }
         catch (Exception ex)
         {
