@@ -468,12 +468,12 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                             { "UstID", savedIdcheckbill }
                         };
 
-                            var executCheckBillTrans= await _StProRepo.ExecuteQueryAsync<decimal>
+                            var executeCheckBillTrans= await _StProRepo.ExecuteQueryAsync<decimal>
                                 ("p_CekSenetIslemKaydet", spparamCheckbillTransation);
 
-                            if (!executCheckBillTrans.IsSuccess)
+                            if (!executeCheckBillTrans.IsSuccess)
                             {
-                                return Models.Response<CheckBillProcessResponse>.Fail([executCheckBillTrans.ErrorMessage]);
+                                return Models.Response<CheckBillProcessResponse>.Fail([executeCheckBillTrans.ErrorMessage]);
                             }
                         }
 
@@ -512,7 +512,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                             // The entry is tied to the record by CekSenetID and uses the payroll
                             // number as FisNo and the user's branch as SubeID; currency amounts
                             // are zero, and Tip is fixed as "CS".
-                            var spparamTransadtion = new Dictionary<string, object>
+                            var spparamTransaction = new Dictionary<string, object>
                             {
                                 { "CekSenetID", savedIdcheckbill },
                                 { "SubeID", _branchId },
@@ -535,7 +535,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                             };
 
                             var softPro = await _StProRepo.ExecuteQueryAsync<decimal>
-                                ("p_CekSenet_CariHareketiKaydet", spparamTransadtion);
+                                ("p_CekSenet_CariHareketiKaydet", spparamTransaction);
 
                             // A failed posting returns a failure, while the record and movement
                             // written above remain.

@@ -744,10 +744,10 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettings
                     .ToList();
 
                 // Faturadan Giriş Yapanlar
-                var ResultKayitliKulniciFat = await _storedProcedureRepository
+                var resultKayitliKullaniciFat = await _storedProcedureRepository
                     .ExecuteQueryAsync<KayitliKullaniciFat>("p_fat_Kullanicilar");
 
-                allStingList.RegisteredUserFatDtos = ResultKayitliKulniciFat.Data.Select(x => new RegisteredUserFatDto
+                allStingList.RegisteredUserFatDtos = resultKayitliKullaniciFat.Data.Select(x => new RegisteredUserFatDto
                 {
                     Name = x.Isim,
                     Username = x.KullaniciAdi
