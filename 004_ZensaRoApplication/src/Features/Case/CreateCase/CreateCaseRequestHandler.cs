@@ -91,7 +91,7 @@ namespace ZensaRo.Application.Features.Case.CreateCase
 
                     if (result.IsSuccess)
                     {
-                        var kasaId = Convert.ToInt32(result.Data.FirstOrDefault());
+                        var kasaId = result.Data.FirstOrDefault();
                         return Response<CreateCaseResponse>.SuccessResult(new CreateCaseResponse()
                         {
                             CaseCode = request.CashRegisterCode

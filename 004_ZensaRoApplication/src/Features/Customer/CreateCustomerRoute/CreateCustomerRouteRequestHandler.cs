@@ -51,7 +51,7 @@ namespace ZensaRo.Application.Features.Customer.CreateCustomerRoute
                         // First throws when a call yields no value, and the catch then fails the
                         // whole request. Procedure calls already made for earlier entries are not
                         // undone here.
-                        rt = Convert.ToInt32(result.Data.First());
+                        rt = result.Data.First();
                         rtlist.Add(rt);
                         rt = 0;
                     }

@@ -45,7 +45,7 @@ public class CreateGroupCodesRequestHandler(
             // runs.
             int existingCount = 0;
             if (result.IsSuccess)
-                existingCount = System.Convert.ToInt32(result.Data.FirstOrDefault());
+                existingCount = result.Data.FirstOrDefault();
    
             // Example: the check returns 1 for an existing code, so 1 > 0 holds, and the throw
             // below is caught by this method's own catch.

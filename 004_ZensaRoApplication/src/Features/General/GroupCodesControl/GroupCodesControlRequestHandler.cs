@@ -38,7 +38,7 @@ public class GroupCodesControlRequestHandler : IRequestHandler<GroupCodesControl
                 
                 // FirstOrDefault on an empty result gives 0, so a query that returns no rows
                 // yields a count of 0.
-                var count = Convert.ToInt32(dt.Data.FirstOrDefault());
+                var count = dt.Data.FirstOrDefault();
                 return Response<GroupCodesControlResponse>.SuccessResult(new GroupCodesControlResponse
                 {
                   Count =  count

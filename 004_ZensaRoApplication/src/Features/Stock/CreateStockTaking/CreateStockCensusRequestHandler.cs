@@ -83,13 +83,13 @@ public class CreateStockCensusRequestHandler : IRequestHandler<CreateStockCensus
             //Aynı Tarihte Stoğa Daha Önceden Kayıt Girilmişmi Kontrolü
             if (hasStokDate)
             {
-                // This branch reads the scalar as int, and Convert.ToInt32 then gives the id.
+                // This branch reads the scalar as int, and that value is the id.
                 var com = await _storedProcedureRepository.ExecuteScalarAsync<int>("p_StokSayimKaydet", parametersbarcode);
                 if (!com.IsSuccess)
                 {
                     return Response<CreateStockCensusResponse>.Fail(new string[] { $"Stok Sayim kaydı başarısız: {com.ErrorMessage}" });
                 }
-                stokSayimId = Convert.ToInt32(com.Data.First());
+                stokSayimId = com.Data.First();
             }
             else
             {

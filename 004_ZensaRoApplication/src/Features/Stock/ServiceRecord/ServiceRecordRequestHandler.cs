@@ -96,7 +96,7 @@ namespace ZensaRo.Application.Features.Stock.ServiceRecord
 
                     if (!result.IsSuccess)
                         return Response<ServiceRecordResponse>.Fail("Hizmet kaydı başarısız: " + result.ErrorMessage);
-                    _ID = Convert.ToInt32(result.Data.First());
+                    _ID = result.Data.First();
                     return Response<ServiceRecordResponse>.SuccessResult(new ServiceRecordResponse
                     {
                         ServiceRecordId = _ID,
