@@ -107,8 +107,8 @@ namespace ZensaRo.Application.Features.Currency.GetDailyRate
                     {
                         krow = kurtable.NewRow();
 
-                        krow[0] = isimnodes.Item(i).InnerText.ToString();
-                        krow[1] = kodnodes.Item(i).InnerText.ToString();
+                        krow[0] = isimnodes.Item(i).InnerText;
+                        krow[1] = kodnodes.Item(i).InnerText;
                         // An empty rate text is stored as "0", so the decimal conversion later
                         // never sees an empty string.
                         krow[2] = kurAlis.Item(i).InnerText.Length == 0 ? "0" : kurAlis.Item(i).InnerText;
