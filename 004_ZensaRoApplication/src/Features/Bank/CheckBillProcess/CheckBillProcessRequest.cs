@@ -423,8 +423,7 @@ namespace ZensaRo.Application.Features.Bank.CheckBillProcess
                             {
                                 return Models.Response<CheckBillProcessResponse>.Fail([softPro.ErrorMessage]);
                             }
-                            var _id = softPro.Data.FirstOrDefault();
-                            savedIdcheckbill = _id;
+                            savedIdcheckbill = softPro.Data.FirstOrDefault();
                         }
 
                         #endregion
