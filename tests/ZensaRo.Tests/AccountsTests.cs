@@ -1,5 +1,5 @@
 /*
- * Accounts, companies and general lookups (jobs 4-14, 38-41, 47, 69, 78): each job is called through
+ * Accounts, companies and general lookups: each job is called through
  * the API with an admin token; with no SQL Server each answers with the program's own error, quickly,
  * and the host keeps serving; jobs on stored procedures are checked for the procedure and parameters
  * reaching the real repository. Validator rules refuse bad input before any database call.

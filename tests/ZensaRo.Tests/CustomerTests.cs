@@ -1,5 +1,5 @@
 /*
- * Customer jobs (JOBS rows 24-30, 77) through the API as joined: each reaches SQL Server, which is
+ * Customer jobs through the API as joined: each reaches SQL Server, which is
  * absent here, with the procedure and parameter its handler builds (seen by a pass-through recorder
  * on the real stored-procedure repository), and comes back quickly with the program's own error
  * while the host keeps running; the top-creditors paging rules refuse bad input before the database.
@@ -86,7 +86,7 @@ public class CustomerTests(ApiFactory api)
         }
     }
 
-    [Theory] // 24, 77: the account's stored password stays out of the card answers
+    [Theory] // the account's stored password stays out of the card answers
     [InlineData("Customer/GetCustomer?CustomerCode=C1", "p_CariGetir")]
     [InlineData("Customer/GetCustomerWithCustomerID?Id=7", "p_CariGetirID")]
     [InlineData("Customer/GetCustomerGeneralInformation?ID=7", "p_CariGenelBilgileriGetir")]
@@ -99,7 +99,7 @@ public class CustomerTests(ApiFactory api)
         Assert.DoesNotContain("s3cret", text);
     }
 
-    [Theory] // 24, 28, cash: a failed write inside the save's transaction fails the save and commits nothing
+    [Theory] // cash: a failed write inside the save's transaction fails the save and commits nothing
     [InlineData("Customer/CreateCustomer", "{\"customer_code\":\"C1\",\"notes\":[{\"text\":\"n\"}]}", "p_CariNotlarKaydet")]
     [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"account_id\":3}", "p_CariBankaHareketiKaydet")]
     [InlineData("Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\",\"document_number\":\"D1\",\"channel_type\":\"Case\",\"cash_register_id\":2}", "p_KasaHareketiKaydet_Cari")]
@@ -129,7 +129,7 @@ public class CustomerTests(ApiFactory api)
         Assert.DoesNotContain(Guid.Empty.ToString(), text);
     }
 
-    [Fact] // 24: a new account sent with "customer_id": null meets the repeated tax number check too
+    [Fact] // a new account sent with "customer_id": null meets the repeated tax number check too
     public async Task New_account_with_a_null_id_is_checked_for_a_repeated_tax_number()
     {
         Fake.Rows.Clear();
@@ -140,14 +140,14 @@ public class CustomerTests(ApiFactory api)
     }
 
     [Theory]
-    [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "Id")]              // 24 card
-    [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"id\":7}", "p_CariOdemeNotuSil", "ID")]                   // 25 sub-records
-    [InlineData("Cari", "GET", "Customer/GetCustomerBalancesCash?ID=7", null, "p_CariBakiye_Nakit", "ID")]                          // 26 balances
-    [InlineData("Cari", "GET", "Customer/GetCustomerTransactionListForExcel?CustomerName=a", null, null, null)]                     // 27 lists (EF)
-    [InlineData("Cari", "POST", "Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\"}", null, null)] // 28 (in a transaction)
-    [InlineData("Cari", "POST", "Customer/CreateCustomerTransfer", "{\"kaynak_cari\":7,\"hedek_cari\":8,\"ba\":\"B\",\"tutar\":5,\"tarih\":\"2024-01-01\"}", "p_CariVirman", "KaynakCari")] // 29
-    [InlineData("Cari", "GET", "Customer/TopCreditorsList?Page=1&PageSize=10", null, null, null)]                                   // 30 (EF)
-    [InlineData("Stok", "GET", "Stock/GetCustomerWithCustomerID?Id=7", null, "p_CariGetirID", "ID")]                    // 77
+    [InlineData("Cari", "GET", "Customer/GetCustomerGeneralInformation?ID=7", null, "p_CariGenelBilgileriGetir", "Id")]              // card
+    [InlineData("Cari", "DELETE", "Customer/DeleteCustomerPaymentNote", "{\"id\":7}", "p_CariOdemeNotuSil", "ID")]                   // sub-records
+    [InlineData("Cari", "GET", "Customer/GetCustomerBalancesCash?ID=7", null, "p_CariBakiye_Nakit", "ID")]                          // balances
+    [InlineData("Cari", "GET", "Customer/GetCustomerTransactionListForExcel?CustomerName=a", null, null, null)]                     // lists (EF)
+    [InlineData("Cari", "POST", "Customer/CustomerTransactionSave", "{\"id\":-1,\"source_customer_id\":7,\"debit_credit\":\"B\",\"amount\":10,\"transaction_date\":\"2024-01-01\"}", null, null)] // in a transaction
+    [InlineData("Cari", "POST", "Customer/CreateCustomerTransfer", "{\"kaynak_cari\":7,\"hedek_cari\":8,\"ba\":\"B\",\"tutar\":5,\"tarih\":\"2024-01-01\"}", "p_CariVirman", "KaynakCari")]
+    [InlineData("Cari", "GET", "Customer/TopCreditorsList?Page=1&PageSize=10", null, null, null)]                                   // EF
+    [InlineData("Stok", "GET", "Stock/GetCustomerWithCustomerID?Id=7", null, "p_CariGetirID", "ID")]
     public async Task Job_reaches_the_database_and_answers_with_its_own_error(string role, string method, string action, string? body, string? proc, string? param)
     {
         var text = await MoneyTests.CallRecorded(api, role, method, "api/" + action, body);
@@ -167,7 +167,7 @@ public class CustomerTests(ApiFactory api)
         }
     }
 
-    [Theory] // 27: the transaction list's filters reach its SQL: the account (looked up by id), the signed-in user, no parameter left unset
+    [Theory] // the transaction list's filters reach its SQL: the account (looked up by id), the signed-in user, no parameter left unset
     [InlineData(0, "admin")]
     [InlineData(7, 7)]
     public async Task Transaction_list_sends_its_filters_as_parameters(int customerId, object expected)

@@ -1,5 +1,5 @@
 /*
- * E-document jobs 32-37. EDM login, the inline-UBL send and the SOAP pass-through run end to end:
+ * E-document jobs. EDM login, the inline-UBL send and the SOAP pass-through run end to end:
  * API -> EDM stand-in (stubs/EdmService, started in-process) -> API. Settings, counters and pending
  * invoices stop at the SQL Server seam; the rules the validators and handlers check run first.
  */

@@ -1,5 +1,5 @@
 /*
- * Invoice jobs (42-46) through the API up to the SQL Server seam, and the item price calculator's rules.
+ * Invoice jobs through the API up to the SQL Server seam, and the item price calculator's rules.
  */
 using System.Data.Common;
 using System.Diagnostics;
@@ -39,10 +39,10 @@ public class InvoiceTests(ApiFactory factory)
     // No SQL Server here: each job is checked at that seam, the procedure and the request's value
     // reaching the real repository (see MoneyTests.CallRecorded), quickly.
     [Theory]
-    [InlineData("InvoiceRegistrationProcessing", """{"islem":"Kaydet","fat_islem":"AlisFaturasi","customer_id":7,"invoice_item_dtos":[{}]}""", "p_StokParametreleri", "Modul", "AlisFaturasi")] // 42
-    [InlineData("GetInvoiceInformation?InvoiceID=7", null, "p_fat_FaturaUstBilgiGetir", "FaturaID", "7")] // 43
-    [InlineData("ItemPriceCalculation", """{"items":[{"fat_islem":"AlisIrsaliyesi","quantity":1,"unit_price":10}]}""", "p_StokParametreleri", "Modul", "AlisIrsaliyesi")] // 45
-    [InlineData("CustomerAgingInvoiceLockTransaction", """{"customer_id":7,"include_closed":false}""", "pr_YaslandirmaRaporu", "CariID", "7")] // 46
+    [InlineData("InvoiceRegistrationProcessing", """{"islem":"Kaydet","fat_islem":"AlisFaturasi","customer_id":7,"invoice_item_dtos":[{}]}""", "p_StokParametreleri", "Modul", "AlisFaturasi")]
+    [InlineData("GetInvoiceInformation?InvoiceID=7", null, "p_fat_FaturaUstBilgiGetir", "FaturaID", "7")]
+    [InlineData("ItemPriceCalculation", """{"items":[{"fat_islem":"AlisIrsaliyesi","quantity":1,"unit_price":10}]}""", "p_StokParametreleri", "Modul", "AlisIrsaliyesi")]
+    [InlineData("CustomerAgingInvoiceLockTransaction", """{"customer_id":7,"include_closed":false}""", "pr_YaslandirmaRaporu", "CariID", "7")]
     public async Task Job_sends_its_procedure_to_the_database(string url, string? body, string proc, string key, string value)
     {
         await MoneyTests.CallRecorded(factory, "Fatura", body == null ? "GET" : "POST", "api/Invoice/" + url, body);
@@ -92,7 +92,7 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(110m, s.NetTutar);
     }
 
-    // 45: both forms total the same lines alike: 2×100 and 150, 10 % off, VAT 20 %, half withheld.
+    // Both forms total the same lines alike: 2×100 and 150, 10 % off, VAT 20 %, half withheld.
     [Theory]
     [InlineData("ItemPriceCalculation")]
     [InlineData("BatchUpdateItemPriceCalculation")]
@@ -147,7 +147,7 @@ public class InvoiceTests(ApiFactory factory)
         }
     }
 
-    // 46: notes 7 and 8 of one customer make one row "7,8"; its return discount is asked per note.
+    // Notes 7 and 8 of one customer make one row "7,8"; its return discount is asked per note.
     [Fact]
     public async Task Grouped_notes_reach_the_database_one_by_one()
     {

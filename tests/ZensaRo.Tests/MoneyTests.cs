@@ -1,5 +1,5 @@
 /*
- * Bank, cash box and currency jobs (JOBS 15-23) through the API with an admin token, checked at the
+ * Bank, cash box and currency jobs through the API with an admin token, checked at the
  * SQL Server seam: the procedure and the request's value reach the real repository (CustomerTests'
  * pass-through recorder) quickly. Bank movement branches decided before the database, by message.
  */
@@ -44,17 +44,17 @@ public class MoneyTests(ApiFactory factory)
     });
 
     [Theory]
-    [InlineData("Banka", "Bank/GetBanks", "p_BankalariGetir", null, null)] // 15
-    [InlineData("Banka", "Bank/GetBankAccountInformation?ID=7", "p_BankaHesapBilgisi", "ID", "7")] // 16
-    [InlineData("Banka", "Bank/GetBankHEVTransactions?AccountId=7", "p_BankaHEVHareketleri", "HesapID", "7")] // 17
-    [InlineData("Banka", "Bank/GetCheckBillList?OperationType=Portfoy,Ciro&ChequeType=Cek", "p_CekSenetListesi", "IslemTuru", "'Portfoy','Ciro'")] // 18
-    [InlineData("Kasa", "Case/GetCaseCode?ID=7", "p_KasaGetir", "ID", "7")] // 19
-    [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7", "p_KasaHareketListesi", "KasaKod", "7")] // 20
-    [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7&CreatedBy=ali", "p_KasaHareketListesi", "KaydedenKullanici", "ali")] // 20, admin filters by creator
+    [InlineData("Banka", "Bank/GetBanks", "p_BankalariGetir", null, null)]
+    [InlineData("Banka", "Bank/GetBankAccountInformation?ID=7", "p_BankaHesapBilgisi", "ID", "7")]
+    [InlineData("Banka", "Bank/GetBankHEVTransactions?AccountId=7", "p_BankaHEVHareketleri", "HesapID", "7")]
+    [InlineData("Banka", "Bank/GetCheckBillList?OperationType=Portfoy,Ciro&ChequeType=Cek", "p_CekSenetListesi", "IslemTuru", "'Portfoy','Ciro'")]
+    [InlineData("Kasa", "Case/GetCaseCode?ID=7", "p_KasaGetir", "ID", "7")]
+    [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7", "p_KasaHareketListesi", "KasaKod", "7")]
+    [InlineData("Kasa", "Case/GetCaseTransactionList?CashDeskID=7&CreatedBy=ali", "p_KasaHareketListesi", "KaydedenKullanici", "ali")] // admin filters by creator
     [InlineData("Banka", "Bank/GetBankActionReport?CreatedBy=ali", "p_BankaHareketListesi", "KayitYapanKullanici", "ali")] // admin filters by creator
-    [InlineData("Kasa", "Case/GetCaseGeneralStatusReport", "pr_KasaGenelDurumRaporu", null, null)] // 21
-    [InlineData("Doviz", "Currency/GetCurrency", "p_Dovizler", null, null)] // 22
-    [InlineData("Doviz", "Currency/GetDailyRate?Tarih=2024-01-02", "p_GunlukKurGetir", "Tarih", "01/02/2024 00:00:00")] // 23
+    [InlineData("Kasa", "Case/GetCaseGeneralStatusReport", "pr_KasaGenelDurumRaporu", null, null)]
+    [InlineData("Doviz", "Currency/GetCurrency", "p_Dovizler", null, null)]
+    [InlineData("Doviz", "Currency/GetDailyRate?Tarih=2024-01-02", "p_GunlukKurGetir", "Tarih", "01/02/2024 00:00:00")]
     public async Task Job_sends_its_procedure_to_the_database(string role, string url, string proc, string? key, string? value)
     {
         await CallRecorded(factory, role, "GET", "api/" + url, null);

@@ -1,5 +1,5 @@
 /*
- * Print and design jobs (59-68) through the API with a minted token: with no SQL Server each answers with
+ * Print and design jobs through the API with a minted token: with no SQL Server each answers with
  * its own error quickly; rules the handlers check first refuse before any database call; the print
  * service health check runs end to end against the stand-in in stubs/PrintService.
  */
@@ -28,7 +28,7 @@ public class PrintTests(ApiFactory api)
         return ((int)response.StatusCode, body);
     }
 
-    // Job 59: the design lists come back with 200 (p_DizaynListesi); save and delete carry the server error.
+    // The design lists come back with 200 (p_DizaynListesi); save and delete carry the server error.
     [Theory]
     [InlineData("GET", "GetCustomerListDesignSettings", null, "\"data\"")]
     [InlineData("GET", "GetCustomerTransactionListDesignSettings", null, "\"data\"")]
@@ -42,8 +42,8 @@ public class PrintTests(ApiFactory api)
         Assert.Contains(expected, body);
     }
 
-    // Jobs 60-66: each report or label job stops at its first database step with its own message (400).
-    // The pipe print (66) falls back to the direct print, whose message is the one that comes back.
+    // Each report or label job stops at its first database step with its own message (400).
+    // The pipe print falls back to the direct print, whose message is the one that comes back.
     [Theory]
     [InlineData("GetCustomerListPreview", """{"customer_i_ds":[1,2]}""", "Dizayn bilgileri getirilirken")]
     [InlineData("DownloadCustomerTransactionListExtrePreviewPdf", """{"customer_i_ds":1}""", "Dizayn bilgileri getirilirken")]
@@ -76,7 +76,7 @@ public class PrintTests(ApiFactory api)
         Assert.DoesNotContain("SQL Server", body);
     }
 
-    // Job 67: the health check connects to the print service stand-in over the named pipe.
+    // The health check connects to the print service stand-in over the named pipe.
     [Fact]
     public async Task PrintServiceHealthCheck_ConnectsToTheStandIn()
     {
@@ -98,7 +98,7 @@ public class PrintTests(ApiFactory api)
         }
     }
 
-    // Job 68: System.Drawing lists no printers off Windows; the handler reports that as its own failure.
+    // System.Drawing lists no printers off Windows; the handler reports that as its own failure.
     [Fact]
     public async Task InstalledPrinters_AnswerThroughTheHandlersErrorHandling()
     {

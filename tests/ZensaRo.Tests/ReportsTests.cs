@@ -1,5 +1,5 @@
 /*
- * Reports (jobs 31, 48-58): every report request has a registered handler; each job runs through
+ * Reports: every report request has a registered handler; each job runs through
  * its controller and handler to SQL Server and answers with the program's own error here; the
  * validators and the handlers' own date rules refuse bad input before any database call.
  */
@@ -41,18 +41,18 @@ public class ReportsTests(ApiFactory api)
     }
 
     [Theory]
-    [InlineData("Dashboard/Summary?" + Range, 500)]                                   // 31
-    [InlineData("PreAccountingReport/StockBalanceList?Page=1&PageSize=10", 500)]      // 48
-    [InlineData("PreAccountingReport/InvoiceDetail?DocumentNo=A1", 500)]              // 49
-    [InlineData("PreAccountingReport/IncomeExpenseBalance?" + Range, 500)]            // 50
-    [InlineData("QuickSalesReport/Returns?" + Range, 500)]                            // 51
-    [InlineData("QuickSalesReport/SalesInvoiceList?" + Range, 500)]                   // 52
-    [InlineData("QuickSalesReport/StockInventoryReport?" + Range, 400)]          // 53: the procedure's error
-    [InlineData("QuickSalesReport/ManagerScreenSummary?" + Range, 500)]               // 54
-    [InlineData("RestaurantReport/SalesByWaiter?" + Range, 500)]                      // 55
-    [InlineData("RestaurantReport/CheckList?" + Range, 500)]                          // 56
-    [InlineData("RestaurantReport/IncomeExpenseBalance?" + Range, 500)]               // 57
-    [InlineData("RestaurantReport/TurnoverSummary?" + Range, 500)]                    // 58
+    [InlineData("Dashboard/Summary?" + Range, 500)]
+    [InlineData("PreAccountingReport/StockBalanceList?Page=1&PageSize=10", 500)]
+    [InlineData("PreAccountingReport/InvoiceDetail?DocumentNo=A1", 500)]
+    [InlineData("PreAccountingReport/IncomeExpenseBalance?" + Range, 500)]
+    [InlineData("QuickSalesReport/Returns?" + Range, 500)]
+    [InlineData("QuickSalesReport/SalesInvoiceList?" + Range, 500)]
+    [InlineData("QuickSalesReport/StockInventoryReport?" + Range, 400)]          // the procedure's error
+    [InlineData("QuickSalesReport/ManagerScreenSummary?" + Range, 500)]
+    [InlineData("RestaurantReport/SalesByWaiter?" + Range, 500)]
+    [InlineData("RestaurantReport/CheckList?" + Range, 500)]
+    [InlineData("RestaurantReport/IncomeExpenseBalance?" + Range, 500)]
+    [InlineData("RestaurantReport/TurnoverSummary?" + Range, 500)]
     public async Task Job_ReachesSqlServer_AnswersWithOwnError_AndKeepsRunning(string url, int status)
     {
         var client = Client();
@@ -64,7 +64,7 @@ public class ReportsTests(ApiFactory api)
         Assert.Equal(200, (int)(await client.GetAsync("/api/RestaurantReport/Test")).StatusCode);
     }
 
-    [Fact] // 56: the unprinted cancellations batch is read as written (no EF composition over it), so it fails at SQL Server
+    [Fact] // the unprinted cancellations batch is read as written (no EF composition over it), so it fails at SQL Server
     public async Task UnprintedCancellations_FailsAtTheSqlServerConnection()
     {
         var seam = new ConnectionSeam();
@@ -75,7 +75,7 @@ public class ReportsTests(ApiFactory api)
         Assert.IsType<SqlException>(seam.Failed);
     }
 
-    [Fact] // 53: price changes come from the stock label job's procedure over the request's range
+    [Fact] // price changes come from the stock label job's procedure over the request's range
     public async Task StockPriceChanges_SendsTheRangeToThePriceChangeProcedure()
     {
         await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockPriceChanges?StartDate=05.01.2026&EndDate=31.01.2026", null);
@@ -83,7 +83,7 @@ public class ReportsTests(ApiFactory api)
         MoneyTests.AssertSent("p_FiyatiDegisenStokListesi", "IslemTarihi2", "20260131");
     }
 
-    [Fact] // 53: with no end time, the inventory procedure's end bound stays on the end date as a SQL datetime
+    [Fact] // with no end time, the inventory procedure's end bound stays on the end date as a SQL datetime
     public async Task StockInventory_EndBoundStaysOnTheEndDate()
     {
         await MoneyTests.CallRecorded(api, "MobilRaporlama", "GET", "api/QuickSalesReport/StockInventoryReport?" + Range, null);
@@ -110,7 +110,7 @@ public class ReportsTests(ApiFactory api)
     [InlineData("PreAccountingReport/InvoiceDetail", 403, "DocumentNo is required")]
     [InlineData("QuickSalesReport/ExpenseEftTransfer?StartDate=2026/01/01&EndDate=31.01.2026", 400, "Invalid date format")]
     [InlineData("PreAccountingReport/IncomeExpenseBalance?StartDate=1.13.2026&EndDate=31.01.2026", 400, "Invalid date format")]
-    [InlineData("RestaurantReport/ComplimentaryItemsTotal?StartDate=2026.01.01&EndDate=31.01.2026", 200, "Invalid date format")] // 56
+    [InlineData("RestaurantReport/ComplimentaryItemsTotal?StartDate=2026.01.01&EndDate=31.01.2026", 200, "Invalid date format")]
     [InlineData("PreAccountingReport/TopSellingProductsList?Page=1&PageSize=10&StartDate=01.01.2026", 200, "birlikte verilmelidir")]
     public async Task BadInput_IsRefusedBeforeAnyDatabaseCall(string url, int status, string error)
     {

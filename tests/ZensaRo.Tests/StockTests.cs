@@ -1,5 +1,5 @@
 /*
- * Stock jobs (70-76) through the API up to the SQL Server seam, and what the mended handlers send.
+ * Stock jobs through the API up to the SQL Server seam, and what the mended handlers send.
  * Where a job's answer depends on what the database gives back, CustomerTests.Fake answers the
  * procedures and StockFake the stock repository.
  */
@@ -38,13 +38,13 @@ public class StockTests(ApiFactory factory)
 
     // No SQL Server here: each job reaches its procedure or repository and answers with its own failure.
     [Theory]
-    [InlineData("DELETE", "DeleteStock", """{"ID":1}""")]                                  // 70
-    [InlineData("GET", "GetStockList", null)]                                              // 71
-    [InlineData("GET", "GetStockPrices?ID=1", null)]                                       // 72
-    [InlineData("POST", "CreateWarehouses", """{"warehouse_code":1,"warehouse_name":"D"}""")] // 73
-    [InlineData("POST", "StockCensusCancellation", """{"Date":"2024-01-02"}""")]           // 74
-    [InlineData("GET", "GetStockTransactionReport", null)]                                 // 75
-    [InlineData("DELETE", "DeleteServiceRecord", """{"ID":1}""")]                          // 76
+    [InlineData("DELETE", "DeleteStock", """{"ID":1}""")]
+    [InlineData("GET", "GetStockList", null)]
+    [InlineData("GET", "GetStockPrices?ID=1", null)]
+    [InlineData("POST", "CreateWarehouses", """{"warehouse_code":1,"warehouse_name":"D"}""")]
+    [InlineData("POST", "StockCensusCancellation", """{"Date":"2024-01-02"}""")]
+    [InlineData("GET", "GetStockTransactionReport", null)]
+    [InlineData("DELETE", "DeleteServiceRecord", """{"ID":1}""")]
     public async Task Job_stops_at_sql_server_with_own_error(string method, string url, string? body)
     {
         var r = await Call(factory.ClientWithToken("admin", "TESTCO", "Stok"), method, url, body);
