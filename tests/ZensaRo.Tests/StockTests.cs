@@ -1,5 +1,5 @@
 /*
- * Stock jobs through the API up to the SQL Server seam, and what the mended handlers send.
+ * Stock jobs through the API up to the SQL Server seam, and what the handlers send.
  * Where a job's answer depends on what the database gives back, CustomerTests.Fake answers the
  * procedures and StockFake the stock repository.
  */
