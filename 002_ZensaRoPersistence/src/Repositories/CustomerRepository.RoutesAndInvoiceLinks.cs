@@ -1,7 +1,7 @@
 /*
  * Each method sends its own raw SQL. The route and invoice-entry methods pass values as
  * SqlParameter objects, while the stock query writes the ids into the SQL text. No state is shared
- * between the methods except ix, and they can be called in any order. The two route methods catch
+ * between the methods except _appDbContext, and they can be called in any order. The two route methods catch
  * every exception: reading returns an empty list and deleting returns 0, so a failure looks the
  * same as having no data.
  */
@@ -41,7 +41,7 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
               new SqlParameter("@Baglanti", invoicetype)
           };
 
-       await this.ix.Database.ExecuteSqlRawAsync("Update CariHareketleri SET Silindi = 1,SilenKullanici = @Kullanici,SilinenTarih = GETDATE() Where UstID = @UstID and Baglanti = @Baglanti and Silindi = 0",parameters);
+       await this._appDbContext.Database.ExecuteSqlRawAsync("Update CariHareketleri SET Silindi = 1,SilenKullanici = @Kullanici,SilinenTarih = GETDATE() Where UstID = @UstID and Baglanti = @Baglanti and Silindi = 0",parameters);
 
      return 1;
     }
@@ -58,7 +58,7 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
 
         // If the query throws, the catch below returns an empty list, so callers see a failure as
         // a day with no route.
-        var RouteListesi = await ix.RouteListesi.FromSqlRaw("select * From RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters).ToListAsync();
+        var RouteListesi = await _appDbContext.RouteListesi.FromSqlRaw("select * From RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters).ToListAsync();
 
         return RouteListesi;
         
@@ -82,10 +82,10 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
 
       try
       {
-        var RouteListesi = await ix.RouteListesi.FromSqlRaw("select * From RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters).ToListAsync();
+        var RouteListesi = await _appDbContext.RouteListesi.FromSqlRaw("select * From RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters).ToListAsync();
         // This deletes every route row for the user and day. It returns 1 when the statements
         // complete and 0 if either one throws.
-        await this.ix.Database.ExecuteSqlRawAsync("DELETE FROM RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters);
+        await this._appDbContext.Database.ExecuteSqlRawAsync("DELETE FROM RouteListesi Where Kullanici = @Kullanici and Gun = @Gun",parameters);
         return 1;
         
       }
@@ -128,7 +128,7 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
              left join Stoklar S
              on S.StokID = SH.StokID
              where SH.UstID in ("+insert_values+" ) and SH.Silindi = 0 and SH.Tip IN ('SI','AI','SF','AF','SR','MO','SO')";
-          var persons = await ix.StokHareketleriExtre.FromSqlRaw(query).ToListAsync();
+          var persons = await _appDbContext.StokHareketleriExtre.FromSqlRaw(query).ToListAsync();
 
     return persons;
   }

@@ -26,9 +26,8 @@ namespace ZensaRo.Persistence.Repositories
         private AppDbContext _appDbContext;
 
         /// <summary>
-        /// The other parts of the class name the same context ix and _context.
+        /// Another part of the class names the same context _context.
         /// </summary>
-        private AppDbContext ix => _appDbContext;
         private AppDbContext _context => _appDbContext;
 
         public CustomerRepository(AppDbContext appDbContext) : base(appDbContext)
