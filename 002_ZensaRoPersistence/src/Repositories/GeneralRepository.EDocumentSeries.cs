@@ -19,13 +19,13 @@ public partial class GeneralRepository : GenericRepository<Sehirler>, IGeneralRe
         try
         {
             // SIRALAMA: Önce FATURANO_SF (e-Fatura), Sonra FATURANO_MO (e-Arşiv), Son FATURANO_SI (e-İrsaliye)
-            await iy.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
+            await _appDbContext.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
                 new SqlParameter("@Deger", eInvoiceSeries?.Trim() ?? string.Empty),
                 new SqlParameter("@Tip", "FATURANO_SF"));
 
             // A null series writes an empty string here and in the update above, which clears the
             // stored value.
-            await iy.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
+            await _appDbContext.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
                 new SqlParameter("@Deger", eArchiveSeries?.Trim() ?? string.Empty),
                 new SqlParameter("@Tip", "FATURANO_MO"));
 
@@ -34,7 +34,7 @@ public partial class GeneralRepository : GenericRepository<Sehirler>, IGeneralRe
             {
                 // Blank input skips this statement and leaves the stored FATURANO_SI value
                 // untouched.
-                await iy.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
+                await _appDbContext.Database.ExecuteSqlRawAsync("UPDATE Sayaclar SET BELGENO = @Deger WHERE TIP = @Tip",
                     new SqlParameter("@Deger", eDispatchSeries.Trim()),
                     new SqlParameter("@Tip", "FATURANO_SI"));
             }

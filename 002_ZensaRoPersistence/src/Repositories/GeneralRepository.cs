@@ -33,10 +33,9 @@ namespace ZensaRo.Persistence.Repositories
         private FlapDbContext _flapDbContext;
 
         /// <summary>
-        /// The other parts of the class name the company context dB and iy.
+        /// Another part of the class names the company context dB.
         /// </summary>
         private AppDbContext dB => _appDbContext;
-        private AppDbContext iy => _appDbContext;
 
         public GeneralRepository(AppDbContext appDbContext, FlapDbContext flapDbContext) : base(appDbContext)
         {
