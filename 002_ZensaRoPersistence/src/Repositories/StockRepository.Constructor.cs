@@ -1,6 +1,6 @@
 /*
- * Declares the stock repository's constructor over the company AppDbContext (jc is the name the
- * other parts use for that context), plus two internal, fully nullable row shapes for price
+ * Declares the stock repository's constructor over the company AppDbContext (the other parts
+ * use it through the field context), plus two internal, fully nullable row shapes for price
  * queries.
  */
 using ZensaRo.Domain.Entities.Stock;
@@ -15,8 +15,6 @@ public partial class StockRepository : GenericRepository<Stoklar>, IStockReposit
     {
         this.context = context;
     }
-
-    private AppDbContext jc => context;
 }
 
 /// <summary>

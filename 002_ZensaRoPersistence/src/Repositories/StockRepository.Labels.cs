@@ -27,7 +27,7 @@ namespace ZensaRo.Persistence.Repositories
             // contains this exact string.
             string neverMatchGuid = Guid.NewGuid().ToString();
 
-            IQueryable<vw_Stoklar> temp = jc.vw_Stoklar
+            IQueryable<vw_Stoklar> temp = context.vw_Stoklar
                 .Where(x => !x.StokKod.Contains(neverMatchGuid));
 
 
@@ -40,42 +40,42 @@ namespace ZensaRo.Persistence.Repositories
 			{
 			 	Stok = x,
                 GrupKod1 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu1ID && g.Tur == "GrupKodu1")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 GrupKod2 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu2ID && g.Tur == "GrupKodu2")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 GrupKod3 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu3ID && g.Tur == "GrupKodu3")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 GrupKod4 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu4ID && g.Tur == "GrupKodu4")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 GrupKod5 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu5ID && g.Tur == "GrupKodu5")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 GrupKod6 = request.GetGroupCodes
-				? jc.GrupKodlari
+				? context.GrupKodlari
                     .Where(g => g.GrupKodID == x.GrupKodu6ID && g.Tur == "GrupKodu6")
                     .Select(g => g.GrupKod).FirstOrDefault()
 				: "",
                 AlisFiyatlar = request.GetPrices
-				? jc.StokFiyatlar
+				? context.StokFiyatlar
 					.Where(f => f.StokID == x.StokID && f.Tip == "A" && f.BirimKodu == x.OlcuBirimi)
 					.OrderBy(f => f.Sira).Select(f => f.Fiyat).ToList()
 				: new List<decimal?>(),
                 SatisFiyatlar = request.GetPrices
-				? jc.StokFiyatlar
+				? context.StokFiyatlar
 					.Where(f => f.StokID == x.StokID && f.Tip == "S" && f.BirimKodu == x.OlcuBirimi)
 					.OrderBy(f => f.Sira).Select(f => f.Fiyat).ToList()
 				: new List<decimal?>()
@@ -85,7 +85,7 @@ namespace ZensaRo.Persistence.Repositories
 
 
 			// Only movement rows with GC equal to "C" take part in the join below.
-			var toplamUrun = jc.vw_StokHareketListesi.Where(y => y.GC == "C");
+			var toplamUrun = context.vw_StokHareketListesi.Where(y => y.GC == "C");
             
             // GroupJoin yields exactly one result per stock item, however many movement rows match
             // its StokID. Each price slot takes its position in the ordered list, and a missing or

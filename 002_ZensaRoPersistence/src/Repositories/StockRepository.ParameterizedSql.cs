@@ -1,8 +1,8 @@
 /*
- * Stock queries and updates that send raw SQL through the shared context jc, always binding caller
+ * Stock queries and updates that send raw SQL through the shared field context, always binding caller
  * values as SqlParameter objects. Reads map rows either onto entity sets with FromSqlRaw or onto
  * an unmapped row type with SqlQueryRaw. Writes run ExecuteSqlRawAsync and turn any exception into
- * a false result, so callers see success or failure but never the cause. The methods share only jc
+ * a false result, so callers see success or failure but never the cause. The methods share only context
  * and need no particular call order.
  */
 using ZensaRo.Domain.Entities.Stock;
@@ -34,7 +34,7 @@ namespace ZensaRo.Persistence.Repositories
 
             // Null DepoID rows are compared as -1, so passing DepoID -1 selects movements with no
             // warehouse.
-            var exportFile = await jc.StBakiyesi.FromSqlRaw(@$"
+            var exportFile = await context.StBakiyesi.FromSqlRaw(@$"
 select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where StokID = @StokID and GC = @Tip and isnull(DepoID,-1)=@DepoID and IslemTarihi <=@Tarih", parameters).ToListAsync();
 
             return exportFile;
@@ -56,7 +56,7 @@ select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where Sto
 
             try
             {
-                await jc.Database.ExecuteSqlRawAsync(sqlUpdate, parameters);
+                await context.Database.ExecuteSqlRawAsync(sqlUpdate, parameters);
 
                 return true;
             }
@@ -77,7 +77,7 @@ select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where Sto
             {
                 new SqlParameter("@StokKodu", StokKodu),
                 };
-            var exportFile = await jc.Stoklar.FromSqlRaw(@$"Select * From Stoklar (NOLOCK) Where StokKod = @StokKodu and Silindi = 0 and Hizmet = 1", parameters).ToListAsync();
+            var exportFile = await context.Stoklar.FromSqlRaw(@$"Select * From Stoklar (NOLOCK) Where StokKod = @StokKodu and Silindi = 0 and Hizmet = 1", parameters).ToListAsync();
             return exportFile.Count;
         }
 
@@ -91,7 +91,7 @@ select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where Sto
 
             // StokID comes from the active, non-deleted stock with this code; only price type 'A'
             // for the unit is read, and the result is null when no row exists.
-            var exportFile = await jc.SonStokFiyat.FromSqlRaw(@$"
+            var exportFile = await context.SonStokFiyat.FromSqlRaw(@$"
 select Top 1 sira,(select DovizKod from Dovizler where DovizID=SF.DovizID) as DovizKod from StokFiyatlar SF
                                             where StokID = (Select S.StokID From Stoklar S(NOLOCK) Where S.StokKod = @StokKod and S.Silindi = 0 and S.Durumu = 1)
                                             and Tip = 'A' and BirimKodu= @BirimKodu", parameters).FirstOrDefaultAsync();
@@ -126,7 +126,7 @@ WHERE SF.StokID = @StokID
   AND SF.BirimKodu = @BirimKodu
 ORDER BY SF.StokFiyatID DESC";
 
-            StockPriceUpdateLookupRow? row = (await jc.Database
+            StockPriceUpdateLookupRow? row = (await context.Database
                 .SqlQueryRaw<StockPriceUpdateLookupRow>(sql, parameters)
                 .ToListAsync())
                 .FirstOrDefault();
@@ -163,7 +163,7 @@ ORDER BY SF.StokFiyatID DESC";
 
             try
             {
-                await jc.Database.ExecuteSqlRawAsync(sqlUpdate, parameters);
+                await context.Database.ExecuteSqlRawAsync(sqlUpdate, parameters);
 
                 return true;
 
@@ -184,7 +184,7 @@ ORDER BY SF.StokFiyatID DESC";
                 };
 
             // Returns an empty list when the group has no codes.
-            var exportFile = await jc.IstisnaKodlari.FromSqlRaw(@$"SELECT   ID, Kodu,Adi, Grubu, Orani FROM   IstisnaKodlari where  Grubu= @Grubu", parameters).ToListAsync();
+            var exportFile = await context.IstisnaKodlari.FromSqlRaw(@$"SELECT   ID, Kodu,Adi, Grubu, Orani FROM   IstisnaKodlari where  Grubu= @Grubu", parameters).ToListAsync();
 
             return exportFile;
         }
@@ -204,7 +204,7 @@ ORDER BY SF.StokFiyatID DESC";
             try
             {
 
-                await jc.Database.ExecuteSqlRawAsync(sql, parameters);
+                await context.Database.ExecuteSqlRawAsync(sql, parameters);
                 return true;
             }
             catch (Exception)

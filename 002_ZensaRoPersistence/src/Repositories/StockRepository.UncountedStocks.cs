@@ -74,7 +74,7 @@ WHERE
 
                 // COUNT(*) always returns one row; FirstOrDefault gives 0 only if the list were
                 // empty.
-                List<int> results = await jc.Database.SqlQueryRaw<int>(query2, parameters).ToListAsync();
+                List<int> results = await context.Database.SqlQueryRaw<int>(query2, parameters).ToListAsync();
                 int totCount = results.FirstOrDefault();
                 // Example: 45 matches with PageSize 20 gives ceil(2.25) = 3 pages. PageNumber 0 or
                 // negative becomes 1, giving offset 0. PageNumber 3 gives offset 40, and that page
@@ -120,7 +120,7 @@ FETCH NEXT {PageSize} ROWS ONLY;
                 // the five listed columns.
                 return new GetSayilmayanStoklarListesiResponse
                 {
-                    SayilmayanStoklarListesi = (await jc.SayilmayanStoklarListesi.FromSqlRaw(query3, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
+                    SayilmayanStoklarListesi = (await context.SayilmayanStoklarListesi.FromSqlRaw(query3, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
                     {
                         StokID = x.StokID,
                         StokIsim = x.StokIsim,
@@ -150,7 +150,7 @@ select COUNT(*)  from Stoklar S(NOLOCK) Where ISNULL(dbo.StokBakiye(S.StokID),0)
 ";
             // In this branch totalPages holds the matching row count and totCount2 the page count.
             // They are returned as TotalCount and TotalPages respectively.
-            List<int> results2 = await jc.Database.SqlQueryRaw<int>(query, parameters).ToListAsync();
+            List<int> results2 = await context.Database.SqlQueryRaw<int>(query, parameters).ToListAsync();
             int totalPages = results2.FirstOrDefault();
             int totCount2 = (int)Math.Ceiling((double)totalPages / (double)PageSize);
             PageNumber = ((PageNumber <= 0) ? 1 : PageNumber);
@@ -174,7 +174,7 @@ OFFSET {num} ROWS
 FETCH NEXT {PageSize} ROWS ONLY;
 ";
 
-            List<SayilmayanStoklarListesi> stokList2 = (await jc.SayilmayanStoklarListesi.FromSqlRaw(query4, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
+            List<SayilmayanStoklarListesi> stokList2 = (await context.SayilmayanStoklarListesi.FromSqlRaw(query4, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
             {
                 StokID = x.StokID,
                 StokIsim = x.StokIsim,
@@ -266,7 +266,7 @@ FROM (
 ) AS T
 ORDER BY StokID ;
 ";
-                List<SayilmayanStoklarListesi> stokList = (await jc.SayilmayanStoklarListesi.FromSqlRaw(query, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
+                List<SayilmayanStoklarListesi> stokList = (await context.SayilmayanStoklarListesi.FromSqlRaw(query, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
                 {
                     StokID = x.StokID,
                     StokIsim = x.StokIsim,
@@ -296,7 +296,7 @@ FROM (
 ) AS T
 ORDER BY StokID ;
 ";
-            List<SayilmayanStoklarListesi> stokList2 = (await jc.SayilmayanStoklarListesi.FromSqlRaw(query2, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
+            List<SayilmayanStoklarListesi> stokList2 = (await context.SayilmayanStoklarListesi.FromSqlRaw(query2, parameters).ToListAsync()).Select((SayilmayanStoklarListesi x) => new SayilmayanStoklarListesi
             {
                 StokID = x.StokID,
                 StokIsim = x.StokIsim,
@@ -329,10 +329,10 @@ ORDER BY StokID ;
         SqlParameter param = new SqlParameter("@Baglanti", Baglanti);
         // Rows are read first because after the DELETE they can no longer be returned. An empty
         // list means nothing matched and nothing was deleted.
-        List<StokHareketleri> result = await jc.StokHareketleri.FromSqlRaw("select * From StokHareketleri Where Silindi = 0 and Tip = 'DT' and GuidID = @Baglanti ", param).ToListAsync();
+        List<StokHareketleri> result = await context.StokHareketleri.FromSqlRaw("select * From StokHareketleri Where Silindi = 0 and Tip = 'DT' and GuidID = @Baglanti ", param).ToListAsync();
         // The DELETE repeats the SELECT's conditions exactly, so the returned list and the deleted
         // rows match.
-        await jc.Database.ExecuteSqlRawAsync(" Delete From StokHareketleri Where Silindi = 0 and Tip = 'DT' and GuidID = @Baglanti ", param);
+        await context.Database.ExecuteSqlRawAsync(" Delete From StokHareketleri Where Silindi = 0 and Tip = 'DT' and GuidID = @Baglanti ", param);
 
         return result;
     }
@@ -366,7 +366,7 @@ SELECT isnull(DepoID,-1) as DepoID,
 and IslemTarihi <=@Tarih group by DepoIsim,StokKodu,DepoID";
         // The query can return several rows when one warehouse ID appears under more than one
         // DepoIsim or StokKodu.
-        return await jc.vw_r_DepoBakiye.FromSqlRaw(sql, db).ToListAsync();
+        return await context.vw_r_DepoBakiye.FromSqlRaw(sql, db).ToListAsync();
     }
 
     /// <summary>
@@ -385,6 +385,6 @@ and IslemTarihi <=@Tarih group by DepoIsim,StokKodu,DepoID";
         string query = @"
        select dbo.StokMaliyetHesapla(@StokID, @Tip) Value";
         // A NULL from the function or a missing row both become 0.
-        return (await jc.Database.SqlQueryRaw<decimal?>(query, db).ToListAsync()).FirstOrDefault() ?? 0m;
+        return (await context.Database.SqlQueryRaw<decimal?>(query, db).ToListAsync()).FirstOrDefault() ?? 0m;
     }
 }
