@@ -67,14 +67,14 @@ namespace ZensaRo.Api.Controllers
         /// MediatR sender used by every action to dispatch its request; it is assigned only in the
         /// constructor and is the only field the actions read.
         /// </summary>
-        private ISender pd;
+        private ISender _sender;
         /// <summary>
         /// The sender comes from dependency injection, and ASP.NET Core creates a new controller
         /// for each request by default, so each request gets its own instance holding it.
         /// </summary>
         public BankController(ISender sender)
         {
-            this.pd = sender;
+            this._sender = sender;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace ZensaRo.Api.Controllers
             // Send resolves the single handler registered for this request type and throws if none
             // is registered. No cancellation token is passed, so the handler keeps running even if
             // the client disconnects.
-            var response = await pd.Send(new GetBankAccountsFullRequest());
+            var response = await _sender.Send(new GetBankAccountsFullRequest());
             // Ok wraps the handler's result in a 200 JSON response; a null result is turned into
             // an empty 204 by the default output formatters.
             return Ok(response);
@@ -113,7 +113,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The bound request is passed through as is, so any defaulting or checking of Vadesiz
             // happens beyond this action.
-            var response = await pd.Send(request);
+            var response = await _sender.Send(request);
             return Ok(response);
         }
 
@@ -126,7 +126,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBanks()
         {
-            var response = await pd.Send(new GetBanksRequest());
+            var response = await _sender.Send(new GetBanksRequest());
             return Ok(response);
         }
 
@@ -143,7 +143,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The action always answers 200 for whatever the handler returns; any success or
             // failure information inside the result is left for the client to read.
-            var response = await pd.Send(createBankRequest);
+            var response = await _sender.Send(createBankRequest);
             return Ok(response);
         }
 
@@ -157,7 +157,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBank(DeleteBankRequest deleteBankRequest)
         {
-            var response = await pd.Send(deleteBankRequest);
+            var response = await _sender.Send(deleteBankRequest);
             return Ok(response);
         }
 
@@ -170,7 +170,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CreateBankBranch(CreateBankBranchRequest createBankBranchRequest)
         {
-            var response = await pd.Send(createBankBranchRequest);
+            var response = await _sender.Send(createBankBranchRequest);
             return Ok(response);
         }
 
@@ -183,7 +183,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBankBranch(DeleteBankBranchRequest deleteBankBranchRequest)
         {
-            var response = await pd.Send(deleteBankBranchRequest);
+            var response = await _sender.Send(deleteBankBranchRequest);
             return Ok(response);
         }
 
@@ -197,7 +197,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankBranch([FromQuery] GetBankBranchRequest getBankBranchRequest)
         {
-            var response = await pd.Send(getBankBranchRequest);
+            var response = await _sender.Send(getBankBranchRequest);
             return Ok(response);
         }
 
@@ -211,7 +211,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CreateBankAccount(CreateBankAccountRequest createBankAccountRequest)
         {
-            var response = await pd.Send(createBankAccountRequest);
+            var response = await _sender.Send(createBankAccountRequest);
             return Ok(response);
         }
 
@@ -224,7 +224,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBankAccount(DeleteBankAccountRequest deleteBankAccountRequest)
         {
-            var response = await pd.Send(deleteBankAccountRequest);
+            var response = await _sender.Send(deleteBankAccountRequest);
             return Ok(response);
         }
 
@@ -238,7 +238,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankAccount([FromQuery] GetBankAccountRequest getBankAccountRequest)
         {
-            var response = await pd.Send(getBankAccountRequest);
+            var response = await _sender.Send(getBankAccountRequest);
             return Ok(response);
         }
 
@@ -252,7 +252,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CreateBankCheck(CreateBankCheckRequest createBankCheckRequest)
         {
-            var response = await pd.Send(createBankCheckRequest);
+            var response = await _sender.Send(createBankCheckRequest);
             return Ok(response);
         }
 
@@ -266,7 +266,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CreateBankPOS(CreateBankPOSRequest createBankPOSRequest)
         {
-            var response = await pd.Send(createBankPOSRequest);
+            var response = await _sender.Send(createBankPOSRequest);
             return Ok(response);
         }
 
@@ -279,7 +279,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankPOS([FromQuery] GetBankPOSRequest getBankPOSRequest)
         {
-            var response = await pd.Send(getBankPOSRequest);
+            var response = await _sender.Send(getBankPOSRequest);
             return Ok(response);
         }
 
@@ -293,7 +293,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CreateBankCreditCard(CreateBankCreditCardRequest createBankCreditCardRequest)
         {
-            var response = await pd.Send(createBankCreditCardRequest);
+            var response = await _sender.Send(createBankCreditCardRequest);
             return Ok(response);
         }
 
@@ -304,7 +304,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankCreditCard([FromQuery] GetBankCreditCardRequest getBankCreditCardRequest)
         {
-            var response = await pd.Send(getBankCreditCardRequest);
+            var response = await _sender.Send(getBankCreditCardRequest);
             return Ok(response);
         }
         /// <summary>
@@ -317,7 +317,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankBranchWithFilterBranch([FromQuery] GetBankBranchWithFilterBranchRequest getBankBranchWithFilterBranchRequest)
         {
-            var response = await pd.Send(getBankBranchWithFilterBranchRequest);
+            var response = await _sender.Send(getBankBranchWithFilterBranchRequest);
             return Ok(response);
         }
 
@@ -331,7 +331,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankActionReport([FromQuery] GetBankActionReportRequest getBankActionReportRequest)
         {
-            var response = await pd.Send(getBankActionReportRequest);
+            var response = await _sender.Send(getBankActionReportRequest);
             return Ok(response);
         }
 
@@ -346,7 +346,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> BankTransferEFTTransactions(BankTransferEFTTransactionsRequest bankTransferEFTTransactionsRequest)
         {
-            var response = await pd.Send(bankTransferEFTTransactionsRequest);
+            var response = await _sender.Send(bankTransferEFTTransactionsRequest);
             return Ok(response);
         }
 
@@ -360,7 +360,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankAccountInformation([FromQuery] GetBankAccountsInformationRequest getBankAccountsInformationRequest)
         {
-            var response = await pd.Send(getBankAccountsInformationRequest);
+            var response = await _sender.Send(getBankAccountsInformationRequest);
             return Ok(response);
         }
 
@@ -373,7 +373,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankHEVTransactions([FromQuery] GetBankHEVTransactionsRequest getBankHEVTransactionsRequest)
         {
-            var response = await pd.Send(getBankHEVTransactionsRequest);
+            var response = await _sender.Send(getBankHEVTransactionsRequest);
             return Ok(response);
         }
 
@@ -387,7 +387,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankAccountInformationWithCode([FromQuery] GetBankAccountsInformationWithCodeRequest getBankAccountsInformationWithCodeRequest)
         {
-            var response = await pd.Send(getBankAccountsInformationWithCodeRequest);
+            var response = await _sender.Send(getBankAccountsInformationWithCodeRequest);
             return Ok(response);
         }
 
@@ -401,7 +401,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> BankTransactions([FromBody] BankTransactionsRequest bankTransactionsRequest)
         {
-            var response = await pd.Send(bankTransactionsRequest);
+            var response = await _sender.Send(bankTransactionsRequest);
             return Ok(response);
         }
 
@@ -416,7 +416,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBankTransactions([FromQuery] GetBankTransactionRequest getBankTransactionRequest)
         {
-            var response = await pd.Send(getBankTransactionRequest);
+            var response = await _sender.Send(getBankTransactionRequest);
             return Ok(response);
         }
 
@@ -430,7 +430,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBankCheck(DeleteBankCheckRequest deleteBankCheckRequest)
         {
-            var response = await pd.Send(deleteBankCheckRequest);
+            var response = await _sender.Send(deleteBankCheckRequest);
             return Ok(response);
         }
 
@@ -443,7 +443,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBankPOS(DeleteBankPOSRequest deleteBankPOSRequest)
         {
-            var response = await pd.Send(deleteBankPOSRequest);
+            var response = await _sender.Send(deleteBankPOSRequest);
             return Ok(response);
         }
   
@@ -456,7 +456,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> DeleteBankCreditCard(DeleteBankCreditCardRequest deleteBankCreditCardRequest)
         {
-            var response = await pd.Send(deleteBankCreditCardRequest);
+            var response = await _sender.Send(deleteBankCreditCardRequest);
             return Ok(response);
         }
 
@@ -470,7 +470,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetCheckBillList([FromQuery] CheckBillListRequest checkBillListRequest)
         {
-            var response = await pd.Send(checkBillListRequest);
+            var response = await _sender.Send(checkBillListRequest);
             return Ok(response);
         }
 
@@ -484,7 +484,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CheckBillProcess([FromBody] CheckBillProcessRequest checkBillProcessRequest)
         {
-            var response = await pd.Send(checkBillProcessRequest);
+            var response = await _sender.Send(checkBillProcessRequest);
             return Ok(response);
         }
 
@@ -498,7 +498,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> CheckNoteTransactions([FromBody] CheckNoteTransactionsRequest checkNoteTransactionsRequest)
         {
-            var response = await pd.Send(checkNoteTransactionsRequest);
+            var response = await _sender.Send(checkNoteTransactionsRequest);
             return Ok(response);
         }
 
@@ -514,7 +514,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> BulkCheckPromissoryNote([FromBody] BulkCheckPromissoryNoteRequest bulkCheckPromissoryNoteRequest)
         {
-            var response = await pd.Send(bulkCheckPromissoryNoteRequest);
+            var response = await _sender.Send(bulkCheckPromissoryNoteRequest);
             return Ok(response);
         }
 
@@ -527,7 +527,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetBringChecksandBills([FromQuery]GetBringChecksandBillsRequest getBringChecksandBillsRequest)
         {
-            var response = await pd.Send(getBringChecksandBillsRequest);
+            var response = await _sender.Send(getBringChecksandBillsRequest);
             return Ok(response);
         }
 
@@ -542,7 +542,7 @@ namespace ZensaRo.Api.Controllers
         {
             // As in every action, handler exceptions are not caught here and leave the action
             // unchanged.
-            var response = await pd.Send(getCheckBillTransactionsRequest);
+            var response = await _sender.Send(getCheckBillTransactionsRequest);
             return Ok(response);
         }
     }

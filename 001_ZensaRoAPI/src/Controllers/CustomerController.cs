@@ -74,14 +74,14 @@ namespace ZensaRo.Api.Controllers
         /// This is the controller's only dependency, and every action sends its request through it.
         /// It is assigned once in the constructor and never reassigned afterwards.
         /// </summary>
-        readonly ISender _ph;
+        readonly ISender _sender;
         /// <summary>
         /// The sender comes from dependency injection. The controller neither creates nor disposes
         /// it, so its lifetime is managed by the container.
         /// </summary>
         public CustomerController(ISender sender)
         {
-            _ph = sender;
+            _sender = sender;
         }
 
 
@@ -101,7 +101,7 @@ namespace ZensaRo.Api.Controllers
             // then picks the handler from the request's runtime type. A new endpoint therefore
             // needs both a request type and a registered handler for it; with no handler
             // registered, Send throws.
-            var response = await _ph.Send(getCustomerBankAccountInformationRequest);
+            var response = await _sender.Send(getCustomerBankAccountInformationRequest);
             // Ok wraps the handler's result whatever it contains, so this action never chooses a
             // non-200 status itself. Any other status comes from authorization, from model
             // binding, or from an exception escaping Send, and no action in this class catches
@@ -126,7 +126,7 @@ namespace ZensaRo.Api.Controllers
             // The explicit [FromBody] means the new customer's data must arrive as a JSON body in
             // the POST. By default an empty or unparsable body fails binding and yields a 400
             // before this line is reached.
-            var response = await _ph.Send(createCustomerRequest);
+            var response = await _sender.Send(createCustomerRequest);
             // The handler's response is returned as is. No Created status or Location header is
             // added, so a successful create looks like 200 to callers.
             return Ok(response);
@@ -146,7 +146,7 @@ namespace ZensaRo.Api.Controllers
             // This is the usual GET pattern. The filter arrives in the query string, for example
             // ?Key=5 where Key is a property of the request type, and is forwarded unchanged. This
             // action does no lookup, defaulting or range check of its own.
-            var response = await _ph.Send(getCustomerGeneralInformationRequest);
+            var response = await _sender.Send(getCustomerGeneralInformationRequest);
             return Ok(response);
         }
 
@@ -164,7 +164,7 @@ namespace ZensaRo.Api.Controllers
             // Company employees are read through their own request type and therefore through
             // their own handler. The JSON shape callers receive is defined entirely by that
             // handler's response type.
-            var response = await _ph.Send(getCustomerCompanyEmployeesRequest);
+            var response = await _sender.Send(getCustomerCompanyEmployeesRequest);
             return Ok(response);
         }
 
@@ -182,7 +182,7 @@ namespace ZensaRo.Api.Controllers
             // Notes are served by a request type separate from the general-information request.
             // That handler can change without affecting the other customer sections exposed by
             // this controller.
-            var response = await _ph.Send(getCustomerNotesRequest);
+            var response = await _sender.Send(getCustomerNotesRequest);
             return Ok(response);
         }
 
@@ -200,7 +200,7 @@ namespace ZensaRo.Api.Controllers
             // This is distinct from GetCustomerBankAccountInformation above. It uses a different
             // request type and so reaches a different handler, even though both return
             // bank-account data for a customer.
-            var response = await _ph.Send(getCustomerBankAccountsRequest);
+            var response = await _sender.Send(getCustomerBankAccountsRequest);
             return Ok(response);
         }
 
@@ -217,7 +217,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Products follow the same bind-and-forward path. Nothing here filters, sorts or pages
             // the result; whatever ordering exists comes from the handler.
-            var response = await _ph.Send(getCustomerProductsRequest);
+            var response = await _sender.Send(getCustomerProductsRequest);
             return Ok(response);
         }
 
@@ -235,7 +235,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Documents come back inside the same JSON envelope as every other action. This action
             // returns an object through Ok and does not stream file content itself.
-            var response = await _ph.Send(getCustomerDocumentsRequest);
+            var response = await _sender.Send(getCustomerDocumentsRequest);
             return Ok(response);
         }
 
@@ -253,7 +253,7 @@ namespace ZensaRo.Api.Controllers
             // The cash balance and the general balance served by the next action are separate
             // request types routed to separate handlers. This controller performs no arithmetic on
             // either result.
-            var response = await _ph.Send(getCustomerBalancesCashRequest);
+            var response = await _sender.Send(getCustomerBalancesCashRequest);
             return Ok(response);
         }
 
@@ -271,7 +271,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The balance result is passed through untouched. Any sign convention for debit or
             // credit is decided by the handler, not here.
-            var response = await _ph.Send(getCustomerBalancesRequest);
+            var response = await _sender.Send(getCustomerBalancesRequest);
             return Ok(response);
         }
 
@@ -288,7 +288,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Private-field information is fetched with the same query-bound request. If the query
             // omits its filter, the handler receives the request with default property values.
-            var response = await _ph.Send(getCustomerPrivateFieldInformationRequest);
+            var response = await _sender.Send(getCustomerPrivateFieldInformationRequest);
             return Ok(response);
         }
 
@@ -306,7 +306,7 @@ namespace ZensaRo.Api.Controllers
             // Payment notes are read here. Creating one goes through CreateCustomerPaymentNote,
             // and deleting one goes through DeleteCustomerPaymentNote; each uses its own request
             // type.
-            var response = await _ph.Send(getCustomerPaymentNotesRequest);
+            var response = await _sender.Send(getCustomerPaymentNotesRequest);
             return Ok(response);
         }
 
@@ -325,7 +325,7 @@ namespace ZensaRo.Api.Controllers
             // The parameter has no source attribute and is a complex type, so [ApiController]
             // binds it from the JSON body. Callers must therefore send a body with this DELETE
             // rather than query parameters.
-            var response = await _ph.Send(deleteCustomerRequest);
+            var response = await _sender.Send(deleteCustomerRequest);
             return Ok(response);
         }
 
@@ -344,7 +344,7 @@ namespace ZensaRo.Api.Controllers
             // The handler works out the neighbouring records from the given filter. This action
             // forwards the filter and returns whatever previous and next values the handler
             // produces.
-            var response = await _ph.Send(getCustomerOrderRecordGetRequest);
+            var response = await _sender.Send(getCustomerOrderRecordGetRequest);
             return Ok(response);
         }
 
@@ -363,7 +363,7 @@ namespace ZensaRo.Api.Controllers
             // Like the other deletes, this one binds its request from the JSON body by inference.
             // Sending the identifiers in the query string leaves the body empty, and binding then
             // fails by default.
-            var response = await _ph.Send(deleteCustomerCompanyEmployeesRequest);
+            var response = await _sender.Send(deleteCustomerCompanyEmployeesRequest);
             return Ok(response);
         }
 
@@ -381,7 +381,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The request is a complex type without an attribute, so it binds from the body here
             // too. The result is the same as the explicit [FromBody] on CreateCustomer.
-            var response = await _ph.Send(createCustomerCodeRequest);
+            var response = await _sender.Send(createCustomerCodeRequest);
             return Ok(response);
         }
 
@@ -399,7 +399,7 @@ namespace ZensaRo.Api.Controllers
             // This looks a customer up by its code. The lookup by numeric identifier is the
             // separate GetCustomerWithCustomerID action, and each has its own request type and
             // handler.
-            var response = await _ph.Send(getCustomerRequest);
+            var response = await _sender.Send(getCustomerRequest);
             return Ok(response);
         }
 
@@ -416,7 +416,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Deleting a note sends only the request's contents to the handler. Which note is
             // removed, and what happens when it does not exist, is decided there.
-            var response = await _ph.Send(deleteCustomerNotesRequest);
+            var response = await _sender.Send(deleteCustomerNotesRequest);
             return Ok(response);
         }
 
@@ -434,7 +434,7 @@ namespace ZensaRo.Api.Controllers
         {
             // A bank-account delete is forwarded as is. This action reports 200 as long as Send
             // completes without throwing, whatever the response says.
-            var response = await _ph.Send(deleteCustomerBankAccountsRequest);
+            var response = await _sender.Send(deleteCustomerBankAccountsRequest);
             return Ok(response);
         }
 
@@ -451,7 +451,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Product deletion uses the same body-bound DELETE pattern. Identifiers must come in
             // the JSON body.
-            var response = await _ph.Send(deleteCustomerProductsRequest);
+            var response = await _sender.Send(deleteCustomerProductsRequest);
             return Ok(response);
         }
 
@@ -468,7 +468,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Guarantor deletion is dispatched by the runtime type of
             // DeleteCustomerGuarantorRequest to the handler registered for that type.
-            var response = await _ph.Send(deleteCustomerGuarantorRequest);
+            var response = await _sender.Send(deleteCustomerGuarantorRequest);
             return Ok(response);
         }
 
@@ -485,7 +485,7 @@ namespace ZensaRo.Api.Controllers
         {
             // MediatR selects the handler from the request object's type alone, so this reaches
             // the payment-note handler (p_CariOdemeNotuSil).
-            var response = await _ph.Send(deleteCustomerPaymentNoteRequest);
+            var response = await _sender.Send(deleteCustomerPaymentNoteRequest);
             return Ok(response);
         }
 
@@ -503,7 +503,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The new payment note is bound from the JSON body by inference and passed to its
             // handler unchanged.
-            var response = await _ph.Send(createCustomerPaymentNoteRequest);
+            var response = await _sender.Send(createCustomerPaymentNoteRequest);
             return Ok(response);
         }
 
@@ -520,7 +520,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Transfer transactions are looked up by the reference-number filter carried in the
             // query string. The action neither parses nor validates that value.
-            var response = await _ph.Send(getCustomerTransferTransactionRequest);
+            var response = await _sender.Send(getCustomerTransferTransactionRequest);
             return Ok(response);
         }
 
@@ -538,7 +538,7 @@ namespace ZensaRo.Api.Controllers
             // Whether the transaction is found by reference number or by its own identifier is
             // decided inside the handler. This action does not inspect the request to choose
             // between the two.
-            var response = await _ph.Send(deleteCustomerTransactionRequest);
+            var response = await _sender.Send(deleteCustomerTransactionRequest);
             return Ok(response);
         }
 
@@ -557,7 +557,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The new transaction is bound from the JSON body by inference. Any balance effects
             // come from the handler, not from this controller.
-            var response = await _ph.Send(createCustomerTransactionRequest);
+            var response = await _sender.Send(createCustomerTransactionRequest);
             return Ok(response);
         }
 
@@ -575,7 +575,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The explicit [FromBody] matches the inferred binding of the other POST actions. A
             // transfer's data must arrive as JSON in the body.
-            var response = await _ph.Send(createCustomerTransferRequest);
+            var response = await _sender.Send(createCustomerTransferRequest);
             return Ok(response);
         }
 
@@ -592,7 +592,7 @@ namespace ZensaRo.Api.Controllers
             // This action takes no input. A fresh, empty GetCustomerTransactionDescriptionRequest
             // is built on every call, so the handler always receives the same parameterless
             // request.
-            var response = await _ph.Send(new GetCustomerTransactionDescriptionRequest());
+            var response = await _sender.Send(new GetCustomerTransactionDescriptionRequest());
             return Ok(response);
         }
 
@@ -609,7 +609,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Transaction details are read with query-bound filters. Any missing filter reaches
             // the handler as the property's default value.
-            var response = await _ph.Send(getCustomerTransactionRequest);
+            var response = await _sender.Send(getCustomerTransactionRequest);
             return Ok(response);
         }
 
@@ -626,7 +626,7 @@ namespace ZensaRo.Api.Controllers
         {
             // This is a POST whose request binds from the body by inference. It uses a request
             // type separate from CreateCustomerTransaction, so it is handled independently.
-            var response = await _ph.Send(customerTransactionSaveRequest);
+            var response = await _sender.Send(customerTransactionSaveRequest);
             return Ok(response);
         }
 
@@ -644,7 +644,7 @@ namespace ZensaRo.Api.Controllers
             // The balance is fetched by customer identifier from the query string. This request
             // type is separate from GetCustomerBalances and GetCustomerBalancesCash, so each of
             // the three can return a different shape.
-            var response = await _ph.Send(getCustomerBalanceProcedureRequest);
+            var response = await _sender.Send(getCustomerBalanceProcedureRequest);
             return Ok(response);
         }
 
@@ -661,7 +661,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Transaction details are looked up by the transaction identifier given in the query
             // string and returned as the handler produces them.
-            var response = await _ph.Send(getCustomerTransactionProcedureRequest);
+            var response = await _sender.Send(getCustomerTransactionProcedureRequest);
             return Ok(response);
         }
 
@@ -679,7 +679,7 @@ namespace ZensaRo.Api.Controllers
             // List filters, and any paging values the request type carries, bind from the query
             // string. Query keys match the request's property names, and the parameter's own name
             // does not have to appear as a prefix.
-            var response = await _ph.Send(GetCustomerListRequest);
+            var response = await _sender.Send(GetCustomerListRequest);
             return Ok(response);
         }
 
@@ -696,7 +696,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The transaction list is forwarded with its query filters. Paging, ordering and
             // totals are whatever the handler applies.
-            var response = await _ph.Send(getCustomerTransactionListRequest);
+            var response = await _sender.Send(getCustomerTransactionListRequest);
             return Ok(response);
         }
 
@@ -716,7 +716,7 @@ namespace ZensaRo.Api.Controllers
             // goes back in a single JSON response. Send is called without a cancellation token,
             // which means the default token is used. An aborted HTTP request is therefore not
             // signalled to the handler through this call.
-            var response = await _ph.Send(getCustomerTransactionListForExcelRequest);
+            var response = await _sender.Send(getCustomerTransactionListForExcelRequest);
             return Ok(response);
         }
 
@@ -734,7 +734,7 @@ namespace ZensaRo.Api.Controllers
         {
             // This is the lookup by customer identifier. It runs in parallel with GetCustomer,
             // which filters by customer code, and each action reaches its own handler.
-            var response = await _ph.Send(getCustomerWithCustomerIDRequest);
+            var response = await _sender.Send(getCustomerWithCustomerIDRequest);
             return Ok(response);
         }
 
@@ -751,7 +751,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The route filter, a user and a day, comes from the query string. With a key missing,
             // the handler receives that property at its default value.
-            var response = await _ph.Send(getCustomerRouteRequest);
+            var response = await _sender.Send(getCustomerRouteRequest);
             return Ok(response);
         }
 
@@ -768,7 +768,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Route deletion binds its user-and-day request from the JSON body by inference. A
             // caller sending these values in the query string would leave the body empty.
-            var response = await _ph.Send(deleteCustomerRouteRequest);
+            var response = await _sender.Send(deleteCustomerRouteRequest);
             return Ok(response);
         }
 
@@ -785,7 +785,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The new route entry is bound from the body by inference and handed to its handler.
             // The response is returned as 200 whatever it contains.
-            var response = await _ph.Send(createCustomerRouteRequest);
+            var response = await _sender.Send(createCustomerRouteRequest);
             return Ok(response);
         }
 
@@ -801,7 +801,7 @@ namespace ZensaRo.Api.Controllers
             // The parameter is named request rather than after its type. Binding still works
             // because query keys without a prefix fall back to matching the request's property
             // names. Ranking and paging are done by the handler.
-            var response = await _ph.Send(request);
+            var response = await _sender.Send(request);
             return Ok(response);
         }
 
@@ -816,7 +816,7 @@ namespace ZensaRo.Api.Controllers
         {
             // This mirrors TopDebtorsList with its own request type, so the creditor ranking and
             // its paging are decided entirely by the creditor handler.
-            var response = await _ph.Send(request);
+            var response = await _sender.Send(request);
             return Ok(response);
         }
 

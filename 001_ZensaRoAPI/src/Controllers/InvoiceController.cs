@@ -47,7 +47,7 @@ public class InvoiceController : BaseController
     /// Holds the sender given to the constructor; every action forwards its request through it and
     /// the controller keeps no other state.
     /// </summary>
-    private readonly ISender pl;
+    private readonly ISender _sender;
 
     /// <summary>
     /// The ISender comes from dependency injection each time ASP.NET Core creates the controller,
@@ -55,7 +55,7 @@ public class InvoiceController : BaseController
     /// </summary>
     public InvoiceController(ISender sender)
     {
-        pl = sender;
+        _sender = sender;
     }
 
     [HttpGet]
@@ -67,7 +67,7 @@ public class InvoiceController : BaseController
         // Query-string values bind onto the request's properties. The handler's Response is passed
         // to Ok unchanged, so the status is 200 whenever Send completes. Any failure reported
         // inside the Response reaches the client only through the body.
-        Response<GetInstallmentInvoiceCancelLinesResponse> getInstallmentInvoiceCancelLines = await pl.Send(getInstallmentInvoiceCancelLinesRequest);
+        Response<GetInstallmentInvoiceCancelLinesResponse> getInstallmentInvoiceCancelLines = await _sender.Send(getInstallmentInvoiceCancelLinesRequest);
         return Ok(getInstallmentInvoiceCancelLines);
     }
 
@@ -79,7 +79,7 @@ public class InvoiceController : BaseController
     {
         // Same pattern as above: the parameter getNewInvoiceNumberReques is filled from the query
         // string and forwarded as is.
-        Response<GetNewInvoiceNumberResponse> getNewInvoiceNumber = await pl.Send(getNewInvoiceNumberReques);
+        Response<GetNewInvoiceNumberResponse> getNewInvoiceNumber = await _sender.Send(getNewInvoiceNumberReques);
         return Ok(getNewInvoiceNumber);
     }
 
@@ -94,7 +94,7 @@ public class InvoiceController : BaseController
     [SwaggerResponse(400, "Geçersiz istek.")]
     public async Task<IActionResult> CustomerAgingInvoiceLockTransaction(CustomerAgingInvoiceLockTransactionRequest customerAgingInvoiceLockTransactionRequest)
     {
-        Response<CustomerAgingInvoiceLockTransactionResponse> customerAgingInvoiceLockTransaction = await pl.Send(customerAgingInvoiceLockTransactionRequest);
+        Response<CustomerAgingInvoiceLockTransactionResponse> customerAgingInvoiceLockTransaction = await _sender.Send(customerAgingInvoiceLockTransactionRequest);
         return Ok(customerAgingInvoiceLockTransaction);
     }
 
@@ -108,7 +108,7 @@ public class InvoiceController : BaseController
     [SwaggerResponse(400, "Geçersiz istek.")]
     public async Task<IActionResult> InvoiceIssued(InvoiceIssuedRequest invoiceIssuedRequest)
     {
-        Response<InvoiceIssuedResponse> invoiceIssued = await pl.Send(invoiceIssuedRequest);
+        Response<InvoiceIssuedResponse> invoiceIssued = await _sender.Send(invoiceIssuedRequest);
         return Ok(invoiceIssued);
     }
 
@@ -121,7 +121,7 @@ public class InvoiceController : BaseController
         // Only reads the counter. The later DocumentNoCounterUpdate call is a separate request,
         // and this class holds nothing between the two, so any consistency between the value read
         // and the value written rests with the handlers.
-        Response<GetDocumentNoCounterResponse> getDocumentNoCounter = await pl.Send(getDocumentNoCounterRequest);
+        Response<GetDocumentNoCounterResponse> getDocumentNoCounter = await _sender.Send(getDocumentNoCounterRequest);
         return Ok(getDocumentNoCounter);
     }
 
@@ -133,7 +133,7 @@ public class InvoiceController : BaseController
     {
         // Writes the counter from the body-bound request. Two clients updating at once reach the
         // sender as two independent messages.
-        Response<DocumentNoCounterUpdateResponse> documentNoCounterUpdate = await pl.Send(documentNoCounterUpdateRequest);
+        Response<DocumentNoCounterUpdateResponse> documentNoCounterUpdate = await _sender.Send(documentNoCounterUpdateRequest);
         return Ok(documentNoCounterUpdate);
     }
 
@@ -145,7 +145,7 @@ public class InvoiceController : BaseController
     {
         // Takes no input. A new, empty GetInvoiceTransactionTypesRequest is sent on every call, so
         // the result can only vary with what the handler reads.
-        Response<GetInvoiceTransactionTypesResponse> getInvoiceTransactionTypes = await pl.Send(new GetInvoiceTransactionTypesRequest());
+        Response<GetInvoiceTransactionTypesResponse> getInvoiceTransactionTypes = await _sender.Send(new GetInvoiceTransactionTypesRequest());
         return Ok(getInvoiceTransactionTypes);
     }
 
@@ -157,7 +157,7 @@ public class InvoiceController : BaseController
     {
         // Unlike the transaction-type action above, this one binds a filter from the query string
         // before sending.
-        Response<GetInvoiceTypesResponse> getInvoiceTypes = await pl.Send(getInvoiceTypesRequest);
+        Response<GetInvoiceTypesResponse> getInvoiceTypes = await _sender.Send(getInvoiceTypesRequest);
         return Ok(getInvoiceTypes);
     }
 
@@ -170,7 +170,7 @@ public class InvoiceController : BaseController
         // The calculation is exposed apart from InvoiceRegistrationProcessing. This class does not
         // chain the two, so a client gets calculated figures here and saves through the separate
         // save action.
-        Response<ItemPriceCalculationResponse> itemPriceCalculation = await pl.Send(itemPriceCalculationRequest);
+        Response<ItemPriceCalculationResponse> itemPriceCalculation = await _sender.Send(itemPriceCalculationRequest);
         return Ok(itemPriceCalculation);
     }
 
@@ -182,7 +182,7 @@ public class InvoiceController : BaseController
     {
         // The whole invoice arrives in one JSON body and is sent as a single request, so one
         // Response covers the entire save.
-        Response<InvoiceRegistrationProcessingResponse> invoiceRegistrationProcessing = await pl.Send(invoiceRegistrationProcessingRequest);
+        Response<InvoiceRegistrationProcessingResponse> invoiceRegistrationProcessing = await _sender.Send(invoiceRegistrationProcessingRequest);
         return Ok(invoiceRegistrationProcessing);
     }
 
@@ -194,7 +194,7 @@ public class InvoiceController : BaseController
     {
         // Reads one invoice by the filter bound from the query string. An unknown ID still returns
         // 200 here, with whatever Response the handler builds.
-        Response<GetInvoiceInformationResponse> getInvoiceInformation = await pl.Send(getInvoiceInformationRequest);
+        Response<GetInvoiceInformationResponse> getInvoiceInformation = await _sender.Send(getInvoiceInformationRequest);
         return Ok(getInvoiceInformation);
     }
 
@@ -206,7 +206,7 @@ public class InvoiceController : BaseController
     {
         // List filters come from the query string, so each filter is a separate query parameter
         // named after a request property.
-        Response<GetInvoiceListResponse> getInvoiceList = await pl.Send(getInvoiceListRequest);
+        Response<GetInvoiceListResponse> getInvoiceList = await _sender.Send(getInvoiceListRequest);
         return Ok(getInvoiceList);
     }
 
@@ -218,7 +218,7 @@ public class InvoiceController : BaseController
     {
         // Lines are fetched apart from the invoice header, so a client showing a full invoice
         // calls both this action and GetInvoiceInformation.
-        Response<GetInvoiceLineWithInvoiceIDResponse> getInvoiceLine = await pl.Send(getInvoiceLineWith);
+        Response<GetInvoiceLineWithInvoiceIDResponse> getInvoiceLine = await _sender.Send(getInvoiceLineWith);
         return Ok(getInvoiceLine);
     }
 
@@ -229,7 +229,7 @@ public class InvoiceController : BaseController
     public async Task<IActionResult> GetAllDocumentReport([FromQuery] GetAllDocumentReportRequest getAllDocumentReportRequest)
     {
         // Report filters bind from the query string in the same way as the list actions.
-        Response<GetAllDocumentReportResponse> getAllDocument = await pl.Send(getAllDocumentReportRequest);
+        Response<GetAllDocumentReportResponse> getAllDocument = await _sender.Send(getAllDocumentReportRequest);
         return Ok(getAllDocument);
     }
     [HttpGet]
@@ -241,7 +241,7 @@ public class InvoiceController : BaseController
         // Returns the candidate list for bulk invoicing; what the client then posts to
         // bulkDeliveryInvoicingProcess is its own choice, since this class does not link the two
         // calls.
-        Response<GetBulkDeliveryInvoicingListResponse> getBulkDeliveryInvoicingList = await pl.Send(getBulkDeliveryInvoicingListRequest);
+        Response<GetBulkDeliveryInvoicingListResponse> getBulkDeliveryInvoicingList = await _sender.Send(getBulkDeliveryInvoicingListRequest);
         return Ok(getBulkDeliveryInvoicingList);
     }
     [HttpPost]
@@ -253,7 +253,7 @@ public class InvoiceController : BaseController
         // The method name starts in lower case and the [action] token keeps it as written, giving
         // api/Invoice/bulkDeliveryInvoicingProcess. Route matching ignores case by default, so
         // callers can use either casing.
-        Response<BulkDeliveryInvoicingProcessResponse> bulkDeliveryInvoicingProcessResponse = await pl.Send(bulkDeliveryInvoicingProcessRequest);
+        Response<BulkDeliveryInvoicingProcessResponse> bulkDeliveryInvoicingProcessResponse = await _sender.Send(bulkDeliveryInvoicingProcessRequest);
         return Ok(bulkDeliveryInvoicingProcessResponse);
     }
     [HttpPost]
@@ -264,7 +264,7 @@ public class InvoiceController : BaseController
     {
         // The whole batch goes to the handler as one request and one Response comes back for it.
         // The local variable shares the method's name, which does not affect routing.
-        Response<BatchUpdateProcessResponse> BatchUpdateProcess = await pl.Send(batchUpdateProcessRequest);
+        Response<BatchUpdateProcessResponse> BatchUpdateProcess = await _sender.Send(batchUpdateProcessRequest);
         return Ok(BatchUpdateProcess);
     }
 
@@ -276,7 +276,7 @@ public class InvoiceController : BaseController
     {
         // Batch counterpart of ItemPriceCalculation. Both actions send independent request types,
         // and this class passes nothing between them.
-        Response<BatchUpdateItemPriceCalculationResponse> batchUpdateItemPriceCalculation = await pl.Send(batchUpdateItemPriceCalculationRequest);
+        Response<BatchUpdateItemPriceCalculationResponse> batchUpdateItemPriceCalculation = await _sender.Send(batchUpdateItemPriceCalculationRequest);
         return Ok(batchUpdateItemPriceCalculation);
     }
 }

@@ -21,10 +21,10 @@ namespace ZensaRo.Api.Controllers
         /// <summary>
         /// Assigned once by the constructor from dependency injection and used by every request.
         /// </summary>
-        ISender pm;
+        ISender _sender;
         public LanguageController(ISender sender)
         {
-            pm = sender;
+            _sender = sender;
         }
         [HttpGet]
         [SwaggerOperation(
@@ -38,7 +38,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The action name fixes the route as api/Language/GetCase; Send dispatches to the
             // handler registered for GetLanguageRequest.
-            var result = await pm.Send(getLanguageRequest);
+            var result = await _sender.Send(getLanguageRequest);
             return Ok(result);
         }
 

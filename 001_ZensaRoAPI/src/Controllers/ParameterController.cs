@@ -21,10 +21,10 @@ namespace ZensaRo.Api.Controllers
     [SwaggerTag("Parametre modülü ile ilgili işlemleri içerir.")]
     public class ParameterController:BaseController
     {
-        ISender pn;
+        ISender _sender;
         public ParameterController(ISender sender)
         {
-            pn = sender;
+            _sender = sender;
         }
         [HttpGet]
         [SwaggerOperation(
@@ -38,7 +38,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Send resolves the handler registered for GetParameterRequest, and Ok returns its
             // result as the response body.
-            var result = await pn.Send(getParameterRequest);
+            var result = await _sender.Send(getParameterRequest);
             return Ok(result);
         }
 

@@ -2,7 +2,7 @@
  * Exposes the stock module over HTTP by handing each incoming request object to MediatR and
  * returning the handler's reply as JSON. GET actions bind their request object from the query
  * string. POST, PUT and DELETE actions bind theirs from the JSON body. Every action sends that
- * object through the shared ISender held in pu and wraps the resulting Response<T> in a 200 OK
+ * object through the shared ISender held in _sender and wraps the resulting Response<T> in a 200 OK
  * result. No action reads, checks or changes the request or the response, so validation, data
  * access and error reporting all belong to the handler MediatR resolves for each request type. The
  * controller holds no state between calls apart from the injected sender and imposes no order of
@@ -99,7 +99,7 @@ namespace ZensaRo.Api.Controllers
         /// reassigned. Send resolves the handler from the type of the request object it is given,
         /// so the parameter type of each action alone decides which handler runs.
         /// </summary>
-        ISender pu;
+        ISender _sender;
         /// <summary>
         /// Created by the ASP.NET Core dependency injection container for each request. The
         /// container supplies the ISender registered by MediatR, and no other setup happens here.
@@ -108,7 +108,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Kept in a field so every action on this instance uses the same sender for the
             // lifetime of the request.
-            pu = sender;
+            _sender = sender;
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Takes no input from the caller: a new, empty GetUnitsOfMeasurementRequest is built
             // on each call, so the handler always receives an identical request.
-            Response<GetUnitsOfMeasurementResponse> response = await pu.Send(new GetUnitsOfMeasurementRequest());
+            Response<GetUnitsOfMeasurementResponse> response = await _sender.Send(new GetUnitsOfMeasurementRequest());
             // Ok returns status 200 for every Response the handler produces, and success or
             // failure is reported only inside that body. An exception thrown by the handler
             // propagates out of this method instead of being turned into a response here.
@@ -145,7 +145,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The bound request is forwarded unchanged, so the handler decides what an empty query
             // means.
-            Response<GetWarehousesResponse> response = await pu.Send(getWarehousesRequest);
+            Response<GetWarehousesResponse> response = await _sender.Send(getWarehousesRequest);
             return Ok(response);
         }
 
@@ -161,7 +161,7 @@ namespace ZensaRo.Api.Controllers
             // No source attribute is given, so [ApiController] binds CreateStockCodeRequest from
             // the JSON body. A malformed or invalid body is answered with 400 before this line
             // runs.
-            Response<CreateStockCodeResponse> response = await pu.Send(createStockCodeRequest);
+            Response<CreateStockCodeResponse> response = await _sender.Send(createStockCodeRequest);
             return Ok(response);
         }
 
@@ -178,7 +178,7 @@ namespace ZensaRo.Api.Controllers
             // Unlike most POST actions here, [Consumes("application/json")] limits this one to
             // JSON bodies. A request with any other Content-Type is refused with 415 before
             // binding, and a JSON body becomes CreateStockRequest.
-            Response<CreateStockResponse> response = await pu.Send(createStockRequest);
+            Response<CreateStockResponse> response = await _sender.Send(createStockRequest);
             return Ok(response);
         }
 
@@ -193,7 +193,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The barcode request comes from the JSON body and goes straight to its handler. Any
             // check that the barcode or its stock exists happens there, not in this action.
-            Response<CreateStockBarcodeResponse> response = await pu.Send(createStockBarcodeRequest);
+            Response<CreateStockBarcodeResponse> response = await _sender.Send(createStockBarcodeRequest);
             return Ok(response);
         }
 
@@ -209,7 +209,7 @@ namespace ZensaRo.Api.Controllers
             // Paired with GetByPreviousStock for record-by-record navigation. Both take the
             // current stock ID from the query string and leave the search, and the case where no
             // further record exists, to their handlers.
-            Response<GetByNextStockResponse> response = await pu.Send(getByNextStockRequest);
+            Response<GetByNextStockResponse> response = await _sender.Send(getByNextStockRequest);
             return Ok(response);
         }
 
@@ -225,7 +225,7 @@ namespace ZensaRo.Api.Controllers
         {
             // The query string binds onto GetByPreviousStockRequest. An absent ID leaves the
             // property at its default, and that default reaches the handler unchanged.
-            Response<GetByPreviousStockResponse> response = await pu.Send(getByPreviousStockRequest);
+            Response<GetByPreviousStockResponse> response = await _sender.Send(getByPreviousStockRequest);
             return Ok(response);
         }
 
@@ -241,7 +241,7 @@ namespace ZensaRo.Api.Controllers
             // Looks up a single card by ID from the query. GetStockWithStockCode,
             // GetStockWithBarcode and GetStockWithBarcodeFromStokUnit offer the same kind of
             // lookup by other keys, each through its own request type and handler.
-            Response<GetStockResponse> response = await pu.Send(getStockRequest);
+            Response<GetStockResponse> response = await _sender.Send(getStockRequest);
             return Ok(response);
         }
 
@@ -255,7 +255,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> GetByBalanceToStock([FromQuery] GetByBalanceToStockRequest getByBalanceToStockRequest)
         {
-            Response<GetByBalanceToStockResponse> response = await pu.Send(getByBalanceToStockRequest);
+            Response<GetByBalanceToStockResponse> response = await _sender.Send(getByBalanceToStockRequest);
             return Ok(response);
         }
 
@@ -270,7 +270,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Reads the supplier rows of a stock. DeleteStockSuppliers removes a supplier row
             // through a separate DELETE request that carries its own ID in the body.
-            Response<GetStockSuppliersResponse> response = await pu.Send(getStockSuppliersRequest);
+            Response<GetStockSuppliersResponse> response = await _sender.Send(getStockSuppliersRequest);
             return Ok(response);
         }
 
@@ -286,7 +286,7 @@ namespace ZensaRo.Api.Controllers
             // Reads the price rows of one stock. The matching writes are DeleteStockPrice, a
             // DELETE with a body, and UpdateStockPrices, a PUT with a body, each handled
             // separately.
-            Response<GetStockPricesResponse> response = await pu.Send(getStockPricesRequest);
+            Response<GetStockPricesResponse> response = await _sender.Send(getStockPricesRequest);
             return Ok(response);
         }
 
@@ -302,7 +302,7 @@ namespace ZensaRo.Api.Controllers
             // Warehouse data keyed by the warehouse code sent in the query. This is kept apart
             // from GetWarehouses because it binds a different request type and therefore reaches a
             // different handler.
-            Response<GetWarehousesTableResponse> response = await pu.Send(getWarehousesTableRequest);
+            Response<GetWarehousesTableResponse> response = await _sender.Send(getWarehousesTableRequest);
             return Ok(response);
         }
 
@@ -318,7 +318,7 @@ namespace ZensaRo.Api.Controllers
             // Unit rows for a stock, filtered by the unit code in the query string. The query
             // parameter names must match the properties of GetStockUnitTableRequest, or they are
             // silently ignored.
-            Response<GetStockUnitTableResponse> response = await pu.Send(getStockUnitTableRequest);
+            Response<GetStockUnitTableResponse> response = await _sender.Send(getStockUnitTableRequest);
             return Ok(response);
         }
 
@@ -334,7 +334,7 @@ namespace ZensaRo.Api.Controllers
             // Measurement-unit rows selected by the unit code in the query. GetUnitsOfMeasurement
             // returns units without taking any input, while this action lets the caller pass a
             // code.
-            Response<GetUnitsOfMeasurementTableResponse> response = await pu.Send(getUnitsOfMeasurementTableRequest);
+            Response<GetUnitsOfMeasurementTableResponse> response = await _sender.Send(getUnitsOfMeasurementTableRequest);
             return Ok(response);
         }
 
@@ -350,7 +350,7 @@ namespace ZensaRo.Api.Controllers
             // Hosted on this controller, so it answers at api/Stock/DeleteCustomerCompanyEmployees
             // and needs the Stok role. Its request type and handler come from the customer
             // feature, and its parameter is bound from the JSON body.
-            Response<DeleteCustomerCompanyEmployeesResponse> response = await pu.Send(deleteCustomerCompanyEmployeesRequest);
+            Response<DeleteCustomerCompanyEmployeesResponse> response = await _sender.Send(deleteCustomerCompanyEmployeesRequest);
             return Ok(response);
         }
 
@@ -366,7 +366,7 @@ namespace ZensaRo.Api.Controllers
             // A DELETE that reads its parameter from the JSON body, so clients must send a body
             // with the request. An empty body fails binding, and [ApiController] answers 400
             // before the handler is reached.
-            Response<DeleteStockPriceResponse> response = await pu.Send(deleteStockPriceRequest);
+            Response<DeleteStockPriceResponse> response = await _sender.Send(deleteStockPriceRequest);
             return Ok(response);
         }
 
@@ -382,7 +382,7 @@ namespace ZensaRo.Api.Controllers
             // Removes a stock card. The decision about related prices, barcodes, suppliers or
             // movements is made entirely by the DeleteStockRequest handler, since nothing is
             // checked here.
-            Response<DeleteStockResponse> response = await pu.Send(deleteStockRequest);
+            Response<DeleteStockResponse> response = await _sender.Send(deleteStockRequest);
             return Ok(response);
         }
 
@@ -398,7 +398,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Customer lookup by customer ID from the query string, served from the stock routes.
             // It still requires the Stok role, because authorization is set on the controller.
-            Response<GetCustomerWithCustomerIDResponse> response = await pu.Send(getCustomerWithCustomerIDRequest);
+            Response<GetCustomerWithCustomerIDResponse> response = await _sender.Send(getCustomerWithCustomerIDRequest);
             return Ok(response);
         }
 
@@ -413,7 +413,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Lookup by stock code instead of ID. The code arrives in the query string, so
             // characters such as & or + in a code must be URL-encoded by the caller.
-            Response<GetStockWithStockCodeResponse> response = await pu.Send(getStockWithStockCodeRequest);
+            Response<GetStockWithStockCodeResponse> response = await _sender.Send(getStockWithStockCodeRequest);
             return Ok(response);
         }
 
@@ -428,7 +428,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Deletes one supplier row identified in the JSON body, which is bound because no
             // [FromQuery] is given on the parameter.
-            Response<DeleteStockSuppliersResponse> response = await pu.Send(deleteStockSuppliersRequest);
+            Response<DeleteStockSuppliersResponse> response = await _sender.Send(deleteStockSuppliersRequest);
             return Ok(response);
         }
 
@@ -445,7 +445,7 @@ namespace ZensaRo.Api.Controllers
             // Filtered stock list. Every filter arrives as a query-string value bound onto
             // GetStockListRequest, so filter names in the URL must match the property names of
             // that type.
-            Response<GetStockListResponse> response = await pu.Send(getStockListRequest);
+            Response<GetStockListResponse> response = await _sender.Send(getStockListRequest);
             return Ok(response);
         }
 
@@ -461,7 +461,7 @@ namespace ZensaRo.Api.Controllers
             // Price list built from query-string filters. Unlike GetStockPrices, which is scoped
             // to one stock, this action passes whatever filters the caller supplied to its own
             // handler.
-            Response<GetStockPriceListResponse> response = await pu.Send(getStockPriceListRequest);
+            Response<GetStockPriceListResponse> response = await _sender.Send(getStockPriceListRequest);
             return Ok(response);
         }
 
@@ -477,7 +477,7 @@ namespace ZensaRo.Api.Controllers
             // The action name and the request type differ. The URL is
             // api/Stock/GetStockTransactionReport, while MediatR routes to the handler for
             // StockTransactionReportRequest.
-            Response<StockTransactionReportResponse> response = await pu.Send(stockTransactionReportRequest);
+            Response<StockTransactionReportResponse> response = await _sender.Send(stockTransactionReportRequest);
             return Ok(response);
         }
 
@@ -493,7 +493,7 @@ namespace ZensaRo.Api.Controllers
             // Callers use the URL api/Stock/GetStockTakingWithDate, because the route's [action]
             // token comes from the method name. The request type bound from the query, and the
             // handler it reaches, belong to GetStockCensusRequest.
-            Response<GetStockCensusResponse> response = await pu.Send(getStockTakingRequest);
+            Response<GetStockCensusResponse> response = await _sender.Send(getStockTakingRequest);
             return Ok(response);
         }
 
@@ -510,7 +510,7 @@ namespace ZensaRo.Api.Controllers
             // CreateStockCensusRequest. The created count is the record that DeleteStockCensus,
             // StockCensusCancellation and EnterTheCountDifferenceIntoTheStockTransaction later
             // operate on.
-            Response<CreateStockCensusResponse> response = await pu.Send(createStockTakingRequest);
+            Response<CreateStockCensusResponse> response = await _sender.Send(createStockTakingRequest);
             return Ok(response);
         }
 
@@ -525,7 +525,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Lookup by barcode sent in the query string. Any trimming or normalising of the
             // barcode value is left to the handler.
-            Response<GetStockWithBarcodeResponse> response = await pu.Send(getStockWithBarcodeRequest);
+            Response<GetStockWithBarcodeResponse> response = await _sender.Send(getStockWithBarcodeRequest);
             return Ok(response);
         }
 
@@ -541,7 +541,7 @@ namespace ZensaRo.Api.Controllers
             // A second barcode lookup that uses its own request type, so it reaches a different
             // handler from GetStockWithBarcode even though both are bound from the query in the
             // same way.
-            Response<GetStockWithBarcodeFromStokUnitResponse> response = await pu.Send(getStockWithBarcodeFromStokUnitRequest);
+            Response<GetStockWithBarcodeFromStokUnitResponse> response = await _sender.Send(getStockWithBarcodeFromStokUnitRequest);
             return Ok(response);
         }
 
@@ -557,7 +557,7 @@ namespace ZensaRo.Api.Controllers
             // Returns the unit denominator data selected by the query filters. Converting
             // quantities with it is the caller's or the handler's job, since this action does no
             // arithmetic.
-            Response<GetStockUnitDenominatorResponse> response = await pu.Send(getStockUnitDenominatorRequest);
+            Response<GetStockUnitDenominatorResponse> response = await _sender.Send(getStockUnitDenominatorRequest);
             return Ok(response);
         }
 
@@ -572,7 +572,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Deletes a count record described in the JSON body. The parameter name mentions
             // taking, but the bound type is DeleteStockCensusRequest.
-            Response<DeleteStockCensusResponse> response = await pu.Send(deleteStockTakingRequest);
+            Response<DeleteStockCensusResponse> response = await _sender.Send(deleteStockTakingRequest);
             return Ok(response);
         }
 
@@ -587,7 +587,7 @@ namespace ZensaRo.Api.Controllers
         {
             // A POST whose body is bound as StockCensusCancellationRequest and sent to that type's
             // handler.
-            Response<StockCensusCancellationResponse> response = await pu.Send(stockTakingCancellationRequest);
+            Response<StockCensusCancellationResponse> response = await _sender.Send(stockTakingCancellationRequest);
             return Ok(response);
         }
 
@@ -600,7 +600,7 @@ namespace ZensaRo.Api.Controllers
         [SwaggerResponse(400, "Geçersiz istek.")]
         public async Task<IActionResult> ProcessedStockCensusCancellation(ProcessedStockCensusCancellationRequest stockTakingCancellationRequest)
         {
-            Response<ProcessedStockCensusCancellationResponse> response = await pu.Send(stockTakingCancellationRequest);
+            Response<ProcessedStockCensusCancellationResponse> response = await _sender.Send(stockTakingCancellationRequest);
             return Ok(response);
         }
 
@@ -615,7 +615,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Forwards the reset request from the body. GetUncountedStocks lists the stocks to be
             // reset, but this controller does not require that call to come first.
-            Response<ResetUncountedStocksResponse> response = await pu.Send(resetUncountedStocksRequest);
+            Response<ResetUncountedStocksResponse> response = await _sender.Send(resetUncountedStocksRequest);
             return Ok(response);
         }
 
@@ -630,7 +630,7 @@ namespace ZensaRo.Api.Controllers
         {
             // A GET that returns label-printing data as JSON, like every other action here.
             // Producing the printed output itself is outside this action.
-            Response<StockLabelsPrintingResponse> response = await pu.Send(stockLabelsPrintingRequest);
+            Response<StockLabelsPrintingResponse> response = await _sender.Send(stockLabelsPrintingRequest);
             return Ok(response);
         }
 
@@ -646,7 +646,7 @@ namespace ZensaRo.Api.Controllers
             // Saves a measurement unit from the JSON body. Afterwards the unit appears in the
             // results of GetUnitsOfMeasurement and GetUnitsOfMeasurementTable only if their
             // handlers read the same store.
-            Response<CreateUnitofMeasurementResponse> response = await pu.Send(createUnitofMeasurementRequest);
+            Response<CreateUnitofMeasurementResponse> response = await _sender.Send(createUnitofMeasurementRequest);
             return Ok(response);
         }
 
@@ -661,7 +661,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Service-card list selected by query-string filters. ServiceRecord and
             // DeleteServiceRecord handle the writes for service records.
-            Response<GetServiceCardListResponse> response = await pu.Send(getServiceCardListRequest);
+            Response<GetServiceCardListResponse> response = await _sender.Send(getServiceCardListRequest);
             return Ok(response);
         }
 
@@ -676,7 +676,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Inventory report built from query filters. As with the other reports, the size of
             // the result is limited only by what the handler returns.
-            Response<GetStockInventoryReportResponse> response = await pu.Send(getStockInventoryReportRequest);
+            Response<GetStockInventoryReportResponse> response = await _sender.Send(getStockInventoryReportRequest);
             return Ok(response);
         }
 
@@ -691,7 +691,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Creates a warehouse from the JSON body. Duplicate warehouse codes are detected, if
             // at all, by the handler, since nothing is checked before Send.
-            Response<CreateWarehousesResponse> response = await pu.Send(createWarehousesRequest);
+            Response<CreateWarehousesResponse> response = await _sender.Send(createWarehousesRequest);
             return Ok(response);
         }
 
@@ -706,7 +706,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Records a transfer between warehouses from the JSON body. GetWarehouseTransferReport
             // reads these transfers back through its own handler.
-            Response<WarehouseTransferProcessingResponse> response = await pu.Send(warehouseTransferProcessingRequest);
+            Response<WarehouseTransferProcessingResponse> response = await _sender.Send(warehouseTransferProcessingRequest);
             return Ok(response);
         }
 
@@ -721,7 +721,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Transfer report bound from the query string. Date and warehouse filters must use the
             // property names of WarehouseTransferReportRequest.
-            Response<WarehouseTransferReportResponse> response = await pu.Send(warehouseTransferReportRequest);
+            Response<WarehouseTransferReportResponse> response = await _sender.Send(warehouseTransferReportRequest);
             return Ok(response);
         }
 
@@ -737,7 +737,7 @@ namespace ZensaRo.Api.Controllers
             // Writes count differences into stock movements through the handler for this request
             // type. It is a separate call from CreateStockTaking and from ResetUncountedStocks,
             // and this controller does not link them.
-            Response<EnterTheCountDifferenceIntoTheStockTransactionResponse> response = await pu.Send(enterTheCountDifferenceIntoTheStockTransactionRequest);
+            Response<EnterTheCountDifferenceIntoTheStockTransactionResponse> response = await _sender.Send(enterTheCountDifferenceIntoTheStockTransactionRequest);
             return Ok(response);
         }
 
@@ -752,7 +752,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Lists the stocks that were not counted, selected by query filters. This is the
             // read-only side of ResetUncountedStocks.
-            Response<GetUncountedStocksResponse> response = await pu.Send(getUncountedStocksRequest);
+            Response<GetUncountedStocksResponse> response = await _sender.Send(getUncountedStocksRequest);
             return Ok(response);
         }
 
@@ -767,7 +767,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Saves a stock movement from the JSON body. The reports served by
             // GetStockTransactionReport and GetByBalanceToStock come from their own handlers.
-            Response<StockTransactionSaveResponse> response = await pu.Send(stockTransactionSaveRequest);
+            Response<StockTransactionSaveResponse> response = await _sender.Send(stockTransactionSaveRequest);
             return Ok(response);
         }
 
@@ -784,7 +784,7 @@ namespace ZensaRo.Api.Controllers
             // The only PUT action, and the only one with an explicit [FromBody]. Together with
             // [Consumes], a non-JSON Content-Type gets 415 and a missing body gets 400, so the
             // handler always receives a bound UpdateStockPricesRequest.
-            Response<UpdateStockPricesResponse> response = await pu.Send(updateStockPricesRequest);
+            Response<UpdateStockPricesResponse> response = await _sender.Send(updateStockPricesRequest);
             return Ok(response);
         }
 
@@ -800,7 +800,7 @@ namespace ZensaRo.Api.Controllers
             // The URL is api/Stock/WarehouseEntryExitReport, without the Get prefix that the
             // request type GetWarehouseEntryExitReportRequest carries. Callers must use the method
             // name.
-            Response<GetWarehouseEntryExitReportResponse> response = await pu.Send(getWarehouseEntryExitReportRequest);
+            Response<GetWarehouseEntryExitReportResponse> response = await _sender.Send(getWarehouseEntryExitReportRequest);
             return Ok(response);
         }
 
@@ -816,7 +816,7 @@ namespace ZensaRo.Api.Controllers
             // The URL ends in WarehouseMovementReport, while the Swagger text presents it as a
             // balance report. The data returned is whatever the WarehouseMovementReportRequest
             // handler builds from the query filters.
-            Response<WarehouseMovementReportResponse> response = await pu.Send(warehouseMovementReportRequest);
+            Response<WarehouseMovementReportResponse> response = await _sender.Send(warehouseMovementReportRequest);
             return Ok(response);
         }
 
@@ -831,7 +831,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Report over warehouses that have movements, selected by query-string filters. It is
             // bound and forwarded exactly like the other report actions.
-            Response<GetMovingWarehouseReportResponse> response = await pu.Send(getMovingWarehouseReportRequest);
+            Response<GetMovingWarehouseReportResponse> response = await _sender.Send(getMovingWarehouseReportRequest);
             return Ok(response);
         }
 
@@ -846,7 +846,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Saves a service record from the JSON body. The action shares its name with the
             // request type's namespace, and its URL is api/Stock/ServiceRecord.
-            Response<ServiceRecordResponse> response = await pu.Send(serviceRecordRequest);
+            Response<ServiceRecordResponse> response = await _sender.Send(serviceRecordRequest);
             return Ok(response);
         }
 
@@ -861,7 +861,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Deletes a service record identified in the JSON body of a DELETE request. A missing
             // body is answered with 400 before this line runs.
-            Response<DeleteServiceRecordResponse> response = await pu.Send(deleteServiceRecordRequest);
+            Response<DeleteServiceRecordResponse> response = await _sender.Send(deleteServiceRecordRequest);
             return Ok(response);
         }
 
@@ -876,7 +876,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Reads exemption codes using query-string filters. The request type is the only input
             // the handler receives.
-            Response<GetExemptionCodeResponse> response = await pu.Send(getExemptionCodeRequest);
+            Response<GetExemptionCodeResponse> response = await _sender.Send(getExemptionCodeRequest);
             return Ok(response);
         }
 
@@ -891,7 +891,7 @@ namespace ZensaRo.Api.Controllers
         {
             // Runs warehouse balancing from the JSON body. Whatever stock movements this produces
             // are created by the handler, not by this action.
-            Response<WarehouseBalancingProcessResponse> response = await pu.Send(warehouseBalancingProcessRequest);
+            Response<WarehouseBalancingProcessResponse> response = await _sender.Send(warehouseBalancingProcessRequest);
             return Ok(response);
         }
     }
