@@ -11,10 +11,10 @@ namespace ZensaRo.Option.Classes
     public class MobilePermissionService
     {
 
-        private IDbConnection cs;
+        private IDbConnection _sysDb;
         public MobilePermissionService(IDbConnection sysDb)
         {
-            this.cs = sysDb;
+            this._sysDb = sysDb;
         }
         public async Task LoginAsync(string userName, string password)
         {
@@ -26,7 +26,7 @@ namespace ZensaRo.Option.Classes
                 Password = password
             };
 
-            var user = await cs.QueryFirstOrDefaultAsync<dynamic>(sqlQuery, parameters).ConfigureAwait(false);
+            var user = await _sysDb.QueryFirstOrDefaultAsync<dynamic>(sqlQuery, parameters).ConfigureAwait(false);
 
             if (user == null)
             {
@@ -38,7 +38,7 @@ namespace ZensaRo.Option.Classes
             try
             {
 
-                var x = await cs.QueryAsync<dynamic>("SELECT * FROM Kullanici WHERE KullaniciAdi != 'admin'").ConfigureAwait(false);
+                var x = await _sysDb.QueryAsync<dynamic>("SELECT * FROM Kullanici WHERE KullaniciAdi != 'admin'").ConfigureAwait(false);
                 return x.Select(i => new User
                 {
                     Uid = i.ID,
@@ -57,7 +57,7 @@ namespace ZensaRo.Option.Classes
         {
             try
             {
-                var result = await cs.QueryFirstOrDefaultAsync<dynamic>(
+                var result = await _sysDb.QueryFirstOrDefaultAsync<dynamic>(
                 "SELECT * FROM MobilYetkiler WHERE KullaniciAdi = @UserName",
                 new { UserName = userName }
                 ).ConfigureAwait(false);
@@ -120,7 +120,7 @@ namespace ZensaRo.Option.Classes
 					VALUES (@UserName, @Value);
 				END";
 
-                await cs.ExecuteAsync(sql, new { Value = value, UserName = userName }).ConfigureAwait(false);
+                await _sysDb.ExecuteAsync(sql, new { Value = value, UserName = userName }).ConfigureAwait(false);
 
             }
             catch (Exception ex)
