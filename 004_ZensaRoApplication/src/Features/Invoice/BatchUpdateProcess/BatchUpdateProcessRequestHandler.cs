@@ -35,7 +35,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
         /// Runs both read procedures and the stock parameter procedure; the handler only reads
         /// through it and never writes.
         /// </summary>
-        private readonly ZensaRo.Domain.Interfaces.IStoredProcedureRepository _inWorkRepository;
+        private readonly ZensaRo.Domain.Interfaces.IStoredProcedureRepository _storedProcedureRepository;
         /// <summary>
         /// Supplies the current user's permission flags; only the Fatura flag is checked here.
         /// </summary>
@@ -47,7 +47,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
         /// </summary>
         public BatchUpdateProcessRequestHandler(ZensaRo.Domain.Interfaces.IStoredProcedureRepository storedProcedureRepository, UserPermissionService permission)
         {
-            _inWorkRepository = storedProcedureRepository;
+            _storedProcedureRepository = storedProcedureRepository;
             _permission = permission;
         }
         /// <summary>
@@ -75,7 +75,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
 
                 // Loads the invoice header rows; result.Data is mapped one-to-one into
                 // InvoiceInformationDto further down.
-                var result = await _inWorkRepository.ExecuteQueryAsync<FaturaBilgileri>(
+                var result = await _storedProcedureRepository.ExecuteQueryAsync<FaturaBilgileri>(
                     procedureName: "p_fat_FaturaUstBilgiGetir",
            parameters: parameters
          );
@@ -95,7 +95,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
 
                 // The procedure returns two result sets as a tuple; only Item1 is mapped into the
                 // invoice lines below.
-                var resultkalem =   await _inWorkRepository.ExecuteQueryMultipleAsync<
+                var resultkalem =   await _storedProcedureRepository.ExecuteQueryMultipleAsync<
                                         TaksitliFaturaIptalKalem,
                                         TaksitliFaturaIptalKalem2>(
                  procedureName: "p_fat_NewFaturaSatirlariGetir",
@@ -457,7 +457,7 @@ namespace ZensaRo.Application.Features.Invoice.BatchUpdateProcess
 
                 // Returns name/value rows for the stock settings; only the three names in the
                 // switch below have any effect.
-                var resultParametre = await _inWorkRepository.ExecuteQueryAsync<Parametre>(
+                var resultParametre = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>(
                     procedureName: "p_StokParametreleri",
            parameters: parameterss
          );
