@@ -279,11 +279,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             // and AlisFaturasi for every other value.
             var parameters = new Dictionary<string, object> { { "Modul", islem == InvoiceOperation.SatisIrsaliyesi ? "SatisFaturasi" : "AlisFaturasi" } };
             GenelParametre parametrestok = new GenelParametre();
-            var abc = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
+            var stokParametreleri = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", parameters);
 
             // Maps each stock parameter row onto parametrestok by name. Flag parameters count as
             // true only when their first character is 'E', and unknown names are ignored.
-            foreach (var parametre in abc.Data)
+            foreach (var parametre in stokParametreleri.Data)
             {
                 string value = parametre.Deger?.ToString();
 
@@ -342,31 +342,31 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     // Each non-empty description is prepended with a trailing comma. For example,
                     // Aciklama1 "A" on the first note and "B" on the second give "A," and then
                     // "B,A,"; the later note's text comes first.
-                    foreach (var alDRII in faturaustbilgialDapper.Data)
+                    foreach (var faturaBilgisi in faturaustbilgialDapper.Data)
                     {
-                        if (alDRII.Aciklama1.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama1.ToString().Length > 0)
                         {
-                            Not1 = alDRII.Aciklama1.ToString() + "," + Not1.Trim();
+                            Not1 = faturaBilgisi.Aciklama1.ToString() + "," + Not1.Trim();
                         }
-                        if (alDRII.Aciklama2.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama2.ToString().Length > 0)
                         {
-                            Not2 = alDRII.Aciklama2.ToString() + "," + Not2.Trim();
+                            Not2 = faturaBilgisi.Aciklama2.ToString() + "," + Not2.Trim();
                         }
-                        if (alDRII.Aciklama3.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama3.ToString().Length > 0)
                         {
-                            Not3 = alDRII.Aciklama3.ToString() + "," + Not3.Trim();
+                            Not3 = faturaBilgisi.Aciklama3.ToString() + "," + Not3.Trim();
                         }
-                        if (alDRII.Aciklama4.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama4.ToString().Length > 0)
                         {
-                            Not4 = alDRII.Aciklama4.ToString() + "," + Not4.Trim();
+                            Not4 = faturaBilgisi.Aciklama4.ToString() + "," + Not4.Trim();
                         }
-                        if (alDRII.Aciklama5.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama5.ToString().Length > 0)
                         {
-                            Not5 = alDRII.Aciklama5.ToString() + "," + Not5.Trim();
+                            Not5 = faturaBilgisi.Aciklama5.ToString() + "," + Not5.Trim();
                         }
-                        if (alDRII.Aciklama6.ToString().Length > 0)
+                        if (faturaBilgisi.Aciklama6.ToString().Length > 0)
                         {
-                            Not6 = alDRII.Aciklama6.ToString() + "," + Not6.Trim();
+                            Not6 = faturaBilgisi.Aciklama6.ToString() + "," + Not6.Trim();
                         }
                     }
                     i++;
@@ -688,8 +688,8 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 // Loads the general module's parameters through the same procedure as the stock
                 // parameters, once per invoice row. A flag is true only when its value is exactly
                 // "E"; here only EFaturaKullan affects the saved data.
-                var abctt = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", paramsGenelAyarlar);
-                foreach (var parametre in abctt.Data)
+                var genelParametreleri = await _storedProcedureRepository.ExecuteQueryAsync<Parametre>("p_StokParametreleri", paramsGenelAyarlar);
+                foreach (var parametre in genelParametreleri.Data)
                 {
                     string value = parametre.Deger?.ToString();
 
@@ -783,7 +783,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 // The number procedure is called with @ID -1. The @TIP value depends on the
                 // operation: SF for SatisFaturasi, AF for AlisFaturasi, and for any other
                 // operation @TIP is not added at all.
-                var parameterszz = new Dictionary<string, object>
+                var faturaNoParameters = new Dictionary<string, object>
                 {
                     { "@ID", -1 }
                 };
@@ -791,17 +791,17 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 switch (islem)
                 {
                     case InvoiceOperation.SatisFaturasi:
-                        parameterszz.Add("@TIP", "SF");
+                        faturaNoParameters.Add("@TIP", "SF");
                         break;
                     case InvoiceOperation.AlisFaturasi:
-                        parameterszz.Add("@TIP", "AF");
+                        faturaNoParameters.Add("@TIP", "AF");
                         break;
                 }
 
-                var govde2 = await _storedProcedureRepository.ExecuteQueryAsync<string>("p_fat_FaturaNoOlustur", parameterszz);
+                var faturaNoResult = await _storedProcedureRepository.ExecuteQueryAsync<string>("p_fat_FaturaNoOlustur", faturaNoParameters);
                 // The first string returned is the new invoice number. It is stored on the header
                 // and used as BelgeNo for each line and FisNo for the ledger entry.
-                string faturaNoXML = govde2.Data.FirstOrDefault();
+                string faturaNoXML = faturaNoResult.Data.FirstOrDefault();
                 FaturaNo = faturaNoXML;
 
                 // --- 2. ADIM: Fatura Üstünü Kaydet ---
@@ -938,11 +938,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                         if (bulkDeliveryInvoicingProcessRequest.ProcessTheStockTransactionInTheInvoice)
                         {
                             //Stok Duzelt İyi.
-                            var parameterssecdegdu = new Dictionary<string, object>();
+                            var stokDuzeltParameters = new Dictionary<string, object>();
                             var statement = Convert.ToString(row["BaglantiID"]);
-                            parameterssecdegdu.Add("@KISIT", Convert.ToString(row["BaglantiID"]));
-                            parameterssecdegdu.Add("@Tip", "F");
-                            await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_fat_SecIslensinStokDuzelt", parameterssecdegdu);
+                            stokDuzeltParameters.Add("@KISIT", Convert.ToString(row["BaglantiID"]));
+                            stokDuzeltParameters.Add("@Tip", "F");
+                            await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_fat_SecIslensinStokDuzelt", stokDuzeltParameters);
                         }
                         // Each line is tied to the saved header by @UstID and written with
                         // StokHareketleriID -1. It carries the user's branch and today's date.
@@ -1048,14 +1048,14 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
 
                         parameters1.Add("@OzgulKutle", Convert.ToDecimal(row["OzgulKutle"]));
                         // Parameters nesnesini ExecuteScalarAsync’a gönderim
-                        var resultssss = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_StokHareketiKaydet", parameters1);
+                        var stokHareketiResult = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_StokHareketiKaydet", parameters1);
 
                         // A failed line insert throws and stops the batch. The header and any
                         // lines already written in this call are not removed by this code.
-                        if (!resultssss.IsSuccess)
-                            throw new Exception("FAtura kaydı başarısız: " + resultssss.ErrorMessage);
+                        if (!stokHareketiResult.IsSuccess)
+                            throw new Exception("FAtura kaydı başarısız: " + stokHareketiResult.ErrorMessage);
 
-                        int lastInsertId = Convert.ToInt32(resultssss.Data.First());
+                        int lastInsertId = Convert.ToInt32(stokHareketiResult.Data.First());
                         // Each note number merged into the line is stamped with the new invoice
                         // number. For example, BaglantiBelgeNo "IRS2,IRS1" gives two updates.
                         var baglantibelgenolar = Convert.ToString(row["BaglantiBelgeNo"]).Split(',');
@@ -1083,7 +1083,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     }
                     // Builds the customer ledger entry for the invoice. It is written only when
                     // the row's CariHareketineIslensin value is False.
-                    var parametersstokhareketi = new Dictionary<string, object>();
+                    var cariHareketParameters = new Dictionary<string, object>();
 
                     string ids2 = "";
                     // The ledger currency ID is the row's DovizVarsayilanID only when currency
@@ -1093,70 +1093,70 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                         ids2 = Convert.ToString(item["DovizVarsayilanID"]);
                     }
 
-                    parametersstokhareketi.Add("@FaturaID", faturaID);
-                    parametersstokhareketi.Add("@SubeID", _branchId);
-                    parametersstokhareketi.Add("@CariID", cariID);
+                    cariHareketParameters.Add("@FaturaID", faturaID);
+                    cariHareketParameters.Add("@SubeID", _branchId);
+                    cariHareketParameters.Add("@CariID", cariID);
                     // The ledger date keeps today's date plus the current time of day, unlike the
                     // header dates, which are date only.
-                    parametersstokhareketi.Add("@Tarih", Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.TimeOfDay.ToString()));
-                    parametersstokhareketi.Add("@VadeTarihi", Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd")));
-                    parametersstokhareketi.Add("@FisNo", FaturaNo);
-                    parametersstokhareketi.Add("@HareketTipi", "Fatura");
+                    cariHareketParameters.Add("@Tarih", Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.TimeOfDay.ToString()));
+                    cariHareketParameters.Add("@VadeTarihi", Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd")));
+                    cariHareketParameters.Add("@FisNo", FaturaNo);
+                    cariHareketParameters.Add("@HareketTipi", "Fatura");
                     // SatisIrsaliyesi posts the grand total as a debit with BA "B". Every other
                     // operation posts it as a credit with BA "A".
                     if (islem == InvoiceOperation.SatisIrsaliyesi)
                     {
-                        parametersstokhareketi.Add("@Borc", Convert.ToDecimal(alttoplam.txtTLGenelToplam));
-                        parametersstokhareketi.Add("@Alacak", 0);
-                        parametersstokhareketi.Add("@BA", "B");
+                        cariHareketParameters.Add("@Borc", Convert.ToDecimal(alttoplam.txtTLGenelToplam));
+                        cariHareketParameters.Add("@Alacak", 0);
+                        cariHareketParameters.Add("@BA", "B");
                     }
                     else
                     {
-                        parametersstokhareketi.Add("@BA", "A");
-                        parametersstokhareketi.Add("@Alacak", Convert.ToDecimal(alttoplam.txtTLGenelToplam));
-                        parametersstokhareketi.Add("@Borc", 0);
+                        cariHareketParameters.Add("@BA", "A");
+                        cariHareketParameters.Add("@Alacak", Convert.ToDecimal(alttoplam.txtTLGenelToplam));
+                        cariHareketParameters.Add("@Borc", 0);
                     }
-                    parametersstokhareketi.Add("@Aciklama", islem == InvoiceOperation.SatisIrsaliyesi ? "SatisFaturasi | FATURAMIZ" : "AlisFaturasi | FATURAMIZ");
+                    cariHareketParameters.Add("@Aciklama", islem == InvoiceOperation.SatisIrsaliyesi ? "SatisFaturasi | FATURAMIZ" : "AlisFaturasi | FATURAMIZ");
                     // Guarded so the division by miktarToplam happens only when kaydetKur is
                     // positive.
                     if (kaydetKur > 0)
                     {
-                        parametersstokhareketi.Add("@Kur", kaydetKur / miktarToplam);
+                        cariHareketParameters.Add("@Kur", kaydetKur / miktarToplam);
                     }
                     else
                     {
-                        parametersstokhareketi.Add("@Kur", 0);
+                        cariHareketParameters.Add("@Kur", 0);
                     }
                     // The currency grand total from alttoplam is always sent as DovizBorc,
                     // whatever the debit or credit side, and DovizAlacak is 0.
-                    parametersstokhareketi.Add("@DovizBorc", Convert.ToDecimal(alttoplam.txtDovizGenelToplam));
-                    parametersstokhareketi.Add("@DovizAlacak", 0);
-                    parametersstokhareketi.Add("@DovizID", ids2);
-                    parametersstokhareketi.Add("@PlasiyerID", DBNull.Value);
-                    parametersstokhareketi.Add("@KayitYapanKullanici", _UserName);
-                    parametersstokhareketi.Add("@Tip", islem == InvoiceOperation.SatisIrsaliyesi ? "SF" : "AF");
-                    parametersstokhareketi.Add("@Islem", "Fatura");
-                    parametersstokhareketi.Add("@GrupKodu1ID", DBNull.Value);
-                    parametersstokhareketi.Add("@DovizHareketineIsle", false);
+                    cariHareketParameters.Add("@DovizBorc", Convert.ToDecimal(alttoplam.txtDovizGenelToplam));
+                    cariHareketParameters.Add("@DovizAlacak", 0);
+                    cariHareketParameters.Add("@DovizID", ids2);
+                    cariHareketParameters.Add("@PlasiyerID", DBNull.Value);
+                    cariHareketParameters.Add("@KayitYapanKullanici", _UserName);
+                    cariHareketParameters.Add("@Tip", islem == InvoiceOperation.SatisIrsaliyesi ? "SF" : "AF");
+                    cariHareketParameters.Add("@Islem", "Fatura");
+                    cariHareketParameters.Add("@GrupKodu1ID", DBNull.Value);
+                    cariHareketParameters.Add("@DovizHareketineIsle", false);
 
-                    var result33 = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_CariHareketiKaydet", parametersstokhareketi);
+                    var result33 = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_CariHareketiKaydet", cariHareketParameters);
                 }
 
                 // Saves one VAT breakdown row per VAT rate computed from the priced lines. Each
                 // row has @ID -1, is linked to the new header, and is sent with an empty
                 // @TevkifatOrani.
                 var KDVAyrintisi_ = AltKdvAyrintisiHesapla(kalemler);
-                foreach (var aaa in KDVAyrintisi_)
+                foreach (var kdvAyrintisi in KDVAyrintisi_)
                 {
                     var parametersKDVKaydet = new Dictionary<string, object>();
-                    parametersKDVKaydet.Add("@ID", aaa.ID);
+                    parametersKDVKaydet.Add("@ID", kdvAyrintisi.ID);
                     parametersKDVKaydet.Add("@UstID", faturaID);
-                    parametersKDVKaydet.Add("@Kdv", aaa.Kdv);
-                    parametersKDVKaydet.Add("@Matrah", aaa.Matrah);
-                    parametersKDVKaydet.Add("@KdvTutari", aaa.KdvTutari);
+                    parametersKDVKaydet.Add("@Kdv", kdvAyrintisi.Kdv);
+                    parametersKDVKaydet.Add("@Matrah", kdvAyrintisi.Matrah);
+                    parametersKDVKaydet.Add("@KdvTutari", kdvAyrintisi.KdvTutari);
                     parametersKDVKaydet.Add("@TevkifatOrani", "");
-                    parametersKDVKaydet.Add("@TevkifatTutari", aaa.TevkifatTutari);
-                    parametersKDVKaydet.Add("@TahakkukEdenKdv", aaa.TahakkukEdenKdv);
+                    parametersKDVKaydet.Add("@TevkifatTutari", kdvAyrintisi.TevkifatTutari);
+                    parametersKDVKaydet.Add("@TahakkukEdenKdv", kdvAyrintisi.TahakkukEdenKdv);
 
                     // Parameters nesnesini ExecuteScalarAsync’a gönderim
                     await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_KdvKaydet", parametersKDVKaydet);
