@@ -801,8 +801,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 var faturaNoResult = await _storedProcedureRepository.ExecuteQueryAsync<string>("p_fat_FaturaNoOlustur", faturaNoParameters);
                 // The first string returned is the new invoice number. It is stored on the header
                 // and used as BelgeNo for each line and FisNo for the ledger entry.
-                string faturaNoXML = faturaNoResult.Data.FirstOrDefault();
-                FaturaNo = faturaNoXML;
+                FaturaNo = faturaNoResult.Data.FirstOrDefault();
 
                 // --- 2. ADIM: Fatura Üstünü Kaydet ---
                 var parametersfatura = new Dictionary<string, object>();
@@ -939,7 +938,6 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                         {
                             //Stok Duzelt İyi.
                             var stokDuzeltParameters = new Dictionary<string, object>();
-                            var statement = Convert.ToString(row["BaglantiID"]);
                             stokDuzeltParameters.Add("@KISIT", Convert.ToString(row["BaglantiID"]));
                             stokDuzeltParameters.Add("@Tip", "F");
                             await _storedProcedureRepository.ExecuteQueryAsync<decimal>("p_fat_SecIslensinStokDuzelt", stokDuzeltParameters);
@@ -1139,7 +1137,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     cariHareketParameters.Add("@GrupKodu1ID", DBNull.Value);
                     cariHareketParameters.Add("@DovizHareketineIsle", false);
 
-                    var result33 = await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_CariHareketiKaydet", cariHareketParameters);
+                    await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_fat_CariHareketiKaydet", cariHareketParameters);
                 }
 
                 // Saves one VAT breakdown row per VAT rate computed from the priced lines. Each
