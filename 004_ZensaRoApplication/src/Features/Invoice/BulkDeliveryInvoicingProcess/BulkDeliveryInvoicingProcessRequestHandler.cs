@@ -803,7 +803,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 // and used as BelgeNo for each line and FisNo for the ledger entry.
                 FaturaNo = faturaNoResult.Data.FirstOrDefault();
 
-                // --- 2. ADIM: Fatura Üstünü Kaydet ---
+                // --- Fatura Üstünü Kaydet ---
                 var parametersfatura = new Dictionary<string, object>();
                 // @FaturaID -1 asks p_fat_FaturaKaydet to create a header. Its type is SF for
                 // SatisIrsaliyesi and AF otherwise, and FaturaTipi is fixed at "F".
