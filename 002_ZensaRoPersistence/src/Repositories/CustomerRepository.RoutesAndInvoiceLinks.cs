@@ -128,8 +128,8 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
              left join Stoklar S
              on S.StokID = SH.StokID
              where SH.UstID in ("+insert_values+" ) and SH.Silindi = 0 and SH.Tip IN ('SI','AI','SF','AF','SR','MO','SO')";
-          var persons = await _appDbContext.StokHareketleriExtre.FromSqlRaw(query).ToListAsync();
+          var stokHareketleri = await _appDbContext.StokHareketleriExtre.FromSqlRaw(query).ToListAsync();
 
-    return persons;
+    return stokHareketleri;
   }
 }

@@ -197,8 +197,8 @@ namespace ZensaRo.Persistence.Repositories
                 new SqlParameter("@ID", ID),
                 new SqlParameter("@SilenKullanici", SilenKullanici)
             };
-            var paramsss = new[] { new SqlParameter("@UstID", ID) };
-            var result = await _appDbContext.CariTaksitler.FromSqlRaw("select * From CariTaksitler Where UstID = @UstID", paramsss).ToListAsync();
+            var taksitParameters = new[] { new SqlParameter("@UstID", ID) };
+            var result = await _appDbContext.CariTaksitler.FromSqlRaw("select * From CariTaksitler Where UstID = @UstID", taksitParameters).ToListAsync();
             // Runs after the select, so the returned rows still show their state before this
             // update.
             await _appDbContext.Database.ExecuteSqlRawAsync(sql, parameters);
