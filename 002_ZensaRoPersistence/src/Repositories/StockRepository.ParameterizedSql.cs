@@ -34,10 +34,10 @@ namespace ZensaRo.Persistence.Repositories
 
             // Null DepoID rows are compared as -1, so passing DepoID -1 selects movements with no
             // warehouse.
-            var exportFile = await context.StBakiyesi.FromSqlRaw(@$"
+            var result = await context.StBakiyesi.FromSqlRaw(@$"
 select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where StokID = @StokID and GC = @Tip and isnull(DepoID,-1)=@DepoID and IslemTarihi <=@Tarih", parameters).ToListAsync();
 
-            return exportFile;
+            return result;
         }
 
         /// <summary>
@@ -77,8 +77,8 @@ select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where Sto
             {
                 new SqlParameter("@StokKodu", StokKodu),
                 };
-            var exportFile = await context.Stoklar.FromSqlRaw(@$"Select * From Stoklar (NOLOCK) Where StokKod = @StokKodu and Silindi = 0 and Hizmet = 1", parameters).ToListAsync();
-            return exportFile.Count;
+            var result = await context.Stoklar.FromSqlRaw(@$"Select * From Stoklar (NOLOCK) Where StokKod = @StokKodu and Silindi = 0 and Hizmet = 1", parameters).ToListAsync();
+            return result.Count;
         }
 
         public async Task<SonStokFiyat> GetStockPriceListAsync(string BirimKodu, string StokKodu)
@@ -91,12 +91,12 @@ select ISNULL(SUM(TemelMiktar),0) as Bakiye from vw_StokHareketListesi where Sto
 
             // StokID comes from the active, non-deleted stock with this code; only price type 'A'
             // for the unit is read, and the result is null when no row exists.
-            var exportFile = await context.SonStokFiyat.FromSqlRaw(@$"
+            var result = await context.SonStokFiyat.FromSqlRaw(@$"
 select Top 1 sira,(select DovizKod from Dovizler where DovizID=SF.DovizID) as DovizKod from StokFiyatlar SF
                                             where StokID = (Select S.StokID From Stoklar S(NOLOCK) Where S.StokKod = @StokKod and S.Silindi = 0 and S.Durumu = 1)
                                             and Tip = 'A' and BirimKodu= @BirimKodu", parameters).FirstOrDefaultAsync();
 
-            return exportFile;
+            return result;
         }
 
         public async Task<StockPriceUpdateLookup?> GetStockPriceUpdateLookupAsync(int stokId, string tip, int sira, string birimKodu)
@@ -184,9 +184,9 @@ ORDER BY SF.StokFiyatID DESC";
                 };
 
             // Returns an empty list when the group has no codes.
-            var exportFile = await context.IstisnaKodlari.FromSqlRaw(@$"SELECT   ID, Kodu,Adi, Grubu, Orani FROM   IstisnaKodlari where  Grubu= @Grubu", parameters).ToListAsync();
+            var result = await context.IstisnaKodlari.FromSqlRaw(@$"SELECT   ID, Kodu,Adi, Grubu, Orani FROM   IstisnaKodlari where  Grubu= @Grubu", parameters).ToListAsync();
 
-            return exportFile;
+            return result;
         }
 
         public async Task<bool> WarehouseBalancingProcess(int DepoId)
