@@ -65,10 +65,7 @@ public partial class CustomerRepository: GenericRepository<Cariler>, ICustomerRe
       }
         catch(Exception)
       {
-        List<RouteListesi> x = new List<RouteListesi>{
-        };
-
-        return x;
+        return new List<RouteListesi>();
 
       }
   }
