@@ -2367,10 +2367,10 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         parameters.Add("@GrupKodu1ID", request.GroupCode1ID);
                         parameters.Add("@Aciklama", request.CustomerName);
 
-                        var result22 = await _faturaDal.ExecuteScalarAsync<int>("p_fat_KapaliFaturaKismi", parameters);
-                        if (!result22.IsSuccess)
-                            throw new GlobalException($"Fatura kaydı başarısız: {result22.ErrorMessage}");
-                        int result2 = Convert.ToInt32(result22.Data.First());
+                        var kapaliFaturaResult = await _faturaDal.ExecuteScalarAsync<int>("p_fat_KapaliFaturaKismi", parameters);
+                        if (!kapaliFaturaResult.IsSuccess)
+                            throw new GlobalException($"Fatura kaydı başarısız: {kapaliFaturaResult.ErrorMessage}");
+                        int result2 = Convert.ToInt32(kapaliFaturaResult.Data.First());
                         var parameters1 = new Dictionary<string, object>();
                         parameters1.Add("@UstID", request.InvoiceId);
                         parameters1.Add("@KodID", line.KodID);
