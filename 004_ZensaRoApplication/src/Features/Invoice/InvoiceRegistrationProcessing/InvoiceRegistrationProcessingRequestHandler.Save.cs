@@ -862,7 +862,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
 
                         var FaturalastirilmisIrsaliyeSonuc = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_fat_FaturalastirilmisIrsaliyeKontrolu, FaturalastirilmisIrsaliyeParameters);
 
-                        if (Convert.ToInt32(FaturalastirilmisIrsaliyeSonuc.Data.FirstOrDefault()) > 0)
+                        if (FaturalastirilmisIrsaliyeSonuc.Data.FirstOrDefault() > 0)
                         {
                             if (request.fatIslem == InvoiceOperation.AlisIrsaliyesi || request.fatIslem == InvoiceOperation.SatisIrsaliyesi)
                                 throw new Exception("Faturalaştırılmış irsaliye. Hiçbir değişiklik yapamazsınız.");
@@ -1621,7 +1621,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
 
                                 if (!resultTr.IsSuccess)
                                     throw new GlobalException($"Fatura kaydı başarısız: {resultTr.ErrorMessage}");
-                                result = Convert.ToInt32(resultTr.Data.First());
+                                result = resultTr.Data.First();
                             }
 
                             // The response entry carries the stored stock transaction id with the
@@ -1759,7 +1759,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             var taksitResult = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_CariTaksitKaydet, taksitParams);
                             if (taksitResult.IsSuccess)
                             {
-                                int_Taksit_ID = Convert.ToInt32(taksitResult.Data.FirstOrDefault());
+                                int_Taksit_ID = taksitResult.Data.FirstOrDefault();
                             }
 
                             for (int j = 0; j < request.customerInstallmentRegister[i].customerInstallmentLines.Count; j++)
@@ -1813,7 +1813,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             carihareketparameters.Add("@GrupKodu1ID", null);
                             int int_CariHareket_ID;
                             var result = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_CariHareketiKaydet, carihareketparameters);
-                            int_CariHareket_ID = Convert.ToInt32(result.Data.FirstOrDefault());
+                            int_CariHareket_ID = result.Data.FirstOrDefault();
                             var kasaparameters = new Dictionary<string, object>();
                             kasaparameters.Add("@KasaHareketleriID", -1);
                             kasaparameters.Add("@KasaID", 1);
@@ -2370,7 +2370,7 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         var kapaliFaturaResult = await _faturaDal.ExecuteScalarAsync<int>("p_fat_KapaliFaturaKismi", parameters);
                         if (!kapaliFaturaResult.IsSuccess)
                             throw new GlobalException($"Fatura kaydı başarısız: {kapaliFaturaResult.ErrorMessage}");
-                        int result2 = Convert.ToInt32(kapaliFaturaResult.Data.First());
+                        int result2 = kapaliFaturaResult.Data.First();
                         var parameters1 = new Dictionary<string, object>();
                         parameters1.Add("@UstID", request.InvoiceId);
                         parameters1.Add("@KodID", line.KodID);
