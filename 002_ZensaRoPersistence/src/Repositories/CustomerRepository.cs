@@ -26,9 +26,8 @@ namespace ZensaRo.Persistence.Repositories
         private AppDbContext _appDbContext;
 
         /// <summary>
-        /// The other parts of the class name the same context ix and _context.
+        /// Another part of the class names the same context _context.
         /// </summary>
-        private AppDbContext ix => _appDbContext;
         private AppDbContext _context => _appDbContext;
 
         public CustomerRepository(AppDbContext appDbContext) : base(appDbContext)
@@ -198,8 +197,8 @@ namespace ZensaRo.Persistence.Repositories
                 new SqlParameter("@ID", ID),
                 new SqlParameter("@SilenKullanici", SilenKullanici)
             };
-            var paramsss = new[] { new SqlParameter("@UstID", ID) };
-            var result = await _appDbContext.CariTaksitler.FromSqlRaw("select * From CariTaksitler Where UstID = @UstID", paramsss).ToListAsync();
+            var taksitParameters = new[] { new SqlParameter("@UstID", ID) };
+            var result = await _appDbContext.CariTaksitler.FromSqlRaw("select * From CariTaksitler Where UstID = @UstID", taksitParameters).ToListAsync();
             // Runs after the select, so the returned rows still show their state before this
             // update.
             await _appDbContext.Database.ExecuteSqlRawAsync(sql, parameters);
