@@ -1716,7 +1716,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                                             { "@ID", item.ID },{ "@StokID", item.StockCode },{ "@HareketID",newInvoiceId },{ "@UstID", newInvoiceId },{ "@SeriNo", item.SerialNumber },{ "@Tarih", item.RecordDate },{ "@GC", parameters["@GC"] },{ "@Miktar", item.Quantity },{ "@Birim", item.Unit },{ "@Aciklama1", item.Description1 },{ "@Aciklama2", item.Description2 },{ "@Aciklama3", item.Description3 },{ "@Aciklama4", item.Description4 },{ "@KayitYapanKullanici", _UserName },{ "@DepoID", item.WarehouseCode },
                                             { "@GuidID",(object?)item.GuidID ?? System.DBNull.Value }
                                         };
-                                        await _faturaDal.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", seriStockParameters);
+                                        var seriKaydetResult = await _faturaDal.ExecuteNonQueryAsync("p_fat_StokSeriKaydet", seriStockParameters);
+                                        if (!seriKaydetResult.IsSuccess)
+                                            throw new GlobalException($"Fatura kaydı başarısız: {seriKaydetResult.ErrorMessage}");
                                     }
                                     else
                                     {
@@ -1724,7 +1726,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                                             { "ID", item.ID },
                                            { "User",this._UserName }
                                           };
-                                        await _faturaDal.ExecuteNonQueryAsync("p_StokSeriSil", parameterStokSeri);
+                                        var seriSilResult = await _faturaDal.ExecuteNonQueryAsync("p_StokSeriSil", parameterStokSeri);
+                                        if (!seriSilResult.IsSuccess)
+                                            throw new GlobalException($"Fatura kaydı başarısız: {seriSilResult.ErrorMessage}");
                                     }
 
                                 }
@@ -1740,8 +1744,8 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                     await _invoiceRepository.InsertInvoiceAdditionalDeductions(request.InvoiceAdditionalDeductions);
                     // Each instalment register saves a header first. Its lines are then saved with
                     // the header id in @Taksit_Id and the type "FaturaTaksit". int_Taksit_ID keeps
-                    // the id from the last header call that succeeded, and the results of the line
-                    // calls are not checked.
+                    // the id from the last header call that succeeded, and a failed line call stops
+                    // the save.
                     if (request.customerInstallmentRegister.Count > 0)
                     {
                         int int_Taksit_ID = 0;
@@ -1774,6 +1778,8 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                                     { "@TaksitTipi","FaturaTaksit"}
                                 };
                                 var taksitKalemResult = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_CariTaksitKalemKaydet, taksitKalemParams);
+                                if (!taksitKalemResult.IsSuccess)
+                                    throw new GlobalException($"Fatura kaydı başarısız: {taksitKalemResult.ErrorMessage}");
 
                             }
 
@@ -1813,6 +1819,8 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             carihareketparameters.Add("@GrupKodu1ID", null);
                             int int_CariHareket_ID;
                             var result = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_CariHareketiKaydet, carihareketparameters);
+                            if (!result.IsSuccess)
+                                throw new GlobalException($"Fatura kaydı başarısız: {result.ErrorMessage}");
                             int_CariHareket_ID = result.Data.FirstOrDefault();
                             var kasaparameters = new Dictionary<string, object>();
                             kasaparameters.Add("@KasaHareketleriID", -1);
@@ -1838,7 +1846,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             kasaparameters.Add("@GuidID", null);
                             kasaparameters.Add("@Tip", "CH");
                             kasaparameters.Add("@RefNo", txtRefNoCariHareket);
-                            await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_KasaHareketiKaydet_Cari, kasaparameters);
+                            var kasaResult = await _faturaDal.ExecuteQueryAsync<int>(Enums.StoreProcedures.p_KasaHareketiKaydet_Cari, kasaparameters);
+                            if (!kasaResult.IsSuccess)
+                                throw new GlobalException($"Fatura kaydı başarısız: {kasaResult.ErrorMessage}");
 
                         }
 
@@ -2213,10 +2223,11 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                             carihareketparameters.Add("@FaturaGrupKodu", request.GroupCode1ID == null || request.GroupCode1ID == 0 ? "" : Convert.ToString(request.GroupCode1ID));
                             carihareketparameters.Add("@RestaurantAciklama", null);
                             carihareketparameters.Add("@FaturaGrupKod", null);
-                            // The customer transaction is written with the saved invoice id. Its
-                            // result is not checked, so a failure here does not stop the remaining
-                            // steps.
-                            await _faturaDal.ExecuteQueryAsync<decimal>(Enums.StoreProcedures.p_fat_CariHareketiKaydet, carihareketparameters);
+                            // The customer transaction is written with the saved invoice id. A failure
+                            // here stops the save.
+                            var cariHareketResult = await _faturaDal.ExecuteQueryAsync<decimal>(Enums.StoreProcedures.p_fat_CariHareketiKaydet, carihareketparameters);
+                            if (!cariHareketResult.IsSuccess)
+                                throw new GlobalException($"Fatura kaydı başarısız: {cariHareketResult.ErrorMessage}");
 
                         }
                     }
@@ -2242,7 +2253,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         InvoiceMasterParameters.Add("@TahakkukEdenKdv", vat.AccruedVat);
 
 
-                        await _faturaDal.ExecuteQueryAsync<FaturaKdv>(Enums.StoreProcedures.p_fat_KdvKaydet, InvoiceMasterParameters);
+                        var kdvResult = await _faturaDal.ExecuteQueryAsync<FaturaKdv>(Enums.StoreProcedures.p_fat_KdvKaydet, InvoiceMasterParameters);
+                        if (!kdvResult.IsSuccess)
+                            throw new GlobalException($"Fatura kaydı başarısız: {kdvResult.ErrorMessage}");
 
                     }
 
@@ -2382,7 +2395,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         // current time.
                         parameters1.Add("@KayitTarihi", Convert.ToDateTime(Convert.ToDateTime(Convert.ToDateTime(request.Date).ToString("yyyy-MM-dd") + " " + request.Time).ToString("yyyy-MM-dd HH:mm:ss")));
                         parameters1.Add("@KayitYapanKullanici", _UserName);
-                        await _faturaDal.ExecuteScalarAsync<int>(Enums.StoreProcedures.p_HizliSatisKasaKaydet, parameters1);
+                        var nakitKasaResult = await _faturaDal.ExecuteScalarAsync<int>(Enums.StoreProcedures.p_HizliSatisKasaKaydet, parameters1);
+                        if (!nakitKasaResult.IsSuccess)
+                            throw new GlobalException($"Fatura kaydı başarısız: {nakitKasaResult.ErrorMessage}");
 
                         txtToplamNakit = txtToplamNakit + Convert.ToDecimal(line.Tutar);
 
@@ -2410,7 +2425,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         parameters2.Add("@Tur", "Veresiye");
                         parameters2.Add("@KayitTarihi", Convert.ToDateTime(Convert.ToDateTime(Convert.ToDateTime(request.Date).ToString("yyyy-MM-dd") + " " + request.Time).ToString("yyyy-MM-dd HH:mm:ss")));
                         parameters2.Add("@KayitYapanKullanici", _UserName);
-                        await _faturaDal.ExecuteScalarAsync<decimal>(Enums.StoreProcedures.p_HizliSatisKasaKaydet, parameters2);
+                        var krediKartiKasaResult = await _faturaDal.ExecuteScalarAsync<decimal>(Enums.StoreProcedures.p_HizliSatisKasaKaydet, parameters2);
+                        if (!krediKartiKasaResult.IsSuccess)
+                            throw new GlobalException($"Fatura kaydı başarısız: {krediKartiKasaResult.ErrorMessage}");
                     }
 
                     // For e-dispatch notes, carrier, driver, vehicle, delivery address, order and
@@ -2440,7 +2457,9 @@ namespace ZensaRo.Application.Features.Invoice.InvoiceRegistrationProcessing
                         Parameters.Add("@SevkSaati", request.ShipmentTime);
                         Parameters.Add("@EkDokumanID", request.AdditionalDocumentId);
                         Parameters.Add("@EkDokumanTarihi", Convert.ToDateTime(Convert.ToDateTime(request.AdditionalDocumentDate).ToString("yyyy-MM-dd")));
-                        await _faturaDal.ExecuteQueryAsync<FaturaKdv>(Enums.StoreProcedures.p_EIrsaliyeEkBilgilerKaydet, Parameters);
+                        var ekBilgilerResult = await _faturaDal.ExecuteQueryAsync<FaturaKdv>(Enums.StoreProcedures.p_EIrsaliyeEkBilgilerKaydet, Parameters);
+                        if (!ekBilgilerResult.IsSuccess)
+                            throw new GlobalException($"Fatura kaydı başarısız: {ekBilgilerResult.ErrorMessage}");
                     }
                     // The save response returns the header id with the stored line entries. For an
                     // edit this is the id the procedure returned, which the caller should use from
