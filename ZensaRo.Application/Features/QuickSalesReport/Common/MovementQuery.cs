@@ -69,6 +69,10 @@ public static class MovementQuery
         return Response<T>.SuccessResult(result(await query(start, end)));
     }
 
+    /// <summary>A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.</summary>
+    public static string BareHourAsTime(string time) =>
+        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
+
     public static bool TryParseTime(string time, out TimeSpan ts)
     {
         if (time.Contains(':') && TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out ts)) return true;

@@ -7,6 +7,7 @@
 using System.Globalization;
 using Microsoft.EntityFrameworkCore;
 using ZensaRo.Persistence;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.BankTransactionsSummary;
 
@@ -31,10 +32,6 @@ public class BankTransactionsSummaryRequestHandler: IRequestHandler<BankTransact
         "yyyy-MM-dd",
         "dd/MM/yyyy"
     ];
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<BankTransactionsSummaryResponse>> Handle(BankTransactionsSummaryRequest request, CancellationToken cancellationToken)
     {
         // A null date becomes an empty string, which matches no layout and so leads to the
@@ -49,9 +46,9 @@ public class BankTransactionsSummaryRequestHandler: IRequestHandler<BankTransact
         // A missing or unparseable start time leaves the start at midnight, and a missing or
         // unparseable end time extends the end to the following midnight; a valid one replaces
         // the time part of the date.
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
         else
             endDate = endDate.Date.AddDays(1);

@@ -11,6 +11,7 @@ using System.Globalization;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using FluentValidation;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.CashExpenseList;
 
@@ -32,10 +33,6 @@ public class CashExpenseListRequestHandler : IRequestHandler<CashExpenseListRequ
         "yyyy-MM-dd", "dd/MM/yyyy"
     };
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<CashExpenseListResponse>> Handle(CashExpenseListRequest request, CancellationToken cancellationToken)
     {
         var s = request.StartDate?.Replace("z", ":")?.Trim() ?? "";
@@ -49,11 +46,11 @@ public class CashExpenseListRequestHandler : IRequestHandler<CashExpenseListRequ
         }
 
         // Optional time range (e.g. 08:00-23:00)
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTs))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTs))
             startDate = startDate.Date.Add(startTs);
         // Without a parseable end time, endDate moves to the last tick of the end day, so all of
         // that day's movements pass the filter.
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTs))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTs))
             endDate = endDate.Date.Add(endTs);
         else
             endDate = endDate.Date.AddDays(1).AddTicks(-1);

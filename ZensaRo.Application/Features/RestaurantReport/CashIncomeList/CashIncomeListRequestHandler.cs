@@ -11,6 +11,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.CashIncomeList;
 
@@ -36,10 +37,6 @@ public class CashIncomeListRequestHandler(AppDbContext db) : IRequestHandler<Cas
         return normalizedDatePart + rest;
     }
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<CashIncomeListResponse>> Handle(CashIncomeListRequest request, CancellationToken cancellationToken)
     {
         // Every lowercase 'z' becomes a colon before normalizing, so "10z01.2025" ends up as
@@ -58,9 +55,9 @@ public class CashIncomeListRequestHandler(AppDbContext db) : IRequestHandler<Cas
 
         // A blank or unparseable time is ignored without error, so the parsed time stays (midnight
         // for date-only formats); "10.01.2025" with StartTime "08:30" gives 2025-01-10 08:30.
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
             startDate = startDate.Date.Add(startTimeSpan);
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
             endDate = endDate.Date.Add(endTimeSpan);
         else if (endNorm.IndexOfAny(new[] { ' ', 'T' }) < 0)
             endDate = endDate.Date.AddDays(1);

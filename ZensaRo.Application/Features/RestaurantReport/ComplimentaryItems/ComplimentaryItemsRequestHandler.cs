@@ -10,6 +10,7 @@ using ZensaRo.Domain.Entities.Restaurant;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
 {
@@ -47,10 +48,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
         };
 
 
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
         public async Task<Response<ComplimentaryItemsResponse>> Handle(ComplimentaryItemsRequest request, CancellationToken cancellationToken)
         {
             // Lowercase z becomes a colon and the result is trimmed, since DateTimeStyles.None
@@ -67,7 +64,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
 
             // Saat bilgisi varsa tarihe ekle
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 // The time of day is added to the bare date: 10.01.2025 with 08:30 gives
                 // 2025-01-10 08:30:00. An unparseable start time leaves the bound at midnight, and
@@ -75,7 +72,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.ComplimentaryItems
                 startDate = startDate.Date.Add(startTs);
             }
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 endDate = endDate.Date.Add(endTs);
             }

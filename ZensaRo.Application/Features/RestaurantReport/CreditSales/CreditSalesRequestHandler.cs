@@ -9,6 +9,7 @@ using ZensaRo.Domain.Entities.Restaurant;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
 {
@@ -27,10 +28,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
             "dd/MM/yyyy"
         };
 
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
         public async Task<Response<CreditSalesResponse>> Handle(CreditSalesRequest request, CancellationToken cancellationToken)
         {
             var startDateRaw = request.StartDate?.Replace("z", ":")?.Trim();
@@ -45,13 +42,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.CreditSales
             }
 
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 startDate = startDate.Date.Add(startTs);
             }
 
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 // With no EndTime the end bound is the last moment of the end date. Both bounds are
                 // inclusive.

@@ -10,6 +10,7 @@ using ZensaRo.Domain.Entities.Restaurant;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
 {
@@ -22,10 +23,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
         {
             _db = db;
         }
-
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
         public async Task<Response<DailySalesChartResponse>> Handle(
             DailySalesChartRequest request,
@@ -56,7 +53,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
 
             // Saat bilgisi varsa tarihe ekle
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
             {
                 // Only the date part is kept before adding, so StartDate 10.01.2025 with StartTime
                 // 08:30 gives 2025-01-10 08:30:00. An unparseable time leaves the bound at
@@ -65,7 +62,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.DailySalesChart
             }
             var endIsExclusive = false;
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
             {
                 // With an EndTime the range test below includes that instant.
                 endDate = endDate.Date.Add(endTs);

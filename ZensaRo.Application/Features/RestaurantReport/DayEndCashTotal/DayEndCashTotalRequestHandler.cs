@@ -10,6 +10,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndCashTotal;
 
@@ -39,10 +40,6 @@ public class DayEndCashTotalRequestHandler : IRequestHandler<DayEndCashTotalRequ
         return fixedDate + timePart;
     }
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<DayEndCashTotalResponse>> Handle(DayEndCashTotalRequest request, CancellationToken cancellationToken)
     {
         // Lowercase 'z' is turned into ':' before parsing, and a null date string becomes empty
@@ -59,11 +56,11 @@ public class DayEndCashTotalRequestHandler : IRequestHandler<DayEndCashTotalRequ
         }
 
         // Varsa StartTime / EndTime ile tarih aralığına saat ekle
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
         {
             startDate = startDate.Date.Add(startTimeSpan);
         }
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
         {
             // EndDate's own time is replaced, so EndTime "23:59:59" on 10.01.2025 ends the range
             // just before 10.01.2025 23:59:59.

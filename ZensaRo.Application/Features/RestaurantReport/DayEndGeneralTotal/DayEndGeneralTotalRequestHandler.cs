@@ -11,6 +11,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndGeneralTotal;
 
@@ -41,10 +42,6 @@ public class DayEndGeneralTotalRequestHandler : IRequestHandler<DayEndGeneralTot
         return fixedDate + timePart;
     }
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<DayEndGeneralTotalResponse>> Handle(DayEndGeneralTotalRequest request, CancellationToken cancellationToken)
     {
         // Every lowercase 'z' becomes ':', so "10.01.2025 08z30" turns into "10.01.2025 08:30";
@@ -62,13 +59,13 @@ public class DayEndGeneralTotalRequestHandler : IRequestHandler<DayEndGeneralTot
         }
 
         // Varsa StartTime / EndTime ile tarih aralığına saat ekle
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTimeSpan))
         {
             // Date drops any time given in StartDate, so StartDate "10.01.2025 08:30" with
             // StartTime "09:00" starts at 09:00; a StartTime that cannot be parsed is ignored.
             startDate = startDate.Date.Add(startTimeSpan);
         }
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTimeSpan))
         {
             endDate = endDate.Date.Add(endTimeSpan);
         }

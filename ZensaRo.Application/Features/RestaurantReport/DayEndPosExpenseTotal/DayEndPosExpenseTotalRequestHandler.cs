@@ -8,6 +8,7 @@ using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndPosExpenseTotal;
 
@@ -19,10 +20,6 @@ public class DayEndPosExpenseTotalRequestHandler : IRequestHandler<DayEndPosExpe
     {
         _db = db;
     }
-
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
     public async Task<Response<DayEndPosExpenseTotalResponse>> Handle(DayEndPosExpenseTotalRequest request, CancellationToken cancellationToken)
     {
@@ -37,11 +34,11 @@ public class DayEndPosExpenseTotalRequestHandler : IRequestHandler<DayEndPosExpe
         }
 
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var st))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var st))
             startDate = startDate.Date.Add(st);
 
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var et))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
         else
             endDate = endDate.Date.AddDays(1);

@@ -7,6 +7,7 @@ using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndPosIncomeTotal;
 
@@ -18,10 +19,6 @@ public class DayEndPosIncomeTotalRequestHandler : IRequestHandler<DayEndPosIncom
     {
         _db = db;
     }
-
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
     public async Task<Response<DayEndPosIncomeTotalResponse>> Handle(DayEndPosIncomeTotalRequest request, CancellationToken cancellationToken)
     {
@@ -41,12 +38,12 @@ public class DayEndPosIncomeTotalRequestHandler : IRequestHandler<DayEndPosIncom
         // A valid time replaces midnight, so 10.01.2025 with 08:30 gives 08:30 that day; an
         // unparsable time is ignored.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var st))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var st))
             startDate = startDate.Date.Add(st);
 
         // Without a valid end time the end bound is the next midnight, so the whole end day counts.
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var et))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
         else
             endDate = endDate.Date.AddDays(1);

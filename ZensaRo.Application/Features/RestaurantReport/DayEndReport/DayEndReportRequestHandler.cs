@@ -16,6 +16,7 @@ using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndReport;
 
@@ -43,10 +44,6 @@ public class DayEndReportRequestHandler
     private static readonly string[] DateFormats =
         new[] { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     /// <summary>
     /// Returns a failed response only when a date does not parse; otherwise always returns success,
     /// even when every query finds nothing.
@@ -65,11 +62,11 @@ public class DayEndReportRequestHandler
         }
 
         // Saat parametreleri verildiyse tarihe uygulanıyor
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var st))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var st))
             startDate = startDate.Date.Add(st);
         // A time replaces the parsed date's time of day, e.g. 10.01.2025 with "18:30" gives
         // 10.01.2025 18:30. A time that does not parse is ignored and the date stays at midnight.
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var et))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var et))
             endDate = endDate.Date.Add(et);
 
         // An end at exactly midnight is widened to the last tick of that day, so "10.01.2025" with

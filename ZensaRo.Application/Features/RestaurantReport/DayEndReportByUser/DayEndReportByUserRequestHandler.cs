@@ -17,6 +17,7 @@ using LinqKit;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
 {
@@ -50,10 +51,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
             "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"
         };
 
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
         /// <summary>
         /// Every query is awaited before the next one starts, because all of them share one
         /// AppDbContext instance and EF Core does not allow concurrent operations on a single
@@ -75,9 +72,9 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
             // A valid time replaces midnight on the start day, so StartDate "10.01.2025" with
             // StartTime "08:30" gives 10.01.2025 08:30. A blank or unparsable time is ignored and
             // midnight stays.
-            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var st))
+            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var st))
                 startDate = startDate.Date.Add(st);
-            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var et))
+            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var et))
                 endDate = endDate.Date.Add(et);
 
             // Null means no user filter at all, so entries by every user are counted.

@@ -10,6 +10,7 @@ using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.DiscountList;
 
@@ -21,10 +22,6 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
     {
         _db = db;
     }
-
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
     public async Task<Response<DiscountListResponse>> Handle(
         DiscountListRequest request,
@@ -46,13 +43,13 @@ public class DiscountListRequestHandler : IRequestHandler<DiscountListRequest, R
         // with EndTime 05:00 gives 2025-01-11 05:00, which includes the early hours after 10
         // January.
         if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
         {
             startDate = startDate.Date.Add(startTime);
         }
 
         if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-            TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+            TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
         {
             endDate = endDate.Date.Add(endTime);
         }

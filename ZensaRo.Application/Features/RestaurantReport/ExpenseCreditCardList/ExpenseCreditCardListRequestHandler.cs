@@ -14,6 +14,7 @@ using System.Linq;
 using System.Runtime;
 using System.Threading;
 using System.Threading.Tasks;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.ExpenseCreditCardList
 {
@@ -28,10 +29,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseCreditCardList
         {
             _db = db;
         }
-
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
         public async Task<Response<ExpenseCreditCardListResponse>> Handle(
       ExpenseCreditCardListRequest request,
@@ -49,13 +46,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseCreditCardList
             }
 
             // Zaman eklendiyse DateTime'a uygula
-            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
                 startDate = startDate.Date.Add(startTime);
 
             // Times are applied to the date part only, so a blank or unparseable start time leaves
             // the start at midnight and a blank or unparseable end time moves the end to the last
             // tick of its day.
-            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
                 endDate = endDate.Date.Add(endTime);
             else
                 endDate = endDate.Date.AddDays(1).AddTicks(-1);

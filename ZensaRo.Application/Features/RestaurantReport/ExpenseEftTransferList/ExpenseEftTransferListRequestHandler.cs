@@ -13,6 +13,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.ExpenseEftTransferList
 {
@@ -27,10 +28,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseEftTransferList
         {
             _db = db;
         }
-
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
         public async Task<Response<ExpenseEftTransferListResponse>> Handle(
             ExpenseEftTransferListRequest request,
@@ -50,13 +47,13 @@ namespace ZensaRo.Application.Features.RestaurantReport.ExpenseEftTransferList
             }
 
             // Zaman eklendiyse DateTime'a uygula
-            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+            if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
                 startDate = startDate.Date.Add(startTime);
 
             // A blank or unparseable start time leaves the start at midnight, and a blank or
             // unparseable end time moves the end to the next midnight. EndTime "18:30" on
             // 12.01.2025 gives 12 January 18:30.
-            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+            if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
                 endDate = endDate.Date.Add(endTime);
             else
                 endDate = endDate.Date.AddDays(1);

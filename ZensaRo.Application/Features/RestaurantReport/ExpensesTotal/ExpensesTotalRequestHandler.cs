@@ -8,6 +8,7 @@ using ZensaRo.Domain.Entities.Case;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.ExpensesTotal;
 
@@ -16,10 +17,6 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
 {
   private static readonly string[] DateFormats =
     ["dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy"];
-
-  // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-  private static string BareHourAsTime(string time) =>
-    int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
   public async Task<Response<ExpensesTotalResponse>> Handle(
     ExpensesTotalRequest request,
@@ -44,13 +41,13 @@ public class ExpensesTotalRequestHandler(AppDbContext db)
     // end time moves the end to the last tick of its day; for example, "10.01.2025" with "18:30"
     // gives 2025-01-10 18:30.
     if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-        TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
+        TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTs))
     {
       startDate = startDate.Date.Add(startTs);
     }
 
     if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-        TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
+        TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTs))
     {
       endDate = endDate.Date.Add(endTs);
     }

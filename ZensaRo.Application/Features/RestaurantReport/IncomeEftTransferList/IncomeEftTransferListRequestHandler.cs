@@ -10,6 +10,7 @@ using MediatR;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.IncomeEftTransferList;
 
@@ -27,10 +28,6 @@ public class IncomeEftTransferListRequestHandler : IRequestHandler<IncomeEftTran
     {
         _db = db;
     }
-
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
     public async Task<Response<IncomeEftTransferListResponse>> Handle(IncomeEftTransferListRequest request, CancellationToken cancellationToken)
     {
@@ -50,9 +47,9 @@ public class IncomeEftTransferListRequestHandler : IRequestHandler<IncomeEftTran
         // A time replaces the midnight of its date, so 10.01.2025 with 08:30 gives 10.01.2025
         // 08:30. With no end time the end bound is the midnight after EndDate, so that whole day
         // falls inside the range.
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
         else
             endDate = endDate.Date.AddDays(1);

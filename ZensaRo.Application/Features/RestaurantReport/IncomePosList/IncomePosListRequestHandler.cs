@@ -8,6 +8,7 @@ using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.IncomePosList;
 
@@ -26,10 +27,6 @@ public class IncomePosListRequestHandler : IRequestHandler<IncomePosListRequest,
     /// </summary>
     private static readonly string[] DateFormats = { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "d.M.yy", "yyyy-MM-dd", "dd/MM/yyyy" };
 
-    // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-    private static string BareHourAsTime(string time) =>
-        int.TryParse(time.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
     public async Task<Response<IncomePosListResponse>> Handle(IncomePosListRequest request, CancellationToken cancellationToken)
     {
         var startNorm = (request.StartDate?.Replace("z", ":")?.Trim()) ?? "";
@@ -44,11 +41,11 @@ public class IncomePosListRequestHandler : IRequestHandler<IncomePosListRequest,
 
         // Without a valid time the start bound stays at midnight; for example, start 10.01.2025 with
         // 08:00 becomes 2025-01-10 08:00.
-        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTime))
+        if (!string.IsNullOrWhiteSpace(request.StartTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), System.Globalization.CultureInfo.InvariantCulture, out var startTime))
             startDate = startDate.Date.Add(startTime);
         // The start bound is inclusive and the end bound exclusive; without a valid end time the
         // whole end day is included.
-        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTime))
+        if (!string.IsNullOrWhiteSpace(request.EndTime) && TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), System.Globalization.CultureInfo.InvariantCulture, out var endTime))
             endDate = endDate.Date.Add(endTime);
         else
             endDate = endDate.Date.AddDays(1);

@@ -12,6 +12,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Data;
 using System.Globalization;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.PrintedCancellations
 {
@@ -35,10 +36,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.PrintedCancellations
             "dd.MM.yy", "d.M.yy",
             "yyyy-MM-dd", "dd/MM/yyyy"
         };
-
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
 
         public async Task<Response<PrintedCancellationsResponse>> Handle(
             PrintedCancellationsRequest request,
@@ -119,7 +116,7 @@ group by
 
             // Eğer StartTime varsa bunu da startDate'e ekle
             if (!string.IsNullOrWhiteSpace(request.StartTime) && 
-                TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
             {
                 // A parsed time replaces midnight of the start date, so 10.01.2025 with 14:00
                 // becomes 10.01.2025 14:00. A time that fails to parse leaves the bound at
@@ -129,7 +126,7 @@ group by
 
             // Eğer EndTime varsa bunu da endDate'e ekle
             if (!string.IsNullOrWhiteSpace(request.EndTime) && 
-                TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
             {
                 // Without a usable EndTime, the upper bound is the last moment of the end day.
                 endDate = endDate.Date.Add(endTime);

@@ -11,6 +11,7 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using System.Data;
 using System.Globalization;
+using ZensaRo.Application.Features.QuickSalesReport.Common;
 
 namespace ZensaRo.Application.Features.RestaurantReport.RestaurantSalesTotalList
 {
@@ -36,10 +37,6 @@ namespace ZensaRo.Application.Features.RestaurantReport.RestaurantSalesTotalList
             "yyyy-MM-dd", "dd/MM/yyyy"
         };
 
-        // A bare hour such as "8" becomes "8:00", which TimeSpan.TryParse reads as 8 hours, not 8 days.
-        private static string BareHourAsTime(string time) =>
-            int.TryParse(time.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _) ? time.Trim() + ":00" : time.Trim();
-
         public async Task<Response<RestaurantSalesTotalListResponse>> Handle(
             RestaurantSalesTotalListRequest request,
             CancellationToken cancellationToken)
@@ -61,7 +58,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.RestaurantSalesTotalList
 
             // Parse time and combine with date
             if (!string.IsNullOrWhiteSpace(request.StartTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.StartTime), CultureInfo.InvariantCulture, out var startTime))
             {
                 // The time replaces midnight of the parsed date, so 10.01.2025 with 08:30 gives
                 // 10.01.2025 08:30. A time that fails to parse is skipped, and the bound stays at
@@ -70,7 +67,7 @@ namespace ZensaRo.Application.Features.RestaurantReport.RestaurantSalesTotalList
             }
 
             if (!string.IsNullOrWhiteSpace(request.EndTime) &&
-                TimeSpan.TryParse(BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
+                TimeSpan.TryParse(MovementQuery.BareHourAsTime(request.EndTime), CultureInfo.InvariantCulture, out var endTime))
             {
                 endDate = endDate.Date.Add(endTime);
             }
