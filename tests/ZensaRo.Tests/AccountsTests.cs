@@ -8,10 +8,16 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
 using System.Text;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
+using ZensaRo.Application.Features.Settings.GeneralSettingsSave;
+using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Application.Services;
+using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence.Common;
 
 namespace ZensaRo.Tests;
@@ -125,5 +131,32 @@ public class AccountsTests(ApiFactory api)
         var (status, body) = await Call(method, url, json);
         Assert.Equal(403, status);
         Assert.Contains(body["errors"]!, e => ((string)e!).Contains(message));
+    }
+
+    /// <summary>Stands where the settings store reaches SQL Server: notes each call, then fails as the missing server would.</summary>
+    public class SettingsStore : DispatchProxy
+    {
+        public readonly List<string> Calls = new();
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            Calls.Add(method!.Name);
+            throw new InvalidOperationException("no SQL Server");
+        }
+    }
+
+    // Saving the general settings: only a user with the general-settings right reaches the settings store.
+    [Theory]
+    [InlineData(false, "Yetki kısıtlı", 0)]
+    [InlineData(true, "no SQL Server", 1)]
+    public async Task GeneralSettingsSave_OnlyWithGeneralSettingsRight_ReachesSettingsStore(bool right, string error, int storeCalls)
+    {
+        var permission = new UserPermissionService();
+        permission.SetUserPermissionDto(new UserPermissionDto { AyarlarGenelAyarlar = right });
+        var store = DispatchProxy.Create<IGeneralRepository, SettingsStore>();
+        var res = await new GeneralSettingsSaveRequestHandler(null!, permission, store, new HttpContextAccessor { HttpContext = new DefaultHttpContext() }, null!)
+            .Handle(new GeneralSettingsSaveRequest { allSettingsDto = new AllSettingsDto(), EF_Entegrator = "EDM", EF_ServisAdresi = "", EF_FirmaKodu = "F", EF_User = "u", EF_Password = "p" }, default);
+        Assert.False(res.Success);
+        Assert.Contains(res.Errors, e => e.Contains(error));
+        Assert.Equal(storeCalls, ((SettingsStore)(object)store).Calls.Count);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using AutoMapper;
+using ZensaRo.Application.Exceptions;
 using ZensaRo.Application.Helper;
 using ZensaRo.Application.Models;
 using ZensaRo.Application.Services;
@@ -16,6 +17,7 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettingsSave;
 public class GeneralSettingsSaveRequestHandler
     : IRequestHandler<GeneralSettingsSaveRequest, Response<GeneralSettingsSaveResponse>>
 {
+    private readonly UserPermissionService _permission;
     private readonly IGeneralRepository _generalRepository;
     private readonly IHttpContextAccessor _contextAccessor;
 
@@ -26,6 +28,7 @@ public class GeneralSettingsSaveRequestHandler
         IHttpContextAccessor contextAccessor,
         IMapper mapper)
     {
+        _permission = permission;
         _generalRepository = generalRepository;
         _contextAccessor = contextAccessor;
     }
@@ -36,6 +39,11 @@ public class GeneralSettingsSaveRequestHandler
     {
         try
         {
+            if (!_permission.UserPermissions.AyarlarGenelAyarlar)
+            {
+                throw new ForbiddenException();
+            }
+
             var user = _contextAccessor.HttpContext.User;
             string userName = user.GetUserName();
             user.GetUserIdValue();
