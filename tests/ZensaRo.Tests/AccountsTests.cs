@@ -12,9 +12,12 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
+using Microsoft.Extensions.Configuration;
+using ZensaRo.Application.Features.Settings.GeneralSettings;
 using ZensaRo.Application.Features.Settings.GeneralSettingsSave;
 using ZensaRo.Application.Models.Authority.Dtos;
 using ZensaRo.Application.Services;
+using ZensaRo.Domain.Entities.Flap;
 using ZensaRo.Domain.Entities.Settings;
 using ZensaRo.Domain.Interfaces;
 using ZensaRo.Domain.Repositories;
@@ -158,5 +161,34 @@ public class AccountsTests(ApiFactory api)
         Assert.False(res.Success);
         Assert.Contains(res.Errors, e => e.Contains(error));
         Assert.Equal(storeCalls, ((SettingsStore)(object)store).Calls.Count);
+    }
+
+    /// <summary>Serves the stored parameter rows it is given and an empty answer to every other read.</summary>
+    public class StoredParameters : DispatchProxy
+    {
+        public List<Parametreler> Rows = new();
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            var type = method!.ReturnType.GetGenericArguments()[0];
+            var answer = method.Name == "GetByAllParameterAsync" ? Rows : Activator.CreateInstance(type);
+            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(type).Invoke(null, [answer]);
+        }
+    }
+
+    // Reading the general settings: the cheque/note decimals and price decimals come back each in its own field,
+    // as the settings save writes them back.
+    [Fact]
+    public async Task GeneralSettings_ChequeNoteDecimalsAndPriceDecimals_EachInItsOwnField()
+    {
+        var store = DispatchProxy.Create<IGeneralRepository, StoredParameters>();
+        ((StoredParameters)(object)store).Rows.AddRange([
+            new Parametreler { Modul = "CekSenet", ParametreAdi = "Ondalik", Deger = "2" },
+            new Parametreler { Modul = "CekSenet", ParametreAdi = "OndalikFiyat", Deger = "4" }]);
+        var res = await new GeneralSettingsRequestHandler(DispatchProxy.Create<IStoredProcedureRepository, StoredParameters>(), new UserPermissionService(), store,
+                new ConfigurationBuilder().Build(), new HttpContextAccessor { HttpContext = new DefaultHttpContext() }, null!)
+            .Handle(new GeneralSettingsRequest(), default);
+        Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
+        var checkNote = Assert.Single(res.Data.Data.CheckNotes);
+        Assert.Equal(("2", "4"), (checkNote.DecimalValue, checkNote.DecimalPrice));
     }
 }

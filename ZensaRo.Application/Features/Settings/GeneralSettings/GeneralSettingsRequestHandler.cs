@@ -189,7 +189,7 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettings
                         }
                         else if (paramKey == "OndalikFiyat" && modul == "CekSenet")
                         {
-                            checkNoteDto.DecimalValue = paramVal;
+                            checkNoteDto.DecimalPrice = paramVal;
                         }
                     }
                     else
@@ -201,7 +201,7 @@ namespace ZensaRo.Application.Features.Settings.GeneralSettings
                         }
                         else if (paramKey == "OndalikFiyat" && modul == "CekSenet")
                         {
-                            checkNote.DecimalValue = paramVal;
+                            checkNote.DecimalPrice = paramVal;
                         }
                     }
 
