@@ -136,22 +136,23 @@ public class AccountsTests(ApiFactory api)
         Assert.Contains(body["errors"]!, e => ((string)e!).Contains(message));
     }
 
-    /// <summary>Stands where the settings store reaches SQL Server: notes each call, then fails as the missing server would.</summary>
+    /// <summary>Stands where the settings store reaches SQL Server: notes each call and answers false, as the store does when the server fails it.</summary>
     public class SettingsStore : DispatchProxy
     {
         public readonly List<string> Calls = new();
         protected override object? Invoke(MethodInfo? method, object?[]? args)
         {
             Calls.Add(method!.Name);
-            throw new InvalidOperationException("no SQL Server");
+            return Task.FromResult(false);
         }
     }
 
-    // Saving the general settings: only a user with the general-settings right reaches the settings store.
+    // Saving the general settings: only a user with the general-settings right reaches the settings store,
+    // and a store that could not save is reported as a failure.
     [Theory]
     [InlineData(false, "Yetki kısıtlı", 0)]
-    [InlineData(true, "no SQL Server", 1)]
-    public async Task GeneralSettingsSave_OnlyWithGeneralSettingsRight_ReachesSettingsStore(bool right, string error, int storeCalls)
+    [InlineData(true, "Genel ayarlar kaydedilemedi.", 1)]
+    public async Task GeneralSettingsSave_NeedsGeneralSettingsRight_AndReportsAStoreThatCouldNotSave(bool right, string error, int storeCalls)
     {
         var permission = new UserPermissionService();
         permission.SetUserPermissionDto(new UserPermissionDto { AyarlarGenelAyarlar = right });

@@ -51,7 +51,11 @@ public class GeneralSettingsSaveRequestHandler
             user.GetBranchId();
 
             AllSettingsDto allSettings = request.allSettingsDto;
-            await _generalRepository.ProcessedAllSettings(allSettings, userName);
+            if (!await _generalRepository.ProcessedAllSettings(allSettings, userName))
+            {
+                return Response<GeneralSettingsSaveResponse>.Fail(
+                    new[] { "Genel ayarlar kaydedilemedi." });
+            }
 
             string entegrator = request.EF_Entegrator.Trim().ToUpperInvariant();
             string efUser = request.EF_User.Trim();
