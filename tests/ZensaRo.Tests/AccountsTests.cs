@@ -65,6 +65,7 @@ public class AccountsTests(ApiFactory api)
     [InlineData("GET", "/api/UserManagement/GetUserList", null)]
     [InlineData("GET", "/api/General/GetCompany", null)]
     [InlineData("GET", "/api/General/GetGeneralSettings", null)]
+    [InlineData("POST", "/api/Setting/SaveEDocumentIntegrationSettings", "{\"ef_entegrator\":\"EDM\",\"ef_firma_kodu\":\"F\",\"ef_user\":\"u\",\"ef_password\":\"p\",\"default_e_invoice_series\":\"ZRT\",\"default_e_archive_series\":\"ZRA\"}")]
     public async Task Job_ReachesDataLayer_AnswersOwnErrorQuickly(string method, string url, string? json)
     {
         var watch = Stopwatch.StartNew();

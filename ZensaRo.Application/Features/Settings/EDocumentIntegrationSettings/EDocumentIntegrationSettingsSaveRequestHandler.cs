@@ -60,7 +60,7 @@ namespace ZensaRo.Application.Features.Settings.EDocumentIntegrationSettings
 
                 foreach (var parameter in parameters)
                 {
-                    await _storedProcedureRepository.ExecuteNonQueryAsync(
+                    var result = await _storedProcedureRepository.ExecuteNonQueryAsync(
                         "p_ParametreKaydetKullanici",
                         new
                         {
@@ -69,6 +69,9 @@ namespace ZensaRo.Application.Features.Settings.EDocumentIntegrationSettings
                             Modul = "E-Donusum",
                             Kullanici = kullanici
                         });
+
+                    if (!result.IsSuccess)
+                        throw new InvalidOperationException($"p_ParametreKaydetKullanici basarisiz: {result.ErrorMessage}");
                 }
 
                 return Response<EDocumentIntegrationSettingsSaveResponse>.SuccessResult(new EDocumentIntegrationSettingsSaveResponse
