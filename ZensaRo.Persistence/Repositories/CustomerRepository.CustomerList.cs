@@ -43,10 +43,10 @@ public partial class CustomerRepository : GenericRepository<Cariler>, ICustomerR
             if (request.BalanceDate is not null)
             {
                 // Adding one day to the date part makes the cut-off 00:00 of the next day. Any
-                // time on day D therefore keeps every transaction on day D, plus one stamped
-                // exactly at the following midnight.
+                // time on day D therefore keeps every transaction on day D, and one stamped
+                // exactly at the following midnight falls outside.
                 DateTime tarih = request.BalanceDate.Value.Date.AddDays(1);
-                cariHareketQuery = cariHareketQuery.Where(x => x.Tarih <= tarih);
+                cariHareketQuery = cariHareketQuery.Where(x => x.Tarih < tarih);
             }
 
             // Runs immediately as its own query. An empty code and a code not found in Dovizler

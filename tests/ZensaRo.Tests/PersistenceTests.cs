@@ -171,6 +171,23 @@ public class PersistenceTests
     }
 
     [Fact]
+    public async Task Customer_balance_as_of_a_date_stops_before_the_next_midnight()
+    {
+        var db = new FakeDb();
+        var customers = new CustomerRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        await Record.ExceptionAsync(() => customers.GetCustomerListAsync(new CustomerListFilter
+        {
+            CustomerListOpeningType = default, BalanceDate = new DateTime(2026, 1, 20, 15, 0, 0), BalanceType = "B"
+        }, 1, 20));
+
+        var count = db.Commands[0];
+        var cutOff = count.Parameters.Single(x => x.Value is DateTime);
+        Assert.Equal(new DateTime(2026, 1, 21), cutOff.Value);
+        Assert.Contains("[Tarih] < " + cutOff.ParameterName, count.Sql);
+    }
+
+    [Fact]
     public async Task Scale_barcode_settings_are_replaced_in_one_committed_transaction()
     {
         var db = new FakeDb();
