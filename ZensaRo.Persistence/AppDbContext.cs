@@ -258,6 +258,11 @@ public static class PublisherExtensions
             .SelectMany(e => e.DomainEvents)
             .ToList();
 
+        // Cleared before publishing, so a later save on this context, including one made by a
+        // handler, does not publish the same events again.
+        foreach (var entry in context.ChangeTracker.Entries<Domain.Abstractions.Entity>())
+            entry.Entity.ClearDomainEvents();
+
         // Each event is awaited before the next one. If a handler throws, the remaining events are
         // not published and the exception propagates to the SaveChangesAsync caller.
         foreach (var @event in events)

@@ -188,6 +188,21 @@ public class PersistenceTests
     }
 
     [Fact]
+    public async Task Domain_events_go_out_once_when_the_same_context_dispatches_again()
+    {
+        var context = Services(Server + ";Database=ZensaRo", "ACME").GetRequiredService<AppDbContext>();
+        var account = new ZensaRo.Domain.Entities.Account();
+        account.AddDomainEvent(new ZensaRo.Domain.Events.Accounts.AccountRegisteredEvent(account));
+        context.Attach(account);
+        var publisher = new RecordingPublisher();
+
+        await publisher.DispatchDomainEvents(context);
+        await publisher.DispatchDomainEvents(context);
+
+        Assert.Single(publisher.Published);
+    }
+
+    [Fact]
     public async Task Scale_barcode_settings_are_replaced_in_one_committed_transaction()
     {
         var db = new FakeDb();
@@ -200,6 +215,13 @@ public class PersistenceTests
         Assert.Equal(1, db.Commits);
         Assert.True(db.Commands.Single(c => c.Sql.StartsWith("DELETE FROM GrupKodlari")).InTransaction);
         Assert.Equal(2, db.Commands.Count(c => c.Sql.StartsWith("INSERT INTO GrupKodlari")));
+    }
+
+    private sealed class RecordingPublisher : IPublisher
+    {
+        public readonly List<object> Published = new();
+        public Task Publish(object notification, CancellationToken ct = default) { Published.Add(notification); return Task.CompletedTask; }
+        public Task Publish<TNotification>(TNotification notification, CancellationToken ct = default) where TNotification : INotification { Published.Add(notification!); return Task.CompletedTask; }
     }
 
     /// <summary>Stands in for SQL Server: opens nothing, records each command and answers with no rows; transactions only count commits.</summary>
