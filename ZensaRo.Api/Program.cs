@@ -67,9 +67,9 @@ internal class Program
         // and the exception handler only catches failures raised by what follows it.
         app.UseMaintenance()
             .UseCustomExceptionHandler()
+            .UseCors("AllowAll")
             .UseAuthentication()
             .UseAuthorization()
-            .UseCors("AllowAll")
             .UseDocumentation();
 
         // Permission middleware - Auth'dan sonra, MapControllers'dan önce

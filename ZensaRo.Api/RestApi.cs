@@ -192,9 +192,9 @@ public static class RestApi
 
         _app.UseMaintenance()
             .UseCustomExceptionHandler()
+            .UseCors("AllowAll")
             .UseAuthentication()
             .UseAuthorization()
-            .UseCors("AllowAll")
             .UseDocumentation();
 
         // Permission middleware - Auth'dan sonra, MapControllers'dan önce

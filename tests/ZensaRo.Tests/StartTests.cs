@@ -83,6 +83,40 @@ public class StartTests(ApiFactory api)
         }
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public async Task Cors_HeadersReachARefusedCrossOriginCall_InBothHosts(bool tray)
+    {
+        var client = api.CreateClient();
+        var state = new TaskCompletionSource<string>();
+        EventHandler<(string State, bool IsRunning)> seen = (_, s) => { if (s.State is "Çalışıyor" or "Başlatılamadı") state.TrySetResult(s.State); };
+        RestApi.OnStateChange += seen;
+        try
+        {
+            if (tray)
+            {
+                var free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                var port = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+                _ = RestApi.StartAsync(port, "", "");
+                Assert.Equal("Çalışıyor", await state.Task.WaitAsync(TimeSpan.FromSeconds(60)));
+                client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") };
+            }
+            var request = new HttpRequestMessage(HttpMethod.Get, "/api/Admin/GetAdminPassword");
+            request.Headers.Add("Origin", "http://192.168.1.20:8080");
+            var answer = await client.SendAsync(request);
+            Assert.Equal(401, (int)answer.StatusCode);
+            Assert.Equal("*", Assert.Single(answer.Headers.GetValues("Access-Control-Allow-Origin")));
+        }
+        finally
+        {
+            RestApi.OnStateChange -= seen;
+            await RestApi.StopAsync();
+        }
+    }
+
     private class ThrowingLogin : IRequestHandler<LoginRequest, Response<LoginResponse>>
     {
         public Task<Response<LoginResponse>> Handle(LoginRequest request, CancellationToken ct)
