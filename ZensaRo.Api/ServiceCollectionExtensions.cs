@@ -27,7 +27,7 @@ namespace ZensaRo.API
             {
                 c.AddDefaultPolicy(options =>
                 {
-                    string[]? origins = configuration["AllowedHosts"]?.Split(";") ?? ["*"];
+                    string[]? origins = configuration["AllowedOrigins"]?.Split(";") ?? ["*"];
                     options.WithOrigins(origins)
                         .AllowAnyMethod()
                         .AllowAnyHeader();

@@ -9,6 +9,8 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using MediatR;
+using Microsoft.AspNetCore.Cors.Infrastructure;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Exceptions;
@@ -115,6 +117,14 @@ public class StartTests(ApiFactory api)
             RestApi.OnStateChange -= seen;
             await RestApi.StopAsync();
         }
+    }
+
+    [Fact]
+    public async Task Cors_DefaultPolicyTakesOriginsFromItsOwnSetting_NotTheHostList()
+    {
+        var host = api.WithWebHostBuilder(b => b.UseSetting("AllowedHosts", "erp.example.com").UseSetting("AllowedOrigins", "https://erp.example.com:8443"));
+        var policy = await host.Services.GetRequiredService<ICorsPolicyProvider>().GetPolicyAsync(new DefaultHttpContext(), null);
+        Assert.True(policy!.IsOriginAllowed("https://erp.example.com:8443"));
     }
 
     private class ThrowingLogin : IRequestHandler<LoginRequest, Response<LoginResponse>>
