@@ -6,14 +6,22 @@
 using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
+using System.Reflection;
+using System.Security.Claims;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Application.Features.Bank.CheckNoteTransactions;
+using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Entities.Case;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence;
 using ZensaRo.Persistence.Common;
 
@@ -112,5 +120,46 @@ public class MoneyTests(ApiFactory factory)
         Assert.True(seam.Sql != null, text);
         Assert.Equal("p_BankaHesaplariGetir_Full_Vadesiz @Vadesiz", seam.Sql);
         Assert.Equal(true, seam.Values["@Vadesiz"]);
+    }
+
+    // Serves the cheque and note moves: the document is worth 100, its last move is Last, every write
+    // answers id 5 and is kept in Sent.
+    public class CheckNotes : DispatchProxy
+    {
+        public static CekSenetIslemler Last = new();
+        public static readonly List<(string Proc, Dictionary<string, object> Args)> Sent = new();
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            if (method!.Name == nameof(IBankRepository.CheckNoteAmount)) return Task.FromResult(100m);
+            if (method.Name == nameof(IBankRepository.GetByCheckNoteTransactionAsync)) return Task.FromResult(new List<CekSenetIslemler> { Last });
+            Sent.Add(((string)args![0]!, (Dictionary<string, object>)args[1]!));
+            return Task.FromResult(new StoredProcedureResult<decimal> { Data = [5m] });
+        }
+
+        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Move(string status, string type)
+        {
+            Sent.Clear();
+            var permission = new UserPermissionService();
+            permission.SetUserPermissionDto(new UserPermissionDto { CekSenet = true, BankaTanimlamaKaydet = true });
+            var user = new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("username", "admin")])) } };
+            var res = await new CheckNoteTransactionsRequestHandler(Create<IStoredProcedureRepository, CheckNotes>(), user, permission, Create<IBankRepository, CheckNotes>())
+                .Handle(new CheckNoteTransactionsRequest { DocumentStatus = status, TransactionType = type, CustomerId = 3, CheckNoteID = 9, CaseID = 2, BankID = 4, PayrollNumber = "B1", ID = -1 }, default);
+            Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
+            return Sent.ToList();
+        }
+    }
+
+    // A cheque or note taken back to the portfolio from a cash register or bank moves the money the
+    // other way from the move that took it there.
+    [Theory]
+    [InlineData("Kasa", "p_KasaHareketiKaydet", "HareketTipi", "Müşteri Çeki")]
+    [InlineData("Kasa", "p_KasaHareketiKaydet", "HareketTipi", "Kendi Çekim")]
+    [InlineData("Banka", "p_BankaHareketiKaydet", "GC", "Müşteri Çeki")]
+    public async Task Return_to_portfolio_reverses_the_last_move(string last, string proc, string direction, string type)
+    {
+        var there = (string)(await CheckNotes.Move(last, type)).Single(c => c.Proc == proc).Args[direction];
+        CheckNotes.Last = new CekSenetIslemler { EvrakDurumu = last, IslemID = last == "Kasa" ? 2 : 4 };
+        var back = (await CheckNotes.Move("Portföy", type)).Single(c => c.Proc == proc).Args[direction];
+        Assert.Equal(there == "G" ? "C" : "G", back);
     }
 }

@@ -242,7 +242,8 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                     var queryCekSenetIslem1 = (await _storedProcedureRepository.ExecuteScalarAsync<decimal>("p_CekSenetIslemKaydet", paramCekSenetIslem1)).Data.FirstOrDefault();
                     ceksenetIslemID = Convert.ToInt32(queryCekSenetIslem1);
                     // A TransactionType starting with Müşteri gives movement type G and anything
-                    // else gives C. The bank and portfolio branches repeat the same rule.
+                    // else gives C. The bank branch repeats the same rule, and the portfolio
+                    // branches reverse it.
                     var transactionType = "";
                     if (request.TransactionType.StartsWith("Müşteri"))
                     {
@@ -442,11 +443,11 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                             var transactionTypeP = "";
                             if (request.TransactionType.StartsWith("Müşteri"))
                             {
-                                transactionTypeP = "G";
+                                transactionTypeP = "C";
                             }
                             else
                             {
-                                transactionTypeP = "C";
+                                transactionTypeP = "G";
                             }
                             var paramKasaHareketiP = new Dictionary<string, object>
                             {
@@ -496,11 +497,11 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                             var transactionType2P = "";
                             if (request.TransactionType.StartsWith("Müşteri"))
                             {
-                                transactionType2P = "G";
+                                transactionType2P = "C";
                             }
                             else
                             {
-                                transactionType2P = "C";
+                                transactionType2P = "G";
                             }
                             var paramBankaHareketiP = new Dictionary<string, object>
                             {
