@@ -185,13 +185,21 @@ FROM (
                 { "Aciklama2", ParamHelpers.NVarChar("") }
             };
 
-            // The sum covers only the rows returned for Gosterim 150 and Sayfa 0. A failed or null
-            // result leaves the total at zero without failing the response, and a null Tutar
-            // counts as zero.
-            var portfolioResult = await _storedProcedureRepository.ExecuteQueryAsync<CekSenetListesi>("p_CekSenetListesi", config);
-            if (portfolioResult.IsSuccess && portfolioResult.Data != null)
+            // The sum runs over the pages of 150 rows, Sayfa 0 first, until a page comes back with
+            // fewer than 150. A failed or null result leaves the total at zero without failing the
+            // response, and a null Tutar counts as zero.
+            for (var sayfa = 0; ; sayfa++)
             {
-                portfolioChequesTotal = portfolioResult.Data.Sum(x => x.Tutar ?? 0m);
+                config["Sayfa"] = ParamHelpers.Int32(sayfa);
+                var portfolioResult = await _storedProcedureRepository.ExecuteQueryAsync<CekSenetListesi>("p_CekSenetListesi", config);
+                if (!portfolioResult.IsSuccess || portfolioResult.Data == null)
+                {
+                    portfolioChequesTotal = 0m;
+                    break;
+                }
+                portfolioChequesTotal += portfolioResult.Data.Sum(x => x.Tutar ?? 0m);
+                if (portfolioResult.Data.Count() < 150)
+                    break;
             }
 
             return Response<DashboardBalancesResponse>.SuccessResult(new DashboardBalancesResponse
