@@ -5,20 +5,26 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
 using System.Reflection;
+using System.Security.Claims;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Features.Invoice.BatchUpdateProcess;
+using ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess;
 using ZensaRo.Application.Models.Authority.Dtos;
+using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Invoice.Entity;
 using ZensaRo.Application.Models.Parameter.Entity;
 using ZensaRo.Application.Services;
 using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Entities.Invoice;
 using ZensaRo.Domain.Interfaces;
+using ZensaRo.Domain.Repositories;
 using ZensaRo.Persistence;
 
 namespace ZensaRo.Tests;
@@ -159,5 +165,67 @@ public class InvoiceTests(ApiFactory factory)
             $$"""{"group_based_on_invoiced_customer":true,"invoice_ag_dtos":[{{note}},"invoice_id":7},{{note}},"invoice_id":8}]}""", Encoding.UTF8, "application/json"));
         Assert.Contains("no SQL Server", await res.Content.ReadAsStringAsync());
         Assert.Equal(7, seam.FaturaId);
+    }
+
+    // Serves bulk invoicing its notes: note n has the stock lines Lines[n] and the header text "note n";
+    // every procedure call is kept in Sent and a write answers 1.
+    public class DeliveryNotes : DispatchProxy
+    {
+        public static readonly Dictionary<int, List<BulkInvoice>> Lines = new();
+        public static readonly List<(string Proc, Dictionary<string, object> Args)> Sent = new();
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            var type = method!.ReturnType.GetGenericArguments()[0];
+            var value = method.Name == nameof(IInvoiceRepository.GetByBulkInvoiceIdAsync) ? Lines[(int)args![0]!] : Activator.CreateInstance(type);
+            if (args is [string proc, Dictionary<string, object> p, ..])
+            {
+                Sent.Add((proc, p));
+                var t = type.GetGenericArguments()[0];
+                var data = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t))!;
+                if (t == typeof(decimal)) data.Add(1m);
+                if (t == typeof(string)) data.Add("F1");
+                if (t == typeof(FaturaBilgileri)) data.Add(new FaturaBilgileri { Aciklama1 = "note " + p["@FaturaID"], Aciklama2 = "", Aciklama3 = "", Aciklama4 = "", Aciklama5 = "", Aciklama6 = "" });
+                type.GetProperty("Data")!.SetValue(value, data);
+            }
+            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(type).Invoke(null, [value]);
+        }
+
+        // A note line of quantity × price at VAT 20 %, every other figure 0.
+        public static BulkInvoice Line(string code, decimal quantity, decimal price, string vatIncluded = "Hariç", decimal otv = 0)
+        {
+            var line = new BulkInvoice { StokKod = code, StokIsim = code, Birim = "Adet", KdvDahil = vatIncluded };
+            foreach (var p in typeof(BulkInvoice).GetProperties().Where(p => p.PropertyType == typeof(decimal?))) p.SetValue(line, 0m);
+            foreach (var p in typeof(BulkInvoice).GetProperties().Where(p => p.PropertyType == typeof(int?))) p.SetValue(line, 0);
+            (line.Miktar, line.Fiyat, line.Kdv, line.Otv) = (quantity, price, 20m, otv);
+            return line;
+        }
+
+        // Invoices the given notes of customer 3 (posting left to the notes) and answers the procedure calls made.
+        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Invoice(bool accumulate, params int[] notes)
+        {
+            Sent.Clear();
+            var permission = new UserPermissionService();
+            permission.SetUserPermissionDto(new UserPermissionDto { Fatura = true });
+            var user = new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("username", "admin")])) } };
+            var res = await new BulkDeliveryInvoicingProcessRequestHandler(Create<IStoredProcedureRepository, DeliveryNotes>(), permission, Create<IInvoiceRepository, DeliveryNotes>(), user)
+                .Handle(new BulkDeliveryInvoicingProcessRequest
+                {
+                    AccumulateStocks = accumulate,
+                    invoiceAGDtos = notes.Select(n => new InvoiceAGDto { InvoiceId = n, CustomerId = 3, PostToCustomerTransaction = true, PostToStockTransaction = true,
+                        PostToCustomerCurrencyTransaction = false, IsForeignCurrency = false, DefaultCurrencyRate = 1 }).ToList()
+                }, default);
+            Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
+            return Sent.ToList();
+        }
+    }
+
+    // Bulk invoicing: each note line is priced and saved on its invoice.
+    [Theory]
+    [InlineData(false, "A:2,B:1,A:3")]
+    public async Task Bulk_invoicing_saves_the_lines_of_the_notes(bool accumulate, string saved)
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 2, 10), DeliveryNotes.Line("B", 1, 10), DeliveryNotes.Line("A", 3, 10)];
+        var sent = await DeliveryNotes.Invoice(accumulate, 7);
+        Assert.Equal(saved, string.Join(",", sent.Where(c => c.Proc == "p_fat_StokHareketiKaydet").Select(c => $"{c.Args["@StokID"]}:{c.Args["@Miktar"]}")));
     }
 }

@@ -1412,12 +1412,17 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
 
         /// <summary>
         /// Prices each line through a fixed chain: base amount, discounts, OTV, then VAT. Each step
-        /// uses the previous step's result, and the values are written into one new row per line in
-        /// input order.
+        /// uses the previous step's result. One new row per line, in input order, carries the
+        /// line's own values under its BulkInvoiceDetail property names, which the totals and
+        /// the line inserts read, with the pricing results written over them.
         /// </summary>
         public DataTable FaturaKalemDetayHesapla(List<BulkInvoiceDetail> kalemler, GenelParametre stokParametre, string sorgu)
         {
             DataTable tablo = new();
+            foreach (var prop in typeof(BulkInvoiceDetail).GetProperties())
+                tablo.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
+            foreach (var kolon in new[] { "BirimFiyat", "IndirimOrani", "OtvOrani", "KdvOrani" })
+                tablo.Columns.Add(kolon, typeof(decimal));
 
             foreach (var item in kalemler)
             {
@@ -1427,6 +1432,8 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 KdvCalcResult kdv = CalculateKdv(otv, item, stokParametre);
 
                 var row = tablo.NewRow();
+                foreach (var prop in typeof(BulkInvoiceDetail).GetProperties())
+                    row[prop.Name] = prop.GetValue(item) ?? DBNull.Value;
                 FillRow(row, item, baseCalc, discount, otv, kdv);
 
                 tablo.Rows.Add(row);
