@@ -228,4 +228,14 @@ public class InvoiceTests(ApiFactory factory)
         var sent = await DeliveryNotes.Invoice(accumulate, 7);
         Assert.Equal(saved, string.Join(",", sent.Where(c => c.Proc == "p_fat_StokHareketiKaydet").Select(c => $"{c.Args["@StokID"]}:{c.Args["@Miktar"]}")));
     }
+
+    // Bulk invoicing: each invoice's header notes come from its own notes only.
+    [Fact]
+    public async Task Bulk_invoicing_keeps_each_invoice_to_its_own_notes()
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, 10)];
+        DeliveryNotes.Lines[8] = [DeliveryNotes.Line("B", 1, 10)];
+        var headers = (await DeliveryNotes.Invoice(false, 7, 8)).Where(c => c.Proc == "p_fat_FaturaKaydet").Select(c => c.Args["@Aciklama1"]);
+        Assert.Equal(["note 7", "note 8"], headers);
+    }
 }

@@ -321,6 +321,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             // comma-separated list of note IDs produced by the grouping.
             foreach (DataRow item in table.Rows)
             {
+                Not1 = Not2 = Not3 = Not4 = Not5 = Not6 = "";
 
                 // Iterates over every note ID in the row. For example, "12,15" yields two passes,
                 // one reading the header of note 12 and one reading note 15.
