@@ -219,9 +219,11 @@ public class InvoiceTests(ApiFactory factory)
         }
     }
 
-    // Bulk invoicing: each note line is priced and saved on its invoice.
+    // Bulk invoicing: each note line is priced and saved on its invoice; with accumulation a second item
+    // gets its own line and a repeat of the first adds to its quantity.
     [Theory]
     [InlineData(false, "A:2,B:1,A:3")]
+    [InlineData(true, "A:5,B:1")]
     public async Task Bulk_invoicing_saves_the_lines_of_the_notes(bool accumulate, string saved)
     {
         DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 2, 10), DeliveryNotes.Line("B", 1, 10), DeliveryNotes.Line("A", 3, 10)];

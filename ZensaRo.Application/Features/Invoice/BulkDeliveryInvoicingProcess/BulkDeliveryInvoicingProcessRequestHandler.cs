@@ -407,15 +407,20 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 foreach (var notId in faturaId)
                     bulkInvoicebyId.AddRange(await _invoiceRepository.GetByBulkInvoiceIdAsync(Convert.ToInt32(notId)));
                 var bulkInvoiceDetails = new List<BulkInvoiceDetail>();
-                // With AccumulateStocks the first line is copied, and later lines of the same item
-                // are merged into a line already in the list. Without it, every note line becomes
-                // its own invoice line.
+                // With AccumulateStocks a line of an item not yet in the list is copied, and later
+                // lines of the same item are merged into that line. Without it, every note line
+                // becomes its own invoice line.
                 foreach (var dr in bulkInvoicebyId)
                 {
                     if (bulkDeliveryInvoicingProcessRequest.AccumulateStocks)
                     {
 
-                        if (bulkInvoiceDetails.Count == 0)
+                        if (!bulkInvoiceDetails.Any(x =>
+                            (x.Barkod ?? "") == (dr.Barkod ?? "") &&
+                            x.StokKod == dr.StokKod &&
+                            x.Birim == dr.Birim &&
+                            x.Fiyat == dr.Fiyat &&
+                            (bulkDeliveryInvoicingProcessRequest.UseWarehouse ? x.DepoID == dr.DepoID : true)))
                         {
                             // The copy has StokHareketleriID -1 and Seri "H". BaglantiID keeps the
                             // source transaction ID and BaglantiBelgeNo the source note number, so
