@@ -231,6 +231,17 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(saved, string.Join(",", sent.Where(c => c.Proc == "p_fat_StokHareketiKaydet").Select(c => $"{c.Args["@StokID"]}:{c.Args["@Miktar"]}")));
     }
 
+    // Bulk invoicing: 120 with VAT included holds 20 VAT; 200 with 25 % ÖTV carries 50 ÖTV, then 50 VAT on 250.
+    [Theory]
+    [InlineData("Dahil", 120, 0, 20, 0, 120)]
+    [InlineData("Hariç", 200, 25, 50, 50, 300)]
+    public async Task Bulk_invoicing_totals_the_taxes_of_its_lines(string vatIncluded, decimal price, decimal otv, decimal vat, decimal otvAmount, decimal grandTotal)
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, price, vatIncluded, otv)];
+        var header = (await DeliveryNotes.Invoice(false, 7)).Single(c => c.Proc == "p_fat_FaturaKaydet").Args;
+        Assert.Equal((vat, otvAmount, grandTotal), ((decimal)header["@HesaplananKdv"], (decimal)header["@OtvTutari"], (decimal)header["@GenelToplam"]));
+    }
+
     // Bulk invoicing: each invoice's header notes come from its own notes only.
     [Fact]
     public async Task Bulk_invoicing_keeps_each_invoice_to_its_own_notes()

@@ -1331,10 +1331,10 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                             if (Convert.ToDecimal(dataTable.Rows[satir]["KdvliIndirimliTutar"].ToString()) > 0 && Convert.ToDecimal(dataTable.Rows[satir]["Kur"].ToString()) > 0)
                                 toplamDovizTutari_ += Math.Round((Convert.ToDecimal(dataTable.Rows[satir]["KdvliIndirimliTutar"].ToString()) / Convert.ToDecimal(dataTable.Rows[satir]["Kur"].ToString())), Convert.ToInt32(stokParametre.OndalikFiyat));
                         }
-                        // Lines with a positive Otv value add it to the total, rounded by
-                        // formatting with OndalikFiyat decimals and parsing the text back.
+                        // Lines with a positive Otv rate add their OtvTutari to the total, rounded
+                        // by formatting with OndalikFiyat decimals and parsing the text back.
                         if (Convert.ToDecimal(dataTable.Rows[satir]["Otv"]) > 0)
-                            otvTutari_ += Convert.ToDecimal(string.Format("{0:N" + stokParametre.OndalikFiyat + "}", Convert.ToDecimal(dataTable.Rows[satir]["Otv"])));
+                            otvTutari_ += Convert.ToDecimal(string.Format("{0:N" + stokParametre.OndalikFiyat + "}", Convert.ToDecimal(dataTable.Rows[satir]["OtvTutari"])));
                     }
                 }
 
@@ -1495,9 +1495,9 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             };
         }
         /// <summary>
-        /// VAT is computed on the amount with OTV. With KdvDahil "E" the tax is taken out of that
-        /// amount (120 at 20% gives tax 20); otherwise it is added on top (204 at 20% gives 40.8).
-        /// In both cases KdvliTutar is that amount plus the computed tax.
+        /// VAT is computed on the amount with OTV. With KdvDahil "Dahil" the tax is taken out of
+        /// that amount (120 at 20% gives tax 20) and KdvliTutar is that amount; otherwise the tax is
+        /// added on top (204 at 20% gives 40.8) and KdvliTutar is the amount plus the tax.
         /// </summary>
         private KdvCalcResult CalculateKdv(OtvCalcResult otv, BulkInvoiceDetail item, GenelParametre p)
         {
@@ -1505,10 +1505,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             decimal baz = otv.OtvliTutar;
             decimal kdvTutari;
 
-            if (item.KdvDahil == "E")
+            if (item.KdvDahil == "Dahil")
             {
                 decimal haric = baz / (1m + (kdvOrani / 100m));
                 kdvTutari = baz - haric;
+                baz = haric;
             }
             else
             {
