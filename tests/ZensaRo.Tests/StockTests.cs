@@ -145,6 +145,22 @@ public class StockTests(ApiFactory factory)
         Assert.False(CustomerTests.Fake.Committed);
     }
 
+    // The list's paging totals count the stocks its filters select, not every stock card.
+    [Fact]
+    public async Task Stock_list_counts_the_filtered_stocks()
+    {
+        CustomerTests.Fake.Rows.Clear();
+        CustomerTests.Fake.Rows["p_StokListesi_StokListele"] = new() { ["StokID"] = 7 };
+        StockFake.Answers["GetLatestPricesByStockIdsAsync"] = new Dictionary<int, StockLatestPrices>();
+        StockFake.Answers["GetByvw_StoklarAsync"] = new List<vw_Stoklar> { new(), new(), new() };
+        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.AddScoped(_ => DispatchProxy.Create<IStoredProcedureRepository, CustomerTests.Fake>())
+            .AddScoped(_ => DispatchProxy.Create<IStockRepository, StockFake>()).AddScoped(_ => DispatchProxy.Create<IGeneralRepository, CustomerTests.Fake>()))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "Stok"));
+        var data = Prop(await Call(client, "GET", "GetStockList?Name=abc&PageSize=1"), "data")!.Value;
+        Assert.Equal(1, Prop(data, "totalCount")!.Value.GetInt32());
+        Assert.Equal(1, Prop(data, "totalPages")!.Value.GetInt32());
+    }
+
     // A count row's balance is read for that row's warehouse.
     [Fact]
     public async Task Census_balance_is_read_for_the_rows_warehouse()

@@ -2,8 +2,8 @@
  * Answers the stock list query after two permission checks. It builds one parameter set from the
  * request and the caller's claims and runs the p_StokListesi_StokListele stored procedure. Over
  * those rows it lays the newest purchase and sale prices per stock id, then loads each stock's
- * documents one stock at a time. Paging totals come from a separate parameterless call to
- * GetByvw_StoklarAsync, not from the procedure's rows. Every exception, including a denied
+ * documents one stock at a time. Paging totals come from a second call of the same procedure with
+ * the same filters and every row on one page. Every exception, including a denied
  * permission and an empty result, is caught and returned as a failed Response carrying its
  * message.
  */
@@ -258,14 +258,15 @@ public class GetStockListRequestHandler : IRequestHandler<GetStockListRequest, R
             }
 
 
-            // This call takes no parameters, so TotalCount is the size of whatever list it
-            // returns, whatever filters were sent.
-            var stocks = await stockRepository.GetByvw_StoklarAsync();
+            // The same procedure with the same filters and every row on one page, so TotalCount
+            // is the size of the filtered set. A failed count fails the response.
+            var stocks = await storedProcedureRepository.ExecuteQueryDynamicAsync<StokListesi>("p_StokListesi_StokListele", new Dictionary<string, object>(parameters) { ["@Sayfa"] = 0, ["@Gosterim"] = int.MaxValue });
+            if (!stocks.IsSuccess) { throw new Exception(stocks.ErrorMessage); }
             // A null PageSize throws here, and the result is a failed Response.
             int pageSize = request.PageSize.Value;
-            int totalCount = stocks.Count;
+            int totalCount = stocks.Data.Count();
             // With 25 rows and pageSize 10, TotalPages is ceil(2.5) = 3. Zero or one row gives 1.
-            int totalPages = (stocks.Count <= 1) ? 1 : (int)Math.Ceiling((double)stocks.Count / pageSize);
+            int totalPages = (totalCount <= 1) ? 1 : (int)Math.Ceiling((double)totalCount / pageSize);
             var response = new GetStockListResponse
             {
                 Data = dtoList,
