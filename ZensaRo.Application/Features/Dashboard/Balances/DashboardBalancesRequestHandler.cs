@@ -157,7 +157,7 @@ FROM (
             // Tutar2 are both 0, and every date filter is null.
             var config = new Dictionary<string, object>
             {
-                { "Gosterim", ParamHelpers.Int32(150) },
+                { "Gosterim", ParamHelpers.Int32(int.MaxValue) },
                 { "Sayfa", ParamHelpers.Int32(0) },
                 { "IslemTuru", ParamHelpers.NVarChar(islemTuru) },
                 { "KayitTarihi1", ParamHelpers.DateTime2(null) },
@@ -185,21 +185,13 @@ FROM (
                 { "Aciklama2", ParamHelpers.NVarChar("") }
             };
 
-            // The sum runs over the pages of 150 rows, Sayfa 0 first, until a page comes back with
-            // fewer than 150. A failed or null result leaves the total at zero without failing the
-            // response, and a null Tutar counts as zero.
-            for (var sayfa = 0; ; sayfa++)
+            // The sum covers every row: Sayfa 0 with Gosterim int.MaxValue. A failed or null
+            // result leaves the total at zero without failing the response, and a null Tutar
+            // counts as zero.
+            var portfolioResult = await _storedProcedureRepository.ExecuteQueryAsync<CekSenetListesi>("p_CekSenetListesi", config);
+            if (portfolioResult.IsSuccess && portfolioResult.Data != null)
             {
-                config["Sayfa"] = ParamHelpers.Int32(sayfa);
-                var portfolioResult = await _storedProcedureRepository.ExecuteQueryAsync<CekSenetListesi>("p_CekSenetListesi", config);
-                if (!portfolioResult.IsSuccess || portfolioResult.Data == null)
-                {
-                    portfolioChequesTotal = 0m;
-                    break;
-                }
-                portfolioChequesTotal += portfolioResult.Data.Sum(x => x.Tutar ?? 0m);
-                if (portfolioResult.Data.Count() < 150)
-                    break;
+                portfolioChequesTotal = portfolioResult.Data.Sum(x => x.Tutar ?? 0m);
             }
 
             return Response<DashboardBalancesResponse>.SuccessResult(new DashboardBalancesResponse
