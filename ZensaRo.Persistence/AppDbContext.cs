@@ -250,18 +250,18 @@ public static class PublisherExtensions
         // are detached, so events from entities deleted in that save are not found. The second
         // ToList fixes the list, so a handler that changes the tracker cannot disturb the loop.
         // Example: tracked entities with 2 and 1 events yield 3 events, grouped by entity.
-        var events = context.ChangeTracker
+        var entities = context.ChangeTracker
             .Entries<Domain.Abstractions.Entity>()
             .Where(e => e.Entity.DomainEvents.Any())
             .Select(e => e.Entity)
-            .ToList()
+            .ToList();
+        var events = entities
             .SelectMany(e => e.DomainEvents)
             .ToList();
 
         // Cleared before publishing, so a later save on this context, including one made by a
         // handler, does not publish the same events again.
-        foreach (var entry in context.ChangeTracker.Entries<Domain.Abstractions.Entity>())
-            entry.Entity.ClearDomainEvents();
+        entities.ForEach(e => e.ClearDomainEvents());
 
         // Each event is awaited before the next one. If a handler throws, the remaining events are
         // not published and the exception propagates to the SaveChangesAsync caller.

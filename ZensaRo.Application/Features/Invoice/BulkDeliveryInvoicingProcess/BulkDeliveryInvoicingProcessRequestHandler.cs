@@ -415,12 +415,18 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     if (bulkDeliveryInvoicingProcessRequest.AccumulateStocks)
                     {
 
-                        if (!bulkInvoiceDetails.Any(x =>
-                            (x.Barkod ?? "") == (dr.Barkod ?? "") &&
-                            x.StokKod == dr.StokKod &&
-                            x.Birim == dr.Birim &&
-                            x.Fiyat == dr.Fiyat &&
-                            (bulkDeliveryInvoicingProcessRequest.UseWarehouse ? x.DepoID == dr.DepoID : true)))
+                        // Lines match when barcode (null treated as empty), stock code, unit
+                        // and price are equal. When UseWarehouse is true the warehouse must
+                        // also match; otherwise lines from different warehouses merge.
+                        var existing = bulkInvoiceDetails.FirstOrDefault(x =>
+                        (x.Barkod ?? "") == (dr.Barkod ?? "") &&
+                        x.StokKod == dr.StokKod &&
+                        x.Birim == dr.Birim &&
+                        x.Fiyat == dr.Fiyat &&
+                        (bulkDeliveryInvoicingProcessRequest.UseWarehouse ? x.DepoID == dr.DepoID : true)
+                        );
+
+                        if (existing == null)
                         {
                             // The copy has StokHareketleriID -1 and Seri "H". BaglantiID keeps the
                             // source transaction ID and BaglantiBelgeNo the source note number, so
@@ -511,25 +517,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
 
                         else
                         {
-                            // Lines match when barcode (null treated as empty), stock code, unit
-                            // and price are equal. When UseWarehouse is true the warehouse must
-                            // also match; otherwise lines from different warehouses merge.
-                            var existing = bulkInvoiceDetails.FirstOrDefault(x =>
-                            (x.Barkod ?? "") == (dr.Barkod ?? "") &&
-                            x.StokKod == dr.StokKod &&
-                            x.Birim == dr.Birim &&
-                            x.Fiyat == dr.Fiyat &&
-                            (bulkDeliveryInvoicingProcessRequest.UseWarehouse ? x.DepoID == dr.DepoID : true)
-                            );
-
-                            if (existing != null)
-                            {
-                                // Null quantities count as zero. Merging 5 units from IRS1 into an
-                                // existing 3-unit line from IRS2 gives 8 units and BaglantiBelgeNo
-                                // "IRS2,IRS1".
-                                existing.Miktar = existing.Miktar.GetValueOrDefault() + dr.Miktar.GetValueOrDefault();
-                                existing.BaglantiBelgeNo = existing.BaglantiBelgeNo + "," + dr.BelgeNo;
-                            }
+                            // Null quantities count as zero. Merging 5 units from IRS1 into an
+                            // existing 3-unit line from IRS2 gives 8 units and BaglantiBelgeNo
+                            // "IRS2,IRS1".
+                            existing.Miktar = existing.Miktar.GetValueOrDefault() + dr.Miktar.GetValueOrDefault();
+                            existing.BaglantiBelgeNo = existing.BaglantiBelgeNo + "," + dr.BelgeNo;
                         }
                     }
                     else
