@@ -156,12 +156,14 @@ public class CustomerTests(ApiFactory api)
     }
 
     // The company context's first command is caught where it would go to SQL Server (no open, no result).
-    class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
+    internal class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
     {
+        public string? Sql;
         public Dictionary<string, object?>? Sent;
         public override ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
         ValueTask<InterceptionResult<DbDataReader>> IDbCommandInterceptor.ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t)
         {
+            Sql ??= c.CommandText.Trim();
             Sent ??= c.Parameters.Cast<DbParameter>().ToDictionary(p => p.ParameterName, p => p.Value);
             throw new InvalidOperationException("no SQL Server");
         }

@@ -3,7 +3,6 @@
  * SQL Server seam: the procedure and the request's value reach the real repository (CustomerTests'
  * pass-through recorder) quickly. Bank movement branches decided before the database, by message.
  */
-using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
@@ -13,7 +12,6 @@ using System.Text.Json;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Features.Bank.CheckNoteTransactions;
 using ZensaRo.Application.Models.Authority.Dtos;
@@ -95,31 +93,17 @@ public class MoneyTests(ApiFactory factory)
         if (error != null) Assert.Contains(error, body.Errors);
     }
 
-    // Stops the company context at SQL Server's door, keeping the command it would have sent.
-    class SqlSeam : DbConnectionInterceptor, IDbCommandInterceptor
-    {
-        public string? Sql;
-        public Dictionary<string, object?> Values = new();
-        public override ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
-        ValueTask<InterceptionResult<DbDataReader>> IDbCommandInterceptor.ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t)
-        {
-            Sql = c.CommandText.Trim();
-            foreach (DbParameter p in c.Parameters) Values[p.ParameterName] = p.Value;
-            throw new InvalidOperationException("no SQL Server");
-        }
-    }
-
     // The non-term account list hands its flag to SqlClient as a parameter that provider takes.
     [Fact]
     public async Task Vadesiz_account_list_reaches_the_database_with_its_flag()
     {
-        var seam = new SqlSeam();
+        var seam = new CustomerTests.SqlSeam();
         var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
         client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "Banka"));
         var text = await (await client.GetAsync("api/Bank/GetBankAccountsFullWithVadesiz?Vadesiz=true")).Content.ReadAsStringAsync();
         Assert.True(seam.Sql != null, text);
         Assert.Equal("p_BankaHesaplariGetir_Full_Vadesiz @Vadesiz", seam.Sql);
-        Assert.Equal(true, seam.Values["@Vadesiz"]);
+        Assert.Equal(true, seam.Sent!["@Vadesiz"]);
     }
 
     // Serves the cheque and note moves: the document is worth 100, its last move is Last, every write
