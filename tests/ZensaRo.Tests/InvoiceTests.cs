@@ -13,9 +13,11 @@ using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Application.Enums;
 using ZensaRo.Application.Extensions;
 using ZensaRo.Application.Features.Invoice.BatchUpdateProcess;
 using ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess;
+using ZensaRo.Application.Models;
 using ZensaRo.Application.Models.Authority.Dtos;
 using ZensaRo.Application.Models.Invoice.Dtos;
 using ZensaRo.Application.Models.Invoice.Entity;
@@ -200,20 +202,26 @@ public class InvoiceTests(ApiFactory factory)
             return line;
         }
 
-        // Invoices the given notes of customer 3 (posting left to the notes) and answers the procedure calls made.
-        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Invoice(bool accumulate, params int[] notes)
+        // Invoices the given notes of customer 3 (posting left to the notes) as fatTru; the procedure calls made are in Sent.
+        public static Task<Response<BulkDeliveryInvoicingProcessResponse>> Run(InvoiceOperation fatTru, bool accumulate, params int[] notes)
         {
             Sent.Clear();
             var permission = new UserPermissionService();
             permission.SetUserPermissionDto(new UserPermissionDto { Fatura = true });
             var user = new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("username", "admin")])) } };
-            var res = await new BulkDeliveryInvoicingProcessRequestHandler(Create<IStoredProcedureRepository, DeliveryNotes>(), permission, Create<IInvoiceRepository, DeliveryNotes>(), user)
+            return new BulkDeliveryInvoicingProcessRequestHandler(Create<IStoredProcedureRepository, DeliveryNotes>(), permission, Create<IInvoiceRepository, DeliveryNotes>(), user)
                 .Handle(new BulkDeliveryInvoicingProcessRequest
                 {
-                    AccumulateStocks = accumulate,
+                    AccumulateStocks = accumulate, fatTru = fatTru,
                     invoiceAGDtos = notes.Select(n => new InvoiceAGDto { InvoiceId = n, CustomerId = 3, PostToCustomerTransaction = true, PostToStockTransaction = true,
                         PostToCustomerCurrencyTransaction = false, IsForeignCurrency = false, DefaultCurrencyRate = 1 }).ToList()
                 }, default);
+        }
+
+        // Invoices sales delivery notes as Run does, expecting success, and answers the procedure calls made.
+        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Invoice(bool accumulate, params int[] notes)
+        {
+            var res = await Run(InvoiceOperation.SatisIrsaliyesi, accumulate, notes);
             Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
             return Sent.ToList();
         }
@@ -240,6 +248,18 @@ public class InvoiceTests(ApiFactory factory)
         DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, price, vatIncluded, otv)];
         var header = (await DeliveryNotes.Invoice(false, 7)).Single(c => c.Proc == "p_fat_FaturaKaydet").Args;
         Assert.Equal((vat, otvAmount, grandTotal), ((decimal)header["@HesaplananKdv"], (decimal)header["@OtvTutari"], (decimal)header["@GenelToplam"]));
+    }
+
+    // Bulk invoicing numbers each invoice with the type it saves it as: sales delivery notes make sales invoices.
+    [Theory]
+    [InlineData(InvoiceOperation.SatisIrsaliyesi, "SF")]
+    [InlineData(InvoiceOperation.AlisIrsaliyesi, "AF")]
+    public async Task Bulk_invoicing_numbers_each_invoice_as_its_type(InvoiceOperation fatTru, string type)
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, 10)];
+        await DeliveryNotes.Run(fatTru, false, 7);
+        Assert.Equal(type, DeliveryNotes.Sent.Single(c => c.Proc == "p_fat_FaturaKaydet").Args["@FaturaTuru"]);
+        Assert.Equal(type, DeliveryNotes.Sent.Single(c => c.Proc == "p_fat_FaturaNoOlustur").Args.GetValueOrDefault("@TIP"));
     }
 
     // Bulk invoicing: each invoice's header notes come from its own notes only.

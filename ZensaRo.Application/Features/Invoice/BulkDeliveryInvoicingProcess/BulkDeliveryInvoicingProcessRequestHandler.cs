@@ -779,8 +779,8 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 // Fatura No Oluştur
                 string FaturaNo = "";
                 // The number procedure is called with @ID -1. The @TIP value depends on the
-                // operation: SF for SatisFaturasi, AF for AlisFaturasi, and for any other
-                // operation @TIP is not added at all.
+                // operation: SF for SatisFaturasi and SatisIrsaliyesi, AF for AlisFaturasi and
+                // AlisIrsaliyesi, and for any other operation @TIP is not added at all.
                 var faturaNoParameters = new Dictionary<string, object>
                 {
                     { "@ID", -1 }
@@ -789,9 +789,11 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 switch (islem)
                 {
                     case InvoiceOperation.SatisFaturasi:
+                    case InvoiceOperation.SatisIrsaliyesi:
                         faturaNoParameters.Add("@TIP", "SF");
                         break;
                     case InvoiceOperation.AlisFaturasi:
+                    case InvoiceOperation.AlisIrsaliyesi:
                         faturaNoParameters.Add("@TIP", "AF");
                         break;
                 }
