@@ -262,6 +262,16 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(type, DeliveryNotes.Sent.Single(c => c.Proc == "p_fat_FaturaNoOlustur").Args.GetValueOrDefault("@TIP"));
     }
 
+    // Bulk invoicing: a line whose ÖTV the note left empty cannot be totalled, and the request fails before a header is saved.
+    [Fact]
+    public async Task Bulk_invoicing_saves_no_header_it_could_not_total()
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, 10)];
+        DeliveryNotes.Lines[7][0].Otv = null;
+        Assert.False((await DeliveryNotes.Run(InvoiceOperation.SatisIrsaliyesi, false, 7)).Success);
+        Assert.DoesNotContain(DeliveryNotes.Sent, c => c.Proc == "p_fat_FaturaKaydet");
+    }
+
     // Bulk invoicing: each invoice's header notes come from its own notes only.
     [Fact]
     public async Task Bulk_invoicing_keeps_each_invoice_to_its_own_notes()

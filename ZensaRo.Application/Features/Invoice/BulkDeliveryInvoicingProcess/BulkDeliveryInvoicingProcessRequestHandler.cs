@@ -1246,9 +1246,9 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
         }
 
         /// <summary>
-        /// Adds up the priced lines into the invoice totals and returns them as strings. On any
-        /// exception the object is returned as constructed, with none of its fields set here,
-        /// because all of them are assigned after the calculations.
+        /// Adds up the priced lines into the invoice totals and returns them as strings. Any
+        /// exception is thrown on, so an invoice whose lines cannot be totalled fails before its
+        /// header is saved.
         /// </summary>
         public static FaturaAltToplam AltToplamlariHesapla(DataTable dataTable, decimal ToplamIskonto, GenelParametre stokParametre)
         {
@@ -1396,6 +1396,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             }
             catch (Exception)
             {
+                throw;
             }
 
             return altToplamlar;
