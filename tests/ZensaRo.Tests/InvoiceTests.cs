@@ -170,10 +170,11 @@ public class InvoiceTests(ApiFactory factory)
     }
 
     // Serves bulk invoicing its notes: note n has the stock lines Lines[n] and the header text "note n";
-    // every procedure call is kept in Sent and a write answers 1.
+    // the stock parameters round prices and totals to Decimals places; every procedure call is kept in Sent and a write answers 1.
     public class DeliveryNotes : DispatchProxy
     {
         public static readonly Dictionary<int, List<BulkInvoice>> Lines = new();
+        public static int Decimals = 2;
         public static readonly List<(string Proc, Dictionary<string, object> Args)> Sent = new();
         protected override object? Invoke(MethodInfo? method, object?[]? args)
         {
@@ -186,6 +187,7 @@ public class InvoiceTests(ApiFactory factory)
                 var data = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t))!;
                 if (t == typeof(decimal)) data.Add(1m);
                 if (t == typeof(string)) data.Add("F1");
+                if (t == typeof(Parametre)) foreach (var name in new[] { "OndalikFiyat", "GenelToplamOndalik" }) data.Add(new Parametre { ParametreAdi = name, Deger = Decimals.ToString() });
                 if (t == typeof(FaturaBilgileri)) data.Add(new FaturaBilgileri { Aciklama1 = "note " + p["@FaturaID"], Aciklama2 = "", Aciklama3 = "", Aciklama4 = "", Aciklama5 = "", Aciklama6 = "" });
                 type.GetProperty("Data")!.SetValue(value, data);
             }
@@ -239,12 +241,15 @@ public class InvoiceTests(ApiFactory factory)
         Assert.Equal(saved, string.Join(",", sent.Where(c => c.Proc == "p_fat_StokHareketiKaydet").Select(c => $"{c.Args["@StokID"]}:{c.Args["@Miktar"]}")));
     }
 
-    // Bulk invoicing: 120 with VAT included holds 20 VAT; 200 with 25 % ÖTV carries 50 ÖTV, then 50 VAT on 250.
+    // Bulk invoicing: 120 with VAT included holds 20 VAT; 200 with 25 % ÖTV carries 50 ÖTV, then 50 VAT on 250;
+    // at 3 decimal places 10.005 carries 2.001 VAT.
     [Theory]
     [InlineData("Dahil", 120, 0, 20, 0, 120)]
     [InlineData("Hariç", 200, 25, 50, 50, 300)]
-    public async Task Bulk_invoicing_totals_the_taxes_of_its_lines(string vatIncluded, decimal price, decimal otv, decimal vat, decimal otvAmount, decimal grandTotal)
+    [InlineData("Hariç", 10.005, 0, 2.001, 0, 12.006, 3)]
+    public async Task Bulk_invoicing_totals_the_taxes_of_its_lines(string vatIncluded, decimal price, decimal otv, decimal vat, decimal otvAmount, decimal grandTotal, int decimals = 2)
     {
+        DeliveryNotes.Decimals = decimals;
         DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 1, price, vatIncluded, otv)];
         var header = (await DeliveryNotes.Invoice(false, 7)).Single(c => c.Proc == "p_fat_FaturaKaydet").Args;
         Assert.Equal((vat, otvAmount, grandTotal), ((decimal)header["@HesaplananKdv"], (decimal)header["@OtvTutari"], (decimal)header["@GenelToplam"]));

@@ -294,7 +294,10 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 switch (parametre.ParametreAdi)
                 {
                     case "OndalikFiyat":
-                        parametrestok.Ondalik = value ?? "2"; break;
+                        parametrestok.Ondalik = value ?? "2";
+                        parametrestok.OndalikFiyat = value ?? "2"; break;
+                    case "GenelToplamOndalik":
+                        parametrestok.GenelToplamOndalik = value ?? "2"; break;
                     case "StokKodunuOtomatikVer":
                         parametrestok.StokKodunuOtomatikVer = value == null ? ' ' : Convert.ToChar(value); break;
                     case "Varsayilan_EksiBakiyedeDurdur":
@@ -774,7 +777,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 }
 
                 // Alt Toplamları Hesapla
-                FaturaAltToplam alttoplam = AltToplamlariHesapla(kalemler, Convert.ToDecimal(item["AltIskontoToplam"]), stokParametre);
+                FaturaAltToplam alttoplam = AltToplamlariHesapla(kalemler, Convert.ToDecimal(item["AltIskontoToplam"]), parametrestok);
 
                 // Fatura No Oluştur
                 string FaturaNo = "";
