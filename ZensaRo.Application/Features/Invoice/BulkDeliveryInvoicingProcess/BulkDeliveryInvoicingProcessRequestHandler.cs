@@ -1167,8 +1167,8 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
 
         /// <summary>
         /// Groups the priced lines by VAT rate and sums tax amount (KdvTutari), taxable base
-        /// (IndirimliTutar) and withholding for each rate. Any exception is swallowed, so the list
-        /// holds whatever was gathered up to that point.
+        /// (IndirimliTutar) and withholding for each rate. Any exception is thrown on, so no partial
+        /// breakdown is saved.
         /// </summary>
         private static List<KdvAyrintisi> AltKdvAyrintisiHesapla(DataTable kalemler)
         {
@@ -1243,6 +1243,7 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
             }
             catch (Exception)
             {
+                throw;
             }
 
             return ALTKDVAyrintisi;
