@@ -13,6 +13,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using ZensaRo.Application.Features.QuickSalesReport.Common;
+using ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser;
 using ZensaRo.Application.Features.RestaurantReport.ExpensesTotal;
 using ZensaRo.Application.Models;
 using ZensaRo.Persistence;
@@ -27,11 +28,13 @@ public class RestaurantReportTests(ApiFactory api)
 
     // Sends the request on a host whose commands stop at the seam; returns the answer (null when
     // the first command stopped it) and the DateTime parameters of that command.
-    private async Task<(object? Answer, List<DateTime> Sent)> Run(object request, DataTable? rows = null)
+    private async Task<(object? Answer, List<DateTime> Sent)> Run(object request, DataTable? rows = null, DataTable? sums = null)
     {
         host ??= api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(new NoConnection(), seam))));
         seam.Sent.Clear();
+        seam.Sql.Clear();
         seam.Rows = rows;
+        seam.Sums = sums;
         using var scope = host.Services.CreateScope();
         object? answer = null;
         try { answer = await scope.ServiceProvider.GetRequiredService<ISender>().Send(request); }
@@ -140,6 +143,20 @@ public class RestaurantReportTests(ApiFactory api)
         Assert.Equal(30m, answer.Data.Balance);
     }
 
+    [Fact] // with a user name, every section's query is narrowed to that user, the credit sales too
+    public async Task DayEndReportByUser_EveryQueryFiltersTheUser()
+    {
+        var request = (DayEndReportByUserRequest)Req("DayEndReportByUser");
+        request.UserNames = ["ali"];
+        var (none, zero) = (new DataTable(), new DataTable());
+        for (var i = 0; i < 40; i++) none.Columns.Add("c" + i);
+        zero.Columns.Add("Total", typeof(decimal));
+        zero.Rows.Add(0m);
+        await Run(request, none, zero);
+        Assert.Contains(seam.Sql, q => q.Contains("[RestaurantAdisyonKasa]"));
+        Assert.All(seam.Sql, q => Assert.Contains("[KayitYapanKullanici] = @u", q));
+    }
+
     class StoppedAtCommand : Exception;
 
     class NoConnection : DbConnectionInterceptor
@@ -148,16 +165,20 @@ public class RestaurantReportTests(ApiFactory api)
             => new(InterceptionResult.Suppress());
     }
 
-    // Keeps each command's DateTime parameters and answers with Rows, or stops the handler there.
+    // Keeps each command's DateTime parameters and text, and answers with Rows (Sums, when given,
+    // for a lone SUM), or stops the handler there.
     class CommandSeam : DbCommandInterceptor
     {
         public readonly List<DateTime> Sent = new();
-        public DataTable? Rows;
+        public readonly List<string> Sql = new();
+        public DataTable? Rows, Sums;
 
         public override ValueTask<InterceptionResult<DbDataReader>> ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken t = default)
         {
             Sent.AddRange(c.Parameters.Cast<DbParameter>().Select(p => p.Value).OfType<DateTime>());
-            return Rows == null ? throw new StoppedAtCommand() : new(InterceptionResult<DbDataReader>.SuppressWithResult(Rows.CreateDataReader()));
+            Sql.Add(c.CommandText);
+            var rows = Sums != null && c.CommandText.StartsWith("SELECT COALESCE(SUM(") ? Sums : Rows;
+            return rows == null ? throw new StoppedAtCommand() : new(InterceptionResult<DbDataReader>.SuppressWithResult(rows.CreateDataReader()));
         }
     }
 }

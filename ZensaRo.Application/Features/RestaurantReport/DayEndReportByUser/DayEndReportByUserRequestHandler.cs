@@ -545,13 +545,27 @@ namespace ZensaRo.Application.Features.RestaurantReport.DayEndReportByUser
 
             // Joins till records to bill headers on AdisyonNo and keeps the "Veresiye" records.
             // The date range is checked on the header's DuzenlemeTarihi, and a null amount becomes
-            // 0.
-            var creditSales = await _db.RestaurantAdisyonKasa
+            // 0. With a user filter, only bills whose invoice (FaturaID) was recorded by a listed
+            // user are kept, the same recorder the invoice section filters on.
+            var creditSalesQuery = _db.RestaurantAdisyonKasa
                 .Join(_db.RestaurantAdisyonUst, c => c.AdisyonNo, z => z.AdisyonNo, (c, z) => new { c, z })
                 .Where(x =>
                     x.c.Tur == "Veresiye" &&
                     x.z.DuzenlemeTarihi >= startDate &&
-                    x.z.DuzenlemeTarihi <= endDateCeil)
+                    x.z.DuzenlemeTarihi <= endDateCeil);
+            if (usersToFilter != null)
+            {
+                var crdUserPredicate = PredicateBuilder.New<Fatura>(false);
+                foreach (var name in usersToFilter)
+                {
+                    var u = name;
+                    crdUserPredicate = crdUserPredicate.Or(f => f.KayitYapanKullanici == u);
+                }
+
+                var userInvoices = _db.Fatura.Where(f => f.KayitYapanKullanici != null).Where(crdUserPredicate);
+                creditSalesQuery = creditSalesQuery.Where(x => userInvoices.Any(f => f.FaturaID == x.z.FaturaID));
+            }
+            var creditSales = await creditSalesQuery
                 .Select(x => new DayEndReportCreditSaleDto
                 {
                     CariIsim = x.z.CariIsim,
