@@ -1,8 +1,9 @@
 /*
  * Restaurant reports: the range each report sends to SQL Server, read at the command seam (no
  * connection is opened): a day without times is covered to its end, a bare hour is an hour, a
- * slash date is day-first and an end time ends the range; and the expenses total adds every
- * register's sum.
+ * slash date is day-first and an end time ends the range; the expenses total adds every
+ * register's sum; a by-user day end filters every query by the user; and the discounts total sums
+ * the invoices the discount list sums.
  */
 using System.Data;
 using System.Data.Common;
@@ -155,6 +156,15 @@ public class RestaurantReportTests(ApiFactory api)
         await Run(request, none, zero);
         Assert.Contains(seam.Sql, q => q.Contains("[RestaurantAdisyonKasa]"));
         Assert.All(seam.Sql, q => Assert.Contains("[KayitYapanKullanici] = @u", q));
+    }
+
+    [Fact] // the discounts total sums the same invoices as the discount list's total
+    public async Task DiscountsTotal_SumsWhatTheDiscountListSums()
+    {
+        await Run(Req("DiscountList"));
+        var list = seam.Sql.Single();
+        await Run(Req("DiscountsTotal"));
+        Assert.Equal(list, seam.Sql.Single());
     }
 
     class StoppedAtCommand : Exception;

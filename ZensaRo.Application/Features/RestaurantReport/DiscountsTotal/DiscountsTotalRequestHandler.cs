@@ -1,8 +1,9 @@
 /*
- * Sums the AltIskonto discount of every undeleted Fatura row whose KayitTarihi lies between two
- * bounds. The date strings are normalized and parsed against DateFormats, and an optional time of
- * day replaces the midnight part of each bound. A single database aggregate then produces the
- * total, which is returned in a success Response.
+ * Sums the positive AltIskonto discount of every undeleted sales invoice (FaturaTuru SF) whose
+ * KayitTarihi lies between two bounds, the same rows the discount list sums. The date strings are
+ * normalized and parsed against DateFormats, and an optional time of day replaces the midnight
+ * part of each bound. A single database aggregate then produces the total, which is returned in
+ * a success Response.
  */
 using ZensaRo.Application.Models;
 using ZensaRo.Domain.Entities.Invoice;
@@ -58,13 +59,16 @@ public class DiscountsTotalRequestHandler : IRequestHandler<DiscountsTotalReques
             endDate = endDate.Date.AddDays(1);
         }
 
-        // The start bound is inclusive and the end bound exclusive, deleted rows and rows without
-        // KayitTarihi are skipped, and a null discount counts as zero.
+        // The start bound is inclusive and the end bound exclusive, deleted rows, rows without
+        // KayitTarihi, other invoice types and rows without a discount above zero are skipped, and
+        // a null discount counts as zero.
         var total = await _db.Fatura
             .Where(c => (c.Silindi == 0 || c.Silindi == null) &&
                         c.KayitTarihi != null &&
                         c.KayitTarihi.Value >= startDate &&
-                        c.KayitTarihi.Value < endDate)
+                        c.KayitTarihi.Value < endDate &&
+                        c.FaturaTuru == "SF" &&
+                        (c.AltIskonto ?? 0) > 0)
             .SumAsync(c => c.AltIskonto ?? 0, cancellationToken);
 
         return Response<DiscountsTotalResponse>.SuccessResult(new DiscountsTotalResponse { Total = total });
