@@ -163,12 +163,23 @@ public class ReportsTests(ApiFactory api)
         Assert.Equal(["05.01 00:00:00", end], seam.Dates.Select(d => d.ToString("dd.MM HH:mm:ss.FFFFFFF")).Take(2));
     }
 
-    // Skips the connection (there is no SQL Server) and keeps the date values each query was given.
+    [Fact] // a cancelled invoice's discount stays out of the discount total, as a deleted one's does
+    public async Task DiscountTotal_LeavesOutCancelledInvoices()
+    {
+        var seam = new CommandSeam();
+        var client = api.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", api.Token("admin", "01", "MobilRaporlama"));
+        await client.GetAsync("/api/QuickSalesReport/DiscountTotal?StartDate=05.01.2026&EndDate=05.01.2026");
+        Assert.Contains("[f].[FaturasiIptal] <> CAST(1 AS bit)", seam.Sql.Single());
+    }
+
+    // Skips the connection (there is no SQL Server) and keeps the date values and text of each query.
     class CommandSeam : IDbConnectionInterceptor, IDbCommandInterceptor
     {
         public List<DateTime> Dates = [];
+        public List<string> Sql = [];
         public ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken t = default) => new(InterceptionResult.Suppress());
-        public DbCommand CommandInitialized(CommandEndEventData e, DbCommand c) { Dates.AddRange(c.Parameters.Cast<DbParameter>().Select(p => p.Value).OfType<DateTime>()); return c; }
+        public DbCommand CommandInitialized(CommandEndEventData e, DbCommand c) { Dates.AddRange(c.Parameters.Cast<DbParameter>().Select(p => p.Value).OfType<DateTime>()); Sql.Add(c.CommandText); return c; }
     }
 
     [Theory]

@@ -31,10 +31,10 @@ public class DiscountTotalRequestHandler : IRequestHandler<DiscountTotalRequest,
         decimal total = 0;
         try
         {
-            // The filter, which treats a null AltIskonto as zero and skips deleted invoices, runs in
-            // the database, so only discounted rows are loaded.
+            // The filter, which treats a null AltIskonto as zero and skips deleted and cancelled
+            // invoices, runs in the database, so only discounted rows are loaded.
             var discounts = await _db.Fatura
-                .Where(f => (f.Silindi == 0 || f.Silindi == default(int?)) && f.KayitTarihi != null && f.KayitTarihi >= start && f.KayitTarihi <= endCeil
+                .Where(f => (f.Silindi == 0 || f.Silindi == default(int?)) && f.FaturasiIptal != true && f.KayitTarihi != null && f.KayitTarihi >= start && f.KayitTarihi <= endCeil
                     && (f.AltIskonto ?? 0) > 0)
                 .OrderBy(f => f.KayitTarihi)
                 .Select(f => new { f.KayitTarihi, f.FaturaNo, AltIskonto = f.AltIskonto })
