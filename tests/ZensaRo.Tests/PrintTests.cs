@@ -4,9 +4,16 @@
  * service health check runs end to end against the stand-in in stubs/PrintService.
  */
 using System.Diagnostics;
+using System.Reflection;
 using System.Text;
+using Microsoft.AspNetCore.Http;
+using ZensaRo.Application.Enums;
+using ZensaRo.Application.Features.PrintAndDesignSettings.PrintingSalesInvoices;
+using ZensaRo.Application.Models.Invoice.Entity;
 using ZensaRo.Application.Models.PrintAndDesignSettings.Entity;
 using ZensaRo.Application.Services;
+using ZensaRo.Domain.Common;
+using ZensaRo.Domain.Interfaces;
 
 namespace ZensaRo.Tests;
 
@@ -105,6 +112,31 @@ public class PrintTests(ApiFactory api)
         var (status, body) = await Send("GET", "GetInstalledPrinters", null);
         Assert.Equal(200, status);
         Assert.Contains("Yüklü yazıcılar alınamadı", body);
+    }
+
+    // A document whose type is one of the kinds a combined type names prints with that type.
+    [Theory]
+    [InlineData(InvoiceOperation.Fatura, "AF")]
+    [InlineData(InvoiceOperation.AmbarGirisCikis, "AC")]
+    [InlineData(InvoiceOperation.DepoTransferi, "DT")]
+    public async Task Invoice_print_accepts_a_document_of_the_requested_type(InvoiceOperation type, string kind)
+    {
+        OneDocument.Kind = kind;
+        var res = await new PrintingInvoicesRequestHandler(DispatchProxy.Create<IStoredProcedureRepository, OneDocument>(), new UserPermissionService(), new HttpContextAccessor(), null!)
+            .Handle(new PrintingInvoicesRequest { InvoiceIds = 1, fatTru = type }, default);
+        Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
+    }
+
+    // Answers the design lookup with an empty report and pd_Fatura with one document of Kind.
+    public class OneDocument : DispatchProxy
+    {
+        public static string Kind = "";
+        protected override object? Invoke(MethodInfo? method, object?[]? args) => args![0] switch
+        {
+            "p_DizaynGetirVarsayilan" => Task.FromResult(new StoredProcedureResult<Dizaynlar> { IsSuccess = true, Data = [new Dizaynlar { Dizayn = "public class R : DevExpress.XtraReports.UI.XtraReport { }" }] }),
+            _ => Task.FromResult((new List<vw_p_Cariler>(), new List<vw_p_Cariler>(), new List<FaturaKalemBilgi>(), new List<FaturaKalemBilgi>(), new List<vw_p_Stoklar>(),
+                new List<FaturaBilgileri> { new() { FaturaTuru = Kind } }, new List<FaturaKdv>(), (new List<KapaliFatura>(), new List<OzelAlan>())))
+        };
     }
 
     // The design the dynamic PDF uses: default and visible first, then default, then visible, then the highest ID.

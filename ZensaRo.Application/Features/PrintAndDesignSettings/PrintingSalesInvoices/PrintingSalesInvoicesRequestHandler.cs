@@ -64,6 +64,18 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
                 fatkisatlma = "AG";
             else if (request.fatTru.ToString() == "AmbarCikis")
                 fatkisatlma = "AC";
+            else if (request.fatTru.ToString() == "Fatura")
+                fatkisatlma = "SF,AF";
+            else if (request.fatTru.ToString() == "Irsaliye")
+                fatkisatlma = "SI,AI";
+            else if (request.fatTru.ToString() == "Siparis")
+                fatkisatlma = "MO,SO";
+            else if (request.fatTru.ToString() == "TalepTeklifListesi")
+                fatkisatlma = "TK,TL";
+            else if (request.fatTru.ToString() == "AmbarGirisCikis")
+                fatkisatlma = "AG,AC";
+            else if (request.fatTru.ToString() == "DepoTransferi")
+                fatkisatlma = "DT";
 
             var DefaultParameters = new Dictionary<string, object>
             {
@@ -110,7 +122,7 @@ public class PrintingInvoicesRequestHandler : IRequestHandler<PrintingInvoicesRe
                  _DefaultParameters,
                  default);
 
-            if (tableF.FirstOrDefault()!.FaturaTuru != fatkisatlma)
+            if (!fatkisatlma.Split(',').Contains(tableF.FirstOrDefault()!.FaturaTuru))
             {
                 return Response<PrintingInvoicesResponse>.Fail("Hata: Göndermiş Olduğunuz Tip ile Göndermiş Olduğunuz Fatura Id ye bağlı Evrak Tipi Birbirini Tutmamaktadır. Göndermiş Olduğunuz Verileri Kontrol Ediniz!!!");
             }
