@@ -161,6 +161,18 @@ public class StockTests(ApiFactory factory)
         Assert.Equal(1, Prop(data, "totalPages")!.Value.GetInt32());
     }
 
+    // The price list's paging totals count the stocks its filters select, not every price row.
+    [Fact]
+    public async Task Stock_price_list_counts_the_filtered_stocks()
+    {
+        CustomerTests.Fake.Rows.Clear();
+        CustomerTests.Fake.Rows["p_StokFiyatListesi"] = new() { ["StokID"] = 7 };
+        StockFake.Answers["GetByStokFiyatlarAsync"] = new List<ZensaRo.Application.Models.Stock.Entity.StokFiyatlar> { new() { StokID = 1 }, new() { StokID = 2 }, new() { StokID = 3 } };
+        var data = Prop(JsonDocument.Parse(await StockFake.Call(factory, "GET", "GetStockPriceList?StockCode=abc&PageSize=1", null)).RootElement, "data")!.Value;
+        Assert.Equal(1, Prop(data, "totalCount")!.Value.GetInt32());
+        Assert.Equal(1, Prop(data, "totalPages")!.Value.GetInt32());
+    }
+
     // A count row's balance is read for that row's warehouse.
     [Fact]
     public async Task Census_balance_is_read_for_the_rows_warehouse()

@@ -1,7 +1,8 @@
 /*
  * Builds a filtered, sorted price list. A validated ORDER BY fragment and the request filters are
- * passed to p_StokFiyatListesi, and every returned row is mapped to StockPriceListDto. A separate
- * repository read, grouped by stock id, supplies TotalCount and TotalPages. Only
+ * passed to p_StokFiyatListesi, and every returned row is mapped to StockPriceListDto. A second
+ * call of the same procedure with the same filters and every row on one page, grouped by stock id,
+ * supplies TotalCount and TotalPages. Only
  * StokStokFiyatListesi is checked. An empty result throws the no-records exception, and every
  * exception, that one included, becomes a failed Response with its message.
  */
@@ -22,7 +23,7 @@ public class GetStockPriceListRequestHandler : IRequestHandler<GetStockPriceList
     private readonly IStoredProcedureRepository _storedProcedureRepository;
     private readonly UserPermissionService _permission;
     /// <summary>
-    /// Source of the second read used only for the paging totals.
+    /// Not read: the paging totals come from a second call of p_StokFiyatListesi.
     /// </summary>
     private readonly IStockRepository _stockRepository;
     public GetStockPriceListRequestHandler(IStoredProcedureRepository storedProcedureRepository, UserPermissionService permission, IStockRepository stockRepository)
@@ -111,16 +112,18 @@ public class GetStockPriceListRequestHandler : IRequestHandler<GetStockPriceList
                 NewPrice = stock.YeniFiyat,
                 ProfitMargin = stock.KarMarji
             }).ToList();
-            // A second read, independent of the procedure's filters. Grouping by StokID makes each
-            // group one stock item for counting.
-            var data = await _stockRepository.GetByStokFiyatlarAsync();
-            var resultData = data.GroupBy(x => x.StokID).ToList();
+            // The same procedure with the same filters and every row on one page, so the count
+            // covers the filtered set. Grouping by StokID makes each group one stock item for
+            // counting. A failed count fails the response.
+            var data = await _storedProcedureRepository.ExecuteQueryAsync<StokFiyatListesi>("p_StokFiyatListesi", new Dictionary<string, object>(parameters) { ["@Sayfa"] = 0, ["@Gorunum"] = int.MaxValue });
+            if (!data.IsSuccess) { throw new Exception(data.ErrorMessage); }
+            var resultData = data.Data.GroupBy(x => x.StokID).ToList();
 
             // These fallbacks apply only to null. With the request defaults, pageNumber is 0 and
             // pageSize 10.
             int pageNumber = request.PageNumber ?? 1;
             int pageSize = request.PageSize ?? 10;
-            // Counts distinct StokID groups from the repository read, not the rows in dtoList.
+            // Counts distinct StokID groups from the unpaged call, not the rows in dtoList.
             int totalCount = resultData.Count;
             // 25 groups with pageSize 10 gives 25 / 10 = 2.5, ceiling 3. With 0 groups the Max
             // keeps TotalPages at 1.
