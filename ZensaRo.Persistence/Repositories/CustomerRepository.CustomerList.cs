@@ -2,7 +2,7 @@
  * Builds one query over non-deleted customer accounts. It joins each account to its non-deleted
  * transactions to sum local and foreign debit, credit and balance, and attaches the newest payment
  * note, group code texts and currency code through correlated subqueries. Optional request fields
- * then add filters and, for the MusteriListesi opening type, an ordering on a whitelisted column, all
+ * then add filters and an ordering (a whitelisted column for MusteriListesi, CariID otherwise), all
  * composed onto the same IQueryable so the database runs them as one statement. The method counts
  * the filtered rows and loads one page. It then replaces each loaded row's Bakiye with the value
  * of the database function dbo.CariBakiye. Only the MusteriListesi and EtkinlestirilmisSecime
@@ -203,10 +203,13 @@ public partial class CustomerRepository : GenericRepository<Cariler>, ICustomerR
                 // Combined with the fallback, a bad request sorts by CariID descending.
                 var isAscending = splitOrderBy.Length == 2 && splitOrderBy[1].Equals("ASC", StringComparison.OrdinalIgnoreCase);
 
-                // Sorting is added only for the MusteriListesi opening type; other types are paged without
-                // an ordering set here. Where clauses composed after this keep the ordering.
+                // Sorting on the requested column is added only for the MusteriListesi opening type;
+                // other types are paged in CariID order. Where clauses composed after this keep the
+                // ordering.
                 cariQueryable = cariQueryable.OrderByDynamic(finalOrderBy, isAscending);
             }
+            else
+                cariQueryable = cariQueryable.OrderBy(x => x.CariID);
 
             // CustomerID and CustomerID2 are inclusive lower and upper bounds on CariID, and a
             // value of 0 means no bound.

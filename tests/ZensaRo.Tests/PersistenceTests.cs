@@ -188,6 +188,17 @@ public class PersistenceTests
     }
 
     [Fact]
+    public async Task Customer_selection_list_pages_in_account_order()
+    {
+        var db = new FakeDb { Count = 45 };
+        var customers = new CustomerRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        await Record.ExceptionAsync(() => customers.GetCustomerListAsync(new CustomerListFilter { CustomerListOpeningType = ZensaRo.Domain.Enum.CustomerListOpeningType.EtkinlestirilmisSecime }, 2, 20));
+
+        Assert.Matches(@"ORDER BY \[\w+\]\.\[CariID\]", db.Commands[1].Sql);
+    }
+
+    [Fact]
     public async Task Domain_events_go_out_once_when_the_same_context_dispatches_again()
     {
         var context = Services(Server + ";Database=ZensaRo", "ACME").GetRequiredService<AppDbContext>();
@@ -224,18 +235,25 @@ public class PersistenceTests
         public Task Publish<TNotification>(TNotification notification, CancellationToken ct = default) where TNotification : INotification { Published.Add(notification!); return Task.CompletedTask; }
     }
 
-    /// <summary>Stands in for SQL Server: opens nothing, records each command and answers with no rows; transactions only count commits.</summary>
+    /// <summary>Stands in for SQL Server: opens nothing, records each command and answers with no rows (the first, when Count is set,
+    /// with that one number); transactions only count commits.</summary>
     public sealed class FakeDb : DbCommandInterceptor, IDbConnectionInterceptor, IDbTransactionInterceptor
     {
         public readonly List<(string Sql, List<SqlParameter> Parameters, bool InTransaction)> Commands = new();
         public int Commits;
+        public int? Count;
 
         public override InterceptionResult<DbCommand> CommandCreating(CommandCorrelatedEventData e, InterceptionResult<DbCommand> r) => InterceptionResult<DbCommand>.SuppressWithResult(new FakeCommand());
         private void Add(DbCommand c) => Commands.Add((c.CommandText, c.Parameters.Cast<SqlParameter>().ToList(), c.Transaction != null));
         public InterceptionResult ConnectionOpening(DbConnection c, ConnectionEventData e, InterceptionResult r) => InterceptionResult.Suppress();
         public ValueTask<InterceptionResult> ConnectionOpeningAsync(DbConnection c, ConnectionEventData e, InterceptionResult r, CancellationToken ct = default) => new(InterceptionResult.Suppress());
         public override ValueTask<InterceptionResult<DbDataReader>> ReaderExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<DbDataReader> r, CancellationToken ct = default)
-        { Add(c); return new(InterceptionResult<DbDataReader>.SuppressWithResult(new DataTable().CreateDataReader())); }
+        {
+            Add(c);
+            var table = new DataTable();
+            if (Count != null && Commands.Count == 1) { table.Columns.Add("Count", typeof(int)); table.Rows.Add(Count); }
+            return new(InterceptionResult<DbDataReader>.SuppressWithResult(table.CreateDataReader()));
+        }
         public override ValueTask<InterceptionResult<int>> NonQueryExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<int> r, CancellationToken ct = default)
         { Add(c); return new(InterceptionResult<int>.SuppressWithResult(1)); }
         public ValueTask<InterceptionResult<DbTransaction>> TransactionStartingAsync(DbConnection c, TransactionStartingEventData e, InterceptionResult<DbTransaction> r, CancellationToken ct = default)
