@@ -304,7 +304,7 @@ namespace ZensaRo.Persistence.Repositories
             // Matches CariKod, HareketTipi and Islem by substring. Besides rows entered by the
             // given user, it keeps rows entered under the fixed names
             // DEVIR/devir/entegrasyon/ENTEGRASYON, and it leaves out types KB and KC. The query
-            // has no row limit, so every matching row is returned.
+            // returns page @Page (from 1) of @PageSize rows, in the order Sira numbers them.
             var query = @"Select
  ROW_NUMBER() OVER (ORDER BY Tarih desc,KayitTarihi desc) Sira,
 		  CariKod
@@ -338,7 +338,8 @@ namespace ZensaRo.Persistence.Repositories
           and HareketTipi like '%'+@HareketTipi+'%'
           and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici)
           and Islem like '%'+@Item+'%' 
-          and Tip not in('KB','KC')";
+          and Tip not in('KB','KC')
+          order by Tarih desc,KayitTarihi desc offset (@Page-1)*@PageSize rows fetch next @PageSize rows only";
             // The count applies the same conditions as the list query, and it
             // is what TotalCount and TotalPages are based on.
             var count = $"Select Count(*) From vw_CariHareketleri Where Silindi = 0  and Tarih>=@FirstDate and Tarih<=@LastDate and CariKod like '%'+@CariKod+'%' and HareketTipi like '%'+@HareketTipi+'%' and KayitYapanKullanici in('DEVIR','devir','entegrasyon','ENTEGRASYON', @KayitYapanKullanici) and Islem like '%'+@Item+'%' and Tip not in('KB','KC')";

@@ -171,6 +171,21 @@ public class PersistenceTests
     }
 
     [Fact]
+    public async Task Customer_transactions_come_back_one_page_at_a_time()
+    {
+        var db = new FakeDb { Answers = { ("Bakiye", 0m), ("DovizBakiye", 0m), ("TotalCount", 45) } };
+        var customers = new CustomerRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
+
+        await Record.ExceptionAsync(() => customers.GetCustomerTransactionsFilterAsync(new CustomerListFilter
+        {
+            CustomerListOpeningType = default, FirstDate = new DateTime(2026, 1, 1), LastDate = new DateTime(2026, 1, 31),
+            Starts = "", CariIsim = "C1", HareketTipi = "", Item = "", Kullanici = "u"
+        }, 2, 20));
+
+        Assert.Contains("offset (@Page-1)*@PageSize rows fetch next @PageSize rows only", db.Commands[3].Sql);
+    }
+
+    [Fact]
     public async Task Customer_balance_as_of_a_date_stops_before_the_next_midnight()
     {
         var db = new FakeDb();
@@ -190,7 +205,7 @@ public class PersistenceTests
     [Fact]
     public async Task Customer_selection_list_pages_in_account_order()
     {
-        var db = new FakeDb { Count = 45 };
+        var db = new FakeDb { Answers = { ("Count", 45) } };
         var customers = new CustomerRepository(Services(Server + ";Database=ZensaRo", "ACME", db).GetRequiredService<AppDbContext>());
 
         await Record.ExceptionAsync(() => customers.GetCustomerListAsync(new CustomerListFilter { CustomerListOpeningType = ZensaRo.Domain.Enum.CustomerListOpeningType.EtkinlestirilmisSecime }, 2, 20));
@@ -235,13 +250,13 @@ public class PersistenceTests
         public Task Publish<TNotification>(TNotification notification, CancellationToken ct = default) where TNotification : INotification { Published.Add(notification!); return Task.CompletedTask; }
     }
 
-    /// <summary>Stands in for SQL Server: opens nothing, records each command and answers with no rows (the first, when Count is set,
-    /// with that one number); transactions only count commits.</summary>
+    /// <summary>Stands in for SQL Server: opens nothing, records each command and answers the n-th with the n-th of Answers (one column,
+    /// one row) and the rest with no rows; transactions only count commits.</summary>
     public sealed class FakeDb : DbCommandInterceptor, IDbConnectionInterceptor, IDbTransactionInterceptor
     {
         public readonly List<(string Sql, List<SqlParameter> Parameters, bool InTransaction)> Commands = new();
         public int Commits;
-        public int? Count;
+        public readonly List<(string Column, object Value)> Answers = new();
 
         public override InterceptionResult<DbCommand> CommandCreating(CommandCorrelatedEventData e, InterceptionResult<DbCommand> r) => InterceptionResult<DbCommand>.SuppressWithResult(new FakeCommand());
         private void Add(DbCommand c) => Commands.Add((c.CommandText, c.Parameters.Cast<SqlParameter>().ToList(), c.Transaction != null));
@@ -251,7 +266,7 @@ public class PersistenceTests
         {
             Add(c);
             var table = new DataTable();
-            if (Count != null && Commands.Count == 1) { table.Columns.Add("Count", typeof(int)); table.Rows.Add(Count); }
+            if (Commands.Count <= Answers.Count) { var (column, value) = Answers[Commands.Count - 1]; table.Columns.Add(column, value.GetType()); table.Rows.Add(value); }
             return new(InterceptionResult<DbDataReader>.SuppressWithResult(table.CreateDataReader()));
         }
         public override ValueTask<InterceptionResult<int>> NonQueryExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<int> r, CancellationToken ct = default)
