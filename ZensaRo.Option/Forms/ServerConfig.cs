@@ -1183,7 +1183,6 @@ namespace ZensaRo.Option.Forms
                 else
                     chkIsMobileUser.Checked = _selectedPermissions.IsMobileUser;
 
-                chkIsMobileUser.Checked = _selectedPermissions.IsMobileUser;
                 // Indices 0 to 11 must match the designer item order and the switch in
                 // permissionsList_ItemCheck. Moving an item in one place without the others would
                 // show or write the wrong permission.
