@@ -106,6 +106,18 @@ public class MoneyTests(ApiFactory factory)
         Assert.Equal(true, seam.Sent!["@Vadesiz"]);
     }
 
+    // The test module's cash transfer: a movement save that fails rolls back the old rows it deleted.
+    [Fact]
+    public async Task Test_case_transfer_with_a_failed_save_commits_nothing()
+    {
+        CustomerTests.Fake.Rows.Clear();
+        CustomerTests.Fake.Rows["p_KasaHareketiKaydet"] = null;
+        CustomerTests.Fake.Committed = null;
+        var text = await CustomerTests.Fake.Call(factory, "POST", "Test/CreateCaseTransferMovements", "{\"from_case_id\":1,\"to_case_id\":2,\"transaction_date\":\"2024-01-02\",\"amount\":5,\"guid_id\":\"6f1c2a3b-0000-4000-8000-000000000001\"}");
+        Assert.Matches("\"success\":\\s*false", text);
+        Assert.False(CustomerTests.Fake.Committed);
+    }
+
     // Serves the cheque and note moves: the document is worth 100, its last move is Last, every write
     // answers id 5 and is kept in Sent.
     public class CheckNotes : DispatchProxy
