@@ -13,6 +13,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using ZensaRo.Application.Features.Bank.BulkCheckPromissoryNote;
 using ZensaRo.Application.Features.Bank.CheckNoteTransactions;
 using ZensaRo.Application.Models.Authority.Dtos;
 using ZensaRo.Application.Services;
@@ -115,6 +116,26 @@ public class MoneyTests(ApiFactory factory)
         CustomerTests.Fake.Committed = null;
         var text = await CustomerTests.Fake.Call(factory, "POST", "Test/CreateCaseTransferMovements", "{\"from_case_id\":1,\"to_case_id\":2,\"transaction_date\":\"2024-01-02\",\"amount\":5,\"guid_id\":\"6f1c2a3b-0000-4000-8000-000000000001\"}");
         Assert.Matches("\"success\":\\s*false", text);
+        Assert.False(CustomerTests.Fake.Committed);
+    }
+
+    // A bulk note batch whose account movement fails rolls back the note and its transaction row.
+    [Fact]
+    public async Task Bulk_note_batch_with_a_failed_save_commits_nothing()
+    {
+        var rows = CustomerTests.Fake.Rows;
+        rows.Clear();
+        rows["p_CekSenetBordroNoOlustur"] = new() { [""] = "B1" };
+        rows["p_CekSenetKaydet"] = new() { [""] = 5m };
+        rows["p_CekSenetIslemKaydet"] = new() { [""] = 6m };
+        rows["p_CekSenet_CariHareketiKaydet"] = null;
+        CustomerTests.Fake.Committed = null;
+        var permission = new UserPermissionService();
+        permission.SetUserPermissionDto(new UserPermissionDto { CekSenet = true });
+        var user = new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("username", "admin")])) } };
+        var res = await new BulkCheckPromissoryNoteRequestHandler(DispatchProxy.Create<IStoredProcedureRepository, CustomerTests.Fake>(), null!, null!, user, permission)
+            .Handle(new BulkCheckPromissoryNoteRequest { Quantity = 2, CustomerID = 3, Amount = 10, DueDate = new DateTime(2026, 2, 1) }, default);
+        Assert.False(res.Success);
         Assert.False(CustomerTests.Fake.Committed);
     }
 
