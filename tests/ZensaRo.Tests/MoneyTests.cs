@@ -153,14 +153,14 @@ public class MoneyTests(ApiFactory factory)
             return Task.FromResult(new StoredProcedureResult<decimal> { Data = [5m] });
         }
 
-        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Move(string status, string type)
+        public static async Task<List<(string Proc, Dictionary<string, object> Args)>> Move(string status, string type, long? caseId = 2)
         {
             Sent.Clear();
             var permission = new UserPermissionService();
             permission.SetUserPermissionDto(new UserPermissionDto { CekSenet = true, BankaTanimlamaKaydet = true });
             var user = new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity([new Claim("username", "admin")])) } };
             var res = await new CheckNoteTransactionsRequestHandler(Create<IStoredProcedureRepository, CheckNotes>(), user, permission, Create<IBankRepository, CheckNotes>())
-                .Handle(new CheckNoteTransactionsRequest { DocumentStatus = status, TransactionType = type, CustomerId = 3, CheckNoteID = 9, CaseID = 2, BankID = 4, PayrollNumber = "B1", ID = -1 }, default);
+                .Handle(new CheckNoteTransactionsRequest { DocumentStatus = status, TransactionType = type, CustomerId = 3, CheckNoteID = 9, CaseID = caseId, BankID = 4, PayrollNumber = "B1", ID = -1 }, default);
             Assert.True(res.Success, string.Join(" ", res.Errors ?? []));
             return Sent.ToList();
         }
@@ -178,5 +178,16 @@ public class MoneyTests(ApiFactory factory)
         CheckNotes.Last = new CekSenetIslemler { EvrakDurumu = last, IslemID = last == "Kasa" ? 2 : 4 };
         var back = (await CheckNotes.Move("Portföy", type)).Single(c => c.Proc == proc).Args[direction];
         Assert.Equal(there == "G" ? "C" : "G", back);
+    }
+
+    // A return from a cash register posts to the register the document was in, whichever the request names.
+    [Theory]
+    [InlineData(7L)]
+    [InlineData(null)]
+    public async Task Return_to_portfolio_from_a_register_posts_to_that_register(long? caseId)
+    {
+        CheckNotes.Last = new CekSenetIslemler { EvrakDurumu = "Kasa", IslemID = 2 };
+        var sent = await CheckNotes.Move("Portföy", "Müşteri Çeki", caseId);
+        Assert.Equal(2, sent.Single(c => c.Proc == "p_KasaHareketiKaydet").Args["KasaID"]);
     }
 }

@@ -415,11 +415,10 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                             if (!queryCariHaraketP.IsSuccess)
                                 return Models.Response<CheckNoteTransactionsResponse>.Fail(queryCariHaraketP.ErrorMessage);
                             break;
-                        // The cash movement goes to request.CaseID, which must be set. The
-                        // transaction row's IslemID records the register taken from the last
-                        // transaction.
+                        // The transaction row and the cash movement both use the register
+                        // taken from the last transaction, which must be known.
                         case "Kasa":
-                            if (request.CaseID == null)
+                            if (sonISlemID == -1)
                             {
                                 return Models.Response<CheckNoteTransactionsResponse>.Fail("Kasa seçimi yapmadan kayıt işlemi yapamazsınız.");
                             }
@@ -452,7 +451,7 @@ public class CheckNoteTransactionsRequestHandler : IRequestHandler<CheckNoteTran
                             var paramKasaHareketiP = new Dictionary<string, object>
                             {
                                 ["KasaHareketleriID"] = -1,
-                                ["KasaID"] = request.CaseID,
+                                ["KasaID"] = sonISlemID,
                                 ["SubeID"] = _branchId,
                                 ["IslemTarihi"] = request.Date,
                                 ["Aciklama"] = request.Description,
