@@ -107,6 +107,19 @@ public class MoneyTests(ApiFactory factory)
         Assert.Equal(true, seam.Sent!["@Vadesiz"]);
     }
 
+    // An account's transaction list works its balance column out in the query, the moves in less the moves out.
+    [Fact]
+    public async Task Bank_account_transactions_sum_the_account_balance()
+    {
+        var seam = new CustomerTests.SqlSeam();
+        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "MobilRaporlama"));
+        var text = await (await client.GetAsync("api/PreAccountingReport/BankAccountTransactions?AccountId=7")).Content.ReadAsStringAsync();
+        Assert.True(seam.Sql != null, text);
+        Assert.Contains("SUM(CASE", seam.Sql);
+        Assert.Contains("N'C' THEN -", seam.Sql);
+    }
+
     // The test module's cash transfer: a movement save that fails rolls back the old rows it deleted.
     [Fact]
     public async Task Test_case_transfer_with_a_failed_save_commits_nothing()

@@ -1,7 +1,9 @@
 /*
  * Lists one bank account's transactions, newest first, skipping rows marked deleted. A date filter
  * is added only when both dates are given and both parse. Otherwise the full history of the
- * account is returned. Each row is projected straight into the response DTO inside the query.
+ * account is returned. Each row is projected straight into the response DTO inside the query; its
+ * balance is the account's balance after it: the account's movements up to it (by date, then id),
+ * G added and C taken off.
  */
 using System;
 using System.Linq;
@@ -53,7 +55,9 @@ namespace ZensaRo.Application.Features.PreAccounting.BankAccountTransactions
                     TransactionType = c.IslemTipi,
                     DebitCredit = c.GC,
                     Amount = c.Tutar,
-                    Balance = c.Tutar,
+                    Balance = _db.BankaHareketleri
+                        .Where(b => b.HesapID == c.HesapID && b.Silindi != true && (b.IslemTarihi < c.IslemTarihi || (b.IslemTarihi == c.IslemTarihi && b.ID <= c.ID)))
+                        .Sum(b => b.GC == "G" ? b.Tutar : b.GC == "C" ? -b.Tutar : 0),
                     Description = c.Aciklama,
                     RecordDate = c.KayitTarihi,
                     ReportCode = ""
