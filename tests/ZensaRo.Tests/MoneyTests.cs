@@ -120,6 +120,16 @@ public class MoneyTests(ApiFactory factory)
         Assert.Contains("N'C' THEN -", seam.Sql);
     }
 
+    // The cheque and note list answers a date it cannot read with its own error, not a crash.
+    [Fact]
+    public async Task Check_note_list_refuses_a_date_it_cannot_read()
+    {
+        var response = await factory.ClientWithToken("admin", "01", "MobilRaporlama").GetAsync("api/PreAccountingReport/CheckPromissoryNoteList?StartDate=32.01.2026&EndDate=31.01.2026");
+        var body = await Body(response);
+        Assert.False(body.Success);
+        Assert.Equal(["Invalid date format."], body.Errors);
+    }
+
     // The test module's cash transfer: a movement save that fails rolls back the old rows it deleted.
     [Fact]
     public async Task Test_case_transfer_with_a_failed_save_commits_nothing()

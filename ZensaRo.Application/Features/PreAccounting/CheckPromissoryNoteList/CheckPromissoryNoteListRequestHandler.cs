@@ -23,10 +23,12 @@ public class CheckPromissoryNoteListRequestHandler : IRequestHandler<CheckPromis
 
     public async Task<Response<CheckPromissoryNoteListResponse>> Handle(CheckPromissoryNoteListRequest request, CancellationToken cancellationToken)
     {
-        // DateTime.Parse reads the dates with the current culture, and text it cannot read raises
-        // FormatException instead of producing a Fail response.
-        var startDateTime = DateTime.Parse(request.StartDate).Date;
-        var endDateTime = DateTime.Parse(request.EndDate).Date;
+        // DateTime.TryParse reads the dates with the current culture, and text it cannot read gives
+        // a Fail response before any query runs.
+        if (!DateTime.TryParse(request.StartDate, out var startDate) || !DateTime.TryParse(request.EndDate, out var endDate))
+            return Response<CheckPromissoryNoteListResponse>.Fail("Invalid date format.");
+        var startDateTime = startDate.Date;
+        var endDateTime = endDate.Date;
 
         if (!string.IsNullOrWhiteSpace(request.StartTime))
         {
