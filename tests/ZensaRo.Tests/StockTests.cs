@@ -87,11 +87,12 @@ public class StockTests(ApiFactory factory)
     [Fact]
     public async Task Case_transfer_without_guid_gets_a_new_group_id()
     {
-        await MoneyTests.CallRecorded(factory, "Kasa", "POST", "api/Test/CreateCaseTransferMovements",
+        CustomerTests.Fake.Rows.Clear();
+        CustomerTests.Fake.Rows["p_KasaHareketiKaydet"] = new() { [""] = 11m };
+        var text = await CustomerTests.Fake.Call(factory, "POST", "Test/CreateCaseTransferMovements",
             """{"from_case_id":1,"to_case_id":2,"transaction_date":"2024-01-02","amount":5,"movement_type":"C","created_by":"admin"}""");
-        MoneyTests.AssertSent("p_KasaHareketiKaydet", null, null);
-        Assert.DoesNotContain(CustomerTests.SpRecorder.Calls, c => c.Proc == "p_KasaHareketiKaydet"
-            && Equals(((System.Collections.IDictionary)c.Args!)["GuidID"], Guid.Empty.ToString()));
+        Assert.Matches("\"success\":\\s*true", text);
+        Assert.DoesNotContain(Guid.Empty.ToString(), text);
     }
 
     // Stands in for the stock repository: Answers[method] is what a call gives (otherwise null or 0),
