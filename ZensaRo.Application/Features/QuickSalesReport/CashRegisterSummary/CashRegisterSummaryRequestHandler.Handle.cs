@@ -347,7 +347,7 @@ public partial class CashRegisterSummaryRequestHandler : IRequestHandler<CashReg
 
         // Alt İskonto (faturadaki Alt Toplam İskonto tutarı)
         decimal altIskontoTutar = await _db.Fatura
-            .Where(f => (f.Silindi == 0 || f.Silindi == default(int?)) && f.KayitTarihi != null && f.KayitTarihi >= start && f.KayitTarihi <= endCeil && (f.AltIskonto ?? 0) > 0)
+            .Where(f => (f.Silindi == 0 || f.Silindi == default(int?)) && f.FaturasiIptal != true && f.KayitTarihi != null && f.KayitTarihi >= start && f.KayitTarihi <= endCeil && (f.AltIskonto ?? 0) > 0)
             .SumAsync(f => f.AltIskonto ?? 0, cancellationToken);
 
         // İkram (yüzde 100 iskontolu stok hareketleri)
