@@ -98,11 +98,7 @@ public class MoneyTests(ApiFactory factory)
     [Fact]
     public async Task Vadesiz_account_list_reaches_the_database_with_its_flag()
     {
-        var seam = new CustomerTests.SqlSeam();
-        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
-        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "Banka"));
-        var text = await (await client.GetAsync("api/Bank/GetBankAccountsFullWithVadesiz?Vadesiz=true")).Content.ReadAsStringAsync();
-        Assert.True(seam.Sql != null, text);
+        var seam = await SeamGet("Banka", "api/Bank/GetBankAccountsFullWithVadesiz?Vadesiz=true");
         Assert.Equal("p_BankaHesaplariGetir_Full_Vadesiz @Vadesiz", seam.Sql);
         Assert.Equal(true, seam.Sent!["@Vadesiz"]);
     }
@@ -111,13 +107,20 @@ public class MoneyTests(ApiFactory factory)
     [Fact]
     public async Task Bank_account_transactions_sum_the_account_balance()
     {
-        var seam = new CustomerTests.SqlSeam();
-        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
-        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", "MobilRaporlama"));
-        var text = await (await client.GetAsync("api/PreAccountingReport/BankAccountTransactions?AccountId=7")).Content.ReadAsStringAsync();
-        Assert.True(seam.Sql != null, text);
+        var seam = await SeamGet("MobilRaporlama", "api/PreAccountingReport/BankAccountTransactions?AccountId=7");
         Assert.Contains("SUM(CASE", seam.Sql);
         Assert.Contains("N'C' THEN -", seam.Sql);
+    }
+
+    // Sends a GET through CustomerTests.SqlSeam, which keeps the first command the database would get.
+    async Task<CustomerTests.SqlSeam> SeamGet(string role, string url)
+    {
+        var seam = new CustomerTests.SqlSeam();
+        var client = factory.WithWebHostBuilder(b => b.ConfigureTestServices(s => s.ConfigureDbContext<AppDbContext>(o => o.AddInterceptors(seam)))).CreateClient();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", factory.Token("admin", "01", role));
+        var text = await (await client.GetAsync(url)).Content.ReadAsStringAsync();
+        Assert.True(seam.Sql != null, text);
+        return seam;
     }
 
     // The cheque and note list answers a date it cannot read with its own error, not a crash.
