@@ -175,6 +175,7 @@ public class InvoiceTests(ApiFactory factory)
     {
         public static readonly Dictionary<int, List<BulkInvoice>> Lines = new();
         public static int Decimals = 2;
+        public static bool NotesPosted = true;
         public static readonly List<(string Proc, Dictionary<string, object> Args)> Sent = new();
         protected override object? Invoke(MethodInfo? method, object?[]? args)
         {
@@ -204,7 +205,7 @@ public class InvoiceTests(ApiFactory factory)
             return line;
         }
 
-        // Invoices the given notes of customer 3 (posting left to the notes) as fatTru; the procedure calls made are in Sent.
+        // Invoices the given notes of customer 3 (posting left to the notes unless NotesPosted is false) as fatTru; the procedure calls made are in Sent.
         public static Task<Response<BulkDeliveryInvoicingProcessResponse>> Run(InvoiceOperation fatTru, bool accumulate, params int[] notes)
         {
             Sent.Clear();
@@ -215,7 +216,7 @@ public class InvoiceTests(ApiFactory factory)
                 .Handle(new BulkDeliveryInvoicingProcessRequest
                 {
                     AccumulateStocks = accumulate, fatTru = fatTru,
-                    invoiceAGDtos = notes.Select(n => new InvoiceAGDto { InvoiceId = n, CustomerId = 3, PostToCustomerTransaction = true, PostToStockTransaction = true,
+                    invoiceAGDtos = notes.Select(n => new InvoiceAGDto { InvoiceId = n, CustomerId = 3, PostToCustomerTransaction = NotesPosted, PostToStockTransaction = true,
                         PostToCustomerCurrencyTransaction = false, IsForeignCurrency = false, DefaultCurrencyRate = 1 }).ToList()
                 }, default);
         }
@@ -275,6 +276,18 @@ public class InvoiceTests(ApiFactory factory)
         DeliveryNotes.Lines[7][0].Otv = null;
         Assert.False((await DeliveryNotes.Run(InvoiceOperation.SatisIrsaliyesi, false, 7)).Success);
         Assert.DoesNotContain(DeliveryNotes.Sent, c => c.Proc == "p_fat_FaturaKaydet");
+    }
+
+    // Bulk invoicing: an invoice whose notes were not posted goes to the customer ledger at the lines'
+    // quantity-weighted rate, 2 at 30 and 3 at 35 making 33.
+    [Fact]
+    public async Task Bulk_invoicing_posts_the_ledger_at_the_lines_rate()
+    {
+        DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 2, 10), DeliveryNotes.Line("B", 3, 10)];
+        (DeliveryNotes.Lines[7][0].Kur, DeliveryNotes.Lines[7][1].Kur) = (30m, 35m);
+        DeliveryNotes.NotesPosted = false;
+        try { Assert.Equal(33m, (await DeliveryNotes.Invoice(false, 7)).Single(c => c.Proc == "p_fat_CariHareketiKaydet").Args["@Kur"]); }
+        finally { DeliveryNotes.NotesPosted = true; }
     }
 
     // Bulk invoicing: each invoice's header notes come from its own notes only.

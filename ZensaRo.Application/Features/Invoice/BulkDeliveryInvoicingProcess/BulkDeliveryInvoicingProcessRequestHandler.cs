@@ -920,8 +920,9 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                 decimal faturaIDRaw = result.Data.FirstOrDefault();
                 int faturaID = Convert.ToInt32(faturaIDRaw);
 
-                // Both start at zero. The ledger rate divides kaydetKur by miktarToplam only when
-                // kaydetKur is positive; otherwise the rate sent is 0.
+                // Both start at zero and sum the lines' quantity × rate and quantity. The ledger
+                // rate divides kaydetKur by miktarToplam only when kaydetKur is positive; otherwise
+                // the rate sent is 0.
                 decimal kaydetKur = 0;
                 decimal miktarToplam = 0;
 
@@ -998,6 +999,10 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                         {
                             parameters1.Add("@Kur", Convert.ToDecimal(row["Kur"]));
                         }
+                        // The ledger rate is the quantity-weighted average of the line rates, as in
+                        // invoice registration: 2 at 30 and 3 at 35 post 165 / 5 = 33.
+                        kaydetKur += Convert.ToDecimal(row["Miktar"]) * Convert.ToDecimal(parameters1["@Kur"]);
+                        miktarToplam += Convert.ToDecimal(row["Miktar"]);
                         parameters1.Add("@Kdv", Convert.ToDecimal(row["Kdv"]));
                         parameters1.Add("@KdvDahil", Convert.ToString(row["KdvDahil"]));
                         parameters1.Add("@Iskonto1", Convert.ToDecimal(row["Iskonto1"]));
