@@ -279,15 +279,20 @@ public class InvoiceTests(ApiFactory factory)
     }
 
     // Bulk invoicing: an invoice whose notes were not posted goes to the customer ledger at the lines'
-    // quantity-weighted rate, 2 at 30 and 3 at 35 making 33.
-    [Fact]
-    public async Task Bulk_invoicing_posts_the_ledger_at_the_lines_rate()
+    // quantity-weighted rate, 2 at 30 and 3 at 35 making 33, and its currency total (60 / 30 + 105 / 35) on the side of its total.
+    [Theory]
+    [InlineData(InvoiceOperation.SatisIrsaliyesi, "@DovizBorc", "@DovizAlacak")]
+    [InlineData(InvoiceOperation.AlisIrsaliyesi, "@DovizAlacak", "@DovizBorc")]
+    public async Task Bulk_invoicing_posts_the_ledger_at_the_lines_rate(InvoiceOperation fatTru, string side, string otherSide)
     {
         DeliveryNotes.Lines[7] = [DeliveryNotes.Line("A", 2, 10), DeliveryNotes.Line("B", 3, 10)];
-        (DeliveryNotes.Lines[7][0].Kur, DeliveryNotes.Lines[7][1].Kur) = (30m, 35m);
+        (DeliveryNotes.Lines[7][0].Kur, DeliveryNotes.Lines[7][0].KdvliIndirimliTutar, DeliveryNotes.Lines[7][1].Kur, DeliveryNotes.Lines[7][1].KdvliIndirimliTutar) = (30m, 60m, 35m, 105m);
         DeliveryNotes.NotesPosted = false;
-        try { Assert.Equal(33m, (await DeliveryNotes.Invoice(false, 7)).Single(c => c.Proc == "p_fat_CariHareketiKaydet").Args["@Kur"]); }
+        try { Assert.True((await DeliveryNotes.Run(fatTru, false, 7)).Success); }
         finally { DeliveryNotes.NotesPosted = true; }
+        var ledger = DeliveryNotes.Sent.Single(c => c.Proc == "p_fat_CariHareketiKaydet").Args;
+        Assert.Equal(33m, ledger["@Kur"]);
+        Assert.Equal((5m, 0m), (Convert.ToDecimal(ledger[side]), Convert.ToDecimal(ledger[otherSide])));
     }
 
     // Bulk invoicing: each invoice's header notes come from its own notes only.

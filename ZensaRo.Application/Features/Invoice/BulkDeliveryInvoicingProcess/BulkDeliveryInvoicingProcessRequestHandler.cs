@@ -1133,10 +1133,10 @@ namespace ZensaRo.Application.Features.Invoice.BulkDeliveryInvoicingProcess
                     {
                         cariHareketParameters.Add("@Kur", 0);
                     }
-                    // The currency grand total from alttoplam is always sent as DovizBorc,
-                    // whatever the debit or credit side, and DovizAlacak is 0.
-                    cariHareketParameters.Add("@DovizBorc", Convert.ToDecimal(alttoplam.txtDovizGenelToplam));
-                    cariHareketParameters.Add("@DovizAlacak", 0);
+                    // The currency grand total from alttoplam goes on the same side as the grand
+                    // total: DovizBorc for SatisIrsaliyesi, DovizAlacak otherwise.
+                    cariHareketParameters.Add("@DovizBorc", islem == InvoiceOperation.SatisIrsaliyesi ? Convert.ToDecimal(alttoplam.txtDovizGenelToplam) : 0);
+                    cariHareketParameters.Add("@DovizAlacak", islem == InvoiceOperation.SatisIrsaliyesi ? 0 : Convert.ToDecimal(alttoplam.txtDovizGenelToplam));
                     cariHareketParameters.Add("@DovizID", ids2);
                     cariHareketParameters.Add("@PlasiyerID", DBNull.Value);
                     cariHareketParameters.Add("@KayitYapanKullanici", _UserName);
